@@ -1,0 +1,11 @@
+namespace FootbalTycoon.Enums
+{
+    /// <summary>
+    /// Seasonal is 0, so it is the default value.
+    /// </summary>
+    public enum PaymentType
+    {
+        Seasonal,
+        Monthly
+    }
+}

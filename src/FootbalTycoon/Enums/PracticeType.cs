@@ -1,0 +1,12 @@
+namespace FootbalTycoon.Enums
+{
+    /// <summary>
+    /// Ordinals 0 to 2 follow declaration order.
+    /// </summary>
+    public enum PracticeType
+    {
+        Dribbling,
+        Pass,
+        Score
+    }
+}

@@ -1,0 +1,13 @@
+namespace FootbalTycoon.Enums
+{
+    /// <summary>
+    /// Ordinals 0 to 3 follow declaration order.
+    /// </summary>
+    public enum RunOponentType
+    {
+        Chaser,
+        Interceptor,
+        Defender,
+        Flexible
+    }
+}

@@ -1,0 +1,336 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using DG.Tweening;
+using UnityEngine;
+using SyroLio.UI;
+using UnityEngine.UI;
+using DG.Tweening;
+using TMPro;
+
+namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game 
+{
+    /// <summary>
+    /// Drives the race animation; the finishing order and the win flag are decided here and handed
+    /// out through OnHorseRaceFinish.
+    /// </summary>
+    [ActivationWithModel]
+    public class HorseRacingGamePopUpController : MGComponentWithModel<HorseRacingGamePopUpModel> 
+    {
+        public event Action OnHorseRaceStart;
+        public event Action<List<Horse>, bool> OnHorseRaceFinish;
+
+        public List<HorseComponent> horses = new List<HorseComponent>();
+
+        [SerializeField]
+        private List<RectTransform> anchorPoints = new List<RectTransform>();
+
+        [SerializeField]
+        private List<RectTransform> numbers = new List<RectTransform>();
+        [SerializeField]
+        private List<RectTransform> numbersPoints = new List<RectTransform>();
+        [SerializeField]
+        private RectTransform _startPoint;
+        [SerializeField]
+        private RectTransform _finishPoint;
+        [SerializeField]
+        private RectTransform _finishLine;
+
+        [SerializeField]
+        private TextMeshProUGUI _commentatorText;
+        [SerializeField]
+        private Animator _commentatorAnimator;
+
+        [SerializeField]
+        private Image _star;
+
+        public HorseComponent playerHorse;
+
+        private bool updateSwapNumbers = false;
+
+        [SerializeField]
+        private int countEvents = 5;
+
+        /// <summary>
+        /// targetTh is the place a horse was last sent to, 1 being first, so this returns the horse
+        /// heading for the front.
+        /// </summary>
+        public HorseComponent GetLeadHorse() => horses.Find(x => x.Model.targetTh == 1);
+
+        protected override void OnStart()
+        {
+            base.OnStart();
+
+            // Horse views and Model.horses are paired by index, so both lists need the same length
+            // and order.
+            for (var i = 0; i < horses.Count; i++)
+            {
+                horses[i].Model = new HorseModel(Model.horses[i], i + 1);
+            }
+
+            // Matching is by name, so horse names must be unique or the wrong horse gets the star.
+            playerHorse = horses.Find((x) => { return x.Model.horse.name == Model.playerHorse.name; });
+
+            // The star is parented to the player's horse so it moves with it during the race.
+            _star.transform.parent = playerHorse.transform;
+            _star.transform.localPosition = AppConfig.HorseRacing.starOffset;
+            
+            var playerHorseNumber = horses.FindIndex(x => x.Model.horse.name == Model.playerHorse.name);
+
+            // A second star marks the player's number badge; numbers must line up with horses by
+            // index.
+            var star = Instantiate(_star.gameObject, numbers[playerHorseNumber]);
+            star.transform.localPosition = new Vector3(17.9f, 26.5f, 0);
+            
+            StartCoroutine(StartHorseRace());
+        }
+
+        protected override void OnReleaseResources()
+        {
+            base.OnReleaseResources();
+            StopAllCoroutines();
+        }
+
+        protected override void OnModelChanged(HorseRacingGamePopUpModel model)
+        {
+        }
+
+        /// <summary>
+        /// While the race runs, the current places are worked out from x position each frame and
+        /// the number badges slide to match.
+        /// </summary>
+        private void Update()
+        {
+            if (updateSwapNumbers)
+            {
+                var orderedHorses = horses.OrderBy(i => {
+                                                        return i.transform.localPosition.x;
+                                                    }).ToList();
+                // Reversing the ascending x order puts the horse furthest right at place 1.
+                orderedHorses.Reverse();
+
+                for (int i = 0; i < horses.Count; i++)
+                {
+                    horses[i].Model.curTh = (orderedHorses.FindIndex(x => x == horses[i])) + 1;
+                }
+
+                for (int i = 0; i < horses.Count; i++)
+                {
+                    // A new 0.3 second tween is started every frame for each badge, so the badges
+                    // follow places that keep changing.
+                    numbers[i].DOLocalMoveX(numbersPoints[horses[i].Model.curTh - 1].localPosition.x, 0.3f, true).Play();
+                }
+            }
+        }
+
+        private IEnumerator StartHorseRace()
+        {
+            ActionUtils.SafeInvoke(OnHorseRaceStart);
+
+            MoveToStartPositions();
+
+            // The one second pause lets the start commentary play before the horses move.
+            yield return new WaitForSeconds(1.0f);
+
+            updateSwapNumbers = true;
+
+            SoundManager.Instance.PlayEffect(SoundEffect.HorseLoop, true);
+            
+            var curEvent = 0;
+
+            var won = false;
+
+            // Each event gives every horse a fresh random place and sends it to that anchor over
+            // five seconds; events start every three seconds, so tweens overlap.
+            while (curEvent < countEvents)
+            {
+                // Returns a shuffle of places 1 to horses.Count, one per horse; anchorPoints needs
+                // at least that many entries.
+                var ranIds = GenerateRandomValues(horses.Count, 1, horses.Count + 1);
+
+                // Only the last event fixes the result, and the earlier events play no part in it.
+                if (curEvent == countEvents - 1)
+                {
+                    var playerHorseTh = 0;
+                    
+                    won = CalculateRaceResult(playerHorse.Model.horse.chanceWin);
+
+                    // Redraws until the player's place agrees with the roll that was already made.
+                    // With four horses, a win needs a draw with place 1 for the player, about one
+                    // in four draws.
+                    while (true)
+                    {
+                        ranIds = GenerateRandomValues(horses.Count, 1, horses.Count + 1);
+                        playerHorseTh = horses.FindIndex(x => x == playerHorse);
+
+                        if (won && ranIds[playerHorseTh] == 1)
+                        {
+                            SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorFinishWinTxt, playerHorse.Model.horse.name.ToString()));
+                            break;
+                        }
+                        
+                        if (!won && ranIds[playerHorseTh] != 1)
+                        {
+                            SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorFinishLoseTxt, playerHorse.Model.horse.name.ToString()));
+                            break;
+                        }
+                    }
+
+                    for (int i = 0; i < horses.Count; i++)
+                    {
+                        horses[i].transform.DOLocalMoveX(anchorPoints[ranIds[i] - 1].localPosition.x, 5.0f, true).Play();
+                        horses[i].Model.targetTh = ranIds[i];
+                    }
+                } else 
+                {
+                    var randomCommentIndex = UnityEngine.Random.Range(0, AppConfig.HorseRacing.HorseRaceGameCommentatorTxtArray.Length);
+
+                    for (int i = 0; i < horses.Count; i++)
+                    {
+                        horses[i].transform.DOLocalMoveX(anchorPoints[ranIds[i] - 1].localPosition.x, 5.0f, true).Play();
+                        horses[i].Model.targetTh = ranIds[i];
+                    }
+
+                    SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorTxtArray[randomCommentIndex], GetLeadHorse().Model.horse.name));
+                }
+
+                yield return new WaitForSeconds(3.0f);
+                curEvent +=1;
+            }
+
+                        // Badge updates stop here so the final ordering below is not redone by
+                        // Update.
+                        updateSwapNumbers = false;
+
+            // The list is reordered by final place; the index-to-badge pairing used in Update no
+            // longer holds after this.
+            horses = horses.OrderBy(x => x.Model.targetTh).ToList();
+
+            MoveToFinishPositions();
+
+            yield return new WaitForSeconds(1.0f);
+
+            var resultHorses = new List<Horse>();
+
+            foreach (var solver in horses)
+            {
+                resultHorses.Add(solver.Model.horse);
+            }
+
+            // The looping hoof sound started before the events is stopped only here, after the
+            // finish move.
+            SoundManager.Instance.StopEffect(SoundEffect.HorseLoop);
+
+            // resultHorses is in finishing order, with the winner first.
+            ActionUtils.SafeInvoke(OnHorseRaceFinish, resultHorses, won);
+        }
+
+        /// <summary>
+        /// The typing coroutine from an earlier comment is not stopped, so two comments close
+        /// together can type over each other.
+        /// </summary>
+        private void SayComment(string value)
+        {
+            StartCoroutine(AnimationText(value, 0.05f));
+            _commentatorAnimator.Play("Speak");
+            
+        }
+
+        private IEnumerator AnimationText(string message, float speed)
+        {
+            _commentatorText.text = string.Empty;
+
+            // Each character is followed by a wait, so at 0.05 seconds a 40 character line takes
+            // about 2 seconds.
+            foreach (char letter in message.ToCharArray())
+            {
+                _commentatorText.text += letter;
+                yield return new WaitForSeconds(speed);
+            }
+        }
+
+        private void MoveToStartPositions()
+        {
+            foreach (var solver in horses)
+            {
+                solver.transform.localPosition = new Vector3(_startPoint.localPosition.x, solver.transform.localPosition.y, solver.transform.localPosition.z);
+            }
+
+            SayComment(AppConfig.HorseRacing.HorseRaceGameCommentatorStartTxt);
+        }
+
+        /// <summary>
+        /// Each horse's time is its own distance over the longest distance, times 3. The farthest
+        /// horse takes 3 seconds, and one at half that distance takes 1.5 seconds.
+        /// </summary>
+        private void MoveToFinishPositions()
+        {
+            foreach (var solver in horses)
+            {
+                var distance = (solver.transform.localPosition - _finishPoint.localPosition).magnitude;
+                // If every horse is already at the finish point, the longest distance is 0 and
+                // this divides by zero.
+                var time = distance / GetLongestDistance(_finishPoint.localPosition);
+
+                solver.transform.DOLocalMoveX(_finishPoint.localPosition.x, 3 * time);
+            }
+
+            _finishLine.position = _finishPoint.position;
+            _finishLine.DOLocalMoveX(-200, 1);
+            // The finish tweens are built without Play, so PlayAll starts them, together with any
+            // other paused tweens.
+            DOTween.PlayAll();
+  
+        }
+
+        /// <summary>
+        /// Returns 0 when the list is empty.
+        /// </summary>
+        private float GetLongestDistance(Vector3 targetPosition)
+        {
+            float longest = 0;
+            foreach (var solver in horses)
+            {
+                float distance = (solver.transform.localPosition - targetPosition).magnitude;
+
+                if (longest < distance)
+                {
+                    longest = distance;
+                }
+            }
+
+            return longest;
+        }
+
+        /// <summary>
+        /// Gives distinct values from [min, max) because max is exclusive. number must not go above
+        /// max - min, or the retry loop never ends.
+        /// </summary>
+        public List<int> GenerateRandomValues(int number, int min, int max)
+        {
+            var result = new List<int>();
+            for (int i = 0; i < number; i++)
+            {
+                var check = UnityEngine.Random.Range(min, max);
+                while (result.Contains(check))
+                {
+                    check = UnityEngine.Random.Range(min, max);
+                }
+                result.Add(check);
+            }
+
+            return result;
+        }
+
+        public bool CalculateRaceResult(int chanceWin) 
+        {
+            // Range(1, 100) gives 1 to 99, so a chanceWin of 100 always wins and a chanceWin of 1
+            // or less never wins.
+            var randomNumerator = UnityEngine.Random.Range(1, 100);
+            var win = randomNumerator < chanceWin ? 1 : 0;
+
+            return win == 1;
+        }
+    }
+}

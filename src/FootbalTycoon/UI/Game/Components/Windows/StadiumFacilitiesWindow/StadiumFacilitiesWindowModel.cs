@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using FootbalTycoon.Domain;
+using SyroLio.Core;
+
+namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
+{
+	/// <summary>
+	/// Window model; StadiumFacility is the fans' own facility list, not a copy, so price changes
+	/// made in popups show up here directly.
+	/// </summary>
+	public sealed class StadiumFacilitiesWindowModel : Observable
+	{
+		public UserProfile UserProfile;
+		public Fans Fans;
+		public Team Team;
+		public List<StadiumFacility> StadiumFacility;
+
+		public static StadiumFacilitiesWindowModel CreateStadiumFacilitiesWindowModel(UserProfile userProfile,
+			Fans fans, Team team)
+		{
+			var model = new StadiumFacilitiesWindowModel();
+			model.UserProfile = userProfile;
+			model.Team = team;
+			model.Fans = fans;
+			model.StadiumFacility = fans.StadiumFacilities.Facilities;
+			return model;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using FootbalTycoon.Enums;
+using SyroLio.Core;
+
+namespace Legacy
+{
+	/// <summary>
+	/// Lineup slot that pairs a role with the player filling it.
+	/// </summary>
+	public sealed class PlayerSlot : Observable
+	{
+		public PlayerRole Role;
+		public Player Player;
+		public float PreviousPlayerFitness;
+	}
+}

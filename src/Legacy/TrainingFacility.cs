@@ -1,0 +1,11 @@
+using FootbalTycoon.Enums;
+
+namespace Legacy
+{
+	/// <summary>
+	/// Training facility that adds no fields to Facility.
+	/// </summary>
+	public sealed class TrainingFacility : Facility
+	{
+	}
+}
