@@ -17,6 +17,7 @@ namespace FootbalTycoon.Enums
         MiddlefieldLeft,
         MiddlefieldCenter,
         Striker,
-        [Obsolete] Substitute
+        [Obsolete] Substitute,
+        Bench
     }
 }

@@ -8,6 +8,7 @@ namespace FootbalTycoon.Enums
         None,
         Red,
         Yellow,
-        Injury
+        Injury,
+        Ready
     }
 }

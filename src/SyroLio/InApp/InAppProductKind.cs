@@ -1,0 +1,8 @@
+namespace SyroLio.InApp
+{
+    public enum InAppProductKind
+    {
+        Consumable,
+        NonConsumable
+    }
+}
