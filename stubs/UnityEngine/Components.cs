@@ -89,7 +89,7 @@ namespace UnityEngine
             get
             {
                 if (_main != null && _main.isActiveAndEnabled) return _main;
-                _main = (Camera)Object.FindObjectOfType(typeof(Camera));
+                _main = (Camera)System.Array.Find(Object.FindObjectsOfType(typeof(Camera)), c => ((Camera)c).enabled);
                 if (_main == null) _main = new GameObject("Main Camera").AddComponent<Camera>();
                 return _main;
             }

@@ -17,7 +17,7 @@ namespace UnityEngine
         /// <summary>The frame length of <see cref="Run"/> and the pace of <see cref="RunRealtime"/>.</summary>
         public const float FrameTime = 1f / 30f;
 
-        private static readonly List<GameObject> _objects = new List<GameObject>();
+        private static readonly HashSet<GameObject> _objects = new HashSet<GameObject>();
         private static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<(MonoBehaviour target, MethodInfo method, float time)> _invokes = new List<(MonoBehaviour, MethodInfo, float)>();
@@ -42,6 +42,7 @@ namespace UnityEngine
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
+            _behaviours.RemoveAll(mb => mb._destroyed);
 
             foreach (var mb in _behaviours.ToArray())
             {
@@ -194,7 +195,6 @@ namespace UnityEngine
                         each._destroyed = true;
                         foreach (var c in each._components) c._destroyed = true;
                         _objects.Remove(each);
-                        _behaviours.RemoveAll(mb => ReferenceEquals(mb._gameObject, each));
                     }
                     break;
                 case Transform _:
@@ -204,7 +204,6 @@ namespace UnityEngine
                     if (component is MonoBehaviour behaviour)
                     {
                         Lifecycle.Destroying(behaviour);
-                        _behaviours.Remove(behaviour);
                     }
                     component._gameObject._components.Remove(component);
                     component._destroyed = true;

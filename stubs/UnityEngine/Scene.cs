@@ -16,7 +16,7 @@ namespace UnityEngine
     /// </summary>
     internal static class SceneFiller
     {
-        public const int ElementCount = 8;
+        public const int ElementCount = 9;
         public const int MaxDepth = 4;
 
         private static int _depth;
