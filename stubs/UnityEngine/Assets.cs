@@ -53,8 +53,6 @@ namespace UnityEngine
 
         public void SetPixel(int x, int y, Color color) => _pixels[y * width + x] = color;
 
-        public Color GetPixel(int x, int y) => _pixels[y * width + x];
-
         public void Apply() { }
     }
 
@@ -62,10 +60,9 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name };
+            => new Sprite { texture = texture, rect = rect, name = texture?.name };
     }
 
     public sealed class Shader : Object { }
@@ -89,8 +86,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
 
         public void SetTexture(string name, Texture value) => _textures[name] = value;
-
-        public Texture GetTexture(string name) => _textures.TryGetValue(name, out var t) ? t : null;
     }
 
     public sealed class TextAsset : Object
@@ -188,11 +183,7 @@ namespace UnityEngine
 
         public override bool keepWaiting => !isDone;
 
-        public string error => _download.IsFaulted ? _download.Exception?.GetBaseException().Message : null;
-
         public byte[] bytes => _download.IsCompletedSuccessfully ? _download.Result : new byte[0];
-
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
 
         /// <summary>The downloaded image as a blank texture, or null when the bytes are not a PNG, JPEG or GIF.</summary>
         public Texture2D texture

@@ -66,8 +66,6 @@ namespace UnityEngine
         public void SetTrigger(string name) => _parameters[name] = true;
         public void SetBool(string name, bool value) => _parameters[name] = value;
         public void SetFloat(string name, float value) => _parameters[name] = value;
-        public void SetInteger(string name, int value) => _parameters[name] = value;
-        public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && v is bool b && b;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -97,8 +95,6 @@ namespace UnityEngine
 
         /// <summary>Screen pixels are world units in the stand-in.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
 
     public enum RenderMode

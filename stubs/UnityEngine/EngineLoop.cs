@@ -219,14 +219,10 @@ namespace UnityEngine
 
     public static class Time
     {
-        private static readonly Stopwatch _clock = Stopwatch.StartNew();
-
         /// <summary>Scaled seconds since the start (or the last <see cref="EngineLoop.Reset"/>) at this frame's start.</summary>
         public static float time { get; private set; }
 
         public static float deltaTime { get; private set; }
-
-        public static float unscaledTime { get; private set; }
 
         public static float unscaledDeltaTime { get; private set; }
 
@@ -234,20 +230,17 @@ namespace UnityEngine
 
         public static int frameCount { get; private set; }
 
-        public static float realtimeSinceStartup => (float)_clock.Elapsed.TotalSeconds;
-
         internal static void Advance(float delta)
         {
             frameCount++;
             unscaledDeltaTime = delta;
-            unscaledTime += delta;
             deltaTime = delta * timeScale;
             time += deltaTime;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            time = deltaTime = unscaledDeltaTime = 0f;
             timeScale = 1f;
             frameCount = 0;
         }

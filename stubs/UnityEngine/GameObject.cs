@@ -37,12 +37,6 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
 
-        public string tag { get; set; } = "Untagged";
-
-        public int layer { get; set; }
-
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public bool activeSelf => _activeSelf;
 
         public bool activeInHierarchy
@@ -143,8 +137,5 @@ namespace UnityEngine
         }
 
         #endregion
-
-        public static GameObject Find(string name)
-            => EngineLoop.SceneObjects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
     }
 }

@@ -42,10 +42,6 @@ namespace UnityEngine
             }
             EngineLoop.ScheduleInvoke(this, method, time);
         }
-
-        public void CancelInvoke() => EngineLoop.CancelInvokes(this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>Finds message methods on a component type as the engine does: by name, any access level, most derived first.</summary>

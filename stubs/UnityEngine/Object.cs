@@ -40,8 +40,6 @@ namespace UnityEngine
 
         public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().Name + ")";
 
-        public int GetInstanceID() => GetHashCode();
-
         #region Instantiate / Destroy / Find
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, true);
@@ -50,14 +48,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
             => (T)Cloner.Clone(original, parent, worldPositionStays);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var copy = (T)Cloner.Clone(original, null, true);
-            var t = copy is GameObject go ? go.transform : (copy as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return copy;
-        }
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, true);
 
@@ -69,12 +59,6 @@ namespace UnityEngine
         {
             if (IsNull(obj)) return;
             EngineLoop.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            EngineLoop.DestroyNow(obj);
         }
 
         /// <summary>Kept for its callers; the stand-in has one scene that is never unloaded.</summary>
@@ -99,8 +83,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-
         #endregion
     }
 
@@ -117,14 +99,6 @@ namespace UnityEngine
             get => _gameObject != null ? _gameObject.name : base.name;
             set { if (_gameObject != null) _gameObject.name = value; else base.name = value; }
         }
-
-        public string tag
-        {
-            get => _gameObject.tag;
-            set => _gameObject.tag = value;
-        }
-
-        public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
 
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => _gameObject.GetComponent(type);

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogError(object message, Object context) => Write("Error: ", message);
         public static void LogException(Exception exception) => Write("Exception: ", exception);
-        public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
 
         private static void Write(string level, object message) => Console.Error.WriteLine(level + (message ?? "Null"));
     }
@@ -44,8 +43,6 @@ namespace UnityEngine
         }
 
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-
-        public static bool isPlaying => true;
 
         /// <summary>Ends <see cref="EngineLoop.RunRealtime"/> after the current frame.</summary>
         public static void Quit() => EngineLoop.QuitRequested = true;

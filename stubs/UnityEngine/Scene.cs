@@ -145,9 +145,7 @@ namespace UnityEngine
             var copy = new GameObject(source.name, false)
             {
                 _activeSelf = source._activeSelf,
-                _addsMissingComponents = source._addsMissingComponents,
-                tag = source.tag,
-                layer = source.layer
+                _addsMissingComponents = source._addsMissingComponents
             };
             map[source] = copy;
             map[source._transform] = copy._transform;

@@ -65,24 +65,6 @@ namespace UnityEngine
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
-        /// <summary>A descendant by name or by a '/'-separated path of names.</summary>
-        public Transform Find(string path)
-        {
-            var current = this;
-            foreach (var part in path.Split('/'))
-            {
-                current = current._children.Find(c => c.name == part);
-                if (current == null) return null;
-            }
-            return current;
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (var t = this; t != null; t = t._parent) if (t == parent) return true;
-            return false;
-        }
-
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
         #endregion
