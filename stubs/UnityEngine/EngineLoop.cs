@@ -59,7 +59,17 @@ namespace UnityEngine
             }
             ResumeCoroutines(false);
 
-            Updated?.Invoke();
+            foreach (var handler in Updated?.GetInvocationList() ?? new Delegate[0])
+            {
+                try
+                {
+                    ((Action)handler)();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
 
             SendToAll("LateUpdate");
             ResumeCoroutines(true);
