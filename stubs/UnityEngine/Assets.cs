@@ -102,9 +102,6 @@ namespace UnityEngine
     /// </summary>
     public static class Resources
     {
-        /// <summary>How many placeholders LoadAll finds in a folder.</summary>
-        public const int LoadAllCount = 3;
-
         private static readonly Dictionary<(string, Type), Object> _loaded = new Dictionary<(string, Type), Object>();
 
         public static Object Load(string path)
@@ -123,13 +120,9 @@ namespace UnityEngine
             return asset;
         }
 
+        /// <summary>A folder holds one placeholder.</summary>
         public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return Enumerable.Range(0, LoadAllCount)
-                .Select(i => (T)Load(path + "/" + i, typeof(T)))
-                .Where(a => a != null)
-                .ToArray();
-        }
+            => Load(path, typeof(T)) is T asset ? new[] { asset } : new T[0];
 
         public static void UnloadAsset(Object assetToUnload)
         {
