@@ -17,7 +17,7 @@ namespace UnityEngine
         /// <summary>The frame length of <see cref="Run"/> and the pace of <see cref="RunRealtime"/>.</summary>
         public const float FrameTime = 1f / 30f;
 
-        private static readonly HashSet<GameObject> _objects = new HashSet<GameObject>();
+        private static readonly HashSet<GameObject> _objects = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
         private static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<(MonoBehaviour target, MethodInfo method, float time)> _invokes = new List<(MonoBehaviour, MethodInfo, float)>();
