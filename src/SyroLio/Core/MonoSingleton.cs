@@ -76,3 +76,29 @@ namespace SyroLio.Core
         }
     }
 }
+
+namespace SyroLio.Core
+{
+    /// <summary>
+    /// Non-generic base: holds the shared parent object the singletons are created under.
+    /// </summary>
+    public abstract class MonoSingleton : MGScheduledMonoBehaviour
+    {
+        private const string MGGameObjectName = "MGSingletons";
+        private static GameObject _mgGameObject;
+
+        /// <summary>
+        /// Created on first use and kept across scene loads.
+        /// </summary>
+        public static GameObject GetMGGameObject()
+        {
+            if (_mgGameObject == null)
+            {
+                _mgGameObject = new GameObject(MGGameObjectName);
+                DontDestroyOnLoad(_mgGameObject);
+            }
+
+            return _mgGameObject;
+        }
+    }
+}

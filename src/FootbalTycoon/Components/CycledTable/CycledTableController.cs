@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using FootbalTycoon.UI.Components;
 using SyroLio;
+using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
 

@@ -4,6 +4,7 @@ using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Game.Components.Windows.MainScreenWindow.EffectsPanel;
 using FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow;
 using SyroLio;
+using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using UnityEngine;
+using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,5 +1,6 @@
 using System;
 using FootbalTycoon.UI.Components;
+using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
 using TMPro;

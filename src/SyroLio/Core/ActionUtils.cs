@@ -1,0 +1,28 @@
+using System;
+
+namespace SyroLio.Core
+{
+    /// <summary>
+    /// Invokes a delegate only when it is not null.
+    /// </summary>
+    public static class ActionUtils
+    {
+        public static void SafeInvoke(this Action action)
+        {
+            if (action != null)
+                action();
+        }
+
+        public static void SafeInvoke<T>(this Action<T> action, T arg)
+        {
+            if (action != null)
+                action(arg);
+        }
+
+        public static void SafeInvoke<T1, T2>(this Action<T1, T2> action, T1 arg1, T2 arg2)
+        {
+            if (action != null)
+                action(arg1, arg2);
+        }
+    }
+}

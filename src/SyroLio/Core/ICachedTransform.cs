@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SyroLio.Core
+{
+    public interface ICachedTransform
+    {
+        Transform CachedTransform { get; }
+    }
+}
