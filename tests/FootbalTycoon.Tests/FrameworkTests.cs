@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using FootbalTycoon.UI.Tutorial;
 using SyroLio.Core;
 using SyroLio.Data;
 using SyroLio.UI.Commands;
@@ -146,6 +147,29 @@ namespace FootbalTycoon.Tests
             EngineLoop.Run(0.2f);
             Assert.False(command.IsRunning);
             Assert.True(command.FinishedWithSuccess);
+        }
+
+        [Fact]
+        public void ConfigSavedToDocumentsLoadsBackEqual()
+        {
+            var data = new TutorialData();
+            data.TutorialSteps.Add(new TutorialStep(typeof(Container), typeof(LastState), 3));
+            data.TutorialSteps[0].DecrementRemainingSteps();
+            data.Save(StorageType.Documents);
+
+            Assert.True(File.Exists(Path.Combine(_saveDir, TutorialData.GetName())));
+            var step = Assert.Single(TutorialData.Load(StorageType.Documents, TutorialData.GetName()).TutorialSteps);
+            Assert.Equal(typeof(Container), step.SceneType);
+            Assert.Equal(typeof(LastState), step.TutorialStateType);
+            Assert.Equal(2, step.RemainingSteps);
+            Assert.Equal(1, step.CurrentStep);
+        }
+
+        [Fact]
+        public void MissingConfigFileGivesNewConfig()
+        {
+            Assert.False(TutorialData.IsExists(StorageType.Documents, TutorialData.GetName()));
+            Assert.Empty(TutorialData.Load(StorageType.Documents, TutorialData.GetName()).TutorialSteps);
         }
     }
 }
