@@ -1,33 +1,20 @@
 using System;
-using System.Threading;
 using UnityEngine;
 
 namespace FootbalTycoon.Host
 {
     /// <summary>
-    /// The start: plays the Unity player's part at launch and runs its frames in real time
-    /// until standard input says "quit" or closes.
+    /// The start: plays the Unity player's part at launch and runs its frames in real time,
+    /// showing the screen on the console and taking the player's commands from standard input
+    /// until "quit" or its end.
     /// </summary>
     public static class Program
     {
-        private static volatile bool _quit;
-
         public static int Main(string[] args)
         {
-            var input = new Thread(ReadInput) { IsBackground = true };
-            input.Start();
-            EngineLoop.RunRealtime(() => !_quit);
+            ConsoleScreen.Start(Console.In, Console.Out);
+            EngineLoop.RunRealtime(ConsoleScreen.Update);
             return 0;
-        }
-
-        private static void ReadInput()
-        {
-            string line;
-            while ((line = Console.ReadLine()) != null)
-            {
-                if (line.Trim() == "quit") break;
-            }
-            _quit = true;
         }
     }
 }
