@@ -342,7 +342,15 @@ namespace DG.Tweening
                     tween.Kill(false);
                     continue;
                 }
-                tween.Advance(tween.IgnoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
+                try
+                {
+                    tween.Advance(tween.IgnoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogWarning("A tween failed and was killed: " + e);
+                    tween.Kill(false);
+                }
             }
         }
     }
