@@ -53,8 +53,6 @@ namespace UnityEngine
 
         public void SetPixel(int x, int y, Color color) => _pixels[y * width + x] = color;
 
-        public Color GetPixel(int x, int y) => _pixels[y * width + x];
-
         public void Apply() { }
     }
 
@@ -62,10 +60,9 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name };
+            => new Sprite { texture = texture, rect = rect, name = texture?.name };
     }
 
     public sealed class Shader : Object { }
@@ -89,8 +86,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
 
         public void SetTexture(string name, Texture value) => _textures[name] = value;
-
-        public Texture GetTexture(string name) => _textures.TryGetValue(name, out var t) ? t : null;
     }
 
     public sealed class TextAsset : Object
@@ -107,9 +102,6 @@ namespace UnityEngine
     /// </summary>
     public static class Resources
     {
-        /// <summary>How many placeholders LoadAll finds in a folder.</summary>
-        public const int LoadAllCount = 3;
-
         private static readonly Dictionary<(string, Type), Object> _loaded = new Dictionary<(string, Type), Object>();
 
         public static Object Load(string path)
@@ -128,13 +120,9 @@ namespace UnityEngine
             return asset;
         }
 
+        /// <summary>A folder holds one placeholder.</summary>
         public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return Enumerable.Range(0, LoadAllCount)
-                .Select(i => (T)Load(path + "/" + i, typeof(T)))
-                .Where(a => a != null)
-                .ToArray();
-        }
+            => Load(path, typeof(T)) is T asset ? new[] { asset } : new T[0];
 
         public static void UnloadAsset(Object assetToUnload)
         {
@@ -188,11 +176,7 @@ namespace UnityEngine
 
         public override bool keepWaiting => !isDone;
 
-        public string error => _download.IsFaulted ? _download.Exception?.GetBaseException().Message : null;
-
         public byte[] bytes => _download.IsCompletedSuccessfully ? _download.Result : new byte[0];
-
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
 
         /// <summary>The downloaded image as a blank texture, or null when the bytes are not a PNG, JPEG or GIF.</summary>
         public Texture2D texture

@@ -17,7 +17,7 @@ namespace UnityEngine
         /// <summary>The frame length of <see cref="Run"/> and the pace of <see cref="RunRealtime"/>.</summary>
         public const float FrameTime = 1f / 30f;
 
-        private static readonly HashSet<GameObject> _objects = new HashSet<GameObject>();
+        private static readonly HashSet<GameObject> _objects = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
         private static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<(MonoBehaviour target, MethodInfo method, float time)> _invokes = new List<(MonoBehaviour, MethodInfo, float)>();
@@ -59,7 +59,17 @@ namespace UnityEngine
             }
             ResumeCoroutines(false);
 
-            Updated?.Invoke();
+            foreach (var handler in Updated?.GetInvocationList() ?? new Delegate[0])
+            {
+                try
+                {
+                    ((Action)handler)();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
 
             SendToAll("LateUpdate");
             ResumeCoroutines(true);
@@ -219,14 +229,10 @@ namespace UnityEngine
 
     public static class Time
     {
-        private static readonly Stopwatch _clock = Stopwatch.StartNew();
-
         /// <summary>Scaled seconds since the start (or the last <see cref="EngineLoop.Reset"/>) at this frame's start.</summary>
         public static float time { get; private set; }
 
         public static float deltaTime { get; private set; }
-
-        public static float unscaledTime { get; private set; }
 
         public static float unscaledDeltaTime { get; private set; }
 
@@ -234,20 +240,17 @@ namespace UnityEngine
 
         public static int frameCount { get; private set; }
 
-        public static float realtimeSinceStartup => (float)_clock.Elapsed.TotalSeconds;
-
         internal static void Advance(float delta)
         {
             frameCount++;
             unscaledDeltaTime = delta;
-            unscaledTime += delta;
             deltaTime = delta * timeScale;
             time += deltaTime;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            time = deltaTime = unscaledDeltaTime = 0f;
             timeScale = 1f;
             frameCount = 0;
         }
