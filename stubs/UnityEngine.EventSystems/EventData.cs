@@ -22,7 +22,6 @@ namespace UnityEngine.EventSystems
             useDragThreshold = true;
         }
 
-        public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }

@@ -5,8 +5,8 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     /// <summary>
-    /// Scrolls its content (anchored at the top left of the view) by dragging or by normalized position:
-    /// vertical 1 is the top, horizontal 0 the left.
+    /// Scrolls its content (anchored at the top left of the view) by dragging, along the sides where it is larger
+    /// than the view, or by normalized position: vertical 1 is the top, horizontal 0 the left.
     /// </summary>
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
@@ -22,8 +22,6 @@ namespace UnityEngine.UI
             set { _content = value; }
         }
 
-        public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
         public Vector2 normalizedPosition
@@ -64,8 +62,7 @@ namespace UnityEngine.UI
 
         public virtual void OnDrag(PointerEventData eventData)
         {
-            var position = content.anchoredPosition;
-            SetContentPosition(new Vector2(horizontal ? position.x + eventData.delta.x : position.x, vertical ? position.y + eventData.delta.y : position.y));
+            SetContentPosition(content.anchoredPosition + eventData.delta);
         }
 
         public virtual void OnEndDrag(PointerEventData eventData)
