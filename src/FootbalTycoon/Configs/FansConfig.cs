@@ -1,0 +1,9 @@
+using SyroLio.Data;
+using SyroLio.Data.Serialization;
+
+namespace FootbalTycoon.Configs
+{
+    public sealed class FansConfig : UnityConfig<FansConfig, JSonSerializationPolicy>
+    {
+    }
+}
