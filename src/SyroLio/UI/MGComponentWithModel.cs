@@ -31,7 +31,7 @@ namespace SyroLio.UI
                 if (_model != null)
                     _model.AddObserver(this);
 
-                if (Attribute.IsDefined(GetType(), typeof(ActivationWithModelAttribute)))
+                if (IsActivatedWithModel)
                     gameObject.SetActive(_model != null);
 
                 OnApplyModel(_model);
@@ -39,6 +39,11 @@ namespace SyroLio.UI
                 if (_model != null)
                     OnModelChanged(_model);
             }
+        }
+
+        private bool IsActivatedWithModel
+        {
+            get { return Attribute.IsDefined(GetType(), typeof(ActivationWithModelAttribute)); }
         }
         #endregion
 
@@ -66,6 +71,15 @@ namespace SyroLio.UI
         #endregion
 
         #region MGComponent Class Members
+        /// <summary>
+        /// A class marked with ActivationWithModel is hidden until it gets a model.
+        /// </summary>
+        private void Awake()
+        {
+            if (_model == null && IsActivatedWithModel)
+                gameObject.SetActive(false);
+        }
+
         protected override void OnReleaseResources()
         {
             base.OnReleaseResources();

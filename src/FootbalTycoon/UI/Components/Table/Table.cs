@@ -132,14 +132,12 @@ namespace FootbalTycoon.UI.Components.Table
         }
         #endregion
 
-        #region MGComponent Class Members
+        #region Private Methods
         private void Awake()
         {
             _view.DataSource = this;
         }
-        #endregion
 
-        #region Private Methods
         /// <summary>
         /// A row without cells gets one per item of the cell controller named after it: an
         /// XCompositeCell holds XCellControllers.
