@@ -1,4 +1,5 @@
 using FootbalTycoon.Components.Flurry;
+using FootbalTycoon.Domain;
 using SyroLio.Data;
 using SyroLio.Data.Serialization;
 

@@ -1,7 +1,7 @@
 using FootbalTycoon.Enums;
 using SyroLio.Core;
 
-namespace Legacy
+namespace FootbalTycoon.Domain
 {
 	/// <summary>
 	/// Base for stadium and training facilities, holding a type and a level.

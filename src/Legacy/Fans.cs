@@ -1,23 +1,47 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SyroLio.Core;
+using SyroLio.Data;
+using SyroLio.Data.Serialization;
 
-namespace Legacy
+namespace FootbalTycoon.Domain
 {
 	/// <summary>
 	/// Fan state; the three reaction values are stored separately as floats.
 	/// </summary>
-	public sealed class Fans : Observable
+	public sealed class Fans : UnityConfig<Fans, JSonSerializationPolicy>
 	{
 		public int Amount;
 		/// <summary>
-		/// Null until assigned, because this list has no initializer.
+		/// Null until assigned: the model's own StadiumFacilities, so edits made through either
+		/// are the same.
 		/// </summary>
-		public List<StadiumFacility> StadiumFacilities;
+		public StadiumFacilities StadiumFacilities;
 		public float WinReaction;
 		public float CoachReaction;
 		public float PlayerReaction;
 		public DateTime NextPlayerReactionUpdate;
 		public DateTime NextFansAmountUpdate;
+
+		/// <summary>
+		/// Mean reaction of the bought facilities, from -0.5 (overpriced) to 0.5; 0 with none bought.
+		/// </summary>
+		public float StadiumFacilitiesReaction
+		{
+			get
+			{
+				var purchased = StadiumFacilities.Facilities.Where(f => f.IsPurchased).ToList();
+				return purchased.Count == 0 ? 0f : purchased.Average(f => f.FanReaction);
+			}
+		}
+
+		/// <summary>
+		/// Every fan pays each bought facility's ticket price once per game.
+		/// </summary>
+		public long GetIncomePerGame()
+		{
+			return (long) (StadiumFacilities.Facilities.Where(f => f.IsPurchased).Sum(f => f.TicketPrice) * Amount);
+		}
 	}
 }

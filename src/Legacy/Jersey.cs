@@ -1,7 +1,7 @@
 using FootbalTycoon.Enums;
 using SyroLio.Core;
 
-namespace Legacy
+namespace FootbalTycoon.Domain
 {
 	/// <summary>
 	/// Jersey look; a SponsorIndex equal to kEmptySponsorIndex means no sponsor is shown.

@@ -1,6 +1,6 @@
 using SyroLio.Core;
 
-namespace Legacy
+namespace FootbalTycoon.Domain
 {
 	/// <summary>
 	/// Wraps a colour index so it can be observed.

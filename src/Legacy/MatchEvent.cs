@@ -1,6 +1,6 @@
 using FootbalTycoon.Enums;
 
-namespace Legacy
+namespace FootbalTycoon.Domain
 {
 	/// <summary>
 	/// Timed event in a match; it does not derive from Observable.
@@ -9,8 +9,16 @@ namespace Legacy
 	{
 		public MatchEventType Type;
 		public Team Team;
-		public Player Player;
+		public string PlayerName;
 		public int Minutes;
 		public int Seconds;
+
+		/// <summary>
+		/// Teams are matched by Id, so a loaded copy of a team still owns its events.
+		/// </summary>
+		public bool IsTeamEvent(Team team)
+		{
+			return Team != null && team != null && Team.Id == team.Id;
+		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using FootbalTycoon.Enums;
 using SyroLio.Core;
 
-namespace Legacy
+namespace FootbalTycoon.Domain
 {
 	/// <summary>
 	/// One news item, identified by its type, a sub-index and a date.

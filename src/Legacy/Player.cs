@@ -1,3 +1,4 @@
+using FootbalTycoon.Domain;
 using System;
 using FootbalTycoon.Enums;
 using SyroLio.Core;

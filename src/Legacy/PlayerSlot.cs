@@ -1,7 +1,7 @@
 using FootbalTycoon.Enums;
 using SyroLio.Core;
 
-namespace Legacy
+namespace FootbalTycoon.Domain
 {
 	/// <summary>
 	/// Lineup slot that pairs a role with the player filling it.
@@ -11,5 +11,10 @@ namespace Legacy
 		public PlayerRole Role;
 		public Player Player;
 		public float PreviousPlayerFitness;
+
+		public bool IsEmpty()
+		{
+			return Player == null;
+		}
 	}
 }

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using SyroLio.Core;
 
-namespace Legacy
+namespace FootbalTycoon.Domain
 {
 	/// <summary>
 	/// One round of a championship, holding its list of matches.
@@ -9,5 +10,13 @@ namespace Legacy
 	public sealed class Round : Observable
 	{
 		public List<Match> Matches;
+
+		/// <summary>
+		/// Null when the team has no match in this round; a cup match not yet drawn has no teams.
+		/// </summary>
+		public Match GetMatchByTeam(Team team)
+		{
+			return Matches.FirstOrDefault(m => m.HomeTeam != null && (m.HomeTeam.Id == team.Id || m.AwayTeam.Id == team.Id));
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using FootbalTycoon.Domain;
 using FootbalTycoon.Enums;
 
 namespace Legacy

@@ -1,7 +1,7 @@
 using FootbalTycoon.Enums;
 using SyroLio.Core;
 
-namespace Legacy
+namespace FootbalTycoon.Domain
 {
 	/// <summary>
 	/// Trophy record; IsLeague tells a league trophy apart from a cup trophy.
@@ -12,5 +12,15 @@ namespace Legacy
 		public int Year;
 		public DivisionType Division;
 		public bool IsLeague;
+
+		public static Trophy CreateTrophy(DivisionType division, int place, int year)
+		{
+			return new Trophy { Division = division, Place = place, Year = year, IsLeague = true };
+		}
+
+		public static Trophy CreateTrophy(int place, int year)
+		{
+			return new Trophy { Place = place, Year = year };
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using FootbalTycoon.Domain;
 using System;
 using SyroLio.Data;
 using SyroLio.Data.Serialization;

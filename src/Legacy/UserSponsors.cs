@@ -1,3 +1,4 @@
+using FootbalTycoon.Domain;
 using System;
 using System.Collections.Generic;
 using SyroLio.Core;

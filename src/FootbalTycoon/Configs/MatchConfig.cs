@@ -149,5 +149,10 @@ namespace FootbalTycoon.Configs
                 new MinMaxInfo(80f, 85f)
             }
         );
+
+        /// <summary>
+        /// Fitness share gained by a formation that counters the opponent's.
+        /// </summary>
+        public float FormationCounterModifier = 0.05f;
     }
 }

@@ -21,5 +21,12 @@ namespace FootbalTycoon.Configs
         /// </summary>
         public float TransferOfferDoubleChance = 0.3f;
         public float TransferOfferTwoPlayersChance = 0.5f;
+        public long CoachReplacePrice = 5000;
+        /// <summary>
+        /// Range of the percent by which a transfer offer's price is above the player's price, or a
+        /// scout offer's below it.
+        /// </summary>
+        public int TransferOfferMinPercent = 10;
+        public int TransferOfferMaxPercent = 30;
     }
 }

@@ -14,5 +14,10 @@ namespace FootbalTycoon.Configs
         /// An accident happens every this many league rounds.
         /// </summary>
         public int UnexpectedAccidentGames = 12;
+        /// <summary>
+        /// Range of the percent of the club's money an expense costs.
+        /// </summary>
+        public int MinExpensePercent = 5;
+        public int MaxExpensePercent = 15;
     }
 }

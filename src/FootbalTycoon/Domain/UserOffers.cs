@@ -24,5 +24,10 @@ namespace FootbalTycoon.Domain {
 			}
 			return offers;
 		}
+
+		public void Save()
+		{
+			Save(StorageType.Documents);
+		}
     }
 }

@@ -204,6 +204,11 @@ namespace FootbalTycoon.Domain
             IsSlide5_3SeasonShown = false;
         }
 
+        public void Save()
+        {
+            Save(StorageType.Documents);
+        }
+
         public void QuantityCheckFinished()
         {
             PlayerQuantityCheckTime = CurrentGameTime.AddYears(1);

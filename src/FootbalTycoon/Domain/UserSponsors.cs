@@ -78,5 +78,10 @@ namespace FootbalTycoon.Domain
             var sponsorsIncomePerMatch = ActiveSponsors.Sum(s => s.IncomePerMatch);
             return sponsorsIncomePerMatch;
         }
+
+        public void Save()
+        {
+            Save(StorageType.Documents);
+        }
     }
 }
