@@ -22,6 +22,7 @@ namespace FootbalTycoon.Tests
         private sealed class Window : PopUpWindowControllerWithModel<WindowModel>
         {
             public object[] Args;
+            public int Changes;
 
             protected override void OnPopUpStart(object[] args)
             {
@@ -31,6 +32,7 @@ namespace FootbalTycoon.Tests
 
             protected override void OnPopUpWindowModelChanged(WindowModel model)
             {
+                Changes++;
             }
         }
 
@@ -113,6 +115,9 @@ namespace FootbalTycoon.Tests
             Assert.Same(model, window.PopUpWindowModel);
             Assert.Equal(new object[] {7, "x"}, window.Args);
             Assert.Contains(container, PopUpController.Instance.ActiveWindows);
+            var changes = window.Changes;
+            model.SetChanged();
+            Assert.Equal(changes + 1, window.Changes);
 
             EngineLoop.Run(0.5f);
             window.Close();
@@ -120,6 +125,21 @@ namespace FootbalTycoon.Tests
 
             Assert.DoesNotContain(container, PopUpController.Instance.ActiveWindows);
             Assert.Same(window, closed);
+        }
+
+        [Fact]
+        public void CloseAllWindowsEmptiesActiveWindowsAtOnceAndReportsEachClose()
+        {
+            var closed = 0;
+            PopUpController.Instance.PopUpClosed += w => closed++;
+            PopUpController.Instance.CreatePopUp<Window>();
+            PopUpController.Instance.CreateOverlayWindow<Window>();
+
+            PopUpController.Instance.CloseAllWindows();
+            Assert.False(PopUpController.Instance.AnyActiveWindows());
+
+            EngineLoop.Run(0.5f);
+            Assert.Equal(2, closed);
         }
 
         [Fact]
