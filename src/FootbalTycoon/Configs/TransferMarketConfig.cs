@@ -17,5 +17,9 @@ namespace FootbalTycoon.Configs
         public float OutbidChance = 0.3f;
         public int MinOutbidTimes = 1;
         public int MaxOutbidTimes = 3;
+        /// <summary>
+        /// An outbid raises the offer's price by this share: 0.1 is 10 percent.
+        /// </summary>
+        public float OutbidPriceIncrease = 0.1f;
     }
 }
