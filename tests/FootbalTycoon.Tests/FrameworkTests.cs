@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using FootbalTycoon.Domain;
+using FootbalTycoon.Enums;
 using FootbalTycoon.UI.Tutorial;
 using SyroLio.Core;
 using SyroLio.Data;
@@ -150,26 +152,39 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void ConfigSavedToDocumentsLoadsBackEqual()
+        public void ModelPartSavedToDocumentsLoadsBackEqual()
+        {
+            var news = new UserNews();
+            news.AddEvent(new NewsEvent { Type = NewsEventType.GameWon, SubIndex = 1, Date = new DateTime(2020, 5, 1) });
+            news.AddEvent(new NewsEvent { Type = NewsEventType.GameLost, SubIndex = 2, Date = new DateTime(2020, 5, 8) });
+
+            Assert.True(File.Exists(Path.Combine(_saveDir, UserNews.GetName())));
+            var loaded = UserNews.Load(StorageType.Documents, UserNews.GetName());
+            Assert.Equal(NewsEventType.GameLost, loaded.UnreadNews.Peek().Type);
+            Assert.Equal(new DateTime(2020, 5, 8), loaded.NewsEvents.Peek().Date);
+            Assert.Equal(JSonSerializer.Serialize(news, false), JSonSerializer.Serialize(loaded, false));
+        }
+
+        [Fact]
+        public void MissingFileGivesNewModelPart()
+        {
+            Assert.False(UserNews.IsExists(StorageType.Documents, UserNews.GetName()));
+            Assert.Empty(UserNews.Load(StorageType.Documents, UserNews.GetName()).NewsEvents);
+        }
+
+        [Fact]
+        public void TypeFieldsAndConstructorArgumentsRoundTrip()
         {
             var data = new TutorialData();
             data.TutorialSteps.Add(new TutorialStep(typeof(Container), typeof(LastState), 3));
             data.TutorialSteps[0].DecrementRemainingSteps();
             data.Save(StorageType.Documents);
 
-            Assert.True(File.Exists(Path.Combine(_saveDir, TutorialData.GetName())));
             var step = Assert.Single(TutorialData.Load(StorageType.Documents, TutorialData.GetName()).TutorialSteps);
             Assert.Equal(typeof(Container), step.SceneType);
             Assert.Equal(typeof(LastState), step.TutorialStateType);
             Assert.Equal(2, step.RemainingSteps);
             Assert.Equal(1, step.CurrentStep);
-        }
-
-        [Fact]
-        public void MissingConfigFileGivesNewConfig()
-        {
-            Assert.False(TutorialData.IsExists(StorageType.Documents, TutorialData.GetName()));
-            Assert.Empty(TutorialData.Load(StorageType.Documents, TutorialData.GetName()).TutorialSteps);
         }
     }
 }
