@@ -16,9 +16,12 @@ public static class MonoLog
         Debug.LogWarning(Format(channel, message));
     }
 
+    /// <summary>
+    /// The exception is written after the message unless it is the message itself.
+    /// </summary>
     public static void Log(MonoLogChannel channel, object message, Exception e)
     {
-        Debug.Log(Format(channel, message + Environment.NewLine + e.StackTrace));
+        Debug.LogError(Format(channel, message == e ? e.ToString() : message + Environment.NewLine + e));
     }
 
     private static string Format(MonoLogChannel channel, string message)
