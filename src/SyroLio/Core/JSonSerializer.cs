@@ -17,6 +17,8 @@ namespace SyroLio.Core
         {
             ContractResolver = new PublicFieldsResolver(),
             ObjectCreationHandling = ObjectCreationHandling.Replace,
+            PreserveReferencesHandling = PreserveReferencesHandling.Objects,
+            TypeNameHandling = TypeNameHandling.Auto,
             Converters = { new StackConverter() }
         };
 
