@@ -9,7 +9,8 @@ namespace SyroLio.Core
 {
     /// <summary>
     /// JSON of public instance fields only; [NonSerialized] fields and all properties are left out.
-    /// Stacks load back with the same element on top.
+    /// Stacks load back with the same element on top. An object met twice (a player's team) is
+    /// written once and referenced; a field whose type is abstract keeps the concrete type.
     /// </summary>
     public static class JSonSerializer
     {
