@@ -235,7 +235,7 @@ namespace UnityEngine
 
         private static List<Transform> Roots()
         {
-            return Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToList();
+            return Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.parent == null).ToList();
         }
 
         /// <summary>The object's name; the second and later siblings of one name get #2, #3...</summary>

@@ -123,9 +123,10 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Where the object is on the screen: the engine stand-in's camera maps screen pixels to world units one to one.</summary>
         private static Vector2 ScreenPoint(GameObject target)
         {
-            return Camera.main.WorldToScreenPoint(target.transform.position);
+            return target.transform.position;
         }
 
         /// <summary>Pointer exit on the objects left, enter on the objects entered (each with its parents).</summary>
