@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using FootbalTycoon.Components.UnityInApp;
+using SyroLio.Ad.AdMob;
 using SyroLio.Core;
 using SyroLio.InApp;
 using UnityEngine;
@@ -31,6 +32,23 @@ namespace FootbalTycoon.Tests
 
             Assert.False(paid);
             Assert.Equal("PurchaseFailureReason.PurchasingUnavailable", reason);
+        }
+
+        [Fact]
+        public void ShownInterstitialReportsClosedAndIsGone()
+        {
+            var ads = MonoSingleton<AdMobController>.Instance;
+            bool closed = false;
+            ads.InterstitialAdClosed += () => closed = true;
+            EngineLoop.Step(EngineLoop.FrameTime);
+
+            ads.LoadInterstitial(AppConfig.Ads.AdMobAndroidInterstitialAdUnitId);
+            Assert.True(ads.IsInterstitialAdLoaded());
+            ads.ShowInterstitial();
+            EngineLoop.Run(0.2f);
+
+            Assert.True(closed);
+            Assert.False(ads.IsInterstitialAdLoaded());
         }
     }
 }
