@@ -14,10 +14,9 @@ namespace FootbalTycoon.Domain
 	{
 		public int Amount;
 		/// <summary>
-		/// Null until assigned: the model's own StadiumFacilities, so edits made through either
-		/// are the same.
+		/// The app model's own facilities, so edits made through either are the same.
 		/// </summary>
-		public StadiumFacilities StadiumFacilities;
+		public StadiumFacilities StadiumFacilities => UpdatedAppModel.Instance.StadiumFacilities;
 		public float WinReaction;
 		public float CoachReaction;
 		public float PlayerReaction;
