@@ -44,8 +44,12 @@ namespace FootbalTycoon.UI.Game.Components
 
                 if (offer.WinningBid != null)
                 {
-                    new TeamController(offer.WinningBid).AddNewPlayer(
-                        Player.CreatePlayer(offer.Player, offer.WinningBid, currentDate));
+                    // A loaded market holds its own copy of the bidding team; the player joins the
+                    // app's team of the same Id.
+                    var team = UpdatedAppModel.Instance.Team.Id == offer.WinningBid.Id
+                        ? UpdatedAppModel.Instance.Team
+                        : offer.WinningBid;
+                    new TeamController(team).AddNewPlayer(Player.CreatePlayer(offer.Player, team, currentDate));
                     NewsService.LogNews(NewsEventType.BidWin, false);
                     _model.RemoveOutbid(offer);
                 }
