@@ -49,7 +49,7 @@ namespace FootbalTycoon.UI.Game.Components
 
         /// <summary>
         /// A win raises and a loss lowers the team-performance reaction; the player reaction follows
-        /// the line-up's morale, from -MaxReaction at the lowest to MaxReaction at the highest.
+        /// the line-up's morale, from 0 at the lowest to MaxReaction at the highest.
         /// </summary>
         public void ApplyMatchResult(MatchResult matchResult, Team team)
         {
@@ -70,7 +70,7 @@ namespace FootbalTycoon.UI.Game.Components
             {
                 var morale = (players.Average(p => p.MoraleModifier) - AppConfig.Players.MinimalMorale) /
                              (AppConfig.Players.MaximalMorale - AppConfig.Players.MinimalMorale);
-                Model.PlayerReaction = (morale * 2f - 1f) * AppConfig.Fans.MaxReaction;
+                Model.PlayerReaction = morale * AppConfig.Fans.MaxReaction;
             }
 
             Model.SetChanged();
