@@ -7,6 +7,10 @@ namespace FootbalTycoon.Configs
     public sealed class FansConfig : UnityConfig<FansConfig, JSonSerializationPolicy>
     {
         /// <summary>
+        /// The fans of a new club.
+        /// </summary>
+        public int StartingAmount = 1000;
+        /// <summary>
         /// Each update the fans change by Amount × FansGrowthRate × the sum of their reactions.
         /// </summary>
         public TimeSpan FansAmountUpdateFrequency = new TimeSpan(1, 0, 0, 0);

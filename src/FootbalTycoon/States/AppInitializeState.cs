@@ -1,5 +1,4 @@
 using System;
-using FootbalTycoon.Components.Flurry;
 using FootbalTycoon.Domain;
 using FootbalTycoon.Services;
 using SyroLio.Core;
@@ -62,6 +61,7 @@ namespace FootbalTycoon.States
             var names = PlayerService.GetRandomName();
 
             model.Team = new Team { Name = names[1], Coach = Coach.CreateCoach() };
+            model.Fans.Amount = AppConfig.Fans.StartingAmount;
             model.Championships.Championship = League.CreateLeague(currentDate, null, model.Team);
             model.User = UserProfile.CreateUserProfile(names[0], names[1], currentDate, model.Championships.Championship);
             model.Sponsors = UserSponsors.CreateSponsors(currentDate, model.Fans);
