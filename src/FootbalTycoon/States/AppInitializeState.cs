@@ -40,6 +40,11 @@ namespace FootbalTycoon.States
             model.Investments = Load(model.Investments);
             model.TransferMarket = Load(model.TransferMarket);
 
+            // The sponsors judge the fans the app holds, not the copy saved with them.
+            model.Sponsors.Fans = model.Fans;
+            model.Sponsors.ActiveSponsors.ForEach(sponsor => sponsor.Fans = model.Fans);
+            model.Sponsors.SponsorsTable.ForEach(sponsor => sponsor.Fans = model.Fans);
+
             if (UserProfile.IsExists(StorageType.Documents, UserProfile.GetName()))
                 model.User = Load(model.User);
             else
