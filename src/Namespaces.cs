@@ -12,6 +12,8 @@ namespace SyroLio.NotificationCenter { }
 
 namespace SyroLio.Localization { }
 
+namespace SyroLio.Localisation { }
+
 namespace SyroLio.MacawLocalization { }
 
 namespace SyroLio.Enums { }
@@ -97,3 +99,5 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TrophyWindow { }
 namespace FootbalTycoon.UI.Game.Components.Windows.TutorialWindow.Types { }
 
 namespace FootbalTycoon.UI.Game.Components.Windows.UserPommesWindow { }
+
+namespace FootbalTycoon.Localisation { }
