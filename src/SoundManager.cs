@@ -123,7 +123,8 @@ public sealed class SoundManager : MonoSingleton<SoundManager>
             { SoundEffect.SlideCharacter, new[] { "Effects/character" } },
             { SoundEffect.AirPlane, new[] { "Effects/Plane" } },
             { SoundEffect.HorseLoop, new[] { "Effects/Horse_loop" } },
-            { SoundEffect.ReporterBlaBla, new[] { "Effects/Reporter_Interview_Press_Conference_After_Game_Slide" } }
+            { SoundEffect.ReporterBlaBla, new[] { "Effects/Reporter_Interview_Press_Conference_After_Game_Slide" } },
+            { SoundEffect.LevelUpBar, new[] { "Effects/level_up_bar" } }
         };
 
         _musicThemeToUrl = new Dictionary<MusicTheme, string[]>

@@ -15,7 +15,7 @@ namespace FootbalTycoon.Domain
 		/// <summary>
 		/// Line-up of a team made for the league: a 4-4-2.
 		/// </summary>
-		private static readonly PlayerRole[] kRivalRoles =
+		internal static readonly PlayerRole[] kRivalRoles =
 		{
 			PlayerRole.GoalKeeper, PlayerRole.DefenderRight, PlayerRole.DefenderLeft, PlayerRole.DefenderCenter,
 			PlayerRole.DefenderCenter, PlayerRole.MiddlefieldRight, PlayerRole.MiddlefieldLeft,
@@ -120,21 +120,13 @@ namespace FootbalTycoon.Domain
 
 		private static Team CreateRivalTeam(DivisionType division)
 		{
-			var colorsCount = AppConfig.Colors.JerseyColors.Count();
 			var formations = EnumUtils.GetValues<FormationType>();
-			var patterns = EnumUtils.GetValues<JerseyPattern>();
 			var team = new Team
 			{
 				Name = PlayerService.GetRandomName()[1],
 				Coach = Coach.CreateCoach(),
 				Formation = formations[MathUtil.random(0, formations.Count - 1)],
-				Jersey = new Jersey
-				{
-					BackColor = new JerseyColor { ColorIndex = MathUtil.random(0, colorsCount - 1) },
-					PatternColor = new JerseyColor { ColorIndex = MathUtil.random(0, colorsCount - 1) },
-					Pattern = patterns[MathUtil.random(0, patterns.Count - 1)],
-					SponsorIndex = Jersey.kEmptySponsorIndex
-				}
+				Jersey = CreateRandomJersey()
 			};
 			foreach (var role in kRivalRoles)
 			{
@@ -142,6 +134,19 @@ namespace FootbalTycoon.Domain
 			}
 			team.ContinueDivision(division);
 			return team;
+		}
+
+		internal static Jersey CreateRandomJersey()
+		{
+			var colorsCount = AppConfig.Colors.JerseyColors.Count();
+			var patterns = EnumUtils.GetValues<JerseyPattern>();
+			return new Jersey
+			{
+				BackColor = new JerseyColor { ColorIndex = MathUtil.random(0, colorsCount - 1) },
+				PatternColor = new JerseyColor { ColorIndex = MathUtil.random(0, colorsCount - 1) },
+				Pattern = patterns[MathUtil.random(0, patterns.Count - 1)],
+				SponsorIndex = Jersey.kEmptySponsorIndex
+			};
 		}
 
 		/// <summary>

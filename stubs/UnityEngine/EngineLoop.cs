@@ -117,7 +117,12 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the engine's state: time, input, loaded resources.</summary>
         public static void Reset()
         {
-            foreach (var go in _objects.Where(go => go._transform._parent == null).ToArray()) DestroyNow(go);
+            // Objects made while others are destroyed (a singleton asked for again) go too.
+            GameObject[] roots;
+            while ((roots = _objects.Where(go => go._transform._parent == null).ToArray()).Length > 0)
+            {
+                foreach (var go in roots) DestroyNow(go);
+            }
             _objects.Clear();
             _behaviours.Clear();
             _coroutines.Clear();
@@ -190,6 +195,7 @@ namespace UnityEngine
             {
                 case GameObject go:
                     var all = go.Walk(true).ToList();
+                    all.ForEach(each => each._destroying = true);
                     if (go.activeInHierarchy) Lifecycle.ActivationChanged(go, false);
                     foreach (var each in all)
                     {

@@ -12,6 +12,8 @@ namespace UnityEngine
     {
         internal bool _destroyed;
         internal bool _destroyPending;
+        /// <summary>Its hierarchy is being destroyed now: finds no longer return it.</summary>
+        internal bool _destroying;
         private string _name;
 
         public virtual string name
@@ -73,7 +75,7 @@ namespace UnityEngine
             var found = new List<Object>();
             foreach (var go in EngineLoop.SceneObjects)
             {
-                if (!go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy || go._destroying) continue;
                 if (type.IsAssignableFrom(typeof(GameObject))) found.Add(go);
                 foreach (var c in go._components)
                 {

@@ -11,13 +11,21 @@ namespace UnityEngine
     /// Plays the part of the scene and prefab files, which this build does not have: when a component is added, each
     /// serialized field (marked [SerializeField], or public and not [NonSerialized]) that is null and holds a
     /// GameObject, a component or a sprite gets one: a child object named after the field (a GameObject so made
-    /// stands for a prefab and gains the components asked of it), a blank sprite. Empty arrays and lists of those
+    /// stands for a prefab and gains the components asked of it; a Canvas comes with its scaler and raycaster, as the
+    /// editor makes one), a blank sprite. Empty arrays and lists of those
     /// get <see cref="ElementCount"/> elements. Objects made this way are filled the same way, <see cref="MaxDepth"/> levels deep.
     /// </summary>
     internal static class SceneFiller
     {
         public const int ElementCount = 9;
         public const int MaxDepth = 4;
+
+        /// <summary>Lists whose prefab holds a set number of elements, by "Type.field".</summary>
+        private static readonly Dictionary<string, int> _prefabCounts = new Dictionary<string, int>
+        {
+            { "HorseRacingGamePopUpController.horses", 4 },
+            { "HorseRacingResultPopUpController.horsesItems", 4 },
+        };
 
         private static int _depth;
 
@@ -47,7 +55,8 @@ namespace UnityEngine
                     {
                         if (current is IList l && l.Count > 0) continue;
                         var list = (IList)Activator.CreateInstance(type);
-                        for (var i = 0; i < ElementCount; i++) list.Add(Make(type.GetGenericArguments()[0], field.Name + i, component.transform));
+                        if (!_prefabCounts.TryGetValue(component.GetType().Name + "." + field.Name, out var count)) count = ElementCount;
+                        for (var i = 0; i < count; i++) list.Add(Make(type.GetGenericArguments()[0], field.Name + i, component.transform));
                         field.SetValue(component, list);
                     }
                 }
@@ -91,7 +100,13 @@ namespace UnityEngine
                 go._addsMissingComponents = true;
                 return go;
             }
-            return go.AddComponent(type);
+            var component = go.AddComponent(type);
+            if (type == typeof(Canvas))
+            {
+                go.AddComponent<UI.CanvasScaler>();
+                go.AddComponent<UI.GraphicRaycaster>();
+            }
+            return component;
         }
     }
 

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using FootbalTycoon.Domain;
+using FootbalTycoon.UI.Game;
+using FootbalTycoon.UI.Game.Components;
+using FootbalTycoon.UI.Game.Components.MainScreen;
 using FootbalTycoon.UI.Loading;
 using SyroLio.Core;
 using SyroLio.UI;
@@ -42,6 +45,26 @@ namespace FootbalTycoon.Tests
             Assert.Equal(first.User.Money, second.User.Money);
             Assert.Equal(first.Team.Name, second.Team.Name);
             Assert.Equal(2, second.MatchResultInterstitialCounter);
+        }
+
+        [Fact]
+        public void TheGameSceneShowsTheNewClubAndItsClockMovesTheModel()
+        {
+            new UpdatedAppModel { TutorialFinished = true }.Save();
+            var model = Start();
+            var scene = Assert.IsType<GameSceneController>(UIManager.CurrentSceneController);
+            Assert.Same(model, MonoSingleton<MainSingletonController>.Instance.Model);
+            Assert.Same(model.User, scene.GetComponentInChildren<MainScreenController>().Model);
+            Assert.Equal(2 * Team.kTeamSize, model.Team.Players.Count);
+            Assert.NotNull(model.Team.Jersey);
+
+            var time = model.User.CurrentGameTime;
+            EngineLoop.Run(3f);
+
+            // One tick a real second; the first may fall either side of the run's end.
+            var ticks = (model.User.CurrentGameTime - time).TotalMinutes / AppConfig.General.GameMinutesPerRealSeconds;
+            Assert.InRange(ticks, 2, 3);
+            Assert.Equal(Math.Floor(ticks), ticks);
         }
 
         private static UpdatedAppModel Start()

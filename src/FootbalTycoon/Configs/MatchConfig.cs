@@ -34,6 +34,10 @@ namespace FootbalTycoon.Configs
         public int MaxGoalMinutes = 95;
         public float GameResultDuration = 36f;
         public int InterstitialFrequency = 3;
+        /// <summary>
+        /// Pitches a match can be played on; the mini-games draw the one picked for the match.
+        /// </summary>
+        public int FieldTypesCount = 3;
         
         /// <summary>
         /// Lower tier number means a stronger card; tier 1 has both the highest first value and the

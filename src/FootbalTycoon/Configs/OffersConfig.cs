@@ -43,6 +43,10 @@ namespace FootbalTycoon.Configs
         // upgrade stadium
         public int CleaningStadiumFansAmount = 5;
         public int CleaningStadiumPrice = 12;
+        /// <summary>
+        /// Percent scale, like the press conference's winning chance below.
+        /// </summary>
+        public float CleaningStadiumWinningChancePercent = 5;
 
         /// <summary>
         /// These are whole-number percents, while the Income fields above are fractions such as

@@ -23,10 +23,12 @@ namespace FootbalTycoon.Configs
         public EmptyTeamPopUpWindowStrings EmptyTeamPopUpWindow = new EmptyTeamPopUpWindowStrings();
         public FansImpressionsWindowStrings FansImpressionsWindow = new FansImpressionsWindowStrings();
         public FansScreenStrings FansScreen = new FansScreenStrings();
+        public FormationResetWarningPopUpWindowStrings FormationResetWarningPopUpWindow = new FormationResetWarningPopUpWindowStrings();
         public FundraiserScreenStrings FundraiserScreen = new FundraiserScreenStrings();
         public GameDisqualificationPopUpWindowStrings GameDisqualificationPopUpWindow = new GameDisqualificationPopUpWindowStrings();
         public GamePreparationScreenStrings GamePreparationScreen = new GamePreparationScreenStrings();
         public GameResultScreenStrings GameResultScreen = new GameResultScreenStrings();
+        public GKSellPopUpStrings GKSellPopUp = new GKSellPopUpStrings();
         public InsufficientPlayerWarningPopUpWindowStrings InsufficientPlayerWarningPopUpWindow = new InsufficientPlayerWarningPopUpWindowStrings();
         public JerseySelectionStrings JerseySelection = new JerseySelectionStrings();
         public LeagueChangePopUpsStrings LeagueChangePopUps = new LeagueChangePopUpsStrings();
@@ -43,6 +45,7 @@ namespace FootbalTycoon.Configs
         public PlayerRetiredPopUpStrings PlayerRetiredPopUp = new PlayerRetiredPopUpStrings();
         public PlayerSellPopUpStrings PlayerSellPopUp = new PlayerSellPopUpStrings();
         public PracticeScreenStrings PracticeScreen = new PracticeScreenStrings();
+        public ProfitLossPopUpWindowStrings ProfitLossPopUpWindow = new ProfitLossPopUpWindowStrings();
         public PurchaseFacilityScreenStrings PurchaseFacilityScreen = new PurchaseFacilityScreenStrings();
         public SettingsScreenStrings SettingsScreen = new SettingsScreenStrings();
         public ShopStrings Shop = new ShopStrings();
@@ -57,6 +60,7 @@ namespace FootbalTycoon.Configs
         public TransferRequestWindowStrings TransferRequestWindow = new TransferRequestWindowStrings();
         public TrophyScreenStrings TrophyScreen = new TrophyScreenStrings();
         public TutorialStrings Tutorial = new TutorialStrings();
+        public UnexpectedExpensesWindowStrings UnexpectedExpensesWindow = new UnexpectedExpensesWindowStrings();
         public YouthPlayerPopUpStrings YouthPlayerPopUp = new YouthPlayerPopUpStrings();
 
         #endregion

@@ -12,6 +12,12 @@ namespace FootbalTycoon.Configs
 		public string CounterOfferCaption = "Counter Offer";
 		public string ScoutingOpportunityCaption = "Scouting Opportunity";
 		public string TransferRequestCaption = "Transfer Request";
+		public string TransferWindowCaption = "Transfer Window";
+		/// <summary>
+		/// {0} is the number of offers waiting.
+		/// </summary>
+		public string TransferWindowText = "The transfer window is open!\nYou have {0} new offers waiting.";
+		public string TransferWindowButton = "See Offers";
 
 		/// <summary>
 		/// {0} is the player, {1} is the price and {2} is the discount as a bare number, because %

@@ -1,6 +1,8 @@
 using System;
 using FootbalTycoon.Domain;
+using FootbalTycoon.Enums;
 using FootbalTycoon.Services;
+using FootbalTycoon.UI.Tutorial;
 using SyroLio.Core;
 using SyroLio.Data;
 using SyroLio.Data.Serialization;
@@ -52,6 +54,7 @@ namespace FootbalTycoon.States
 
             app.ApplyModel(model);
             UIManager.AddHandler(app);
+            UIManager.AddHandler(MonoSingleton<TutorialManager>.Instance);
 
             FinishCommand();
             app.StateMachine.ApplyState<AppReadyState>();
@@ -65,7 +68,10 @@ namespace FootbalTycoon.States
         {
             var names = PlayerService.GetRandomName();
 
-            model.Team = new Team { Name = names[1], Coach = Coach.CreateCoach() };
+            model.Team = new Team { Name = names[1], Coach = Coach.CreateCoach(), Jersey = League.CreateRandomJersey() };
+            foreach (var position in new[] { TeamPosition.Main, TeamPosition.Reserve })
+                foreach (var role in League.kRivalRoles)
+                    model.Team.Players.Add(Player.CreatePlayer(role, PlayerRole.None, 1, model.Team, currentDate, position));
             model.Fans.Amount = AppConfig.Fans.StartingAmount;
             model.Championships.Championship = League.CreateLeague(currentDate, null, model.Team);
             model.User = UserProfile.CreateUserProfile(names[0], names[1], currentDate, model.Championships.Championship);

@@ -1,4 +1,5 @@
 using FootbalTycoon.States;
+using FootbalTycoon.UI.Game;
 using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
@@ -46,6 +47,7 @@ namespace FootbalTycoon.UI.Loading
         private void OnAppReady()
         {
             _progress.value = _progress.maxValue;
+            UIManager.Load(typeof(GameSceneController));
         }
 
         #endregion

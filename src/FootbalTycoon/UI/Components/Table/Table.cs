@@ -132,6 +132,19 @@ namespace FootbalTycoon.UI.Components.Table
         }
         #endregion
 
+        #region MGComponent Class Members
+        /// <summary>
+        /// A model set before the window subscribed fills the rows at once, so the rows already
+        /// visible are announced again on the first frame.
+        /// </summary>
+        protected override void OnStart()
+        {
+            base.OnStart();
+            if (CellsBecameVisible != null)
+                CellsBecameVisible(GetVisibleViewsList());
+        }
+        #endregion
+
         #region Private Methods
         private void Awake()
         {

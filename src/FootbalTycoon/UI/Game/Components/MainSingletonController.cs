@@ -916,7 +916,7 @@ namespace FootbalTycoon.UI.Game.Components
                 {
                     // Range with int bounds excludes the maximum, so this picks 0 or 1 with equal
                     // odds.
-                    var type = UnityEngine.Random.Range(0, 2) == 0 ? TypeTravel.Screen1 : TypeTravel.Screen2;
+                    var type = UnityEngine.Random.Range(0, 2) == 0 ? TypeTravel.Air : TypeTravel.Bus;
                     PopUpController.Instance.CreatePopUp<TravelScreenPopUpWindow>(type, UpdatedAppModel.Instance.User.travelOfferRound);
                     // The round passed to the pop-up is the value before the increment.
                     UpdatedAppModel.Instance.User.travelOfferRound += 1;

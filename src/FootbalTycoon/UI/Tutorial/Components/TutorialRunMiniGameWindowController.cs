@@ -115,7 +115,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 CachedRectTransform.rect.height / 2.0f - _ball.transform.localPosition.y));
             _player.transform.localPosition = _ballSpawnPos;
             _player.PlayAnimation(Enums.PlayerAnimations.Idle, Enums.PlayerAnimationDirection.Top,
-                useBaseDirection: false);
+                isWaitFinnish: false);
 
             _layerObjects.Add(player.transform);
             {
@@ -165,7 +165,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                     Vector2 playerPosition = new Vector2(-CachedRectTransform.rect.width / 2f, _ballSpawnPos.y);
                     _player.transform.localPosition = playerPosition;
                     _player.PlayAnimation(Enums.PlayerAnimations.Idle, Enums.PlayerAnimationDirection.Top,
-                        useBaseDirection: false);
+                        isWaitFinnish: false);
 
                     ballPosition = new Vector2(playerPosition.x + _ballDistance, playerPosition.y);
                     _ball.RectTransform.anchoredPosition = ballPosition;
@@ -195,7 +195,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                             {
                                 _player.StopMovement();
                                 _player.PlayAnimation(Enums.PlayerAnimations.Idle, _player.CurrentDirection,
-                                    useBaseDirection: false);
+                                    isWaitFinnish: false);
                                 _ball.StopMovement();
                                 _ball.StopAnimation();
                                 OnRoundEnd();
@@ -320,6 +320,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
             _explosion.GetComponent<RectTransform>().anchoredPosition = localPoint.ToVector2();
             _explosion.Play("Kick");
             float delay = 0.5f;
+            _highlightSequence = DOTween.Sequence();
             _highlightSequence.AppendCallback(() => { _netHighlight.SetActive(true); }).AppendInterval(delay)
                 .AppendCallback(() => { _netHighlight.SetActive(false); }).AppendInterval(delay).SetLoops(-1).Play();
             KickBall(_ball.RectTransform.anchoredPosition, localPoint);
@@ -374,7 +375,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                     {
                         _player.StopMovement();
                         _player.PlayAnimation(Enums.PlayerAnimations.Idle, _player.CurrentDirection,
-                            useBaseDirection: false);
+                            isWaitFinnish: false);
                         _ball.StopMovement();
                         _ball.StopAnimation();
                     })
@@ -424,7 +425,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
             _isEnd = true;
             tween.Kill();
             _player.StopMovement();
-            _player.PlayAnimation(Enums.PlayerAnimations.Kick, endPos, useBaseDirection: false);
+            _player.PlayAnimation(Enums.PlayerAnimations.Kick, endPos, isWaitFinnish: false);
             SoundManager.Instance.PlayEffect(SoundEffect.BallKick, false);
 
             var steps = 20;

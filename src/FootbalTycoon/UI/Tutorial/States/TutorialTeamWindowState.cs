@@ -25,6 +25,9 @@ namespace FootbalTycoon.UI.Tutorial.States
             
             // Runs after base.OnStart, so the freeze set by the base class is undone here.
             MonoSingleton<AppController>.Instance.Model.User.TimeFrozen = false;
+
+            MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.VisualizeStep(new TutorialVisualComponentParams(AppConfig.Texts.Tutorial.StepTeamChemistry, TextAnchor.MiddleCenter, true, null, new TutorialButtonParams(AppConfig.Texts.Tutorial.GotItText, TutorialNextStepButtonPosition.Bottom, false)));
+            MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked += OnTutorialVisualComponentClosed;
         }
 
         #endregion
@@ -36,6 +39,7 @@ namespace FootbalTycoon.UI.Tutorial.States
 
         private void OnTutorialVisualComponentClosed()
         {
+            MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked -= OnTutorialVisualComponentClosed;
             DecrementTutorialRemaingSteps();
             FinishCommand();
         }
@@ -43,6 +47,7 @@ namespace FootbalTycoon.UI.Tutorial.States
        protected override void OnReleaseResourcesWithModel()
         {
             base.OnReleaseResourcesWithModel();
+            MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked -= OnTutorialVisualComponentClosed;
         }
         #endregion
     }

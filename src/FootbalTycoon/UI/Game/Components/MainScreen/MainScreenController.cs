@@ -483,6 +483,7 @@ namespace FootbalTycoon.UI.Game.Components.MainScreen
 			Player player = UpdatedAppModel.Instance.Team.TeamPlayers.Aggregate((curMax, x) => (curMax == null || x.CurrentFitness > curMax.CurrentFitness ? x : curMax));
 			
 			MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<TeamWindowController>(TeamWindowModel.CreateTeamWindowModel(Model,UpdatedAppModel.Instance.Team,true,player));
+			Model.TimeFrozen = false;
 		}
 		
 		

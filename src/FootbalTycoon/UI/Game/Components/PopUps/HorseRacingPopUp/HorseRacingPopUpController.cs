@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using FootbalTycoon.Domain;
+using FootbalTycoon.Services;
 using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game;
 using FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.HorseSelection;
@@ -68,6 +69,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp {
 
         private void OnSelectedHorse(HorseSelectionCellController horse)
         {
+            UserService.ConsumeMoney(horse.Model.betCost);
             // Assigning a model shows the race screen and starts it.
             _horseRacingGame.Model = new HorseRacingGamePopUpModel(_horses, horse.Model);
         }

@@ -574,20 +574,20 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                     IsGoal = true;
                     MainClickerBtn.PointerDown.RemoveAllListeners();
                     EndTween = DOVirtual.DelayedCall(8f, FinishMiniGame).Play();
-                    foreach (PlayerMiniGameComponent player in _playerPlayers)
+                    foreach (PlayerMiniGameComponent teammate in _playerPlayers)
                     {
-                        player.StopMovement();
-                        player.PlayAnimation(PlayerAnimations.Idle, player.CurrentDirection);
+                        teammate.StopMovement();
+                        teammate.PlayAnimation(PlayerAnimations.Idle, teammate.CurrentDirection);
                         // End positions are recorded for the replay. These Add calls throw if the
                         // same key is added twice, so this branch must run only once per window.
-                        _replayEndPositions.Add(player, player.RectTransform.anchoredPosition);
+                        _replayEndPositions.Add(teammate, teammate.RectTransform.anchoredPosition);
                     }
 
-                    foreach (PlayerMiniGameComponent player in _oponentPlayers)
+                    foreach (PlayerMiniGameComponent oponent in _oponentPlayers)
                     {
-                        player.StopMovement();
-                        player.PlayAnimation(PlayerAnimations.Idle, player.CurrentDirection);
-                        _replayEndPositions.Add(player, player.RectTransform.anchoredPosition);
+                        oponent.StopMovement();
+                        oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection);
+                        _replayEndPositions.Add(oponent, oponent.RectTransform.anchoredPosition);
                     }
 
                     selectedOponent.PlayAnimation(PlayerAnimations.Tackle, _ball.RectTransform.anchoredPosition);

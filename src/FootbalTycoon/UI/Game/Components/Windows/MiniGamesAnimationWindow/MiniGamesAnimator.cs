@@ -16,7 +16,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow
 	{
 		public event Action<MiniGamesAnimator> OnFinished_Event;
 		
-		public float Fps;
+		public float Fps = 12;
 		public float GoalWordShowDelay;
 		
 		[SerializeField] protected Image Image;

@@ -34,6 +34,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow
 
             _closeButton.PointerClick.AddListener(OnCloseButtonClicked);
             _table.CellsBecameVisible += OnTableCellsBecameVisible;
+            _table.ReloadTable();
         }
 
         protected override void OnPopUpStart(object[] args)

@@ -51,7 +51,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                 // Centers the wall on half the ball's X. For example, 4 opponents at ball X 100
                 // gives X values 20, 35, 50 and 65.
                 Vector2 pos = new Vector2(ballPos.x/2 + playerPosX * i - playerPosX*oponents/2,
-                    (ballPos.y+ asf ) /2); 
+                    (ballPos.y+ _goalLineY ) /2); 
                 playerObj.transform.localPosition = pos;
             
                 _oponentPlayers.Add(player);

@@ -1,0 +1,213 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using FootbalTycoon.Domain;
+using FootbalTycoon.Enums;
+using FootbalTycoon.Services;
+using FootbalTycoon.UI.Components;
+using FootbalTycoon.UI.Components.Table;
+using FootbalTycoon.UI.Game.Components.MainScreen;
+using FootbalTycoon.UI.Game.Components.PopUps.GameResetVerificationPopUp;
+using FootbalTycoon.UI.Game.Components.UniversalTopPanel;
+using FootbalTycoon.UI.Game.Components.Windows.CupWindow;
+using FootbalTycoon.UI.Game.Components.Windows.FansWindow;
+using FootbalTycoon.UI.Game.Components.Windows.LeagueWindow;
+using FootbalTycoon.UI.Game.Components.Windows.LeagueWindow.LadderTab;
+using FootbalTycoon.UI.Game.Components.Windows.LeagueWindow.MatchesTab;
+using FootbalTycoon.UI.Game.Components.Windows.NewsWindow;
+using FootbalTycoon.UI.Game.Components.Windows.NewsWindow.NewsTable;
+using FootbalTycoon.UI.Game.Components.Windows.SettingsWindow;
+using FootbalTycoon.UI.Loading;
+using SyroLio.Core;
+using SyroLio.UI;
+using TMPro;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace FootbalTycoon.Tests
+{
+    /// <summary>
+    /// The league, cup, fans, news and settings windows, each opened from its button after a start
+    /// from the loading screen.
+    /// </summary>
+    public sealed class LeagueNewsSettingsTests : IDisposable
+    {
+        private readonly string _saveDir;
+
+        public LeagueNewsSettingsTests()
+        {
+            _saveDir = Path.Combine(Path.GetTempPath(), "ft-lns-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
+            if (Directory.Exists(_saveDir))
+                Directory.Delete(_saveDir, true);
+        }
+
+        [Fact]
+        public void LeagueButtonShowsEveryTeamOfTheLadderWithItsPoints()
+        {
+            var mainScreen = StartGame();
+            var model = MonoSingleton<AppController>.Instance.Model;
+            var league = (League) model.Championships.Championship;
+            league.ConsumeCurrentRound(model.Team);
+
+            var window = Tap<LeagueWindowController>(mainScreen.Championship.gameObject);
+
+            var provider = Field<Table>(window, "_ladderTable").Model.DataProvider;
+            Assert.Equal(league.Ladder.Count, provider.TotalProvidableItemsQuantity);
+            var rows = Enumerable.Range(0, provider.TotalProvidableItemsQuantity)
+                .Select(i => ((LadderCellModel) provider.GetCellModel(i)).LeagueTeam).ToList();
+            Assert.Equal(league.Ladder.Select(t => t.Team.Id), rows.Select(t => t.Team.Id));
+            Assert.Equal(league.Ladder.Select(t => t.Points), rows.Select(t => t.Points));
+
+            var shown = Field<Table>(window, "_ladderTable").GetVisibleViewsList().Cast<LadderCellController>().First();
+            Assert.Equal(league.Ladder[0].Points.ToString(), Field<TextMeshProUGUI>(shown, "_points").text);
+        }
+
+        [Fact]
+        public void CupBracketShowsUndrawnSidesAsPlaceholders()
+        {
+            var mainScreen = StartGame();
+            var model = MonoSingleton<AppController>.Instance.Model;
+            var league = (League) model.Championships.Championship;
+            var userRow = league.GetLeagueTeam(model.Team);
+            league.Ladder.Remove(userRow);
+            league.Ladder.Insert(0, userRow);
+            var cup = Cup.CreateCup(model.User.CurrentGameTime, league);
+            model.Championships.Championship = cup;
+
+            var window = Tap<CupWindowController>(mainScreen.Championship.gameObject);
+
+            var table = Field<Table>(window, "_bracketTable");
+            Assert.Equal(cup.Rounds.Sum(r => r.Matches.Count), table.Model.DataProvider.TotalProvidableItemsQuantity);
+            table.View.ScrollRect.verticalNormalizedPosition = 0;
+            EngineLoop.Step(0.1f);
+            var final = table.GetVisibleViewsList().Cast<MatchCellController>().Last();
+            Assert.Same(cup.Rounds.Last().Matches[0], final.CellModel.Match);
+            Assert.Equal(AppConfig.Texts.CupScreen.PlaceholderTeamName, Field<TextMeshProUGUI>(final, "_homeTeamName").text);
+        }
+
+        [Fact]
+        public void FansButtonShowsTheIncomePerMatch()
+        {
+            var mainScreen = StartGame();
+            var fans = MonoSingleton<AppController>.Instance.Model.Fans;
+
+            var window = Tap<FansWindowController>(mainScreen.FansButton.gameObject);
+
+            Assert.Same(fans, window.PopUpWindowModel);
+            Assert.Equal(string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(fans.GetIncomePerGame())),
+                Field<TextMeshProUGUI>(window, "_incomePerMatch").text);
+        }
+
+        [Fact]
+        public void NewsButtonListsNewestFirstAndClearsTheUnreadCount()
+        {
+            StartGame();
+            var model = MonoSingleton<AppController>.Instance.Model;
+            NewsService.LogNews(NewsEventType.GameWon, false);
+            model.User.CurrentGameTime = model.User.CurrentGameTime.AddDays(1);
+            NewsService.LogNews(NewsEventType.GameLost, false);
+            Assert.NotEmpty(model.UserNews.UnreadNews);
+
+            var window = Tap<NewsWindowController>(Field<ExtendedButton>(TopPanel(), "_newsButton").gameObject);
+
+            Assert.Empty(model.UserNews.UnreadNews);
+            var cells = Field<Table>(window, "_table").GetVisibleViewsList().Cast<NewsEventCellController>().ToList();
+            var dates = cells.Select(c => c.CellModel.NewsEvent.Date).ToList();
+            Assert.Equal(model.UserNews.NewsEvents.Max(n => n.Date), dates[0]);
+            Assert.Equal(cells[0].CellModel.NewsEvent.Type.GetNewsText(), Field<TextMeshProUGUI>(cells[0], "_text").text);
+        }
+
+        [Fact]
+        public void MusicTurnedOffInSettingsStaysOffAfterARestart()
+        {
+            StartGame();
+            var window = Tap<SettingsWindowController>(Field<ExtendedButton>(TopPanel(), "_homeSettingsButton").gameObject);
+
+            var musicToggle = Field<SettingsToggle>(window, "_musicToggle");
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(musicToggle, "_button").gameObject));
+            EngineLoop.Run(0.5f);
+            Assert.False(MonoSingleton<AppController>.Instance.Model.Settings.MusicEnabled);
+
+            StartGame();
+            Assert.False(MonoSingleton<AppController>.Instance.Model.Settings.MusicEnabled);
+        }
+
+        [Fact]
+        public void ConfirmedResetStartsANewGame()
+        {
+            StartGame();
+            var oldModel = MonoSingleton<AppController>.Instance.Model;
+            oldModel.User.Money += 12345;
+            oldModel.User.SetChanged();
+            var settings = Tap<SettingsWindowController>(Field<ExtendedButton>(TopPanel(), "_homeSettingsButton").gameObject);
+
+            var verification = Tap<GameResetVerificationPopUpWindowController>(Field<ExtendedButton>(settings, "_reset").gameObject);
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(verification, "_yesButton").gameObject));
+            EngineLoop.Run(2f);
+            RunUntilMainScreen();
+
+            var newModel = MonoSingleton<AppController>.Instance.Model;
+            Assert.NotSame(oldModel, newModel);
+            Assert.NotEqual(oldModel.Team.Id, newModel.Team.Id);
+            Assert.Equal(AppConfig.General.StartingBalance, newModel.User.Money);
+        }
+
+        private static MainScreenController StartGame()
+        {
+            EngineLoop.Reset();
+            UIManager.Load(typeof(LoadingScreenSceneController));
+            return RunUntilMainScreen();
+        }
+
+        /// <summary>
+        /// Runs the frames until a main screen is up and no window is open.
+        /// </summary>
+        private static MainScreenController RunUntilMainScreen()
+        {
+            MainScreenController mainScreen = null;
+            for (var i = 0; i < 100 && mainScreen == null; i++)
+            {
+                EngineLoop.Run(0.1f);
+                mainScreen = Object.FindObjectOfType<MainScreenController>();
+            }
+            Assert.NotNull(mainScreen);
+            EngineLoop.Run(0.5f);
+            return mainScreen;
+        }
+
+        private static UniversalTopPanelController TopPanel()
+        {
+            return Object.FindObjectOfType<UniversalTopPanelController>();
+        }
+
+        /// <summary>
+        /// Taps the button and returns the window of type T it opened.
+        /// </summary>
+        private static T Tap<T>(GameObject button) where T : PopUpWindowController
+        {
+            Assert.True(TouchScreen.Tap(button));
+            EngineLoop.Run(1f);
+            return PopUpController.Instance.ActiveWindows.Select(c => c.PopUp).OfType<T>().Last();
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return (T) field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+    }
+}

@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using FootbalTycoon.Domain;
+using FootbalTycoon.Enums;
+using FootbalTycoon.Services;
+using FootbalTycoon.UI.Components;
+using FootbalTycoon.UI.Game;
+using FootbalTycoon.UI.Game.Components;
+using FootbalTycoon.UI.Game.Components.MainScreen;
+using FootbalTycoon.UI.Game.Components.PopUps.BankruptcyWarningPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.ChampionshipRoundResultPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.FastForwardVerificationPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.LeagueChangedPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp;
+using FootbalTycoon.UI.Game.Components.Windows.BankruptcyWindow;
+using FootbalTycoon.UI.Game.Components.Windows.GamePreparationWindow;
+using FootbalTycoon.UI.Game.Components.Windows.GameResultWindow;
+using FootbalTycoon.UI.Loading;
+using SyroLio.Core;
+using SyroLio.UI;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace FootbalTycoon.Tests
+{
+    public sealed class MatchChainTests : IDisposable
+    {
+        private readonly string _saveDir;
+
+        public MatchChainTests()
+        {
+            _saveDir = Path.Combine(Path.GetTempPath(), "ft-match-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
+            if (Directory.Exists(_saveDir))
+                Directory.Delete(_saveDir, true);
+        }
+
+        [Fact]
+        public void SkipToMatchPlaysTheMatchThroughPreparationAndResultToTheRoundResult()
+        {
+            var model = Start();
+            var league = (League) model.Championships.Championship;
+            var money = model.User.Money;
+            var news = model.UserNews.NewsEvents.Count;
+            // This match is the one that shows the interstitial.
+            model.MatchResultInterstitialCounter = AppConfig.Match.InterstitialFrequency - 1;
+
+            var mainScreen = UIManager.CurrentSceneController.GetComponentInChildren<MainScreenController>(true);
+            Assert.True(TouchScreen.Tap(Child(mainScreen, "_fastForwardTimeButton")));
+            EngineLoop.Run(0.5f);
+            Assert.True(TouchScreen.Tap(Child(Window<FastForwardVerificationPopUpWindowController>(), "_yesButton")));
+            // The loader, the time jump and the trip to the match, which ends by itself.
+            EngineLoop.Run(5f);
+
+            var preparation = Window<GamePreparationWindowController>();
+            if (preparation.PopUpWindowModel.HasBoost)
+            {
+                Assert.True(TouchScreen.Tap(Child(preparation, "_boostButton")));
+            }
+            Assert.True(TouchScreen.Tap(Child(preparation, "_beginButton")));
+            EngineLoop.Run(0.5f);
+
+            var result = Window<GameResultWindowController>();
+            var match = result.PopUpWindowModel.Match;
+            var continueButton = Child(result, "_continueButton");
+            var finished = new HashSet<PopUpWindowController>();
+            for (var i = 0; i < 400 && !continueButton.activeSelf; i++)
+            {
+                FinishMiniGames(finished);
+                EngineLoop.Run(0.5f);
+            }
+
+            Assert.True(continueButton.activeSelf);
+            Assert.Equal(0, model.MatchResultInterstitialCounter);
+            Assert.Equal(match.MatchResult.Events.Length, result.PopUpWindowModel.MatchEventsDataProvider.AvailableModelsCount);
+            Assert.Equal(Goals(match, match.HomeTeam).ToString(), Child(result, "_homeTeamScore").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal(Goals(match, match.AwayTeam).ToString(), Child(result, "_awayTeamScore").GetComponent<TextMeshProUGUI>().text);
+
+            Assert.True(TouchScreen.Tap(continueButton));
+            EngineLoop.Run(1f);
+            Assert.True(TouchScreen.Tap(Child(Window<ChampionshipRoundResultPopUpWindowController>(), "_continueButton")));
+            Assert.False(model.User.TimeFrozen);
+            EngineLoop.Run(0.5f);
+
+            Assert.Equal(1, league.CurrentRound);
+            Assert.Equal(1, league.GetLeagueTeam(model.Team).GamesPlayed);
+            Assert.True(league.Ladder.Sum(t => t.Points) > 0);
+            Assert.NotEqual(money, model.User.Money);
+            // A draw in which both sides scored is the one result that makes no news.
+            if (match.MatchResult.GetMatchResultType(model.Team) != MatchResultType.Draw || Goals(match, model.Team) == 0)
+            {
+                Assert.True(model.UserNews.NewsEvents.Count > news);
+            }
+        }
+
+        [Fact]
+        public void ASoldMatchIsLostAndTheOfferEndsWithTheRoundResult()
+        {
+            var model = Start();
+            var match = model.Championships.Championship.GetNextMatch(model.Team);
+            model.User.IsSellGameOffer = true;
+
+            MonoSingleton<MainSingletonController>.Instance.UpdateTime(model.User.NextMatchTime);
+            EngineLoop.Run(0.5f);
+            var offer = Window<SellGameOfferPopUpWindow>();
+            Assert.True(TouchScreen.Tap(Child(offer, "_okButton")));
+            EngineLoop.Run(0.5f);
+
+            Assert.Equal(MatchResultType.Loss, match.MatchResult.GetMatchResultType(model.Team));
+            Assert.Equal(1, model.Championships.Championship.CurrentRound);
+            Assert.True(TouchScreen.Tap(Child(offer, "_closeButton")));
+            EngineLoop.Run(0.5f);
+
+            Assert.False(model.User.IsSellGameOffer);
+            Window<ChampionshipRoundResultPopUpWindowController>();
+        }
+
+        [Fact]
+        public void ASeasonPlayedToItsEndShowsTheDivisionPopUpAndTheNextSeasonStarts()
+        {
+            var model = Start();
+            var main = MonoSingleton<MainSingletonController>.Instance;
+            var league = (League) model.Championships.Championship;
+
+            while (model.Championships.Championship == league)
+            {
+                main.PlayNextMatch(league.GetNextMatch(model.Team), 0f);
+            }
+            main.ShowMatchResultsWindows();
+            EngineLoop.Run(0.5f);
+
+            var popUp = Window<LeagueChangedPopUpWindow>();
+            Assert.True(TouchScreen.Tap(Child(popUp, "_button")));
+            Assert.False(model.User.TimeFrozen);
+            EngineLoop.Run(0.5f);
+
+            Assert.Null(model.Championships.OldChampionship);
+            Assert.Equal(0, model.Championships.Championship.CurrentRound);
+        }
+
+        [Fact]
+        public void MoneyBelowTheLineGivesTheWarningThenTheBankruptcyWindowWhoseGameOverStartsANewClub()
+        {
+            var model = Start();
+            var main = MonoSingleton<MainSingletonController>.Instance;
+            var team = model.Team;
+
+            UserService.ConsumeMoney(model.User.Money + 1);
+            main.UpdateTime(model.User.CurrentGameTime);
+            EngineLoop.Run(0.5f);
+            Assert.True(TouchScreen.Tap(Child(Window<BankruptcyWarningPopUpWindowController>(), "_button")));
+            EngineLoop.Run(0.5f);
+
+            model.User.BankruptcyResetTime = model.User.CurrentGameTime;
+            main.UpdateTime(model.User.CurrentGameTime);
+            EngineLoop.Run(0.5f);
+            var bankruptcy = Window<BankruptcyWindowController>();
+            Assert.True(model.User.TimeFrozen);
+
+            Assert.True(TouchScreen.Tap(Child(bankruptcy, "_gameOverButton")));
+            EngineLoop.Run(1f);
+
+            var newModel = MonoSingleton<AppController>.Instance.Model;
+            Assert.IsType<GameSceneController>(UIManager.CurrentSceneController);
+            Assert.NotEqual(team.Id, newModel.Team.Id);
+            Assert.Equal(AppConfig.General.StartingBalance, newModel.User.Money);
+        }
+
+        private static UpdatedAppModel Start()
+        {
+            EngineLoop.Reset();
+            UIManager.Load(typeof(LoadingScreenSceneController));
+            EngineLoop.Run(1f);
+
+            Assert.IsType<GameSceneController>(UIManager.CurrentSceneController);
+            return MonoSingleton<AppController>.Instance.Model;
+        }
+
+        private static T Window<T>() where T : PopUpWindowController
+        {
+            var window = PopUpController.Instance.ActiveWindows.Select(c => c.PopUp).OfType<T>().LastOrDefault();
+            Assert.NotNull(window);
+            return window;
+        }
+
+        private static GameObject Child(Component component, string name)
+        {
+            return component.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+        }
+
+        private static int Goals(Match match, Team team)
+        {
+            return match.MatchResult.Events.Count(e =>
+                (e.Type == MatchEventType.Goal || e.Type == MatchEventType.GoalInMiniGame) && e.IsTeamEvent(team));
+        }
+
+        /// <summary>
+        /// Ends each open mini-game once, as its own finish would, so the reveal goes on.
+        /// </summary>
+        private static void FinishMiniGames(HashSet<PopUpWindowController> finished)
+        {
+            foreach (var window in PopUpController.Instance.ActiveWindows.Select(c => c.PopUp).ToList())
+            {
+                for (var type = window.GetType(); type != null; type = type.BaseType)
+                {
+                    var field = type.GetField("OnFinished_Event", BindingFlags.Instance | BindingFlags.NonPublic);
+                    if (field == null)
+                        continue;
+                    if (finished.Add(window))
+                        ((Delegate) field.GetValue(window))?.DynamicInvoke(window);
+                    break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Linq;
+using FootbalTycoon.Configs;
+using FootbalTycoon.UI.Components;
+using FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow;
+using FootbalTycoon.UI.Game.Components.Windows.TwoSlidersMiniGamesWindow;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace FootbalTycoon.Tests
+{
+    public sealed class MatchMiniGamesTests : IDisposable
+    {
+        private TwoSlidersMiniGamesWindowController _window;
+        private TwoSlidersMiniGamesWindowController _finished;
+
+        public MatchMiniGamesTests()
+        {
+            EngineLoop.Reset();
+            // The animation prefabs play their frames at the rate their files set.
+            foreach (MiniGamesAnimationWindowController.EMiniGameAnimationType type in
+                     Enum.GetValues(typeof(MiniGamesAnimationWindowController.EMiniGameAnimationType)))
+            {
+                Resources.Load<GameObject>("Game/Components/MiniGames/Animations/" + type)
+                    .GetComponent<MiniGamesAnimator>().Fps = 30;
+            }
+
+            // Opened as the result window opens a corner kick.
+            _window = (TwoSlidersMiniGamesWindowController) PopUpController.Instance
+                .CreatePopUp<TwoSlidersMiniGamesWindowController>(
+                    new TwoSlidersMiniGamesWindowController.ParamsClass(
+                        TwoSlidersMiniGamesWindowController.EMiniGameType.CornerKick))
+                .PopUp;
+            _window.OnFinished_Event += w => _finished = w;
+
+            EngineLoop.Run(1.6f);
+            Assert.True(TouchScreen.Tap(Child("ReadyClickerBtn")));
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+        }
+
+        private GameObject Child(string name)
+        {
+            return _window.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+        }
+
+        /// <summary>
+        /// Runs frames until the bar's line is inside the last HitZone part of the bar, then taps.
+        /// </summary>
+        private void TapWhenOnGreen(string bar, ConfigMoveSliderInfo info)
+        {
+            var line = Child(bar).GetComponentInChildren<Slider>();
+            var greenFrom = 1f - info.HitZone;
+            for (var i = 0; i < 100 && line.value < greenFrom + 0.01f; i++)
+            {
+                EngineLoop.Step(0.01f);
+            }
+
+            Assert.True(TouchScreen.Tap(Child("MainClickerBtn")));
+        }
+
+        private void RunUntilFinished()
+        {
+            for (var i = 0; i < 600 && _finished == null; i++)
+            {
+                EngineLoop.Step(EngineLoop.FrameTime);
+            }
+        }
+
+        [Fact]
+        public void BothLinesStoppedOnTheGreenZonesScoreAGoal()
+        {
+            TapWhenOnGreen("_powerBar", AppConfig.Match.TwoSlidersMiniGamePowerSlider);
+            TapWhenOnGreen("_accuracyBar", AppConfig.Match.TwoSlidersMiniGameAccuracySlider);
+            RunUntilFinished();
+
+            Assert.Same(_window, _finished);
+            Assert.True(_window.IsGoal);
+        }
+
+        [Fact]
+        public void ALineStoppedBeforeItsGreenZoneIsAMiss()
+        {
+            EngineLoop.Step(0.05f);
+            Assert.True(TouchScreen.Tap(Child("MainClickerBtn")));
+            RunUntilFinished();
+
+            Assert.Same(_window, _finished);
+            Assert.False(_window.IsGoal);
+            Assert.False(Child("_accuracyBar").activeSelf);
+        }
+    }
+}

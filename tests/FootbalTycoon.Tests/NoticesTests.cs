@@ -1,0 +1,204 @@
+using System;
+using System.IO;
+using System.Linq;
+using FootbalTycoon.Domain;
+using FootbalTycoon.Enums;
+using FootbalTycoon.UI.Components;
+using FootbalTycoon.UI.Game.Components;
+using FootbalTycoon.UI.Game.Components.MainScreen;
+using FootbalTycoon.UI.Game.Components.PopUps.BribeOfferPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.PlayerRetiredPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.TransferWindowPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.UpgradedInternetPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.YouthPlayerPopUp;
+using FootbalTycoon.UI.Game.Components.Windows.SlidesWindow;
+using FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow;
+using FootbalTycoon.UI.Game.Components.Windows.TransferRequestWindow;
+using FootbalTycoon.UI.Game.Components.Windows.UnexpectedExpensesWindow;
+using FootbalTycoon.UI.Loading;
+using SyroLio.Core;
+using SyroLio.UI;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+namespace FootbalTycoon.Tests
+{
+    public sealed class NoticesTests : IDisposable
+    {
+        private readonly string _saveDir;
+        private readonly UpdatedAppModel _model;
+
+        public NoticesTests()
+        {
+            EngineLoop.Reset();
+            _saveDir = Path.Combine(Path.GetTempPath(), "ft-notices-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
+            // The tutorial, which holds the time frozen, is done.
+            new UpdatedAppModel { TutorialFinished = true }.Save();
+
+            UIManager.Load(typeof(LoadingScreenSceneController));
+            EngineLoop.Run(1f);
+            _model = MonoSingleton<AppController>.Instance.Model;
+            if (_model.Team.Players.Count == 0)
+            {
+                for (var i = 0; i < Team.kTeamSize; i++)
+                {
+                    _model.Team.Players.Add(Player.CreatePlayer(i == 0 ? PlayerRole.GoalKeeper : PlayerRole.Striker,
+                        PlayerRole.None, 2, _model.Team, _model.User.CurrentGameTime, TeamPosition.Main));
+                }
+            }
+            MonoSingleton<MainSingletonController>.Instance.Model = _model;
+
+            var mainScreen = Object.FindObjectOfType<MainScreenController>() ??
+                             new GameObject("MainScreen").AddComponent<MainScreenController>();
+            EngineLoop.Step(EngineLoop.FrameTime);
+            mainScreen.Model = _model.User;
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
+            if (Directory.Exists(_saveDir))
+                Directory.Delete(_saveDir, true);
+        }
+
+        [Fact]
+        public void OffersComeOneAfterAnotherChangeMoneyAndFansAndDoNotComeBack()
+        {
+            var user = _model.User;
+            user.IsBribeOffer = true;
+            user.isInternetUpdated = true;
+            user.SetChanged();
+
+            var bribe = Top<BribeOfferPopUpWindow>();
+            var money = user.Money + bribe.PopUpWindowModel.Amount;
+            var fans = _model.Fans.Amount - bribe.PopUpWindowModel.FansLost;
+            Assert.True(bribe.PopUpWindowModel.Amount > 0 && bribe.PopUpWindowModel.FansLost > 0);
+            Tap(bribe, "_okButton");
+            Assert.Equal(money, user.Money);
+            Assert.Equal(fans, _model.Fans.Amount);
+            Tap(bribe, "_confirmButton");
+            Assert.False(user.IsBribeOffer);
+
+            var internet = Top<UpgradedInternetPopUpWindow>();
+            money = user.Money - internet.PopUpWindowModel.Price;
+            Assert.True(internet.PopUpWindowModel.NewFans > _model.Fans.Amount);
+            Tap(internet, "_okButton");
+            Assert.Equal(money, user.Money);
+            Assert.Equal(internet.PopUpWindowModel.NewFans, _model.Fans.Amount);
+            Tap(internet, "_confirmButton");
+
+            user.SetChanged();
+            Assert.False(user.isInternetUpdated);
+            Assert.False(PopUpController.Instance.AnyActiveWindows());
+        }
+
+        [Fact]
+        public void TransferOffersAreShownOneByOneAndSettledByTheirButtons()
+        {
+            var user = _model.User;
+            var sell = TransferRequestWindowModel.CreateTransferRequestWindowModel(user, _model.Team, true);
+            var scout = TransferRequestWindowModel.CreateTransferRequestWindowModel(user, _model.Team, false);
+            user.AddTransferOffer(sell);
+            user.AddTransferOffer(scout);
+            user.SetChanged();
+
+            Tap(Top<TransferWindowPopUpWindowController>(), "_okButton");
+
+            var request = Top<TransferRequestWindowController>();
+            Assert.Same(sell, request.PopUpWindowModel);
+            var money = user.Money + sell.Price - sell.Player.GetSeasonWage();
+            Tap(request, "_sellButton");
+            Assert.DoesNotContain(sell.Player, _model.Team.Players);
+            Assert.Equal(money, user.Money);
+
+            request = Top<TransferRequestWindowController>();
+            Assert.Same(scout, request.PopUpWindowModel);
+            Tap(request, "_rejectButton");
+
+            Assert.Empty(user.PendingTransferOffer);
+            Assert.False(PopUpController.Instance.AnyActiveWindows());
+        }
+
+        [Fact]
+        public void ARetiredPlayerIsToldAndAYouthPlayerJoins()
+        {
+            var retired = Player.CreatePlayer(PlayerRole.Striker, PlayerRole.None, 2, _model.Team, _model.User.CurrentGameTime,
+                TeamPosition.Main);
+            _model.Team.RetiredPlayers.Add(retired);
+            var count = _model.Team.Players.Count;
+            _model.User.SetChanged();
+
+            var notice = Top<PlayerRetiredPopUpWindow>();
+            Assert.Same(retired, notice.Player);
+            Tap(notice, "_okButton");
+
+            var youth = Top<YouthPlayerPopUpWindow>();
+            Assert.Equal(count + 1, _model.Team.Players.Count);
+            Assert.Contains(youth.PopUpWindowModel, _model.Team.Players);
+            Tap(youth, "_okButton");
+            Assert.Empty(_model.Team.RetiredPlayers);
+            Assert.False(PopUpController.Instance.AnyActiveWindows());
+        }
+
+        [Fact]
+        public void AnUnexpectedExpenseIsChargedOnceWhenPaid()
+        {
+            var user = _model.User;
+            var expense = UnexpectedExpensesWindowModel.CreateUnexpectedExpenseWindowModel(user);
+            user.PendingUnexpectedExpenses = expense;
+            var money = user.Money - expense.Amount;
+
+            MonoSingleton<MainSingletonController>.Instance.UpdateTime(user.CurrentGameTime);
+            Tap(Top<UnexpectedExpensesWindowController>(), "_payButton");
+
+            Assert.Equal(money, user.Money);
+            Assert.Equal(expense.Amount, user.UnexpectedExpensesSeason);
+            Assert.Null(user.PendingUnexpectedExpenses);
+            MonoSingleton<MainSingletonController>.Instance.UpdateTime(user.CurrentGameTime);
+            Assert.False(PopUpController.Instance.AnyActiveWindows());
+        }
+
+        [Fact]
+        public void ASlideOpensTheWindowItNamesAndTimeRunsAgain()
+        {
+            var user = _model.User;
+            user.IsSlide8 = true;
+            user.SetChanged();
+
+            var slide = Top<SlidesWindowController>();
+            Assert.True(user.TimeFrozen);
+            // The buttons show once the text has been typed out.
+            EngineLoop.Run(15f);
+            Tap(slide, "_okButton");
+
+            Assert.NotNull(Top<TransferMarketWindowController>());
+            Assert.False(user.TimeFrozen);
+            Assert.True(user.SlideShown[NonFunctioningSlide.Slide8]);
+            PopUpController.Instance.CloseAllWindows();
+            EngineLoop.Run(0.5f);
+            user.SetChanged();
+            Assert.False(PopUpController.Instance.AnyActiveWindows());
+        }
+
+        private static T Top<T>() where T : PopUpWindowController
+        {
+            var window = PopUpController.Instance.ActiveWindows.LastOrDefault()?.PopUp as T;
+            Assert.NotNull(window);
+            return window;
+        }
+
+        /// <summary>
+        /// Taps the window's button named after its serialized field, once the window is open.
+        /// </summary>
+        private static void Tap(Component window, string button)
+        {
+            EngineLoop.Run(0.5f);
+            var target = window.GetComponentsInChildren<Transform>(true).First(t => t.name == button);
+            Assert.True(TouchScreen.Tap(target.gameObject));
+            EngineLoop.Run(0.5f);
+        }
+    }
+}

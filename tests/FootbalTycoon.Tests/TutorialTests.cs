@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using FootbalTycoon.UI.Game;
+using FootbalTycoon.UI.Game.Components.MainScreen;
+using FootbalTycoon.UI.Game.Components.Windows.FansWindow;
+using FootbalTycoon.UI.Loading;
+using FootbalTycoon.UI.Tutorial;
+using FootbalTycoon.UI.Tutorial.Components;
+using FootbalTycoon.UI.Tutorial.States;
+using SyroLio.Core;
+using SyroLio.UI;
+using UnityEngine;
+using Xunit;
+
+namespace FootbalTycoon.Tests
+{
+    public sealed class TutorialTests : IDisposable
+    {
+        private readonly string _saveDir;
+
+        public TutorialTests()
+        {
+            _saveDir = Path.Combine(Path.GetTempPath(), "ft-tutorial-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
+            if (Directory.Exists(_saveDir))
+                Directory.Delete(_saveDir, true);
+        }
+
+        [Fact]
+        public void ANewGameShowsTheTutorialUntilItsLastStepIsDoneAndTheNextStartShowsNone()
+        {
+            Start();
+            var tutorial = MonoSingleton<TutorialManager>.Instance;
+
+            Assert.IsType<TutorialMainScreenState>(tutorial.StateMachine.State);
+            Assert.Equal(AppConfig.Texts.Tutorial.StepHome0, CoachText(tutorial));
+
+            Assert.True(TouchScreen.Tap(Child(tutorial, "_background")));
+            EngineLoop.Run(0.1f);
+            Assert.Equal(1, tutorial.GetStep(typeof(MainScreenController)).CurrentStep);
+            Assert.Equal(AppConfig.Texts.Tutorial.StepHome1, CoachText(tutorial));
+
+            // Every step but the fans window's is taken as done, so that one is the last.
+            foreach (var step in tutorial.Data.TutorialSteps.Where(s => s.SceneType != typeof(FansWindowController)))
+                step.RemainingSteps = 0;
+
+            var mainScreen = UIManager.CurrentSceneController.GetComponentInChildren<MainScreenController>(true);
+            Assert.True(TouchScreen.Tap(mainScreen.FansButton.gameObject));
+            EngineLoop.Run(0.5f);
+            Assert.IsType<TutorialFansWindowState>(tutorial.StateMachine.State);
+            Assert.Equal(AppConfig.Texts.Tutorial.StepFans, CoachText(tutorial));
+
+            Assert.True(TouchScreen.Tap(Child(tutorial, "_nextButton")));
+            // A frame lets the finished state go before the next start tears everything down.
+            EngineLoop.Run(0.1f);
+            Assert.True(MonoSingleton<AppController>.Instance.Model.TutorialFinished);
+
+            Start();
+            Assert.True(MonoSingleton<AppController>.Instance.Model.TutorialFinished);
+            Assert.Null(MonoSingleton<TutorialManager>.Instance.StateMachine.State);
+        }
+
+        private static void Start()
+        {
+            EngineLoop.Reset();
+            UIManager.Load(typeof(LoadingScreenSceneController));
+            EngineLoop.Run(1f);
+
+            Assert.IsType<GameSceneController>(UIManager.CurrentSceneController);
+        }
+
+        private static string CoachText(TutorialManager tutorial)
+        {
+            return tutorial.TutorialVisualComponent.GetComponentInChildren<TutorialTrainerComponent>(true).Text.text;
+        }
+
+        private static GameObject Child(TutorialManager tutorial, string name)
+        {
+            return tutorial.TutorialVisualComponent.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+        }
+    }
+}
