@@ -149,6 +149,23 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void ACupMatchsResultIsSettledWithoutTheLeagueOnlySlideChecks()
+        {
+            var model = Start();
+            var main = MonoSingleton<MainSingletonController>.Instance;
+            var cup = Cup.CreateCup(model.User.CurrentGameTime, (League) model.Championships.Championship);
+            model.Championships.Championship = cup;
+            main.Model = model;
+
+            main.PlayNextMatch(cup.GetNextMatch(model.Team), 0f);
+            main.UpdateCurrentRoundRelault();
+
+            Assert.Same(cup, model.Championships.Championship);
+            Assert.Equal(1, cup.CurrentRound);
+            Assert.False(model.User.IsSlide2 || model.User.IsSlide6 || model.User.IsSlide8);
+        }
+
+        [Fact]
         public void MoneyBelowTheLineGivesTheWarningThenTheBankruptcyWindowWhoseGameOverStartsANewClub()
         {
             var model = Start();

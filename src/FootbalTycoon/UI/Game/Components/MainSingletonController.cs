@@ -536,19 +536,19 @@ namespace FootbalTycoon.UI.Game.Components
             UpdateMatchResult(match.MatchResult);
             UpdateChampionships();
 
-            // These slide checks cast the current championship to League, so they assume a league
-            // is current at this point.
-            if (!Model.User.SlideShown[NonFunctioningSlide.Slide2] && ((League) Model.Championships.Championship).GetLeagueTeam(Model.Team).GetConsecutiveResult(MatchResultType.Loss) >= 2)
+            // These slide checks read the league's results; after a cup match, or when a promotion
+            // has just put a cup first, none of them applies.
+            if (!Model.User.SlideShown[NonFunctioningSlide.Slide2] && (Model.Championships.Championship as League)?.GetLeagueTeam(Model.Team).GetConsecutiveResult(MatchResultType.Loss) >= 2)
             {
                 Model.User.IsSlide2 = true;
             }
 
-            if (!Model.User.SlideShown[NonFunctioningSlide.Slide6] && ((League)Model.Championships.Championship).GetLeagueTeam(Model.Team).GetConsecutiveResult(MatchResultType.Win) >= 5)
+            if (!Model.User.SlideShown[NonFunctioningSlide.Slide6] && (Model.Championships.Championship as League)?.GetLeagueTeam(Model.Team).GetConsecutiveResult(MatchResultType.Win) >= 5)
             {
                 Model.User.IsSlide6 = true;
             }
 
-            if (!Model.User.SlideShown[NonFunctioningSlide.Slide8] && ((League)Model.Championships.Championship).GetLeagueTeam(Model.Team).GetConsecutiveResult(MatchResultType.Loss) >= 4)
+            if (!Model.User.SlideShown[NonFunctioningSlide.Slide8] && (Model.Championships.Championship as League)?.GetLeagueTeam(Model.Team).GetConsecutiveResult(MatchResultType.Loss) >= 4)
             {
                 Model.User.IsSlide8 = true;
             }
