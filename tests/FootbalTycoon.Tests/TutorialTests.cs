@@ -41,6 +41,7 @@ namespace FootbalTycoon.Tests
 
             Assert.IsType<TutorialMainScreenState>(tutorial.StateMachine.State);
             Assert.Equal(AppConfig.Texts.Tutorial.StepHome0, CoachText(tutorial));
+            Assert.True(MonoSingleton<AppController>.Instance.Model.User.TimeFrozen);
 
             Assert.True(TouchScreen.Tap(Child(tutorial, "_background")));
             EngineLoop.Run(0.1f);
@@ -61,6 +62,7 @@ namespace FootbalTycoon.Tests
             // A frame lets the finished state go before the next start tears everything down.
             EngineLoop.Run(0.1f);
             Assert.True(MonoSingleton<AppController>.Instance.Model.TutorialFinished);
+            Assert.False(MonoSingleton<AppController>.Instance.Model.User.TimeFrozen);
 
             Start();
             Assert.True(MonoSingleton<AppController>.Instance.Model.TutorialFinished);
