@@ -20,11 +20,12 @@ namespace UnityEngine
         public const int ElementCount = 9;
         public const int MaxDepth = 4;
 
-        /// <summary>Lists whose prefab holds a set number of elements, by "Type.field".</summary>
+        /// <summary>Arrays and lists whose prefab holds a set number of elements, by "Type.field".</summary>
         private static readonly Dictionary<string, int> _prefabCounts = new Dictionary<string, int>
         {
             { "HorseRacingGamePopUpController.horses", 4 },
             { "HorseRacingResultPopUpController.horsesItems", 4 },
+            { "ShopWindowController._buttons", 4 },
         };
 
         private static int _depth;
@@ -47,8 +48,9 @@ namespace UnityEngine
                     else if (type.IsArray && type.GetArrayRank() == 1 && IsFillable(type.GetElementType()))
                     {
                         if (current is Array a && a.Length > 0) continue;
-                        var array = Array.CreateInstance(type.GetElementType(), ElementCount);
-                        for (var i = 0; i < ElementCount; i++) array.SetValue(Make(type.GetElementType(), field.Name + i, component.transform), i);
+                        if (!_prefabCounts.TryGetValue(component.GetType().Name + "." + field.Name, out var count)) count = ElementCount;
+                        var array = Array.CreateInstance(type.GetElementType(), count);
+                        for (var i = 0; i < count; i++) array.SetValue(Make(type.GetElementType(), field.Name + i, component.transform), i);
                         field.SetValue(component, array);
                     }
                     else if (IsList(type) && IsFillable(type.GetGenericArguments()[0]))
