@@ -17,7 +17,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Prints the active canvases, the topmost first, with their texts, buttons, sliders, input fields, scroll
-    /// views, touch areas and images, each by the path that reaches it; and runs the player's commands.
+    /// views, touch areas, images and bare objects, each by the path that reaches it; and runs the player's commands.
     /// </summary>
     public static class ConsoleScreen
     {
@@ -227,6 +227,8 @@ namespace UnityEngine
                         break;
                 }
             }
+            if (shown.Count == 0 && t.childCount == 0 && go.GetComponents<Component>().All(c => c is Transform))
+                shown.Add("[shown]");
             if (shown.Count > 0)
                 lines.Add(path + " " + string.Join(" ", shown.Distinct()));
             for (var i = 0; i < t.childCount; i++)
