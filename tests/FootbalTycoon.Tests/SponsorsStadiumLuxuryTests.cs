@@ -122,6 +122,7 @@ namespace FootbalTycoon.Tests
             EngineLoop.Run(0.5f);
 
             Assert.True(item.IsPurchased);
+            Assert.Equal(AppConfig.Texts.LuxuryWindow.LuxuryItemOwnedText, Field<UnityEngine.UI.Text>(cell, "_state").text);
             Assert.Equal(money - item.GetPurchaseCost(), model.User.Money);
             Assert.True(model.User.PopularityLevel > level || model.User.PopularityPoints > points);
         }

@@ -146,6 +146,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow
 			// Purchases may change the items, so cached cell models are dropped before the table
 			// shows them again.
 			PopUpWindowModel.LuxuryItemTableDataProvider.ClearCache();
+			_table.ReloadTable();
 
 			UpdatePopularity();
 		}
