@@ -116,14 +116,20 @@ namespace FootbalTycoon.Tests
             model.User.CurrentGameTime = model.User.CurrentGameTime.AddDays(1);
             NewsService.LogNews(NewsEventType.GameLost, false);
             Assert.NotEmpty(model.UserNews.UnreadNews);
+            var indicator = Field<NewsCountIndicator>(TopPanel(), "_newsCountIndicator");
+            Assert.Equal(model.UserNews.UnreadNews.Count.ToString(), Field<TextMeshProUGUI>(indicator, "_count").text);
 
             var window = Tap<NewsWindowController>(Field<ExtendedButton>(TopPanel(), "_newsButton").gameObject);
 
             Assert.Empty(model.UserNews.UnreadNews);
+            Assert.Equal("0", Field<TextMeshProUGUI>(indicator, "_count").text);
             var cells = Field<Table>(window, "_table").GetVisibleViewsList().Cast<NewsEventCellController>().ToList();
             var dates = cells.Select(c => c.CellModel.NewsEvent.Date).ToList();
             Assert.Equal(model.UserNews.NewsEvents.Max(n => n.Date), dates[0]);
             Assert.Equal(cells[0].CellModel.NewsEvent.Type.GetNewsText(), Field<TextMeshProUGUI>(cells[0], "_text").text);
+
+            StartGame();
+            Assert.Empty(MonoSingleton<AppController>.Instance.Model.UserNews.UnreadNews);
         }
 
         [Fact]

@@ -23,6 +23,7 @@ namespace FootbalTycoon.Domain
 			NewsEvents.Push(newsEvent);
 			UnreadNews.Push(newsEvent);
 			Save(StorageType.Documents);
+			SetChanged();
 		}
 
         public void CacheEvent(NewsEvent newsEvent)

@@ -12,6 +12,7 @@ using FootbalTycoon.UI.Game.Components.Windows.ShopWindow;
 using FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow;
 using System.Linq;
 using SyroLio.Core;
+using SyroLio.Data;
 
 namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
 {
@@ -163,6 +164,7 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
       // Unread news is cleared before the window opens, even when the news window is already on
       // top and nothing else changes.
       MonoSingleton<AppController>.Instance.Model.UserNews.UnreadNews.Clear();
+      MonoSingleton<AppController>.Instance.Model.UserNews.Save(StorageType.Documents);
       // SetChanged lets listeners such as the news count indicator update right away.
       MonoSingleton<AppController>.Instance.Model.UserNews.SetChanged();
       if (MonoSingleton<PopUpController>.Instance.AnyActiveWindows())
