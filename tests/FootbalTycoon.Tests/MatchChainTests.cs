@@ -157,7 +157,8 @@ namespace FootbalTycoon.Tests
             model.Championships.Championship = cup;
             main.Model = model;
 
-            main.PlayNextMatch(cup.GetNextMatch(model.Team), 0f);
+            // A bonus this large wins the match, so the cup goes on.
+            main.PlayNextMatch(cup.GetNextMatch(model.Team), 100f);
             main.UpdateCurrentRoundRelault();
 
             Assert.Same(cup, model.Championships.Championship);
