@@ -8,6 +8,8 @@ using FootbalTycoon.UI.Game.Components;
 using FootbalTycoon.UI.Game.Components.MainScreen;
 using FootbalTycoon.UI.Game.Components.PopUps.BribeOfferPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.PlayerRetiredPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.SponsorPendingPaymentPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.SponsorshipCancelledPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.TransferWindowPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.UpgradedInternetPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.YouthPlayerPopUp;
@@ -92,6 +94,55 @@ namespace FootbalTycoon.Tests
 
             user.SetChanged();
             Assert.False(user.isInternetUpdated);
+            Assert.False(PopUpController.Instance.AnyActiveWindows());
+        }
+
+        [Fact]
+        public void ABribeOfferComesAfterTheConfiguredLeagueRounds()
+        {
+            var user = _model.User;
+            // No unexpected expense, whose window would come first, falls in these rounds.
+            user.UnexpectedExpensesRounds.Clear();
+            for (var round = 0; round < AppConfig.Offers.BribeOfferGame; round++)
+            {
+                Assert.False(user.IsBribeOffer);
+                var match = _model.Championships.Championship.GetNextMatch(_model.Team);
+                MonoSingleton<MainSingletonController>.Instance.SellNextMatch(match);
+            }
+            Assert.True(user.IsBribeOffer);
+            // The transfer offers come before it in the queue.
+            user.PendingTransferOffer.Clear();
+            user.TimeFrozen = false;
+            PopUpController.Instance.CloseAllWindows();
+            EngineLoop.Run(0.5f);
+
+            var bribe = Top<BribeOfferPopUpWindow>();
+            Tap(bribe, "_cancelButton");
+            Assert.False(user.IsBribeOffer);
+        }
+
+        [Fact]
+        public void ASponsorPaymentIsPaidOnceWithItsDuplicatesAndACancelledSponsorWritesOnce()
+        {
+            var user = _model.User;
+            var sponsors = _model.Sponsors;
+            var sponsor = sponsors.SponsorsTable.First();
+            sponsors.PendingPayments.Add(sponsor);
+            sponsors.PendingPayments.Add(sponsor);
+            var money = user.Money + 2 * sponsor.PaymentAmount;
+            user.SetChanged();
+
+            var payment = Top<SponsorPendingPaymentPopUpWindow>();
+            Assert.Equal(money, user.Money);
+            Assert.Empty(sponsors.PendingPayments);
+            Tap(payment, "_okButton");
+
+            sponsors.RetiredSponsors.Add(sponsor);
+            user.SetChanged();
+            Tap(Top<SponsorshipCancelledPopUpWindow>(), "_okButton");
+            user.SetChanged();
+            Assert.Empty(sponsors.RetiredSponsors);
+            Assert.Equal(money, user.Money);
             Assert.False(PopUpController.Instance.AnyActiveWindows());
         }
 
