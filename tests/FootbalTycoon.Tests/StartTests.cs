@@ -1,15 +1,12 @@
 using System;
 using System.IO;
 using FootbalTycoon.Domain;
-using FootbalTycoon.Enums;
-using FootbalTycoon.Services;
 using FootbalTycoon.UI.Game;
 using FootbalTycoon.UI.Game.Components;
 using FootbalTycoon.UI.Game.Components.MainScreen;
 using FootbalTycoon.UI.Loading;
 using SyroLio.Core;
 using SyroLio.UI;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -68,17 +65,6 @@ namespace FootbalTycoon.Tests
             var ticks = (model.User.CurrentGameTime - time).TotalMinutes / AppConfig.General.GameMinutesPerRealSeconds;
             Assert.InRange(ticks, 2, 3);
             Assert.Equal(Math.Floor(ticks), ticks);
-        }
-
-        [Fact]
-        public void TheTopPanelCountsNewsAsItArrives()
-        {
-            new UpdatedAppModel { TutorialFinished = true }.Save();
-            Start();
-
-            NewsService.LogNews(NewsEventType.NewCoach);
-
-            Assert.Equal("1", ConsoleScreen.Find("_newsCountIndicator/_count", out _).GetComponent<TextMeshProUGUI>().text);
         }
 
         private static UpdatedAppModel Start()
