@@ -176,7 +176,7 @@ namespace FootbalTycoon.Tests
             UserService.ConsumeMoney(model.User.Money + 1);
             main.UpdateTime(model.User.CurrentGameTime);
             EngineLoop.Run(0.5f);
-            Assert.True(TouchScreen.Tap(Child(Window<BankruptcyWarningPopUpWindowController>(), "_button")));
+            Assert.True(TouchScreen.Tap(Child(Window<BankruptcyWarningPopUpWindowController>(), "_okButton")));
             EngineLoop.Run(0.5f);
 
             model.User.BankruptcyResetTime = model.User.CurrentGameTime;

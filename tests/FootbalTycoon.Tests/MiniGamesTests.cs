@@ -71,7 +71,7 @@ namespace FootbalTycoon.Tests
             while (RunUntil(() => Shown("DribblingPracticeMiniGameWindowController/_tapNow") || Shown("TrainingSuccessPopUpWindow/_okButton") || Shown("TrainingFailPopUpWindow/_okButton"), 10) && Shown("DribblingPracticeMiniGameWindowController/_tapNow"))
                 Play("tap DribblingPracticeMiniGameWindowController/MainClickerBtn");
             Assert.True(RunUntil(() => Shown("TrainingSuccessPopUpWindow/_okButton"), 10));
-            Play("tap TrainingSuccessPopUpWindow/_okButton", "wait 1");
+            Play("wait 0.1", "tap TrainingSuccessPopUpWindow/_okButton", "wait 1");
 
             Assert.Equal(afterBars + boost / 100f, _model.Team.FitnessCoef, 4);
             Assert.Equal(AppConfig.Practice.TrainingRepeatTime, _model.User.RoundsBeforePractice);

@@ -1,6 +1,5 @@
 using FootbalTycoon.UI.Components;
 using SyroLio.Core;
-using TMPro;
 using UnityEngine;
 
 namespace FootbalTycoon.UI.Game.Components.PopUps.TrainingSuccessPopUp
@@ -9,13 +8,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.TrainingSuccessPopUp
     /// Ends a practice that went well: shows the team's fitness after it; its close closes the
     /// practice window.
     /// </summary>
-    public class TrainingSuccessPopUpWindow : PopUpWindowController
+    public class TrainingSuccessPopUpWindow : MessagePopUpWindowController
     {
-        [SerializeField] private TextMeshProUGUI _caption;
-        [SerializeField] private TextMeshProUGUI _text;
-        [SerializeField] private TextMeshProUGUI _textOk;
-        [SerializeField] private ExtendedButton _okButton;
-
         protected override void OnPopUpStart(object[] args)
         {
             base.OnPopUpStart(args);
@@ -23,14 +17,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.TrainingSuccessPopUp
             var team = MonoSingleton<AppController>.Instance.Model.Team;
             _caption.text = AppConfig.Texts.PracticeScreen.PracticeBonus;
             _text.text = string.Format(AppConfig.Texts.PracticeScreen.FitnessCaption, Mathf.Round(team.FitnessCoef * 100f));
-            _textOk.text = AppConfig.Texts.EmptyTeamPopUpWindow.Button;
-            _okButton.PointerClick.AddListener(Close);
-        }
-
-        protected override void OnClosed()
-        {
-            base.OnClosed();
-            _okButton.PointerClick.RemoveListener(Close);
+            _okButtonText.text = AppConfig.Texts.EmptyTeamPopUpWindow.Button;
         }
     }
 }
