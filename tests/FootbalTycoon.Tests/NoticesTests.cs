@@ -81,7 +81,7 @@ namespace FootbalTycoon.Tests
             Tap(bribe, "_okButton");
             Assert.Equal(money, user.Money);
             Assert.Equal(fans, _model.Fans.Amount);
-            Tap(bribe, "_confirmButton");
+            Tap(bribe, "_closeButton");
             Assert.False(user.IsBribeOffer);
 
             var internet = Top<UpgradedInternetPopUpWindow>();
@@ -90,7 +90,7 @@ namespace FootbalTycoon.Tests
             Tap(internet, "_okButton");
             Assert.Equal(money, user.Money);
             Assert.Equal(internet.PopUpWindowModel.NewFans, _model.Fans.Amount);
-            Tap(internet, "_confirmButton");
+            Tap(internet, "_closeButton");
 
             user.SetChanged();
             Assert.False(user.isInternetUpdated);

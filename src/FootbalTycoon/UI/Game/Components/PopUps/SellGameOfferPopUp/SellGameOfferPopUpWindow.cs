@@ -1,8 +1,5 @@
 using FootbalTycoon.Services;
-using FootbalTycoon.UI.Components;
 using SyroLio.Core;
-using TMPro;
-using UnityEngine;
 
 namespace FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp
 {
@@ -11,58 +8,21 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp
     /// pays the money or fines the club. Closing ends the offer: after a sale the round's results
     /// follow, otherwise the match chain goes on.
     /// </summary>
-    public sealed class SellGameOfferPopUpWindow : PopUpWindowControllerWithModel<SellGameOfferPopUpModel>
+    public sealed class SellGameOfferPopUpWindow : OfferPopUpWindowController<SellGameOfferPopUpModel>
     {
-        [SerializeField]
-        private TextMeshProUGUI _topText;
-        [SerializeField]
-        private TextMeshProUGUI _botText;
-        [SerializeField]
-        private ExtendedButton _okButton;
-        [SerializeField]
-        private TextMeshProUGUI _okButtonText;
-        [SerializeField]
-        private ExtendedButton _cancelButton;
-        [SerializeField]
-        private TextMeshProUGUI _cancelButtonText;
-        [SerializeField]
-        private ExtendedButton _closeButton;
-
         private bool _isSold;
-
-        protected override void OnStart()
-        {
-            base.OnStart();
-            _okButton.PointerClick.AddListener(OnOkButtonClicked);
-            _cancelButton.PointerClick.AddListener(OnCancelButtonClicked);
-            _closeButton.PointerClick.AddListener(OnCancelButtonClicked);
-        }
-
-        protected override void OnReleaseResources()
-        {
-            base.OnReleaseResources();
-            _okButton.PointerClick.RemoveListener(OnOkButtonClicked);
-            _cancelButton.PointerClick.RemoveListener(OnCancelButtonClicked);
-            _closeButton.PointerClick.RemoveListener(OnCancelButtonClicked);
-        }
 
         protected override void OnPopUpStart(params object[] args)
         {
             base.OnPopUpStart(args);
-            MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.Offer);
 
             _isSold = false;
-            _topText.text = string.Format(AppConfig.Texts.OfferWindow.SellGameOfferTopText,
+            _caption.text = string.Format(AppConfig.Texts.OfferWindow.SellGameOfferTopText,
                 string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(PopUpWindowModel.Income)));
-            _botText.text = string.Format(AppConfig.Texts.OfferWindow.SellGameOfferBotText,
+            _text.text = string.Format(AppConfig.Texts.OfferWindow.SellGameOfferBotText,
                 string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(PopUpWindowModel.Fine)));
             _okButtonText.text = AppConfig.Texts.OfferWindow.SellGameOfferOkBtnText;
             _cancelButtonText.text = AppConfig.Texts.OfferWindow.SellGameOfferNoBtnText;
-            _closeButton.gameObject.SetActive(false);
-        }
-
-        protected override void OnPopUpWindowModelChanged(SellGameOfferPopUpModel model)
-        {
         }
 
         protected override void OnClosed()
@@ -85,34 +45,24 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp
             }
         }
 
-        private void OnOkButtonClicked()
+        protected override void OnOkButtonClicked()
         {
             _isSold = true;
             MonoSingleton<MainSingletonController>.Instance.SellNextMatch(PopUpWindowModel.Match);
+            _caption.gameObject.SetActive(false);
 
             if (MathUtil.random(0f, 1f) < AppConfig.Offers.SellGameOfferWinChance)
             {
                 MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.OfferSuccess);
                 UserService.AddMoney(PopUpWindowModel.Income);
-                _topText.text = AppConfig.Texts.OfferWindow.SellGameOfferSuccessText;
+                ShowAnswer(AppConfig.Texts.OfferWindow.SellGameOfferSuccessText);
             }
             else
             {
                 MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.OfferFail);
                 UserService.ConsumeMoney(PopUpWindowModel.Fine);
-                _topText.text = AppConfig.Texts.OfferWindow.SellGameOfferFineText;
+                ShowAnswer(AppConfig.Texts.OfferWindow.SellGameOfferFineText);
             }
-
-            _botText.gameObject.SetActive(false);
-            _okButton.gameObject.SetActive(false);
-            _cancelButton.gameObject.SetActive(false);
-            _closeButton.gameObject.SetActive(true);
-        }
-
-        private void OnCancelButtonClicked()
-        {
-            MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.OkButtonClick);
-            Close();
         }
     }
 }
