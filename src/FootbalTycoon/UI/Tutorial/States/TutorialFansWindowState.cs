@@ -1,11 +1,4 @@
-using SyroLio.Core;
-using SyroLio.RTL;
-using FootbalTycoon.Components;
-using FootbalTycoon.UI.Components;
-using FootbalTycoon.UI.Components.Notifications;
 using FootbalTycoon.UI.Game.Components.Windows.FansWindow;
-using FootbalTycoon.UI.Tutorial.Components;
-using UnityEngine;
 
 namespace FootbalTycoon.UI.Tutorial.States
 {
@@ -13,55 +6,11 @@ namespace FootbalTycoon.UI.Tutorial.States
     /// Single-step state for the fans window: tells what the fans pay after each game, and closing
     /// it ends this part of the tutorial.
     /// </summary>
-    public sealed class TutorialFansWindowState : TutorialState<FansWindowController>
+    public sealed class TutorialFansWindowState : TutorialTextStepState<FansWindowController>
     {
-        #region Ctor
-
-        public TutorialFansWindowState() : base()
-        {}
-
-        #endregion
-
-        #region Overrides
-
-        protected override void OnStart(object[] args)
+        protected override string StepText
         {
-            base.OnStart(args);
-            ShowTutorialStep();
+            get { return AppConfig.Texts.Tutorial.StepFans; }
         }
-
-        protected override void OnReleaseResourcesWithModel()
-        {
-            base.OnReleaseResourcesWithModel();
-
-            MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked -= OnTutorialVisualComponentClosed;
-        }
-
-        #endregion
-
-        #region Methods
-
-        private void ShowTutorialStep()
-        {
-            var visualComponentParams = new TutorialVisualComponentParams(string.Format(AppConfig.Texts.Tutorial.StepFans),
-                                                                          TextAnchor.MiddleCenter,
-                                                                          true,
-                                                                          null,
-                                                                          new TutorialButtonParams(AppConfig.Texts.Tutorial.GotItText,
-                                                                                                   TutorialNextStepButtonPosition.Bottom,
-                                                                                                   false));
-            MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.VisualizeStep(visualComponentParams);
-            MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked += OnTutorialVisualComponentClosed;
-        }
-
-        private void OnTutorialVisualComponentClosed()
-        {
-            MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked -= OnTutorialVisualComponentClosed;
-            MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
-            DecrementTutorialRemaingSteps();
-            FinishCommand();
-        }
-
-        #endregion
     }
 }
