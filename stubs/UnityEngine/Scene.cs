@@ -25,6 +25,14 @@ namespace UnityEngine
         {
             { "HorseRacingGamePopUpController.horses", 4 },
             { "HorseRacingResultPopUpController.horsesItems", 4 },
+            { "ShopWindowController._buttons", 4 },
+        };
+
+        /// <summary>Objects the prefab holds inactive until the code shows them, by "Type.field".</summary>
+        private static readonly HashSet<string> _prefabInactive = new HashSet<string>
+        {
+            "ShopWindowController._noConnectionWindow",
+            "SettingsWindowController._informationWindow",
         };
 
         private static int _depth;
@@ -42,13 +50,14 @@ namespace UnityEngine
                     if (IsFillable(type))
                     {
                         if (current is Object o && !Object.IsNull(o)) continue;
-                        field.SetValue(component, Make(type, field.Name, component.transform));
+                        field.SetValue(component, Make(type, field.Name, component.transform, _prefabInactive.Contains(component.GetType().Name + "." + field.Name)));
                     }
                     else if (type.IsArray && type.GetArrayRank() == 1 && IsFillable(type.GetElementType()))
                     {
                         if (current is Array a && a.Length > 0) continue;
-                        var array = Array.CreateInstance(type.GetElementType(), ElementCount);
-                        for (var i = 0; i < ElementCount; i++) array.SetValue(Make(type.GetElementType(), field.Name + i, component.transform), i);
+                        if (!_prefabCounts.TryGetValue(component.GetType().Name + "." + field.Name, out var length)) length = ElementCount;
+                        var array = Array.CreateInstance(type.GetElementType(), length);
+                        for (var i = 0; i < length; i++) array.SetValue(Make(type.GetElementType(), field.Name + i, component.transform), i);
                         field.SetValue(component, array);
                     }
                     else if (IsList(type) && IsFillable(type.GetGenericArguments()[0]))
@@ -90,11 +99,12 @@ namespace UnityEngine
         private static bool IsFillable(Type type)
             => type == typeof(GameObject) || type == typeof(Sprite) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract);
 
-        private static Object Make(Type type, string name, Transform parent)
+        private static Object Make(Type type, string name, Transform parent, bool inactive = false)
         {
             if (type == typeof(Sprite)) return Placeholders.Create(typeof(Sprite), name);
             var go = new GameObject(name);
             go._transform.SetParent(parent, false);
+            go._activeSelf = !inactive;
             if (type == typeof(GameObject))
             {
                 go._addsMissingComponents = true;
