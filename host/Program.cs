@@ -23,7 +23,10 @@ namespace FootbalTycoon.Host
                 {
                     server.Start();
                     Console.WriteLine("Cloud-save server on " + server.Address + "; press Enter to stop");
-                    Console.ReadLine();
+                    if (Console.ReadLine() == null)
+                    {
+                        System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+                    }
                 }
                 return 0;
             }
