@@ -1,5 +1,6 @@
 using System;
 using FootbalTycoon.Network.Commands;
+using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Loading;
 using SyroLio.Core;
 using SyroLio.Data;
@@ -105,11 +106,14 @@ namespace FootbalTycoon.Network
 		}
 
 		/// <summary>
-		/// Saves the downloaded parts over the local ones and loads the loading scene, which builds the model
-		/// again from the saved parts, as after a game reset.
+		/// Closes the open windows (the settings window saves its settings on close), saves the downloaded parts
+		/// over the local ones and loads the loading scene, which builds the model again from the saved parts, as
+		/// after a game reset.
 		/// </summary>
 		private void ApplyProgress(SaveDataDTO dto, long timeStamp)
 		{
+			MonoSingleton<PopUpController>.Instance.CloseAllWindows();
+
 			dto.User.ServerTimeStamp = timeStamp;
 			dto.User.IsFacebookLoged = true;
 
