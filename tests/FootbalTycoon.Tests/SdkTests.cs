@@ -2,17 +2,30 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using CloudSave;
 using FootbalTycoon.Components.UnityInApp;
 using FootbalTycoon.Network;
 using FootbalTycoon.Network.Commands;
+using FootbalTycoon.UI.Components;
+using FootbalTycoon.UI.Game.Components.MainScreen;
+using FootbalTycoon.UI.Game.Components.PopUps.ConfirmationPopUp;
+using FootbalTycoon.UI.Game.Components.UniversalTopPanel;
+using FootbalTycoon.UI.Game.Components.Windows.FundsWindow;
+using FootbalTycoon.UI.Game.Components.Windows.SettingsWindow;
+using FootbalTycoon.UI.Game.Components.Windows.ShopWindow;
+using FootbalTycoon.UI.Loading;
 using SyroLio.Ad.AdMob;
 using SyroLio.Core;
 using SyroLio.Facebook;
 using SyroLio.InApp;
+using SyroLio.UI;
+using TMPro;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace FootbalTycoon.Tests
 {
@@ -115,6 +128,92 @@ namespace FootbalTycoon.Tests
             Assert.False(download.FinishedWithSuccess);
         }
 
+        [Fact]
+        public void AnUnpaidShopPackShowsTheNoConnectionPanelAndKeepsTheMoney()
+        {
+            StartGame();
+            var money = MonoSingleton<AppController>.Instance.Model.User.Money;
+            var shop = Tap<ShopWindowController>(Field<ExtendedButton>(TopPanel(), "_shopButton").gameObject);
+            var noConnection = Field<NoConnectionWindow>(shop, "_noConnectionWindow").gameObject;
+            Assert.False(noConnection.activeSelf);
+
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(Field<ShopButtonController[]>(shop, "_buttons")[0], "_button").gameObject));
+            EngineLoop.Run(0.5f);
+
+            Assert.True(noConnection.activeSelf);
+            Assert.Equal(money, MonoSingleton<AppController>.Instance.Model.User.Money);
+        }
+
+        [Fact]
+        public void UnpaidRemoveAdsAndRestoreInSettingsChangeNothingAndSaySo()
+        {
+            StartGame();
+            var settings = Tap<SettingsWindowController>(Field<ExtendedButton>(TopPanel(), "_homeSettingsButton").gameObject);
+            var information = Field<InformationWindow>(settings, "_informationWindow");
+            Assert.False(information.gameObject.activeSelf);
+
+            Assert.True(TouchScreen.Tap(Field<RemoveAdsButton>(settings, "_removeAds").Button.gameObject));
+            EngineLoop.Run(0.5f);
+            Assert.True(information.gameObject.activeSelf);
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(information, "_okButton").gameObject));
+            Assert.True(TouchScreen.Tap(Field<RestorePurchasesButton>(settings, "_restorePurchases").Button.gameObject));
+            EngineLoop.Run(0.5f);
+
+            Assert.True(information.gameObject.activeSelf);
+            Assert.Equal(AppConfig.Texts.Shop.NoConnectionWindowText, Field<TextMeshProUGUI>(information, "_text").text);
+            Assert.False(MonoSingleton<AppController>.Instance.Model.Settings.RemoveAdsPurchased);
+        }
+
+        [Fact]
+        public void AGameUploadedFromSettingsIsDownloadedIntoASecondSaveFolderAndLogoutSignsOut()
+        {
+            StartGame();
+            var first = MonoSingleton<AppController>.Instance.Model;
+            var settings = Tap<SettingsWindowController>(Field<ExtendedButton>(TopPanel(), "_homeSettingsButton").gameObject);
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(Field<SettingsToggle>(settings, "_musicToggle"), "_button").gameObject));
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(settings, "_facebookLogin").gameObject));
+            RunUntil(() => first.User.ServerTimeStamp != 0);
+
+            MonoSingleton<FacebookService>.Instance.Logout();
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", Path.Combine(_saveDir, "second"));
+            StartGame();
+            Assert.NotEqual(first.Team.Id, MonoSingleton<AppController>.Instance.Model.Team.Id);
+            settings = Tap<SettingsWindowController>(Field<ExtendedButton>(TopPanel(), "_homeSettingsButton").gameObject);
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(settings, "_facebookLogin").gameObject));
+            RunUntil(() => MonoSingleton<AppController>.Instance.Model?.Team?.Id == first.Team.Id && Object.FindObjectOfType<MainScreenController>() != null);
+            RunUntilMainScreen();
+            Assert.Empty(PopUpController.Instance.ActiveWindows);
+            StartGame();
+
+            var second = MonoSingleton<AppController>.Instance.Model;
+            Assert.Equal(first.Team.Id, second.Team.Id);
+            Assert.Equal(first.User.Money, second.User.Money);
+            Assert.False(second.Settings.MusicEnabled);
+            settings = Tap<SettingsWindowController>(Field<ExtendedButton>(TopPanel(), "_homeSettingsButton").gameObject);
+            var logout = Tap<CustomConfirmationPopUpWindowController>(Field<ExtendedButton>(settings, "_facebookLogout").gameObject);
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(logout, "_noButton").gameObject));
+            EngineLoop.Run(1.5f);
+
+            Assert.False(MonoSingleton<FacebookService>.Instance.IsLoggedIn);
+            Assert.True(Field<ExtendedButton>(settings, "_facebookLogin").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AWatchedFundsOfferVideoPaysItsRewardAndLeavesTheList()
+        {
+            var mainScreen = StartGame();
+            var funds = Tap<FundsWindowController>(Field<ExtendedButton>(mainScreen, "_funds").gameObject);
+            var offers = funds.PopUpWindowModel.Offers.ActiveOffers;
+            var offer = offers[0];
+            var money = funds.PopUpWindowModel.User.Money + funds.PopUpWindowModel.GetOfferReward(offer);
+
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton[]>(funds, "_offerButtons")[0].gameObject));
+            EngineLoop.Run(1f);
+
+            Assert.Equal(money, funds.PopUpWindowModel.User.Money);
+            Assert.DoesNotContain(offer, offers);
+        }
+
         /// <summary>
         /// Starts the app with that much money and logs in, which uploads the progress to the empty server.
         /// </summary>
@@ -126,6 +225,61 @@ namespace FootbalTycoon.Tests
             MonoSingleton<NetworkController>.Instance.Login();
             RunUntil(() => app.Model.User.ServerTimeStamp != 0);
             return app;
+        }
+
+        /// <summary>
+        /// Starts from the loading screen with the tutorial marked finished, as a finished tutorial leaves it.
+        /// </summary>
+        private static MainScreenController StartGame()
+        {
+            var saveDir = Environment.GetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR");
+            if (!Directory.Exists(saveDir))
+            {
+                Directory.CreateDirectory(saveDir);
+                File.WriteAllText(Path.Combine(saveDir, "FootbalTycoon.UpdatedAppModel.json"), "{\"TutorialFinished\":true}");
+            }
+            EngineLoop.Reset();
+            UIManager.Load(typeof(LoadingScreenSceneController));
+            return RunUntilMainScreen();
+        }
+
+        private static MainScreenController RunUntilMainScreen()
+        {
+            MainScreenController mainScreen = null;
+            for (var i = 0; i < 100 && mainScreen == null; i++)
+            {
+                EngineLoop.Run(0.1f);
+                mainScreen = Object.FindObjectOfType<MainScreenController>();
+            }
+            Assert.NotNull(mainScreen);
+            EngineLoop.Run(0.5f);
+            return mainScreen;
+        }
+
+        private static UniversalTopPanelController TopPanel()
+        {
+            return Object.FindObjectOfType<UniversalTopPanelController>();
+        }
+
+        /// <summary>
+        /// Taps the button and returns the window of type T it opened.
+        /// </summary>
+        private static T Tap<T>(GameObject button) where T : PopUpWindowController
+        {
+            Assert.True(TouchScreen.Tap(button));
+            EngineLoop.Run(1f);
+            return PopUpController.Instance.ActiveWindows.Select(c => c.PopUp).OfType<T>().Last();
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return (T) field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
         }
 
         private static void RunUntil(Func<bool> done)
