@@ -5,7 +5,6 @@ using FootbalTycoon.Domain;
 using FootbalTycoon.Enums;
 using FootbalTycoon.Services;
 using FootbalTycoon.UI.Components;
-using FootbalTycoon.UI.Game.Components.Windows.ShopWindow;
 using SyroLio.Ad.AdMob;
 using SyroLio.Core;
 using SyroLio.Data;
@@ -67,7 +66,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.FundsWindow
 
         private readonly List<KeyValuePair<ExtendedButton, Action>> _indexedListeners = new List<KeyValuePair<ExtendedButton, Action>>();
         private readonly List<InvestmentCompany> _companies = EnumUtils.GetValues<InvestmentCompany>();
-        private PopUpWindowContainer _shopWindow;
         private Offer _watchedOffer;
 
         #endregion
@@ -105,11 +103,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.FundsWindow
                 listener.Key.PointerClick.RemoveListener(listener.Value);
             }
             _indexedListeners.Clear();
-
-            if (_shopWindow != null)
-            {
-                _shopWindow.Closed -= OnShopWindowClosed;
-            }
 
             UnsubscribeFromVideo();
         }
@@ -246,12 +239,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.FundsWindow
             }
         }
 
-        private void ShowShop()
-        {
-            _shopWindow = MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
-            _shopWindow.Closed += OnShopWindowClosed;
-        }
-
         private void UnsubscribeFromVideo()
         {
             var adMob = MonoSingleton<AdMobController>.Instance;
@@ -312,12 +299,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.FundsWindow
             var loans = PopUpWindowModel.Loans;
             if (loans.ActiveLoan == null)
             {
-                return;
-            }
-
-            if (!UserService.IsEnoughMoneyForPurchase(loans.ActiveLoan.DebtAmount))
-            {
-                ShowShop();
                 return;
             }
 
@@ -416,12 +397,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.FundsWindow
 
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 
-            if (!UserService.IsEnoughMoneyForPurchase(amount))
-            {
-                ShowShop();
-                return;
-            }
-
             var investments = PopUpWindowModel.Investments.Investments;
             long value;
             investments.TryGetValue(_companies[index], out value);
@@ -453,13 +428,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.FundsWindow
         {
             PopUpWindowModel.Investments.Save(StorageType.Documents);
             PopUpWindowModel.User.Save();
-            PopUpWindowModel.SetChanged();
-        }
-
-        private void OnShopWindowClosed(PopUpWindowController window)
-        {
-            window.Closed -= OnShopWindowClosed;
-            _shopWindow = null;
             PopUpWindowModel.SetChanged();
         }
 

@@ -8,7 +8,6 @@ using FootbalTycoon.UI.Components.Table;
 using FootbalTycoon.UI.Game.Components.PopUps.ConfirmationPopUp;
 using FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWindow;
 using FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow;
-using FootbalTycoon.UI.Game.Components.Windows.ShopWindow;
 using FootbalTycoon.UI.Game.Components.Windows.TeamWindow.TeamPlayersListTab.PlayersTable;
 using FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow;
 using LinqTools;
@@ -82,7 +81,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TeamWindow
 
         private PopUpWindowContainer _confirmationWindow;
         private PopUpWindowContainer _replaceWindow;
-        private PopUpWindowContainer _shopWindow;
         private IndividualTrainingMiniGameWindowController _trainingWindow;
         private int _tabIndex;
 
@@ -165,11 +163,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TeamWindow
             if (_replaceWindow != null)
             {
                 _replaceWindow.Closed -= OnReplaceWindowClosed;
-            }
-
-            if (_shopWindow != null)
-            {
-                _shopWindow.Closed -= OnShopWindowClosed;
             }
 
             if (_trainingWindow != null)
@@ -294,12 +287,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TeamWindow
         private static string FormatFunds(long amount)
         {
             return string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(amount));
-        }
-
-        private void ShowShop()
-        {
-            _shopWindow = MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
-            _shopWindow.Closed += OnShopWindowClosed;
         }
 
         private void ShowConfirmation(string caption, string text, string yesText, string noText,
@@ -452,12 +439,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TeamWindow
                 return;
             }
 
-            if (!UserService.IsEnoughMoneyForPurchase(PopUpWindowModel.Team.GetCoachReplacePrice()))
-            {
-                ShowShop();
-                return;
-            }
-
             MonoSingleton<MainSingletonController>.Instance.ReplaceCoach();
             OnTeamChanged();
         }
@@ -481,14 +462,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TeamWindow
             }
 
             var player = PopUpWindowModel.Player;
-            var cost = IndividualTrainingMiniGameWindowController.GetTrainingCost(player);
-            if (!UserService.IsEnoughMoneyForPurchase(cost))
-            {
-                ShowShop();
-                return;
-            }
-
-            UserService.ConsumeMoney(cost);
+            UserService.ConsumeMoney(IndividualTrainingMiniGameWindowController.GetTrainingCost(player));
             player.IsTrainingDone = true;
             OnTeamChanged();
 
@@ -505,13 +479,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TeamWindow
             window.Close();
             PopUpWindowModel.Team.SetChanged();
             OnTeamChanged();
-        }
-
-        private void OnShopWindowClosed(PopUpWindowController window)
-        {
-            window.Closed -= OnShopWindowClosed;
-            _shopWindow = null;
-            PopUpWindowModel.SetChanged();
         }
 
         private void OnPreviousFormationButtonClicked()

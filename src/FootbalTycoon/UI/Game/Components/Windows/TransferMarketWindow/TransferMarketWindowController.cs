@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using FootbalTycoon.Enums;
-using FootbalTycoon.Services;
 using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Components.Table;
-using FootbalTycoon.UI.Game.Components.Windows.ShopWindow;
 using FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow.TransferMarketTable;
 using FootbalTycoon.Domain;
 using LinqTools;
@@ -32,8 +30,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow
         [SerializeField] private TextMeshProUGUI _roleFilter;
         [SerializeField] private TextMeshProUGUI _noOffersCaption;
 
-        private PopUpWindowContainer _shopWindow;
-
         #endregion
 
         public Table Table => _table;
@@ -54,11 +50,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow
 
             _backButton.PointerClick.RemoveListener(OnBackButtonClicked);
             _roleFilterButton.PointerClick.RemoveListener(OnRoleFilterButtonClicked);
-
-            if (_shopWindow != null)
-            {
-                _shopWindow.Closed -= OnShopWindowClosed;
-            }
         }
 
         protected override void OnPopUpStart(object[] args)
@@ -138,18 +129,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow
             UpdatedAppModel.Instance.User.Save();
         }
 
-        private bool CheckMoney(long price)
-        {
-            if (UserService.IsEnoughMoneyForPurchase(price))
-            {
-                return true;
-            }
-
-            _shopWindow = MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
-            _shopWindow.Closed += OnShopWindowClosed;
-            return false;
-        }
-
         #region Handlers
 
         private void OnTableCellsBecameVisible(IEnumerable<TableCell> obj)
@@ -167,13 +146,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow
         {
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 
-            var offer = cell.CellModel.Offer;
-            if (!CheckMoney(offer.TotalPrice))
-            {
-                return;
-            }
-
-            MonoSingleton<MainSingletonController>.Instance.MakeBidOnPlayer(offer);
+            MonoSingleton<MainSingletonController>.Instance.MakeBidOnPlayer(cell.CellModel.Offer);
             SaveMarket();
             RefreshOffers();
         }
@@ -196,11 +169,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 
             var offer = cell.CellModel.Offer;
-            if (!CheckMoney(offer.TotalPrice))
-            {
-                return;
-            }
-
             MonoSingleton<MainSingletonController>.Instance.PurchasePlayer(offer.Player, offer.TotalPrice);
 
             var market = PopUpWindowModel.TransferMarket;
@@ -228,12 +196,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow
         {
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.OkButtonClick);
             Close();
-        }
-
-        private void OnShopWindowClosed(PopUpWindowController window)
-        {
-            window.Closed -= OnShopWindowClosed;
-            _shopWindow = null;
         }
 
         #endregion
