@@ -71,7 +71,7 @@ namespace FootbalTycoon.Tests
             EngineLoop.Run(0.5f);
 
             Assert.Equal(TeamPosition.Main, reserve.TeamPosition);
-            Assert.Equal(TeamPosition.Main, Start().Team.Players.Single(p => p.FullName == reserve.FullName).TeamPosition);
+            Assert.Equal(TeamPosition.Main, Start().Team.Players.Single(p => p.Role == PlayerRole.Striker).TeamPosition);
         }
 
         [Fact]
@@ -113,10 +113,12 @@ namespace FootbalTycoon.Tests
             var cell = Cells<TransferMarketOfferCellController>().First();
             var offer = cell.CellModel.Offer;
             var expected = _model.User.Money - offer.TotalPrice;
+            var squad = _model.Team.Players.ToList();
 
             Tap(cell.gameObject, "_buyButton");
 
-            var bought = _model.Team.Players.Single(p => p.FullName == offer.Player.FullName);
+            var bought = Assert.Single(_model.Team.Players.Except(squad));
+            Assert.Equal(offer.Player.FullName, bought.FullName);
             Assert.Equal(TeamPosition.Reserve, bought.TeamPosition);
             Assert.Equal(expected, _model.User.Money);
             Assert.DoesNotContain(offer, _model.TransferMarket.Offers);
@@ -137,6 +139,22 @@ namespace FootbalTycoon.Tests
             Tap(Cells<TransferMarketOfferCellController>().First(c => c.CellModel.Offer == offer).gameObject, "_cancelBidButton");
             Assert.Null(offer.WinningBid);
             Assert.Equal(money - offer.TotalPrice + offer.CurrentPrice, _model.User.Money);
+        }
+
+        [Fact]
+        public void WhenAWonBidRunsOutThePlayerJoinsAndTheShownOfferIsReplaced()
+        {
+            OpenTransferMarket();
+            var offer = Cells<TransferMarketOfferCellController>().First().CellModel.Offer;
+            offer.OutbidTimes = 0;
+            Tap(Cells<TransferMarketOfferCellController>().First().gameObject, "_bidButton");
+
+            offer.TradeSeconds = 1;
+            MonoSingleton<MainSingletonController>.Instance.UpdateTranserMarket(_model.User.CurrentGameTime, 1);
+            EngineLoop.Run(1.5f);
+
+            Assert.Equal(offer.Player.FullName, Assert.Single(_model.Team.Players).FullName);
+            Assert.DoesNotContain(Cells<TransferMarketOfferCellController>(), c => c.CellModel.Offer == offer);
         }
 
         [Fact]
