@@ -24,6 +24,7 @@ using SyroLio.UI;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static FootbalTycoon.Tests.Game;
 
 namespace FootbalTycoon.Tests
 {
@@ -192,16 +193,6 @@ namespace FootbalTycoon.Tests
             Assert.IsType<GameSceneController>(UIManager.CurrentSceneController);
             Assert.NotEqual(team.Id, newModel.Team.Id);
             Assert.Equal(AppConfig.General.StartingBalance, newModel.User.Money);
-        }
-
-        private static UpdatedAppModel Start()
-        {
-            EngineLoop.Reset();
-            UIManager.Load(typeof(LoadingScreenSceneController));
-            EngineLoop.Run(1f);
-
-            Assert.IsType<GameSceneController>(UIManager.CurrentSceneController);
-            return MonoSingleton<AppController>.Instance.Model;
         }
 
         private static T Window<T>() where T : PopUpWindowController

@@ -23,6 +23,7 @@ using SyroLio.UI;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
+using static FootbalTycoon.Tests.Game;
 
 namespace FootbalTycoon.Tests
 {
@@ -33,29 +34,11 @@ namespace FootbalTycoon.Tests
 
         public NoticesTests()
         {
-            EngineLoop.Reset();
             _saveDir = Path.Combine(Path.GetTempPath(), "ft-notices-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
             // The tutorial, which holds the time frozen, is done.
             new UpdatedAppModel { TutorialFinished = true }.Save();
-
-            UIManager.Load(typeof(LoadingScreenSceneController));
-            EngineLoop.Run(1f);
-            _model = MonoSingleton<AppController>.Instance.Model;
-            if (_model.Team.Players.Count == 0)
-            {
-                for (var i = 0; i < Team.kTeamSize; i++)
-                {
-                    _model.Team.Players.Add(Player.CreatePlayer(i == 0 ? PlayerRole.GoalKeeper : PlayerRole.Striker,
-                        PlayerRole.None, 2, _model.Team, _model.User.CurrentGameTime, TeamPosition.Main));
-                }
-            }
-            MonoSingleton<MainSingletonController>.Instance.Model = _model;
-
-            var mainScreen = Object.FindObjectOfType<MainScreenController>() ??
-                             new GameObject("MainScreen").AddComponent<MainScreenController>();
-            EngineLoop.Step(EngineLoop.FrameTime);
-            mainScreen.Model = _model.User;
+            _model = Start();
         }
 
         public void Dispose()

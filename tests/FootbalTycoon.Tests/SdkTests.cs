@@ -26,6 +26,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static FootbalTycoon.Tests.Game;
 
 namespace FootbalTycoon.Tests
 {
@@ -241,45 +242,6 @@ namespace FootbalTycoon.Tests
             EngineLoop.Reset();
             UIManager.Load(typeof(LoadingScreenSceneController));
             return RunUntilMainScreen();
-        }
-
-        private static MainScreenController RunUntilMainScreen()
-        {
-            MainScreenController mainScreen = null;
-            for (var i = 0; i < 100 && mainScreen == null; i++)
-            {
-                EngineLoop.Run(0.1f);
-                mainScreen = Object.FindObjectOfType<MainScreenController>();
-            }
-            Assert.NotNull(mainScreen);
-            EngineLoop.Run(0.5f);
-            return mainScreen;
-        }
-
-        private static UniversalTopPanelController TopPanel()
-        {
-            return Object.FindObjectOfType<UniversalTopPanelController>();
-        }
-
-        /// <summary>
-        /// Taps the button and returns the window of type T it opened.
-        /// </summary>
-        private static T Tap<T>(GameObject button) where T : PopUpWindowController
-        {
-            Assert.True(TouchScreen.Tap(button));
-            EngineLoop.Run(1f);
-            return PopUpController.Instance.ActiveWindows.Select(c => c.PopUp).OfType<T>().Last();
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                    return (T) field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
         }
 
         private static void RunUntil(Func<bool> done)

@@ -22,6 +22,7 @@ using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
 using Xunit;
+using static FootbalTycoon.Tests.Game;
 
 namespace FootbalTycoon.Tests
 {
@@ -165,16 +166,6 @@ namespace FootbalTycoon.Tests
             }
         }
 
-        private static UpdatedAppModel Start()
-        {
-            EngineLoop.Reset();
-            UIManager.Load(typeof(LoadingScreenSceneController));
-            EngineLoop.Run(1f);
-            var model = MonoSingleton<AppController>.Instance.Model;
-            MonoSingleton<MainSingletonController>.Instance.Model = model;
-            return model;
-        }
-
         private static T Open<T>(Observable model) where T : PopUpWindowController
         {
             var window = (T) PopUpController.Instance.CreateOverlayWindowWithModel<T>(model).PopUp;
@@ -205,18 +196,6 @@ namespace FootbalTycoon.Tests
         {
             Assert.True(TouchScreen.Tap(button.gameObject));
             EngineLoop.Run(0.5f);
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (var type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                    return (T) field.GetValue(owner);
-            }
-
-            throw new MissingFieldException(owner.GetType().Name, name);
         }
     }
 }

@@ -9,6 +9,7 @@ using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
 using Xunit;
+using static FootbalTycoon.Tests.Game;
 
 namespace FootbalTycoon.Tests
 {
@@ -65,16 +66,6 @@ namespace FootbalTycoon.Tests
             var ticks = (model.User.CurrentGameTime - time).TotalMinutes / AppConfig.General.GameMinutesPerRealSeconds;
             Assert.InRange(ticks, 2, 3);
             Assert.Equal(Math.Floor(ticks), ticks);
-        }
-
-        private static UpdatedAppModel Start()
-        {
-            EngineLoop.Reset();
-            UIManager.Load(typeof(LoadingScreenSceneController));
-            EngineLoop.Run(1f);
-
-            Assert.True(MonoSingleton<AppController>.Instance.IsReady);
-            return MonoSingleton<AppController>.Instance.Model;
         }
     }
 }

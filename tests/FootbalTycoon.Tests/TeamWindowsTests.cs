@@ -17,6 +17,7 @@ using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
 using Xunit;
+using static FootbalTycoon.Tests.Game;
 
 namespace FootbalTycoon.Tests
 {
@@ -247,17 +248,6 @@ namespace FootbalTycoon.Tests
             confirmation.Result = true;
             confirmation.Close();
             EngineLoop.Run(0.5f);
-        }
-
-        private static UpdatedAppModel Start()
-        {
-            EngineLoop.Reset();
-            UIManager.Load(typeof(LoadingScreenSceneController));
-            EngineLoop.Run(1f);
-
-            var model = MonoSingleton<AppController>.Instance.Model;
-            MonoSingleton<MainSingletonController>.Instance.Model = model;
-            return model;
         }
     }
 }

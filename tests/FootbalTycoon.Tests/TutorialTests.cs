@@ -12,6 +12,7 @@ using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
 using Xunit;
+using static FootbalTycoon.Tests.Game;
 
 namespace FootbalTycoon.Tests
 {
@@ -67,15 +68,6 @@ namespace FootbalTycoon.Tests
             Start();
             Assert.True(MonoSingleton<AppController>.Instance.Model.TutorialFinished);
             Assert.Null(MonoSingleton<TutorialManager>.Instance.StateMachine.State);
-        }
-
-        private static void Start()
-        {
-            EngineLoop.Reset();
-            UIManager.Load(typeof(LoadingScreenSceneController));
-            EngineLoop.Run(1f);
-
-            Assert.IsType<GameSceneController>(UIManager.CurrentSceneController);
         }
 
         private static string CoachText(TutorialManager tutorial)
