@@ -35,6 +35,12 @@ namespace UnityEngine
             "SettingsWindowController._informationWindow",
         };
 
+        /// <summary>Objects whose prefab gives them a set size, by "Type.field": a table's view fills most of its window.</summary>
+        private static readonly Dictionary<string, Vector2> _prefabSizes = new Dictionary<string, Vector2>
+        {
+            { "Table._view", new Vector2(1080f, 1200f) },
+        };
+
         private static int _depth;
 
         public static void Fill(Component component)
@@ -50,7 +56,10 @@ namespace UnityEngine
                     if (IsFillable(type))
                     {
                         if (current is Object o && !Object.IsNull(o)) continue;
-                        field.SetValue(component, Make(type, field.Name, component.transform, _prefabInactive.Contains(component.GetType().Name + "." + field.Name)));
+                        var key = component.GetType().Name + "." + field.Name;
+                        var made = Make(type, field.Name, component.transform, _prefabInactive.Contains(key));
+                        if (_prefabSizes.TryGetValue(key, out var size) && made is Component c && c.transform is RectTransform rect) rect.sizeDelta = size;
+                        field.SetValue(component, made);
                     }
                     else if (type.IsArray && type.GetArrayRank() == 1 && IsFillable(type.GetElementType()))
                     {
