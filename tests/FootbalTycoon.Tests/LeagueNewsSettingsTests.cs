@@ -126,6 +126,8 @@ namespace FootbalTycoon.Tests
             Assert.Equal("0", Field<TextMeshProUGUI>(indicator, "_count").text);
             var cells = Field<Table>(window, "_table").GetVisibleViewsList().Cast<NewsEventCellController>().ToList();
             var dates = cells.Select(c => c.CellModel.NewsEvent.Date).ToList();
+            Assert.True(dates.Count >= 2);
+            Assert.Equal(dates.OrderByDescending(d => d), dates);
             Assert.Equal(model.UserNews.NewsEvents.Max(n => n.Date), dates[0]);
             Assert.Equal(cells[0].CellModel.NewsEvent.Type.GetNewsText(), Field<TextMeshProUGUI>(cells[0], "_text").text);
 
