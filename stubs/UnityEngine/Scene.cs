@@ -26,6 +26,7 @@ namespace UnityEngine
             { "HorseRacingGamePopUpController.horses", 4 },
             { "HorseRacingResultPopUpController.horsesItems", 4 },
             { "ShopWindowController._buttons", 4 },
+            { "PracticeWindowController.Panels", 3 },
         };
 
         /// <summary>Objects the prefab holds inactive until the code shows them, by "Type.field".</summary>

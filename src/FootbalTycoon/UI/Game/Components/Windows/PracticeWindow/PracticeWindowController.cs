@@ -85,9 +85,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 
 		private void ActivateNextPanel()
 		{
-			// Reaching the count of stored results, one per panel, is the only way a run ends;
-			// each stop, by press or by timeout, advances by one.
-			if (_panelsPassed >= PopUpWindowModel.Team.FitnessResult.Count)
+			// Reaching the panel count is the only way a run ends; each stop, by press or by
+			// timeout, advances by one.
+			if (_panelsPassed >= Panels.Count)
 			{
 				EndPractice();
 				return;
