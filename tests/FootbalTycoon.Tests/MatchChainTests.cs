@@ -13,6 +13,7 @@ using FootbalTycoon.UI.Game.Components.MainScreen;
 using FootbalTycoon.UI.Game.Components.PopUps.BankruptcyWarningPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.ChampionshipRoundResultPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.FastForwardVerificationPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.InsufficientPlayersWarningPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.LeagueChangedPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp;
 using FootbalTycoon.UI.Game.Components.Windows.BankruptcyWindow;
@@ -165,6 +166,21 @@ namespace FootbalTycoon.Tests
             Assert.Same(cup, model.Championships.Championship);
             Assert.Equal(1, cup.CurrentRound);
             Assert.False(model.User.IsSlide2 || model.User.IsSlide6 || model.User.IsSlide8);
+        }
+
+        [Fact]
+        public void ATeamShortOfPlayersIsWarnedOnceAYear()
+        {
+            var model = Start();
+            var main = MonoSingleton<MainSingletonController>.Instance;
+            model.Team.Players.RemoveAll(p => p.TeamPosition == TeamPosition.Main);
+
+            model.User.PlayerQuantityCheckTime = model.User.CurrentGameTime;
+            main.UpdateTime(model.User.CurrentGameTime);
+            EngineLoop.Run(0.5f);
+
+            Window<InsufficientPlayerWarningPopUpWindowController>();
+            Assert.Equal(model.User.CurrentGameTime.AddYears(1), model.User.PlayerQuantityCheckTime);
         }
 
         [Fact]

@@ -115,6 +115,7 @@ namespace FootbalTycoon.UI.Game.Components
             // Runs before the next-match check, so a retired jersey sponsor is cleared from the
             // team before a match can start this tick.
             UpdateRetiredSponsorStatus();
+            UpdateInsufficientPlayersStatus();
             UpdateNextMatchStatus();
             UpdateBankruptcyStatus();
             UpdateBankruptcyWarningStatus();
