@@ -14,20 +14,16 @@ namespace FootbalTycoon.Tests
     public sealed class DomainTests : IDisposable
     {
         private static readonly DateTime Start = new DateTime(2024, 8, 1);
-        private readonly string _saveDir;
+        private readonly SaveFolder _saveFolder = new SaveFolder();
 
         public DomainTests()
         {
             EngineLoop.Reset();
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-domain-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         private static Team CreateTeam()
@@ -148,7 +144,7 @@ namespace FootbalTycoon.Tests
             {
                 const BindingFlags statics = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
                 var name = (string) part.FieldType.GetMethod("GetName", statics).Invoke(null, null);
-                Assert.True(File.Exists(Path.Combine(_saveDir, name)), name);
+                Assert.True(File.Exists(Path.Combine(_saveFolder.Path, name)), name);
                 var loaded = part.FieldType.GetMethod("Load", statics).Invoke(null, new object[] { StorageType.Documents, name });
                 Assert.Equal(JSonSerializer.Serialize(part.GetValue(model), false), JSonSerializer.Serialize(loaded, false));
             }

@@ -15,21 +15,17 @@ namespace FootbalTycoon.Tests
     public sealed class FrameworkTests : IDisposable
     {
         private static readonly List<string> Log = new List<string>();
-        private readonly string _saveDir;
+        private readonly SaveFolder _saveFolder = new SaveFolder();
 
         public FrameworkTests()
         {
             EngineLoop.Reset();
             Log.Clear();
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-framework-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         private sealed class LoggingState : StateCommand
@@ -158,7 +154,7 @@ namespace FootbalTycoon.Tests
             news.AddEvent(new NewsEvent { Type = NewsEventType.GameWon, SubIndex = 1, Date = new DateTime(2020, 5, 1) });
             news.AddEvent(new NewsEvent { Type = NewsEventType.GameLost, SubIndex = 2, Date = new DateTime(2020, 5, 8) });
 
-            Assert.True(File.Exists(Path.Combine(_saveDir, UserNews.GetName())));
+            Assert.True(File.Exists(Path.Combine(_saveFolder.Path, UserNews.GetName())));
             var loaded = UserNews.Load(StorageType.Documents, UserNews.GetName());
             Assert.Equal(NewsEventType.GameLost, loaded.UnreadNews.Peek().Type);
             Assert.Equal(new DateTime(2020, 5, 8), loaded.NewsEvents.Peek().Date);

@@ -35,20 +35,11 @@ namespace FootbalTycoon.Tests
     /// </summary>
     public sealed class LeagueNewsSettingsTests : IDisposable
     {
-        private readonly string _saveDir;
-
-        public LeagueNewsSettingsTests()
-        {
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-lns-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
-        }
+        private readonly SaveFolder _saveFolder = new SaveFolder();
 
         public void Dispose()
         {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         [Fact]

@@ -31,20 +31,11 @@ namespace FootbalTycoon.Tests
 {
     public sealed class MatchChainTests : IDisposable
     {
-        private readonly string _saveDir;
-
-        public MatchChainTests()
-        {
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-match-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
-        }
+        private readonly SaveFolder _saveFolder = new SaveFolder();
 
         public void Dispose()
         {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         [Fact]

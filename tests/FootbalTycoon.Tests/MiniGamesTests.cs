@@ -16,13 +16,11 @@ namespace FootbalTycoon.Tests
 {
     public sealed class MiniGamesTests : IDisposable
     {
-        private readonly string _saveDir;
+        private readonly SaveFolder _saveFolder = new SaveFolder();
         private readonly UpdatedAppModel _model;
 
         public MiniGamesTests()
         {
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-minigames-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
             EngineLoop.Reset();
             var app = MonoSingleton<AppController>.Instance;
             EngineLoop.Run(1f);
@@ -32,10 +30,7 @@ namespace FootbalTycoon.Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         [Fact]

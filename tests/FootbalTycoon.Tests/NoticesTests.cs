@@ -29,13 +29,11 @@ namespace FootbalTycoon.Tests
 {
     public sealed class NoticesTests : IDisposable
     {
-        private readonly string _saveDir;
+        private readonly SaveFolder _saveFolder = new SaveFolder();
         private readonly UpdatedAppModel _model;
 
         public NoticesTests()
         {
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-notices-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
             // The tutorial, which holds the time frozen, is done.
             new UpdatedAppModel { TutorialFinished = true }.Save();
             _model = Start();
@@ -43,10 +41,7 @@ namespace FootbalTycoon.Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         [Fact]

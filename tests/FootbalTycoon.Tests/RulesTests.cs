@@ -14,14 +14,12 @@ namespace FootbalTycoon.Tests
     public sealed class RulesTests : IDisposable
     {
         private static readonly DateTime Start = new DateTime(2024, 8, 1);
-        private readonly string _saveDir;
+        private readonly SaveFolder _saveFolder = new SaveFolder();
         private readonly UpdatedAppModel _model;
 
         public RulesTests()
         {
             EngineLoop.Reset();
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-rules-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
 
             _model = new UpdatedAppModel { User = new UserProfile { Money = 100000, CurrentGameTime = Start } };
             for (var i = 0; i < Team.kTeamSize; i++)
@@ -35,10 +33,7 @@ namespace FootbalTycoon.Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         [Fact]

@@ -32,14 +32,12 @@ namespace FootbalTycoon.Tests
 {
     public sealed class SdkTests : IDisposable
     {
-        private readonly string _saveDir;
+        private readonly SaveFolder _saveFolder = new SaveFolder();
         private readonly CloudSaveServer _server = new CloudSaveServer(0);
 
         public SdkTests()
         {
             EngineLoop.Reset();
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-sdk-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
             Environment.SetEnvironmentVariable("FOOTBALTYCOON_SERVER", _server.Address);
             _server.Start();
             MonoSingleton<FacebookService>.Instance.Logout();
@@ -48,11 +46,8 @@ namespace FootbalTycoon.Tests
         public void Dispose()
         {
             _server.Dispose();
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
             Environment.SetEnvironmentVariable("FOOTBALTYCOON_SERVER", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         [Fact]
@@ -176,7 +171,7 @@ namespace FootbalTycoon.Tests
             RunUntil(() => first.User.ServerTimeStamp != 0);
 
             MonoSingleton<FacebookService>.Instance.Logout();
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", Path.Combine(_saveDir, "second"));
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", Path.Combine(_saveFolder.Path, "second"));
             StartGame();
             Assert.NotEqual(first.Team.Id, MonoSingleton<AppController>.Instance.Model.Team.Id);
             settings = Tap<SettingsWindowController>(Field<ExtendedButton>(TopPanel(), "_homeSettingsButton").gameObject);

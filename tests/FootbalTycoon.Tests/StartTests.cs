@@ -15,28 +15,19 @@ namespace FootbalTycoon.Tests
 {
     public sealed class StartTests : IDisposable
     {
-        private readonly string _saveDir;
-
-        public StartTests()
-        {
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-start-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
-        }
+        private readonly SaveFolder _saveFolder = new SaveFolder();
 
         public void Dispose()
         {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         [Fact]
         public void AFreshStartSavesANewGameThatTheNextStartLoads()
         {
             var first = Start();
-            Assert.True(File.Exists(Path.Combine(_saveDir, UserProfile.GetName())));
-            Assert.True(File.Exists(Path.Combine(_saveDir, Team.GetName())));
+            Assert.True(File.Exists(Path.Combine(_saveFolder.Path, UserProfile.GetName())));
+            Assert.True(File.Exists(Path.Combine(_saveFolder.Path, Team.GetName())));
 
             first.MatchResultInterstitialCounter = 2;
             first.SetChanged();

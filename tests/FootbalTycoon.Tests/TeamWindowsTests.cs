@@ -23,13 +23,11 @@ namespace FootbalTycoon.Tests
 {
     public sealed class TeamWindowsTests : IDisposable
     {
-        private readonly string _saveDir;
+        private readonly SaveFolder _saveFolder = new SaveFolder();
         private UpdatedAppModel _model;
 
         public TeamWindowsTests()
         {
-            _saveDir = Path.Combine(Path.GetTempPath(), "ft-team-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", _saveDir);
             _model = Start();
             _model.User.Money = 100000;
             // The table shows its first rows only, so each test's own players are the squad.
@@ -38,10 +36,7 @@ namespace FootbalTycoon.Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("FOOTBALTYCOON_SAVE_DIR", null);
-            if (Directory.Exists(_saveDir))
-                Directory.Delete(_saveDir, true);
+            _saveFolder.Dispose();
         }
 
         [Fact]
