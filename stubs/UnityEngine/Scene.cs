@@ -54,10 +54,10 @@ namespace UnityEngine
                 {
                     var type = field.FieldType;
                     var current = field.GetValue(component);
+                    var key = component.GetType().Name + "." + field.Name;
                     if (IsFillable(type))
                     {
                         if (current is Object o && !Object.IsNull(o)) continue;
-                        var key = component.GetType().Name + "." + field.Name;
                         var made = Make(type, field.Name, component.transform, _prefabInactive.Contains(key));
                         if (_prefabSizes.TryGetValue(key, out var size) && made is Component c && c.transform is RectTransform rect) rect.sizeDelta = size;
                         field.SetValue(component, made);
@@ -65,7 +65,7 @@ namespace UnityEngine
                     else if (type.IsArray && type.GetArrayRank() == 1 && IsFillable(type.GetElementType()))
                     {
                         if (current is Array a && a.Length > 0) continue;
-                        if (!_prefabCounts.TryGetValue(component.GetType().Name + "." + field.Name, out var count)) count = ElementCount;
+                        if (!_prefabCounts.TryGetValue(key, out var count)) count = ElementCount;
                         var array = Array.CreateInstance(type.GetElementType(), count);
                         for (var i = 0; i < count; i++) array.SetValue(Make(type.GetElementType(), field.Name + i, component.transform), i);
                         field.SetValue(component, array);
@@ -74,7 +74,7 @@ namespace UnityEngine
                     {
                         if (current is IList l && l.Count > 0) continue;
                         var list = (IList)Activator.CreateInstance(type);
-                        if (!_prefabCounts.TryGetValue(component.GetType().Name + "." + field.Name, out var count)) count = ElementCount;
+                        if (!_prefabCounts.TryGetValue(key, out var count)) count = ElementCount;
                         for (var i = 0; i < count; i++) list.Add(Make(type.GetGenericArguments()[0], field.Name + i, component.transform));
                         field.SetValue(component, list);
                     }
