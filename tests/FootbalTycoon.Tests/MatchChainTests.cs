@@ -133,7 +133,7 @@ namespace FootbalTycoon.Tests
             EngineLoop.Run(0.5f);
 
             var popUp = Window<LeagueChangedPopUpWindow>();
-            Assert.True(TouchScreen.Tap(Child(popUp, "_button")));
+            Assert.True(TouchScreen.Tap(Child(popUp, "_okButton")));
             Assert.False(model.User.TimeFrozen);
             EngineLoop.Run(0.5f);
 

@@ -1,7 +1,4 @@
 using FootbalTycoon.UI.Components;
-using SyroLio.Core;
-using TMPro;
-using UnityEngine;
 
 namespace FootbalTycoon.UI.Game.Components.PopUps.CupResultPopUp
 {
@@ -9,53 +6,26 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.CupResultPopUp
     /// End of a cup; args[0] is the finished cup's CupWindowModel. Closing it ends the match
     /// chain, so time runs again.
     /// </summary>
-    public abstract class CupResultPopUpWindow : PopUpWindowController
+    public abstract class CupResultPopUpWindow : MessagePopUpWindowController
     {
-        [SerializeField]
-        private TextMeshProUGUI _caption;
-        [SerializeField]
-        private TextMeshProUGUI _text;
-        [SerializeField]
-        private ExtendedButton _button;
-        [SerializeField]
-        private TextMeshProUGUI _buttonText;
-
         protected abstract string Caption { get; }
 
         protected abstract string Text { get; }
 
         protected abstract string ButtonText { get; }
 
-        protected override void OnStart()
-        {
-            base.OnStart();
-            _button.PointerClick.AddListener(OnButtonClicked);
-        }
-
-        protected override void OnReleaseResources()
-        {
-            base.OnReleaseResources();
-            _button.PointerClick.RemoveListener(OnButtonClicked);
-        }
-
         protected override void OnPopUpStart(params object[] args)
         {
             base.OnPopUpStart(args);
             _caption.text = Caption;
             _text.text = Text;
-            _buttonText.text = ButtonText;
+            _okButtonText.text = ButtonText;
         }
 
         protected override void OnClosed()
         {
             base.OnClosed();
             UpdatedAppModel.Instance.User.TimeFrozen = false;
-        }
-
-        private void OnButtonClicked()
-        {
-            MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.OkButtonClick);
-            Close();
         }
     }
 }
