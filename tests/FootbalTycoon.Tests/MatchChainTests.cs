@@ -119,7 +119,7 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void ASeasonPlayedToItsEndShowsTheDivisionPopUpAndTheNextSeasonStarts()
+        public void ASeasonPlayedToItsEndShowsTheDivisionPopUpOnceAndTheNextSeasonStarts()
         {
             var model = Start();
             var main = MonoSingleton<MainSingletonController>.Instance;
@@ -139,6 +139,13 @@ namespace FootbalTycoon.Tests
 
             Assert.Null(model.Championships.OldChampionship);
             Assert.Equal(0, model.Championships.Championship.CurrentRound);
+
+            model = Start();
+            main = MonoSingleton<MainSingletonController>.Instance;
+            main.PlayNextMatch(model.Championships.Championship.GetNextMatch(model.Team), 0f);
+            main.ShowMatchResultsWindows();
+            EngineLoop.Run(0.5f);
+            Window<ChampionshipRoundResultPopUpWindowController>();
         }
 
         [Fact]

@@ -95,6 +95,21 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void ABoughtFacilitysPriceIsSavedWithIt()
+        {
+            var model = Start();
+            var window = Open<StadiumFacilitiesWindowController>(StadiumFacilitiesWindowModel
+                .CreateStadiumFacilitiesWindowModel(model.User, model.Fans, model.Team));
+            CloseAllBut(window);
+            Tap(Field<ExtendedButton>(window.Buildings[1], "_button"));
+            Tap(Field<ExtendedButton>(Top(), "_purchaseButton"));
+
+            var saved = Start();
+            Assert.True(saved.StadiumFacilities.Facilities[1].IsPurchased);
+            Assert.Equal(model.User.Money, saved.User.Money);
+        }
+
+        [Fact]
         public void BuyingALuxuryItemChargesMarksItAndAddsPopularity()
         {
             var model = Start();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using FootbalTycoon.Domain;
+using FootbalTycoon.Enums;
 using FootbalTycoon.UI.Game;
 using FootbalTycoon.UI.Game.Components;
 using FootbalTycoon.UI.Game.Components.MainScreen;
@@ -37,6 +38,20 @@ namespace FootbalTycoon.Tests
             Assert.Equal(first.User.Money, second.User.Money);
             Assert.Equal(first.Team.Name, second.Team.Name);
             Assert.Equal(2, second.MatchResultInterstitialCounter);
+            Assert.Equal(first.AppReviewData.InstallDate, second.AppReviewData.InstallDate);
+        }
+
+        [Fact]
+        public void TheInvestmentsTheClockMovedAreTheOnesTheNextStartLoads()
+        {
+            var model = Start();
+            model.Investments.Investments[InvestmentCompany.Bitcoin] = 5000;
+            MonoSingleton<MainSingletonController>.Instance.UpdateTime(model.User.CurrentGameTime.AddDays(1));
+            var value = model.Investments.Investments[InvestmentCompany.Bitcoin];
+            // The autosave's period.
+            EngineLoop.Run(30f);
+
+            Assert.Equal(value, Start().Investments.Investments[InvestmentCompany.Bitcoin]);
         }
 
         [Fact]

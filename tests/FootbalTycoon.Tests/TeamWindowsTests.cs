@@ -138,7 +138,7 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void WhenAWonBidRunsOutThePlayerJoinsAndTheShownOfferIsReplaced()
+        public void WhenAWonBidRunsOutThePlayerJoinsAndTheShownOfferIsReplacedAndBothAreSaved()
         {
             OpenTransferMarket();
             var offer = Cells<TransferMarketOfferCellController>().First().CellModel.Offer;
@@ -151,6 +151,10 @@ namespace FootbalTycoon.Tests
 
             Assert.Equal(offer.Player.FullName, Assert.Single(_model.Team.Players).FullName);
             Assert.DoesNotContain(Cells<TransferMarketOfferCellController>(), c => c.CellModel.Offer == offer);
+
+            var saved = Start();
+            Assert.Equal(offer.Player.FullName, Assert.Single(saved.Team.Players).FullName);
+            Assert.DoesNotContain(saved.TransferMarket.Offers, o => o.WinningBid != null);
         }
 
         [Fact]

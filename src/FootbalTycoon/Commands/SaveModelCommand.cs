@@ -37,7 +37,7 @@ namespace FootbalTycoon.Commands
         {
             base.OnScheduledUpdate();
 
-            // Nothing is written until a user exists. Only these four parts are saved here, each
+            // Nothing is written until a user exists. Only these five parts are saved here, each
             // to Documents storage.
             if (null != UpdatedAppModel.Instance.User)
             {
@@ -45,6 +45,7 @@ namespace FootbalTycoon.Commands
                 UpdatedAppModel.Instance.Flurry.  Save(StorageType.Documents);
                 UpdatedAppModel.Instance.Team.    Save(StorageType.Documents);
                 UpdatedAppModel.Instance.Fans.    Save(StorageType.Documents);
+                UpdatedAppModel.Instance.Investments.Save(StorageType.Documents);
             }
         }
     }

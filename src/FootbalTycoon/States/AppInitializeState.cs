@@ -90,6 +90,7 @@ namespace FootbalTycoon.States
             model.Fans.Save(StorageType.Documents);
             model.Trophies.Save(StorageType.Documents);
             model.Settings.Save(StorageType.Documents);
+            model.AppReviewData.Save(StorageType.Documents);
             model.Offers.Save(StorageType.Documents);
             model.Loans.Save(StorageType.Documents);
             model.Investments.Save(StorageType.Documents);

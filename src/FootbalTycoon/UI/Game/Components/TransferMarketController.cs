@@ -4,6 +4,7 @@ using FootbalTycoon.Domain;
 using FootbalTycoon.Enums;
 using FootbalTycoon.Services;
 using SyroLio.Core;
+using SyroLio.Data;
 
 namespace FootbalTycoon.UI.Game.Components
 {
@@ -61,6 +62,9 @@ namespace FootbalTycoon.UI.Game.Components
             if (changed)
             {
                 _model.SetChanged();
+                _model.Save(StorageType.Documents);
+                UpdatedAppModel.Instance.Team.Save();
+                UpdatedAppModel.Instance.User.Save();
             }
         }
 

@@ -80,6 +80,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 				PopUpWindowModel.Upgrade();
 				PopUpWindowModel.SetChanged();
 				UpdatedAppModel.Instance.StadiumFacilities.Save(StorageType.Documents);
+				UpdatedAppModel.Instance.User.Save(StorageType.Documents);
 				Close();
 			}
 			else
