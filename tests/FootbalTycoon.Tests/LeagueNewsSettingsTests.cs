@@ -127,18 +127,20 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void MusicTurnedOffInSettingsStaysOffAfterARestart()
+        public void MusicAndEffectsTurnedOffInSettingsStayOffAfterARestart()
         {
             StartGame();
             var window = Tap<SettingsWindowController>(Field<ExtendedButton>(TopPanel(), "_homeSettingsButton").gameObject);
 
-            var musicToggle = Field<SettingsToggle>(window, "_musicToggle");
-            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(musicToggle, "_button").gameObject));
+            foreach (var toggle in new[] { "_musicToggle", "_soundEffectsToggle" })
+                Assert.True(TouchScreen.Tap(Field<ExtendedButton>(Field<SettingsToggle>(window, toggle), "_button").gameObject));
             EngineLoop.Run(0.5f);
             Assert.False(MonoSingleton<AppController>.Instance.Model.Settings.MusicEnabled);
 
             StartGame();
             Assert.False(MonoSingleton<AppController>.Instance.Model.Settings.MusicEnabled);
+            Assert.False(MonoSingleton<SoundManager>.Instance.IsBackgroundMusicEnabled);
+            Assert.False(MonoSingleton<SoundManager>.Instance.IsSoundEffectEnabled);
         }
 
         [Fact]

@@ -115,6 +115,25 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void ASignInLeftOnIsResumedAtTheNextStartAndUploadsGoOnUntilALogout()
+        {
+            var timeStamp = SignInAndUpload(4242).Model.User.ServerTimeStamp;
+            MonoSingleton<FacebookService>.Instance.Logout();
+
+            StartGame();
+            var user = MonoSingleton<AppController>.Instance.Model.User;
+            RunUntil(() => user.ServerTimeStamp > timeStamp);
+
+            Assert.True(MonoSingleton<FacebookService>.Instance.IsLoggedIn);
+            Assert.True(user.ServerTimeStamp > timeStamp);
+
+            MonoSingleton<NetworkController>.Instance.Logout();
+            EngineLoop.Run(1.1f);
+            StartGame();
+            Assert.False(MonoSingleton<FacebookService>.Instance.IsLoggedIn);
+        }
+
+        [Fact]
         public void DownloadFailsWithoutSignIn()
         {
             var download = MonoCommand.Execute<DownloadProgressFromServerCommand>();

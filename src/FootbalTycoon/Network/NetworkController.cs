@@ -102,6 +102,7 @@ namespace FootbalTycoon.Network
 		private void OnLoggedOut(StateCommand command)
 		{
 			UpdatedAppModel.Instance.User.IsFacebookLoged = false;
+			UpdatedAppModel.Instance.User.Save(StorageType.Documents);
 			ActionUtils.SafeInvoke(Successed);
 		}
 

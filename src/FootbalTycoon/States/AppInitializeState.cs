@@ -1,6 +1,7 @@
 using System;
 using FootbalTycoon.Domain;
 using FootbalTycoon.Enums;
+using FootbalTycoon.Network;
 using FootbalTycoon.Services;
 using FootbalTycoon.UI.Tutorial;
 using SyroLio.Core;
@@ -12,7 +13,8 @@ namespace FootbalTycoon.States
 {
     /// <summary>
     /// Loads the app model and each of its parts from Documents, or starts a new game when there
-    /// is no saved user, hands the model on and makes the app ready.
+    /// is no saved user, hands the model on, applies the saved sound settings and sign-in, and makes
+    /// the app ready.
     /// </summary>
     public sealed class AppInitializeState : StateCommand
     {
@@ -53,6 +55,10 @@ namespace FootbalTycoon.States
                 CreateGame(model, DateTime.Now.Date);
 
             app.ApplyModel(model);
+            model.Settings.SetMusicActive(model.Settings.MusicEnabled);
+            model.Settings.SetEffectsActive(model.Settings.SoundEffectsEnabled);
+            if (model.User.IsFacebookLoged)
+                MonoSingleton<NetworkController>.Instance.Login();
             UIManager.AddHandler(app);
             UIManager.AddHandler(MonoSingleton<TutorialManager>.Instance);
 
