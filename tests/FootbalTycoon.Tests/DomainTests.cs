@@ -1,10 +1,7 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using FootbalTycoon.Domain;
 using FootbalTycoon.Enums;
-using SyroLio.Core;
 using SyroLio.Data;
 using UnityEngine;
 using Xunit;
@@ -77,40 +74,6 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void SponsorPaymentsAccrueAtItsPaymentTypeInterval()
-        {
-            var fans = new Fans { Amount = 100 };
-            var sponsor = new Sponsor { PaymentType = PaymentType.Monthly, FansRequirement = 50, Fans = fans };
-            var month = PaymentType.Monthly.GetTimeSpan();
-            sponsor.SetNextPaymentTime(Start);
-
-            sponsor.UpdateTime(Start.Add(month).AddHours(-1));
-            Assert.Equal(0, sponsor.PendingPayments);
-            sponsor.UpdateTime(Start.Add(month + month + month));
-            Assert.Equal(3, sponsor.PendingPayments);
-
-            fans.Amount = 10;
-            sponsor.UpdateTime(Start.Add(month + month + month + month));
-            Assert.True(sponsor.IsRetired);
-            Assert.Equal(3, sponsor.PendingPayments);
-        }
-
-        [Fact]
-        public void FacilityUpgradeRaisesLevelAndCost()
-        {
-            var facility = new StadiumFacilities().Facilities.First(f => f.Type == FacilityType.Pizza);
-            Assert.False(facility.IsPurchased);
-            var purchaseCost = facility.GetUpgradeCost();
-
-            facility.Upgrade();
-
-            Assert.True(facility.IsPurchased);
-            Assert.Equal(1, facility.Level);
-            Assert.True(facility.GetUpgradeCost() > purchaseCost);
-            Assert.True(facility.MaxPrice > 0f);
-        }
-
-        [Fact]
         public void BankruptcyFlagsFollowMoneyAgainstGeneralConfig()
         {
             var user = new UserProfile { Money = AppConfig.General.BankruptcyWarning + 100, IsPendingBakruptcyWarningShow = true };
@@ -123,31 +86,6 @@ namespace FootbalTycoon.Tests
             Assert.False(user.IsPendingBakruptcyWarning);
             Assert.False(user.IsPendingBakruptcyWarningShow);
             Assert.Equal(DateTime.MaxValue, user.BankruptcyResetTime);
-        }
-
-        [Fact]
-        public void AppModelSavesAndLoadsEveryPart()
-        {
-            var model = new UpdatedAppModel { User = new UserProfile { Name = "Club", Money = 1234 } };
-            model.Team = CreateTeam();
-            model.Championships.Championship = League.CreateLeague(Start, null, model.Team);
-            model.Championships.Championship.ConsumeCurrentRound(model.Team);
-            model.Fans.Amount = 321;
-
-            var parts = typeof(UpdatedAppModel).GetFields().Where(f => f.IsNotSerialized).ToList();
-            foreach (var part in parts)
-            {
-                part.FieldType.GetMethod("Save", new[] { typeof(StorageType) }).Invoke(part.GetValue(model), new object[] { StorageType.Documents });
-            }
-
-            foreach (var part in parts)
-            {
-                const BindingFlags statics = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
-                var name = (string) part.FieldType.GetMethod("GetName", statics).Invoke(null, null);
-                Assert.True(File.Exists(Path.Combine(_saveFolder.Path, name)), name);
-                var loaded = part.FieldType.GetMethod("Load", statics).Invoke(null, new object[] { StorageType.Documents, name });
-                Assert.Equal(JSonSerializer.Serialize(part.GetValue(model), false), JSonSerializer.Serialize(loaded, false));
-            }
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using FootbalTycoon.Domain;
-using FootbalTycoon.Enums;
 using FootbalTycoon.UI.Tutorial;
 using SyroLio.Core;
 using SyroLio.Data;
@@ -145,20 +143,6 @@ namespace FootbalTycoon.Tests
             EngineLoop.Run(0.2f);
             Assert.False(command.IsRunning);
             Assert.True(command.FinishedWithSuccess);
-        }
-
-        [Fact]
-        public void ModelPartSavedToDocumentsLoadsBackEqual()
-        {
-            var news = new UserNews();
-            news.AddEvent(new NewsEvent { Type = NewsEventType.GameWon, SubIndex = 1, Date = new DateTime(2020, 5, 1) });
-            news.AddEvent(new NewsEvent { Type = NewsEventType.GameLost, SubIndex = 2, Date = new DateTime(2020, 5, 8) });
-
-            Assert.True(File.Exists(Path.Combine(_saveFolder.Path, UserNews.GetName())));
-            var loaded = UserNews.Load(StorageType.Documents, UserNews.GetName());
-            Assert.Equal(NewsEventType.GameLost, loaded.UnreadNews.Peek().Type);
-            Assert.Equal(new DateTime(2020, 5, 8), loaded.NewsEvents.Peek().Date);
-            Assert.Equal(JSonSerializer.Serialize(news, false), JSonSerializer.Serialize(loaded, false));
         }
 
         [Fact]

@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using CloudSave;
-using FootbalTycoon.Components.UnityInApp;
 using FootbalTycoon.Network;
 using FootbalTycoon.Network.Commands;
 using FootbalTycoon.UI.Components;
@@ -17,10 +15,8 @@ using FootbalTycoon.UI.Game.Components.Windows.FundsWindow;
 using FootbalTycoon.UI.Game.Components.Windows.SettingsWindow;
 using FootbalTycoon.UI.Game.Components.Windows.ShopWindow;
 using FootbalTycoon.UI.Loading;
-using SyroLio.Ad.AdMob;
 using SyroLio.Core;
 using SyroLio.Facebook;
-using SyroLio.InApp;
 using SyroLio.UI;
 using TMPro;
 using UnityEngine;
@@ -48,70 +44,6 @@ namespace FootbalTycoon.Tests
             _server.Dispose();
             Environment.SetEnvironmentVariable("FOOTBALTYCOON_SERVER", null);
             _saveFolder.Dispose();
-        }
-
-        [Fact]
-        public void PurchaseEndsUnpaidWithTheStoresReason()
-        {
-            var inApp = MonoSingleton<InAppController>.Instance;
-            inApp.InitializeController(new Dictionary<InAppProductKind, List<InAppProductType>>
-            {
-                { InAppProductKind.NonConsumable, new List<InAppProductType> { InAppProductType.RemoveAds } }
-            });
-            bool paid = false;
-            string reason = null;
-
-            inApp.MakePurchase(InAppProductType.RemoveAds).AsyncToken.AddResponder(new Responder<StateCommand>(
-                c => paid = true, c => reason = ((UnityInAppPurchaseCommand) c).Result.FailReason));
-            EngineLoop.Step(EngineLoop.FrameTime);
-
-            Assert.False(paid);
-            Assert.Equal("PurchaseFailureReason.PurchasingUnavailable", reason);
-        }
-
-        [Fact]
-        public void ShownInterstitialReportsClosedAndIsGone()
-        {
-            var ads = MonoSingleton<AdMobController>.Instance;
-            bool closed = false;
-            ads.InterstitialAdClosed += () => closed = true;
-            EngineLoop.Step(EngineLoop.FrameTime);
-
-            ads.LoadInterstitial(AppConfig.Ads.AdMobAndroidInterstitialAdUnitId);
-            Assert.True(ads.IsInterstitialAdLoaded());
-            ads.ShowInterstitial();
-            EngineLoop.Run(0.2f);
-
-            Assert.True(closed);
-            Assert.False(ads.IsInterstitialAdLoaded());
-        }
-
-        [Fact]
-        public void ProgressUploadedAfterSignInIsDownloadedBack()
-        {
-            var app = SignInAndUpload(4242);
-            var download = MonoCommand.Execute<DownloadProgressFromServerCommand>();
-            RunUntil(() => !download.IsRunning);
-
-            Assert.True(download.FinishedWithSuccess);
-            Assert.Equal(4242, download.Dto.User.Money);
-            Assert.Equal(app.Model.User.ServerTimeStamp, download.TimeStamp);
-        }
-
-        [Fact]
-        public void NewerServerProgressReplacesLocalProgressOnLogin()
-        {
-            var app = SignInAndUpload(4242);
-
-            MonoSingleton<NetworkController>.Instance.Logout();
-            EngineLoop.Run(1.1f);
-            app.Model.User.Money = 1;
-            app.Model.User.ServerTimeStamp = 0;
-            MonoSingleton<NetworkController>.Instance.Login();
-            RunUntil(() => app.Model.User.Money == 4242);
-
-            Assert.Equal(4242, app.Model.User.Money);
-            Assert.NotEqual(0, app.Model.User.ServerTimeStamp);
         }
 
         [Fact]

@@ -28,14 +28,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.FansWindow
 		[SerializeField] private Image _coachReaction;
 		[SerializeField] private Image _playerReaction;
 
-		/// <summary>
-		/// The income label, which the fans tutorial step points to.
-		/// </summary>
-		public RectTransform IncomePerMatchPanel
-		{
-			get { return (RectTransform) _incomePerMatch.transform; }
-		}
-
 		protected override void OnStart()
 		{
 			base.OnStart();
