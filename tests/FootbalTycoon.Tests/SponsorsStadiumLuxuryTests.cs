@@ -95,6 +95,26 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void TheTopLevelIsBoughtOnceAndItsUpgradeWindowClosesItself()
+        {
+            var model = Start();
+            model.User.Money = 40000;
+            model.StadiumFacilities.Facilities[1].Level = 4;
+            var window = Open<StadiumFacilitiesWindowController>(StadiumFacilitiesWindowModel
+                .CreateStadiumFacilitiesWindowModel(model.User, model.Fans, model.Team));
+            CloseAllBut(window);
+
+            Tap(Field<ExtendedButton>(window.Buildings[1], "_button"));
+            Tap(Field<ExtendedButton>(Top(), "_upgradeButton"));
+            var upgrade = Top();
+            Tap(Field<ExtendedButton>(upgrade, "_upgradeButton"));
+
+            Assert.Equal(5, model.StadiumFacilities.Facilities[1].Level);
+            Assert.Equal(0, model.User.Money);
+            Assert.DoesNotContain(PopUpController.Instance.ActiveWindows, w => w.PopUp == upgrade);
+        }
+
+        [Fact]
         public void BuyingALuxuryItemChargesMarksItAndAddsPopularity()
         {
             var model = Start();

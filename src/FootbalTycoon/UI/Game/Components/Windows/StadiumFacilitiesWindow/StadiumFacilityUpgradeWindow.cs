@@ -68,6 +68,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 
 		protected override void OnPopUpWindowModelChanged(StadiumFacility model)
 		{
+			if (!model.CanBeUpgraded()) {
+				return;
+			}
 			// The view previews the next level on a copy, so the shared model's Level is left
 			// untouched until a purchase succeeds.
 			_facilityView.Model = new StadiumFacility(PopUpWindowModel) { Level = PopUpWindowModel.Level + 1 };
