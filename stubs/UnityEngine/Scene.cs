@@ -27,6 +27,7 @@ namespace UnityEngine
             { "HorseRacingResultPopUpController.horsesItems", 4 },
             { "ShopWindowController._buttons", 4 },
             { "PracticeWindowController.Panels", 3 },
+            { "GroupedSponsorsCellController._sponsors", 3 },
         };
 
         /// <summary>Objects the prefab holds inactive until the code shows them, by "Type.field".</summary>

@@ -59,6 +59,16 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void EverySponsorViewOfTheWindowShowsAnOffer()
+        {
+            var model = Start();
+            var window = Open<SponsorsWindowController>(SponsorsWindowModel.CreateSponsorsWindowModel(model.User,
+                model.Fans, model.Team, model.Sponsors, model.Settings));
+
+            Assert.All(window.GetComponentsInChildren<SponsorController>(), c => Assert.NotNull(c.Model));
+        }
+
+        [Fact]
         public void AFacilityIsBoughtUpgradedAndItsTicketPriceSaved()
         {
             var model = Start();
