@@ -2,11 +2,13 @@ using System;
 using System.Linq;
 using FootbalTycoon.Configs;
 using FootbalTycoon.UI.Components;
+using FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow;
 using FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow;
 using FootbalTycoon.UI.Game.Components.Windows.TwoSlidersMiniGamesWindow;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static FootbalTycoon.Tests.Game;
 
 namespace FootbalTycoon.Tests
 {
@@ -92,6 +94,27 @@ namespace FootbalTycoon.Tests
             Assert.Same(_window, _finished);
             Assert.False(_window.IsGoal);
             Assert.False(Child("_accuracyBar").activeSelf);
+        }
+
+        [Fact]
+        public void AnEarlyTapInTheDynamicGameFailsItOnceAndTheBallIsKickedAway()
+        {
+            // Opened as the result window opens a dynamic goal.
+            var window = (DynamicMiniGameWindowController) PopUpController.Instance.CreatePopUp<DynamicMiniGameWindowController>(
+                new object[] { 0, AppConfig.Colors.JerseyColors[0], AppConfig.Colors.JerseyColors[1] }).PopUp;
+            var finishes = 0;
+            window.OnFinished_Event += w => finishes++;
+            EngineLoop.Run(1.6f);
+            var ball = Field<Component>(window, "_ball").transform;
+            var start = ball.localPosition;
+
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(window, "ReadyBtn").gameObject));
+            EngineLoop.Run(1f);
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(window, "MainClickerBtn").gameObject));
+            EngineLoop.Run(8f);
+
+            Assert.Equal(1, finishes);
+            Assert.NotEqual(start, ball.localPosition);
         }
     }
 }

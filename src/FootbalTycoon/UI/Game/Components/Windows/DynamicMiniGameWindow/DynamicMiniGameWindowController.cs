@@ -514,6 +514,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                 IsGoal = false;
                 IsTap = false;
                 MainClickerBtn.PointerDown.RemoveAllListeners();
+                ReadyBtn.PointerDown.RemoveAllListeners();
+                StopAllCoroutines();
+                _readyCounter.gameObject.SetActive(false);
                 EndTween = DOVirtual.DelayedCall(2.5f, FinishMiniGame).Play();
                 SoundManager.Instance.PlayEffect(SoundEffect.MiniGameFail);
                 SoundManager.Instance.PlayEffect(SoundEffect.GoalMissCrowd, 0.5f);
@@ -545,15 +548,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                 {
                     _loseText.text = AppConfig.Texts.MatchWindow.DynamicGoalFast;
                     int dist = 500;
-                    // On an early tap the ball is kicked away by the previous passer, along that
-                    // passer's facing direction.
-                    _cameraAnchor = _playerPlayers[_currentStep - 1].RectTransform;
-                    _playerPlayers[_currentStep - 1].PlayAnimation(PlayerAnimations.Kick,
-                        _playerPlayers[_currentStep - 1].CurrentDirection);
+                    // On an early tap the ball is kicked away by the previous passer (at step 0 the
+                    // first player, who has the ball), along that passer's facing direction.
+                    _cameraAnchor = _playerPlayers[Math.Max(_currentStep - 1, 0)].RectTransform;
+                    _playerPlayers[Math.Max(_currentStep - 1, 0)].PlayAnimation(PlayerAnimations.Kick,
+                        _playerPlayers[Math.Max(_currentStep - 1, 0)].CurrentDirection);
 
-                    float px = dist * Mathf.Cos((int) _playerPlayers[_currentStep - 1].CurrentDirection * 45 *
+                    float px = dist * Mathf.Cos((int) _playerPlayers[Math.Max(_currentStep - 1, 0)].CurrentDirection * 45 *
                                                 Mathf.Deg2Rad);
-                    float py = dist * Mathf.Sin((int) _playerPlayers[_currentStep - 1].CurrentDirection * 45 *
+                    float py = dist * Mathf.Sin((int) _playerPlayers[Math.Max(_currentStep - 1, 0)].CurrentDirection * 45 *
                                                 Mathf.Deg2Rad);
                     var newPos = new Vector2(_ball.RectTransform.anchoredPosition.x + px,
                         _ball.RectTransform.anchoredPosition.y + py);
