@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
 using FootbalTycoon.Configs;
+using FootbalTycoon.Enums;
 using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow;
 using FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow;
+using FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow;
 using FootbalTycoon.UI.Game.Components.Windows.TwoSlidersMiniGamesWindow;
 using UnityEngine;
 using UnityEngine.UI;
@@ -115,6 +117,33 @@ namespace FootbalTycoon.Tests
 
             Assert.Equal(1, finishes);
             Assert.NotEqual(start, ball.localPosition);
+        }
+
+        [Theory]
+        [InlineData(StaticMiniGameType.Penalty, 100, 0)]
+        [InlineData(StaticMiniGameType.CornerKick, 0, 100)]
+        public void AShotAtTheGoalLeavingTheFieldLevelOrUprightIsAMiss(StaticMiniGameType type, int dx, int dy)
+        {
+            // Opened as the result window opens a penalty or a corner kick at the goal.
+            var model = StaticMiniGameWindowModel.CreateStaticMiniGameWindowModel(0, AppConfig.Colors.JerseyColors[0],
+                AppConfig.Colors.JerseyColors[1], type, false);
+            var window = (StaticMiniGameWindowController) (type == StaticMiniGameType.Penalty
+                ? PopUpController.Instance.CreatePopUpWithModel<PenaltyStaticMiniGameWindowController>(model)
+                : PopUpController.Instance.CreatePopUpWithModel<CornerKickStaticMiniGameWindowController>(model)).PopUp;
+            var finished = false;
+            window.OnFinished_Event += w => finished = true;
+            EngineLoop.Run(1f);
+
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(window, "ReadyBtn").gameObject));
+            Assert.True(TouchScreen.Press(Field<Component>(window, "_arrow").gameObject, Vector2.zero));
+            TouchScreen.Drag(new Vector2(dx, dy));
+            TouchScreen.Release(null);
+            EngineLoop.Run(0.5f);
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(Field<object>(window, "_closeUp"), "_closeUpBall").gameObject));
+            EngineLoop.Run(10f);
+
+            Assert.True(finished);
+            Assert.False(window.IsGoal);
         }
     }
 }

@@ -61,6 +61,29 @@ namespace FootbalTycoon.Tests
             Assert.Null(MonoSingleton<TutorialManager>.Instance.StateMachine.State);
         }
 
+        [Fact]
+        public void ALevelShotInTheTutorialsShootingGameIsAMissAndItsRoundStartsAgain()
+        {
+            Start();
+            var tutorial = MonoSingleton<TutorialManager>.Instance;
+            for (var step = 0; step < 11; step++)
+            {
+                Assert.True(TouchScreen.Tap(Child(tutorial, "_background")));
+                EngineLoop.Run(0.1f);
+            }
+            var game = UnityEngine.Object.FindObjectOfType<TutorialStaticMiniGameWindowController>();
+            EngineLoop.Run(1f);
+
+            Assert.True(TouchScreen.Press(Field<Component>(game, "_ball").gameObject, Vector2.zero));
+            TouchScreen.Drag(new Vector2(100, 0));
+            TouchScreen.Release(null);
+            EngineLoop.Run(0.5f);
+            Assert.True(TouchScreen.Tap(Field<Component>(Field<object>(game, "_closeUp"), "_closeUpBall").gameObject));
+            EngineLoop.Run(5f);
+
+            Assert.True(Field<Component>(game, "TutorialCircle").gameObject.activeSelf);
+        }
+
         private static string CoachText(TutorialManager tutorial)
         {
             return tutorial.TutorialVisualComponent.GetComponentInChildren<TutorialTrainerComponent>(true).Text.text;

@@ -514,7 +514,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
             }
             else
             {
-                pos = new Vector2(startPos.x +
+                pos = endPoint.y == startPos.y ? fieldOutPos : new Vector2(startPos.x +
                    (endPoint.x - startPos.x) * ((_adBaner - startPos.y) / (endPoint.y - startPos.y)), _adBaner);
             }
 

@@ -381,8 +381,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                 _ball.RectTransform.anchoredPosition.y);
             
             // The point where the shot's line crosses the board's X line, found by linear
-            // interpolation. A shot with endPoint.x equal to the start X divides by zero.
-            var pos = new Vector2(_adBaner, startPos.y + (endPoint.y - startPos.y) *((_adBaner-startPos.x) / (endPoint.x-startPos.x)));
+            // interpolation; a shot with endPoint.x equal to the start X never crosses it, so the
+            // ball stops where it left the field.
+            var pos = endPoint.x == startPos.x ? fieldOutPos : new Vector2(_adBaner, startPos.y + (endPoint.y - startPos.y) *((_adBaner-startPos.x) / (endPoint.x-startPos.x)));
             
             var maxHeightIndex = startHeightIndex <= endHeightIndex ? endHeightIndex : startHeightIndex;
 

@@ -398,9 +398,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                 isPost = true;
             } else {
                 // Otherwise the path from the ball to endPoint is projected linearly onto
-                // _goalLineMaxY to find where it crosses. This divides by the y difference, so a
-                // horizontal path gives an infinite or NaN x.
-                pos = new Vector2(startPos.x + (endPoint.x - startPos.x) * ((_goalLineMaxY - startPos.y) / (endPoint.y - startPos.y)), _goalLineMaxY);
+                // _goalLineMaxY to find where it crosses; a level path never crosses it, so the
+                // ball stops where it left the field.
+                pos = endPoint.y == startPos.y ? fieldOutPos : new Vector2(startPos.x + (endPoint.x - startPos.x) * ((_goalLineMaxY - startPos.y) / (endPoint.y - startPos.y)), _goalLineMaxY);
             }
 
             // The duration is scaled by the share of the leg actually travelled, so the ball keeps
