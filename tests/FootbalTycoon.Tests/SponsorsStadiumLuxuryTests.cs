@@ -59,6 +59,16 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void EverySponsorViewOfTheWindowShowsAnOffer()
+        {
+            var model = Start();
+            var window = Open<SponsorsWindowController>(SponsorsWindowModel.CreateSponsorsWindowModel(model.User,
+                model.Fans, model.Team, model.Sponsors, model.Settings));
+
+            Assert.All(window.GetComponentsInChildren<SponsorController>(), c => Assert.NotNull(c.Model));
+        }
+
+        [Fact]
         public void AFacilityIsBoughtUpgradedAndItsTicketPriceSaved()
         {
             var model = Start();
@@ -107,6 +117,26 @@ namespace FootbalTycoon.Tests
             var saved = Start();
             Assert.True(saved.StadiumFacilities.Facilities[1].IsPurchased);
             Assert.Equal(model.User.Money, saved.User.Money);
+        }
+
+        [Fact]
+        public void TheTopLevelIsBoughtOnceAndItsUpgradeWindowClosesItself()
+        {
+            var model = Start();
+            model.User.Money = 40000;
+            model.StadiumFacilities.Facilities[1].Level = 4;
+            var window = Open<StadiumFacilitiesWindowController>(StadiumFacilitiesWindowModel
+                .CreateStadiumFacilitiesWindowModel(model.User, model.Fans, model.Team));
+            CloseAllBut(window);
+
+            Tap(Field<ExtendedButton>(window.Buildings[1], "_button"));
+            Tap(Field<ExtendedButton>(Top(), "_upgradeButton"));
+            var upgrade = Top();
+            Tap(Field<ExtendedButton>(upgrade, "_upgradeButton"));
+
+            Assert.Equal(5, model.StadiumFacilities.Facilities[1].Level);
+            Assert.Equal(0, model.User.Money);
+            Assert.DoesNotContain(PopUpController.Instance.ActiveWindows, w => w.PopUp == upgrade);
         }
 
         [Fact]
