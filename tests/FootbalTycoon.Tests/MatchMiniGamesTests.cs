@@ -5,6 +5,7 @@ using FootbalTycoon.Enums;
 using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow;
 using FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow;
+using FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow;
 using FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow;
 using FootbalTycoon.UI.Game.Components.Windows.TwoSlidersMiniGamesWindow;
 using UnityEngine;
@@ -117,6 +118,50 @@ namespace FootbalTycoon.Tests
 
             Assert.Equal(1, finishes);
             Assert.NotEqual(start, ball.localPosition);
+        }
+
+        [Fact]
+        public void EveryPassTappedWhileItsCueShowsScoresTheDynamicGoal()
+        {
+            // Opened as the result window opens a dynamic goal.
+            var window = (DynamicMiniGameWindowController) PopUpController.Instance.CreatePopUp<DynamicMiniGameWindowController>(
+                new object[] { 0, AppConfig.Colors.JerseyColors[0], AppConfig.Colors.JerseyColors[1] }).PopUp;
+            var finished = false;
+            window.OnFinished_Event += w => finished = true;
+            EngineLoop.Run(1.6f);
+            var cue = Field<GameObject>(window, "_tapNow");
+
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(window, "ReadyBtn").gameObject));
+            for (var i = 0; i < 3000 && !finished; i++)
+            {
+                EngineLoop.Step(0.01f);
+                if (cue.activeSelf)
+                    Assert.True(TouchScreen.Tap(Field<ExtendedButton>(window, "MainClickerBtn").gameObject));
+            }
+
+            Assert.True(finished);
+            Assert.True(window.IsGoal);
+        }
+
+        [Fact]
+        public void AOneOnOneShotIntoTheNetBesideTheKeeperIsAGoal()
+        {
+            // Opened as the result window opens a one-on-one.
+            var window = (OneOnOneMiniGameWindowController) PopUpController.Instance.CreatePopUpWithModel<OneOnOneMiniGameWindowController>(
+                OneOnOneMiniGameWindowModel.CreateOneOnOneMiniGameWindowModel(0, AppConfig.Colors.JerseyColors[0],
+                    AppConfig.Colors.JerseyColors[1], false)).PopUp;
+            var finished = false;
+            window.OnFinished_Event += w => finished = true;
+            EngineLoop.Run(1f);
+
+            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(window, "ReadyBtn").gameObject));
+            var net = Field<RectTransform>(window, "_field").TransformPoint(new Vector3(66, 950, 0));
+            Assert.True(TouchScreen.Press(window.gameObject, net - window.transform.position));
+            TouchScreen.Release(null);
+            EngineLoop.Run(10f);
+
+            Assert.True(finished);
+            Assert.True(window.IsGoal);
         }
 
         [Theory]
