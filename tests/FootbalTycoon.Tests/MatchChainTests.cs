@@ -19,6 +19,7 @@ using FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp;
 using FootbalTycoon.UI.Game.Components.Windows.BankruptcyWindow;
 using FootbalTycoon.UI.Game.Components.Windows.GamePreparationWindow;
 using FootbalTycoon.UI.Game.Components.Windows.GameResultWindow;
+using FootbalTycoon.UI.Game.Components.Windows.NewsWindow;
 using FootbalTycoon.UI.Loading;
 using SyroLio.Core;
 using SyroLio.UI;
@@ -94,6 +95,29 @@ namespace FootbalTycoon.Tests
             {
                 Assert.True(model.UserNews.NewsEvents.Count > news);
             }
+        }
+
+        [Fact]
+        public void ContinueTakesBackOnlyTheMatchsOwnNewsAndTheBadgeFollows()
+        {
+            var model = Start();
+            var main = MonoSingleton<MainSingletonController>.Instance;
+            var league = model.Championships.Championship;
+            // Two sold matches, then a played one, the third, which brings the random news.
+            main.SellNextMatch(league.GetNextMatch(model.Team));
+            main.SellNextMatch(league.GetNextMatch(model.Team));
+            var news = model.UserNews.NewsEvents.ToList();
+            var match = league.GetNextMatch(model.Team);
+
+            // A won match that the result window's mini-games turned into a 1-1 draw, which makes no news.
+            main.PlayNextMatch(match, 100f);
+            match.MatchResult.Events = match.MatchResult.Teams.Select(t => new MatchEvent { Type = MatchEventType.Goal, Team = t }).ToArray();
+            main.UpdateCurrentRoundRelault();
+
+            Assert.Equal(NewsEventType.RandomNews, model.UserNews.NewsEvents.Peek().Type);
+            Assert.Equal(news, model.UserNews.NewsEvents.Skip(1));
+            var badge = Field<NewsCountIndicator>(TopPanel(), "_newsCountIndicator");
+            Assert.Equal(model.UserNews.UnreadNews.Count.ToString(), Field<TextMeshProUGUI>(badge, "_count").text);
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace FootbalTycoon.Domain
     {
         public Stack <NewsEvent> NewsEvents = new Stack<NewsEvent>();
         public Stack<NewsEvent> UnreadNews= new Stack<NewsEvent>();
-        private List<NewsEvent> CacheNews = new List<NewsEvent>();
+        internal List<NewsEvent> CacheNews = new List<NewsEvent>();
 
 
 		/// <summary>
@@ -33,7 +33,7 @@ namespace FootbalTycoon.Domain
 
         /// <summary>
         /// Removes, for each cached event, the newest event of the same Type from both stacks, then
-        /// clears the cache and saves.
+        /// clears the cache, saves and notifies.
         /// </summary>
         public void RemoveCacheEvent()
         {
@@ -58,6 +58,7 @@ namespace FootbalTycoon.Domain
             CacheNews = new List<NewsEvent>();
             
             Save(StorageType.Documents);
+            SetChanged();
         }
     }
 }

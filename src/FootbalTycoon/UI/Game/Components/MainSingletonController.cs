@@ -570,15 +570,17 @@ namespace FootbalTycoon.UI.Game.Components
             // The analytics event is sent before any state changes.
             FlurryController.Instance.LogMatchEnd(matchResult.GetMatchResultType(Model.Team));
 
+            // Only this match's news is cached, for UpdateMatchResult to take back.
+            Model.UserNews.CacheNews.Clear();
             MatchResultType resultType = matchResult.GetMatchResultType(Model.Team);
             switch (resultType)
             {
                 case MatchResultType.Win:
-                    NewsService.LogNews(NewsEventType.GameWon);
+                    NewsService.LogNews(NewsEventType.GameWon, true);
                     break;
 
                 case MatchResultType.Loss:
-                    NewsService.LogNews(NewsEventType.GameLost);
+                    NewsService.LogNews(NewsEventType.GameLost, true);
                     break;
             }
 
@@ -586,12 +588,12 @@ namespace FootbalTycoon.UI.Game.Components
             // both.
             if (matchResult.GetOpponentTeamScore(Model.Team) == 0)
             {
-                NewsService.LogNews(NewsEventType.GameWonZeroGoalsTaken);
+                NewsService.LogNews(NewsEventType.GameWonZeroGoalsTaken, true);
             }
 
             if (matchResult.GetTeamScore(Model.Team) == 0)
             {
-                NewsService.LogNews(NewsEventType.GameLostZeroGoals);
+                NewsService.LogNews(NewsEventType.GameLostZeroGoals, true);
             }
 
             TeamController.ApplyMatchResult(matchResult);
