@@ -166,6 +166,23 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void SeasonWagesAreChargedOnceWhenTheLastMatchIsContinued()
+        {
+            var model = Start();
+            var main = MonoSingleton<MainSingletonController>.Instance;
+            var league = model.Championships.Championship;
+            while (model.Championships.Championship == league)
+            {
+                main.PlayNextMatch(league.GetNextMatch(model.Team), 0f);
+            }
+            var money = model.User.Money;
+
+            main.UpdateCurrentRoundRelault();
+
+            Assert.Equal(money, model.User.Money);
+        }
+
+        [Fact]
         public void ACupMatchsResultIsSettledWithoutTheLeagueOnlySlideChecks()
         {
             var model = Start();

@@ -513,8 +513,9 @@ namespace FootbalTycoon.UI.Game.Components
 
         /// <summary>
         /// Re-resolves the current match result. If a rollover happened after the last match, it is
-        /// reverted first: the last trophy is removed and the old championship restored. The result
-        /// is then recomputed and UpdateChampionships rolls over again.
+        /// reverted first: the last trophy is removed, a league's season wages are given back and the
+        /// old championship restored. The result is then recomputed and UpdateChampionships rolls
+        /// over again.
         /// </summary>
         public void UpdateCurrentRoundRelault()
         {
@@ -524,6 +525,10 @@ namespace FootbalTycoon.UI.Game.Components
                 Model.Trophies.RemoveLastTrophe();
                 Model.Championships.Championship = Model.Championships.OldChampionship;
                 Model.Championships.OldChampionship = null;
+                if (Model.Championships.Championship is League)
+                {
+                    Model.User.AddMoney(Model.Team.SeasonWages);
+                }
                 Model.SetChanged();
             }
 
