@@ -125,6 +125,23 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void TwoSponsorsPaymentsOpenOneLetterAtATimeEachPayingItsOwn()
+        {
+            var user = _model.User;
+            var first = _model.Sponsors.SponsorsTable[0];
+            var second = _model.Sponsors.SponsorsTable.First(s => !s.IsSameSponsor(first));
+            _model.Sponsors.PendingPayments.AddRange(new[] { first, second });
+            var money = user.Money + first.PaymentAmount;
+            user.SetChanged();
+
+            Assert.Single(PopUpController.Instance.ActiveWindows);
+            Assert.Equal(money, user.Money);
+            Tap(Top<SponsorPendingPaymentPopUpWindow>(), "_okButton");
+            Assert.Single(PopUpController.Instance.ActiveWindows);
+            Assert.Equal(money + second.PaymentAmount, user.Money);
+        }
+
+        [Fact]
         public void TransferOffersAreShownOneByOneAndSettledByTheirButtons()
         {
             var user = _model.User;

@@ -720,12 +720,12 @@ namespace FootbalTycoon.UI.Game.Components.MainScreen
 				}
 			}
 
-			UserService.AddMoney(pendingSponsor.PaymentAmount);
 			// The queue is saved after it changes, so a restart does not show or pay the same
 			// payments again.
 			UpdatedAppModel.Instance.Sponsors.Save();
 			_pendingPaymentWindow = MonoSingleton<PopUpController>.Instance.CreatePopUpWithModel<SponsorPendingPaymentPopUpWindow>(SponsorPendingPaymentPopUpWindowModel.CreateSponsorPendingPaymentPopUpWindowModel(Model,pendingSponsor));
 			_pendingPaymentWindow.Closed += OnPendingSponsorPaymentPopUpClosed;
+			UserService.AddMoney(pendingSponsor.PaymentAmount);
 		}
 		
 		private void OnPendingSponsorPaymentPopUpClosed(PopUpWindowController window)
