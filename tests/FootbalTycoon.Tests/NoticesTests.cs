@@ -169,7 +169,7 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void ARetiredPlayerIsToldAndAYouthPlayerJoins()
+        public void ARetiredPlayerIsToldAndAYouthPlayerJoinsWithHalfToThreeFifthsOfHisFitness()
         {
             var retired = Player.CreatePlayer(PlayerRole.Striker, PlayerRole.None, 2, _model.Team, _model.User.CurrentGameTime,
                 TeamPosition.Main);
@@ -184,6 +184,7 @@ namespace FootbalTycoon.Tests
             var youth = Top<YouthPlayerPopUpWindow>();
             Assert.Equal(count + 1, _model.Team.Players.Count);
             Assert.Contains(youth.PopUpWindowModel, _model.Team.Players);
+            Assert.InRange(youth.PopUpWindowModel.CurrentFitness, retired.CurrentFitness / 2 - 1, retired.CurrentFitness * 0.6f);
             Tap(youth, "_okButton");
             Assert.Empty(_model.Team.RetiredPlayers);
             Assert.False(PopUpController.Instance.AnyActiveWindows());

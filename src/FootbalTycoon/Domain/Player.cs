@@ -214,8 +214,6 @@ namespace FootbalTycoon.Domain
             player.BirthDate = currentDate;
             player.BirthdayYear = currentDate.Year;
             player.MoraleModifier = AppConfig.Players.MinimalMorale;
-            player.CurrentFitness = MathUtil.random(AppConfig.Players.StarsToFitnessMap[rating][0],
-                AppConfig.Players.StarsToFitnessMap[rating][1]);
             player.SetNextFitnessUpdateTime(currentDate, player.CurrentFitness);
             player.NewCoachHired(currentDate);
             player.CountryType = (CountryType) MathUtil.random(1, EnumUtils.GetValues<CountryType>().Count - 1);
