@@ -120,7 +120,7 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void AWonHorseBetIsChargedThenPaidOutAndTheOfferCleared()
+        public void AWonHorseBetIsChargedThenPaysTheWinShownAtThePickAndTheOfferIsCleared()
         {
             var model = Start();
             model.User.Money = 10000;
@@ -147,7 +147,7 @@ namespace FootbalTycoon.Tests
                 Tap(Field<ExtendedButton>(result, "_acceptButton"));
                 EngineLoop.Run(0.5f);
 
-                Assert.Equal(9900 + 9900 / 100 * horse.winPercent, model.User.Money);
+                Assert.Equal(9900 + 10000 / 100 * horse.winPercent, model.User.Money);
                 Assert.False(model.User.isHorseRacingOffer);
                 Assert.DoesNotContain(PopUpController.Instance.ActiveWindows, w => w.PopUp == window);
             }

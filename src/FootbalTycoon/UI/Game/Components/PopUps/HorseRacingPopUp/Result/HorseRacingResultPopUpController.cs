@@ -47,9 +47,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Result
             SoundManager.Instance.PlayEffect(SoundEffect.OkButtonClick);
 
             // horsesModels[0] is the winner, so on a win it is the player's horse. The payout is
-            // money / 100 * winPercent; with 5000 money and 20% that gives 1000. Money is read
-            // again at the moment of the click.
-            var winAmount = Model.win == true ? Model.user.Money / 100 * Model.horsesModels[0].winPercent : 0;
+            // the bet, money / 100 before it, times winPercent, as the selection showed it; with
+            // 5000 money and 20% that gives 1000.
+            var winAmount = Model.win == true ? (long) Model.horsesModels[0].betCost * Model.horsesModels[0].winPercent : 0;
 
             if(winAmount > 0)
             {
@@ -76,9 +76,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Result
                 _acceptButtonText.text = AppConfig.HorseRacing.HorseRidingResultWinnerAcceptBtnTxt;
                 _bankCheck.gameObject.SetActive(true);
                 _ownerNameText.text = model.user.Name;
-                // Uses the same formula as the payout on accept, computed from money at the time
-                // the board is shown.
-                _winningsText.text = (model.user.Money / 100 * model.horsesModels[0].winPercent).ToString() + "$";
+                // Uses the same formula as the payout on accept.
+                _winningsText.text = ((long) model.horsesModels[0].betCost * model.horsesModels[0].winPercent).ToString() + "$";
             }
             else
             {
