@@ -55,7 +55,11 @@ namespace FootbalTycoon.Domain
 			}
 			while (teams.Count < AppConfig.Leagues.TeamsCount)
 			{
-				teams.Add(CreateRivalTeam(league.Division));
+				var rival = CreateRivalTeam(league.Division);
+				if (teams.All(t => t.Name != rival.Name))
+				{
+					teams.Add(rival);
+				}
 			}
 
 			league.Ladder = teams.Select(t => new LeagueTeam { Team = t }).ToList();

@@ -64,6 +64,18 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void EveryClubOfALeagueHasItsOwnNameSeasonAfterSeason()
+        {
+            var model = Start();
+            var league = (League) model.Championships.Championship;
+            for (var season = 0; season < 4; season++)
+            {
+                Assert.Equal(league.Ladder.Count, league.Ladder.Select(t => t.Team.Name).Distinct().Count());
+                league = League.CreateLeague(model.User.CurrentGameTime, league, model.Team);
+            }
+        }
+
+        [Fact]
         public void CupBracketShowsUndrawnSidesAsPlaceholders()
         {
             var mainScreen = StartGame();
