@@ -7,8 +7,12 @@ using FootbalTycoon.Enums;
 using FootbalTycoon.Services;
 using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Components.Table;
+using FootbalTycoon.UI.Game.Components;
 using FootbalTycoon.UI.Game.Components.MainScreen;
+using FootbalTycoon.UI.Game.Components.PopUps.ChampionshipRoundResultPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.GameResetVerificationPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.UnreadNewsPopUp;
 using FootbalTycoon.UI.Game.Components.UniversalTopPanel;
 using FootbalTycoon.UI.Game.Components.Windows.CupWindow;
 using FootbalTycoon.UI.Game.Components.Windows.FansWindow;
@@ -139,6 +143,35 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void ASoldMatchLeavesADueUnreadNewsPopUpDue()
+        {
+            var model = StartWithUnreadNewsDue();
+            var due = model.User.NextNewsPopUpTime;
+            model.User.IsSellGameOffer = true;
+            MonoSingleton<MainSingletonController>.Instance.UpdateTime(model.User.NextMatchTime);
+            EngineLoop.Run(0.5f);
+
+            var offer = Tap<SellGameOfferPopUpWindow>(Field<ExtendedButton>(PopUpController.Instance.ActiveWindows.Last().PopUp, "_okButton").gameObject);
+            Tap<ChampionshipRoundResultPopUpWindowController>(Field<ExtendedButton>(offer, "_closeButton").gameObject);
+
+            Assert.Equal(due, model.User.NextNewsPopUpTime);
+        }
+
+        [Fact]
+        public void GoToNewsOnTheUnreadNewsPopUpClearsAndSavesTheUnread()
+        {
+            var model = StartWithUnreadNewsDue();
+            MonoSingleton<MainSingletonController>.Instance.UpdateTime(model.User.CurrentGameTime);
+            EngineLoop.Run(0.5f);
+
+            var popUp = (UnreadNewsPopUpWindowController) PopUpController.Instance.ActiveWindows.Last().PopUp;
+            Tap<NewsWindowController>(Field<ExtendedButton>(popUp, "_goToNewsButton").gameObject);
+
+            Assert.Equal("0", Field<TextMeshProUGUI>(Field<NewsCountIndicator>(TopPanel(), "_newsCountIndicator"), "_count").text);
+            Assert.Empty(Start().UserNews.UnreadNews);
+        }
+
+        [Fact]
         public void MusicTurnedOffInSettingsStaysOffAfterARestart()
         {
             StartGame();
@@ -171,6 +204,21 @@ namespace FootbalTycoon.Tests
             Assert.NotSame(oldModel, newModel);
             Assert.NotEqual(oldModel.Team.Id, newModel.Team.Id);
             Assert.Equal(AppConfig.General.StartingBalance, newModel.User.Money);
+        }
+
+        /// <summary>
+        /// A game past its tutorial with as many unread news as bring their pop-up, which is due.
+        /// </summary>
+        private static UpdatedAppModel StartWithUnreadNewsDue()
+        {
+            new UpdatedAppModel { TutorialFinished = true }.Save();
+            var model = Start();
+            for (var i = 0; i < AppConfig.News.UnreadNewsThreshold; i++)
+            {
+                NewsService.LogNews(NewsEventType.RandomNews);
+            }
+            model.User.NextNewsPopUpTime = model.User.CurrentGameTime;
+            return model;
         }
 
         private static MainScreenController StartGame()

@@ -1,4 +1,6 @@
+using System.Linq;
 using FootbalTycoon.Services;
+using FootbalTycoon.UI.Components;
 using SyroLio.Core;
 
 namespace FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp
@@ -33,13 +35,17 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp
 
         protected override void CloseAndDisable()
         {
-            base.CloseAndDisable();
-
-            if (_isSold)
+            // After a sale the round's results come while this window is still open, as after a
+            // played match, so their clock tick opens no pop-up; they close this window again.
+            if (_isSold && PopUpController.Instance.ActiveWindows.Any(w => w.PopUp == this))
             {
                 MonoSingleton<MainSingletonController>.Instance.ShowMatchResultsWindows();
+                return;
             }
-            else
+
+            base.CloseAndDisable();
+
+            if (!_isSold)
             {
                 MonoSingleton<MainSingletonController>.Instance.UpdateTime(UpdatedAppModel.Instance.User.CurrentGameTime);
             }

@@ -2,13 +2,14 @@ using FootbalTycoon.Enums;
 using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Game.Components.Windows.NewsWindow;
 using SyroLio.Core;
+using SyroLio.Data;
 using TMPro;
 using UnityEngine;
 
 namespace FootbalTycoon.UI.Game.Components.PopUps.UnreadNewsPopUp
 {
     /// <summary>
-    /// Shows one unread news item; "Go to news" opens the news window.
+    /// Shows one unread news item; "Go to news" clears the unread news and opens the news window.
     /// </summary>
     public sealed class UnreadNewsPopUpWindowController : PopUpWindowControllerWithModel<UnreadNewsPopUpWindowModel>
     {
@@ -70,6 +71,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.UnreadNewsPopUp
         {
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
             var userNews = PopUpWindowModel.UserNews;
+            userNews.UnreadNews.Clear();
+            userNews.Save(StorageType.Documents);
+            userNews.SetChanged();
             Close();
             MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<NewsWindowController>(userNews);
         }
