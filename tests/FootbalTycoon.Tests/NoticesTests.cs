@@ -125,6 +125,23 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void TwoSponsorsPaymentsOpenOneLetterAtATimeEachPayingItsOwn()
+        {
+            var user = _model.User;
+            var first = _model.Sponsors.SponsorsTable[0];
+            var second = _model.Sponsors.SponsorsTable.First(s => !s.IsSameSponsor(first));
+            _model.Sponsors.PendingPayments.AddRange(new[] { first, second });
+            var money = user.Money + first.PaymentAmount;
+            user.SetChanged();
+
+            Assert.Single(PopUpController.Instance.ActiveWindows);
+            Assert.Equal(money, user.Money);
+            Tap(Top<SponsorPendingPaymentPopUpWindow>(), "_okButton");
+            Assert.Single(PopUpController.Instance.ActiveWindows);
+            Assert.Equal(money + second.PaymentAmount, user.Money);
+        }
+
+        [Fact]
         public void TransferOffersAreShownOneByOneAndSettledByTheirButtons()
         {
             var user = _model.User;
@@ -152,7 +169,7 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void ARetiredPlayerIsToldAndAYouthPlayerJoins()
+        public void ARetiredPlayerIsToldAndAYouthPlayerJoinsWithHalfToThreeFifthsOfHisFitness()
         {
             var retired = Player.CreatePlayer(PlayerRole.Striker, PlayerRole.None, 2, _model.Team, _model.User.CurrentGameTime,
                 TeamPosition.Main);
@@ -167,6 +184,7 @@ namespace FootbalTycoon.Tests
             var youth = Top<YouthPlayerPopUpWindow>();
             Assert.Equal(count + 1, _model.Team.Players.Count);
             Assert.Contains(youth.PopUpWindowModel, _model.Team.Players);
+            Assert.InRange(youth.PopUpWindowModel.CurrentFitness, retired.CurrentFitness / 2 - 1, retired.CurrentFitness * 0.6f);
             Tap(youth, "_okButton");
             Assert.Empty(_model.Team.RetiredPlayers);
             Assert.False(PopUpController.Instance.AnyActiveWindows());

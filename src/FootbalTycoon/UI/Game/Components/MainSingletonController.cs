@@ -513,8 +513,9 @@ namespace FootbalTycoon.UI.Game.Components
 
         /// <summary>
         /// Re-resolves the current match result. If a rollover happened after the last match, it is
-        /// reverted first: the last trophy is removed and the old championship restored. The result
-        /// is then recomputed and UpdateChampionships rolls over again.
+        /// reverted first: the last trophy is removed, a league's season wages are given back and the
+        /// old championship restored. The result is then recomputed and UpdateChampionships rolls
+        /// over again.
         /// </summary>
         public void UpdateCurrentRoundRelault()
         {
@@ -524,6 +525,10 @@ namespace FootbalTycoon.UI.Game.Components
                 Model.Trophies.RemoveLastTrophe();
                 Model.Championships.Championship = Model.Championships.OldChampionship;
                 Model.Championships.OldChampionship = null;
+                if (Model.Championships.Championship is League)
+                {
+                    Model.User.AddMoney(Model.Team.SeasonWages);
+                }
                 Model.SetChanged();
             }
 
@@ -570,15 +575,17 @@ namespace FootbalTycoon.UI.Game.Components
             // The analytics event is sent before any state changes.
             FlurryController.Instance.LogMatchEnd(matchResult.GetMatchResultType(Model.Team));
 
+            // Only this match's news is cached, for UpdateMatchResult to take back.
+            Model.UserNews.CacheNews.Clear();
             MatchResultType resultType = matchResult.GetMatchResultType(Model.Team);
             switch (resultType)
             {
                 case MatchResultType.Win:
-                    NewsService.LogNews(NewsEventType.GameWon);
+                    NewsService.LogNews(NewsEventType.GameWon, true);
                     break;
 
                 case MatchResultType.Loss:
-                    NewsService.LogNews(NewsEventType.GameLost);
+                    NewsService.LogNews(NewsEventType.GameLost, true);
                     break;
             }
 
@@ -586,12 +593,12 @@ namespace FootbalTycoon.UI.Game.Components
             // both.
             if (matchResult.GetOpponentTeamScore(Model.Team) == 0)
             {
-                NewsService.LogNews(NewsEventType.GameWonZeroGoalsTaken);
+                NewsService.LogNews(NewsEventType.GameWonZeroGoalsTaken, true);
             }
 
             if (matchResult.GetTeamScore(Model.Team) == 0)
             {
-                NewsService.LogNews(NewsEventType.GameLostZeroGoals);
+                NewsService.LogNews(NewsEventType.GameLostZeroGoals, true);
             }
 
             TeamController.ApplyMatchResult(matchResult);
