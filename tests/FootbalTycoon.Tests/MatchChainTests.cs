@@ -169,7 +169,7 @@ namespace FootbalTycoon.Tests
             main.PlayNextMatch(model.Championships.Championship.GetNextMatch(model.Team), 0f);
             main.ShowMatchResultsWindows();
             EngineLoop.Run(0.5f);
-            Window<ChampionshipRoundResultPopUpWindowController>();
+            Assert.DoesNotContain(PopUpController.Instance.ActiveWindows, w => w.PopUp is LeagueChangedPopUpWindow);
         }
 
         [Fact]
@@ -198,8 +198,19 @@ namespace FootbalTycoon.Tests
             model.Championships.Championship = cup;
             main.Model = model;
 
-            // A bonus this large wins the match, so the cup goes on.
-            main.PlayNextMatch(cup.GetNextMatch(model.Team), 100f);
+            // A rival without players has no goal chance when none is kept, so the cup goes on.
+            var match = cup.GetNextMatch(model.Team);
+            (match.HomeTeam.Id == model.Team.Id ? match.AwayTeam : match.HomeTeam).Players.Clear();
+            var minGoalChance = AppConfig.Match.MinGoalChance;
+            AppConfig.Match.MinGoalChance = 0;
+            try
+            {
+                main.PlayNextMatch(match, 100f);
+            }
+            finally
+            {
+                AppConfig.Match.MinGoalChance = minGoalChance;
+            }
             main.UpdateCurrentRoundRelault();
 
             Assert.Same(cup, model.Championships.Championship);
