@@ -7,6 +7,7 @@ using FootbalTycoon.UI.Tutorial;
 using SyroLio.Core;
 using SyroLio.Data;
 using SyroLio.Data.Serialization;
+using SyroLio.Facebook;
 using SyroLio.UI;
 
 namespace FootbalTycoon.States
@@ -57,7 +58,7 @@ namespace FootbalTycoon.States
             app.ApplyModel(model);
             model.Settings.SetMusicActive(model.Settings.MusicEnabled);
             model.Settings.SetEffectsActive(model.Settings.SoundEffectsEnabled);
-            if (model.User.IsFacebookLoged)
+            if (model.User.IsFacebookLoged && !MonoSingleton<FacebookService>.Instance.IsLoggedIn)
                 MonoSingleton<NetworkController>.Instance.Login();
             UIManager.AddHandler(app);
             UIManager.AddHandler(MonoSingleton<TutorialManager>.Instance);
