@@ -550,14 +550,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                     int dist = 500;
                     // On an early tap the ball is kicked away by the previous passer (at step 0 the
                     // first player, who has the ball), along that passer's facing direction.
-                    _cameraAnchor = _playerPlayers[Math.Max(_currentStep - 1, 0)].RectTransform;
-                    _playerPlayers[Math.Max(_currentStep - 1, 0)].PlayAnimation(PlayerAnimations.Kick,
-                        _playerPlayers[Math.Max(_currentStep - 1, 0)].CurrentDirection);
+                    var passer = _playerPlayers[Math.Max(_currentStep - 1, 0)];
+                    _cameraAnchor = passer.RectTransform;
+                    passer.PlayAnimation(PlayerAnimations.Kick, passer.CurrentDirection);
 
-                    float px = dist * Mathf.Cos((int) _playerPlayers[Math.Max(_currentStep - 1, 0)].CurrentDirection * 45 *
-                                                Mathf.Deg2Rad);
-                    float py = dist * Mathf.Sin((int) _playerPlayers[Math.Max(_currentStep - 1, 0)].CurrentDirection * 45 *
-                                                Mathf.Deg2Rad);
+                    float px = dist * Mathf.Cos((int) passer.CurrentDirection * 45 * Mathf.Deg2Rad);
+                    float py = dist * Mathf.Sin((int) passer.CurrentDirection * 45 * Mathf.Deg2Rad);
                     var newPos = new Vector2(_ball.RectTransform.anchoredPosition.x + px,
                         _ball.RectTransform.anchoredPosition.y + py);
                     Sequence sequence = DOTween.Sequence();
