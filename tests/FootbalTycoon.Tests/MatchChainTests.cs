@@ -190,6 +190,27 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void AfterASeasonsLastMatchIsSoldTheNextMatchsContinueShowsTheRoundResultAndKeepsTheTrophy()
+        {
+            var model = Start();
+            var main = MonoSingleton<MainSingletonController>.Instance;
+            var league = model.Championships.Championship;
+            while (model.Championships.Championship == league)
+            {
+                main.SellNextMatch(league.GetNextMatch(model.Team));
+            }
+            main.ShowMatchResultsWindows();
+            var trophies = model.Trophies.Trophies.ToList();
+
+            main.PlayNextMatch(model.Championships.Championship.GetNextMatch(model.Team), 0f);
+            main.UpdateCurrentRoundRelault();
+            main.ShowMatchResultsWindows();
+
+            Window<ChampionshipRoundResultPopUpWindowController>();
+            Assert.Equal(trophies, model.Trophies.Trophies);
+        }
+
+        [Fact]
         public void ACupMatchsResultIsSettledWithoutTheLeagueOnlySlideChecks()
         {
             var model = Start();

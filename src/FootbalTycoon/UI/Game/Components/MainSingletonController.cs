@@ -759,6 +759,7 @@ namespace FootbalTycoon.UI.Game.Components
             // Cleared so the end-of-championship pop-ups are not shown again, and so
             // UpdateCurrentRoundRelault has nothing to restore afterward.
             Model.Championships.OldChampionship = null;
+            _updateModel = false;
             Model.Championships.Save();
             Model.SetChanged();
         }
