@@ -11,7 +11,6 @@ using FootbalTycoon.UI.Game.Components;
 using FootbalTycoon.UI.Game.Components.MainScreen;
 using FootbalTycoon.UI.Game.Components.PopUps.ChampionshipRoundResultPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.GameResetVerificationPopUp;
-using FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.UnreadNewsPopUp;
 using FootbalTycoon.UI.Game.Components.UniversalTopPanel;
 using FootbalTycoon.UI.Game.Components.Windows.CupWindow;
@@ -142,17 +141,23 @@ namespace FootbalTycoon.Tests
             Assert.Empty(MonoSingleton<AppController>.Instance.Model.UserNews.UnreadNews);
         }
 
-        [Fact]
-        public void ASoldMatchLeavesADueUnreadNewsPopUpDue()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ASoldOrDisqualifiedMatchLeavesADueUnreadNewsPopUpDue(bool sold)
         {
             var model = StartWithUnreadNewsDue();
             var due = model.User.NextNewsPopUpTime;
-            model.User.IsSellGameOffer = true;
+            model.User.IsSellGameOffer = sold;
+            if (!sold)
+                model.Team.TeamPlayers[0].TeamPosition = TeamPosition.Reserve;
             MonoSingleton<MainSingletonController>.Instance.UpdateTime(model.User.NextMatchTime);
             EngineLoop.Run(0.5f);
 
-            var offer = Tap<SellGameOfferPopUpWindow>(Field<ExtendedButton>(PopUpController.Instance.ActiveWindows.Last().PopUp, "_okButton").gameObject);
-            Tap<ChampionshipRoundResultPopUpWindowController>(Field<ExtendedButton>(offer, "_closeButton").gameObject);
+            var popUp = PopUpController.Instance.ActiveWindows.Last().PopUp;
+            if (sold)
+                popUp = Tap<PopUpWindowController>(Field<ExtendedButton>(popUp, "_okButton").gameObject);
+            Tap<ChampionshipRoundResultPopUpWindowController>(Field<ExtendedButton>(popUp, sold ? "_closeButton" : "_okButton").gameObject);
 
             Assert.Equal(due, model.User.NextNewsPopUpTime);
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using FootbalTycoon.UI.Components;
 
 namespace FootbalTycoon.UI.Game.Components.PopUps.GameDisqualificationPopUp
@@ -21,8 +22,15 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.GameDisqualificationPopUp
 
         protected override void CloseAndDisable()
         {
+            // The round's results come while this window is still open, as after a played match,
+            // so their clock tick opens no pop-up; they close this window again.
+            if (PopUpController.Instance.ActiveWindows.Any(w => w.PopUp == this))
+            {
+                _mainSingletonController.ShowMatchResultsWindows();
+                return;
+            }
+
             base.CloseAndDisable();
-            _mainSingletonController.ShowMatchResultsWindows();
         }
     }
 }
