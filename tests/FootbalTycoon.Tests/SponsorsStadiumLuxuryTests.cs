@@ -113,9 +113,13 @@ namespace FootbalTycoon.Tests
             CloseAllBut(window);
             Tap(Field<ExtendedButton>(window.Buildings[1], "_button"));
             Tap(Field<ExtendedButton>(Top(), "_purchaseButton"));
+            EngineLoop.Run(0.5f);
+            Tap(Field<ExtendedButton>(window.Buildings[1], "_button"));
+            Tap(Field<ExtendedButton>(Top(), "_upgradeButton"));
+            Tap(Field<ExtendedButton>(Top(), "_upgradeButton"));
 
             var saved = Start();
-            Assert.True(saved.StadiumFacilities.Facilities[1].IsPurchased);
+            Assert.Equal(2, saved.StadiumFacilities.Facilities[1].Level);
             Assert.Equal(model.User.Money, saved.User.Money);
         }
 

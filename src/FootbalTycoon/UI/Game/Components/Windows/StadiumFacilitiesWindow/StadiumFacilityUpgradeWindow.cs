@@ -6,6 +6,7 @@ using FootbalTycoon.Domain.Model;
 using FootbalTycoon.Services;
 using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Game.Components.Windows.ShopWindow;
+using SyroLio.Data;
 using TMPro;
 using UnityEngine.UI;
 
@@ -115,6 +116,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 				// for the new level.
 				PopUpWindowModel.Upgrade();
 				PopUpWindowModel.SetChanged();
+				UpdatedAppModel.Instance.StadiumFacilities.Save(StorageType.Documents);
+				UpdatedAppModel.Instance.User.Save(StorageType.Documents);
 				
 				// At the top level there is no next level to preview, so the window closes itself.
 				if (PopUpWindowModel.Level == AppConfig.StadiumFacilities.MaxLevel) {
