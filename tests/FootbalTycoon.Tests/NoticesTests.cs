@@ -8,6 +8,7 @@ using FootbalTycoon.UI.Game.Components;
 using FootbalTycoon.UI.Game.Components.MainScreen;
 using FootbalTycoon.UI.Game.Components.PopUps.BribeOfferPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.PlayerRetiredPopUp;
+using FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.SponsorPendingPaymentPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.SponsorshipCancelledPopUp;
 using FootbalTycoon.UI.Game.Components.PopUps.TransferWindowPopUp;
@@ -20,6 +21,7 @@ using FootbalTycoon.UI.Game.Components.Windows.UnexpectedExpensesWindow;
 using FootbalTycoon.UI.Loading;
 using SyroLio.Core;
 using SyroLio.UI;
+using TMPro;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -97,6 +99,31 @@ namespace FootbalTycoon.Tests
             var bribe = Top<BribeOfferPopUpWindow>();
             Tap(bribe, "_cancelButton");
             Assert.False(user.IsBribeOffer);
+        }
+
+        [Fact]
+        public void EachAnswerToTheLossMoraleQuestionGivesAndTellsWhatTheReporterOffered()
+        {
+            var user = _model.User;
+            user.UnexpectedExpensesRounds.Clear();
+            MonoSingleton<MainSingletonController>.Instance.SellNextMatch(_model.Championships.Championship.GetNextMatch(_model.Team));
+            user.PendingTransferOffer.Clear();
+            user.TimeFrozen = false;
+            var chance = $"+{AppConfig.Offers.PressConferenceWinningChancePercent}% winning chance";
+            var fansPercent = $"+{AppConfig.Offers.PressConferenceFansPercent}% fans";
+
+            var press = MoraleQuestion();
+            Assert.Contains(fansPercent, Field<TextMeshProUGUI>(press, "_text").text);
+            var coef = _model.Team.FitnessCoef;
+            Tap(press, "_firstAnswerButton");
+            Assert.Equal(coef + AppConfig.Offers.PressConferenceWinningChancePercent / 100f, _model.Team.FitnessCoef);
+            Assert.Contains(chance, Field<TextMeshProUGUI>(press, "_text").text);
+
+            press = MoraleQuestion();
+            var fans = _model.Fans.Amount;
+            Tap(press, "_secondAnswerButton");
+            Assert.Equal(fans + (int) (fans * AppConfig.Offers.PressConferenceFansPercent / 100), _model.Fans.Amount);
+            Assert.Contains(fansPercent, Field<TextMeshProUGUI>(press, "_text").text);
         }
 
         [Fact]
@@ -228,6 +255,23 @@ namespace FootbalTycoon.Tests
             EngineLoop.Run(0.5f);
             user.SetChanged();
             Assert.False(PopUpController.Instance.AnyActiveWindows());
+        }
+
+        /// <summary>
+        /// Opens the press conference until the reporter asks the second opinion question.
+        /// </summary>
+        private PressConferencePopUpWindow MoraleQuestion()
+        {
+            for (var i = 0; ; i++)
+            {
+                PopUpController.Instance.CloseAllWindows();
+                EngineLoop.Run(0.5f);
+                _model.User.isPressConferenceOffer = true;
+                _model.User.SetChanged();
+                var press = Top<PressConferencePopUpWindow>();
+                if (Field<int>(press, "_opinionQuestion") == 1 || i == 40)
+                    return press;
+            }
         }
 
         private static T Top<T>() where T : PopUpWindowController

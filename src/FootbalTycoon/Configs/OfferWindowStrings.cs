@@ -86,10 +86,9 @@ namespace FootbalTycoon.Configs
 		/// </summary>
 		public string PressConferenceDescriptionLooserTxt1 = @"A Sports Reporter wants to hear your opinion about the team. If you choose to support the team, you will be awarded with {0}% winning chance on your next match. If you criticize them, you will get {1} fans. ";
 		/// <summary>
-		/// {0} appears twice, so both outcomes show the same number: 5 gives +5% winning chance and
-		/// +5% fans.
+		/// {0} is a winning-chance percent and {1} a fans percent.
 		/// </summary>
-		public string PressConferenceDescriptionLooserTxt2 = @"A Sports Reporter wants to gauge your opinion about team morale. If you think morale has been affected, your winning chance in the next game will increase by +{0}% as your players will want to prove you wrong. If you think morale has not been affected, you will get +{0}% fans for backing your team during difficult times.  ";
+		public string PressConferenceDescriptionLooserTxt2 = @"A Sports Reporter wants to gauge your opinion about team morale. If you think morale has been affected, your winning chance in the next game will increase by +{0}% as your players will want to prove you wrong. If you think morale has not been affected, you will get +{1}% fans for backing your team during difficult times.  ";
 		public string PressConferenceLooserQuestionTxt1 = "How do you feel about your terrible loss right at the start of the season?";
 		public string PressConferenceDrawQuestionTxt1 = "How do you feel about the mediocre performance of the team at the start of the season?";
 		public string PressConferenceLooserQuestionTxt2 = "Do you think this loss at the beginning of the season will affect team morale going forward?";		
@@ -103,8 +102,8 @@ namespace FootbalTycoon.Configs
 		/// Here {0} is a fan count with no % sign, unlike the winning-chance texts.
 		/// </summary>
 		public string PressConferenceLooserCancelAffectTxt1 = "Your fans appreciate your honesty and positive criticism. You got +{0} fans.";
-		public string PressConferenceLooserAcceptAffectTxt2 = "Your fans appreciate your honesty and positive criticism. You got +{0} fans.";
-		public string PressConferenceLooserCancelAffectTxt2 = "Thanks for supporting your team. You got +{0}% winning chance on your next match";
+		public string PressConferenceLooserAcceptAffectTxt2 = "Thanks for supporting your team. You got +{0}% winning chance on your next match";
+		public string PressConferenceLooserCancelAffectTxt2 = "Your fans appreciate your honesty and positive criticism. You got +{0}% fans.";
 		public string PressConferenceNobody = "Nobody";
     }
 }

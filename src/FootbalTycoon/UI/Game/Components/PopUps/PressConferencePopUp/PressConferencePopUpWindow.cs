@@ -114,7 +114,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp
                 }
                 else
                 {
-                    _text.text = string.Format(texts.PressConferenceDescriptionLooserTxt2, winningChance);
+                    _text.text = string.Format(texts.PressConferenceDescriptionLooserTxt2, winningChance, AppConfig.Offers.PressConferenceFansPercent);
                     _questionText.text = isLoss ? texts.PressConferenceLooserQuestionTxt2 : texts.PressConferenceDrawQuestionTxt2;
                     _answers.Add(texts.PressConferenceLooserAcceptBtnTxt2);
                     _answers.Add(texts.PressConferenceLooserCancelBtnTxt2);
@@ -170,8 +170,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp
             {
                 MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.OkButtonClick);
                 // Each choice gives what the text shown after it says: the first question's support
-                // and the second question's "not affected" give the winning chance, the others fans.
-                var winningChance = _opinionQuestion == 0 ? index == 0 : index == 1;
+                // and the second question's "affected" give the winning chance, the others fans.
+                var winningChance = index == 0;
                 if (winningChance)
                 {
                     UpdatedAppModel.Instance.Team.FitnessCoef += AppConfig.Offers.PressConferenceWinningChancePercent / 100f;
@@ -194,7 +194,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp
                 }
                 _text.text = winningChance
                     ? string.Format(affect, AppConfig.Offers.PressConferenceWinningChancePercent)
-                    : string.Format(affect, UIService.FormatNumberWithThousandSeperator(_fans));
+                    : _opinionQuestion == 0
+                        ? string.Format(affect, UIService.FormatNumberWithThousandSeperator(_fans))
+                        : string.Format(affect, AppConfig.Offers.PressConferenceFansPercent);
             }
 
             _questionText.gameObject.SetActive(false);
