@@ -101,13 +101,14 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void BuyingOnTheMarketWithAFullLineUpAddsAReserveAndTakesHisPrice()
+        public void BuyingOnTheMarketWithAFullLineUpAddsAReserveWithHisAbilityAndTakesHisPrice()
         {
             while (!_model.Team.IsTeamFull)
                 AddPlayer(PlayerRole.Striker, TeamPosition.Main);
             OpenTransferMarket();
             var cell = Cells<TransferMarketOfferCellController>().First();
             var offer = cell.CellModel.Offer;
+            offer.Player.Ability = PlayerAbility.Captain;
             var expected = _model.User.Money - offer.TotalPrice;
             var squad = _model.Team.Players.ToList();
 
@@ -116,6 +117,7 @@ namespace FootbalTycoon.Tests
             var bought = Assert.Single(_model.Team.Players.Except(squad));
             Assert.Equal(offer.Player.FullName, bought.FullName);
             Assert.Equal(TeamPosition.Reserve, bought.TeamPosition);
+            Assert.Equal(PlayerAbility.Captain, bought.Ability);
             Assert.Equal(expected, _model.User.Money);
             Assert.DoesNotContain(offer, _model.TransferMarket.Offers);
         }

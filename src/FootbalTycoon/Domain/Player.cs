@@ -175,8 +175,8 @@ namespace FootbalTycoon.Domain
             player.Team = team;
             player.BirthDate = currentDate;
             player.BirthdayYear = currentDate.Year;
-            player.InitialAge = purchasedPlayer.InitialAge;
-            player.CurrentAge = purchasedPlayer.InitialAge;
+            player.InitialAge = purchasedPlayer.CurrentAge;
+            player.CurrentAge = purchasedPlayer.CurrentAge;
             player.RetireAge = purchasedPlayer.RetireAge;
             player.Rating = purchasedPlayer.Rating;
             player.PersonalityType = purchasedPlayer.PersonalityType;
@@ -190,6 +190,7 @@ namespace FootbalTycoon.Domain
             player.Height = purchasedPlayer.Height;
             player.Weight = purchasedPlayer.Weight;
             player.IsRightFoot = purchasedPlayer.IsRightFoot;
+            player.Ability = purchasedPlayer.Ability;
 
             return player;
         }
