@@ -55,7 +55,7 @@ namespace FootbalTycoon.Domain
 			}
 			while (teams.Count < AppConfig.Leagues.TeamsCount)
 			{
-				var rival = CreateRivalTeam(league.Division);
+				var rival = CreateRivalTeam(league.Division, currentDate);
 				if (teams.All(t => t.Name != rival.Name))
 				{
 					teams.Add(rival);
@@ -122,7 +122,7 @@ namespace FootbalTycoon.Domain
 				: 0;
 		}
 
-		private static Team CreateRivalTeam(DivisionType division)
+		private static Team CreateRivalTeam(DivisionType division, DateTime currentDate)
 		{
 			var formations = EnumUtils.GetValues<FormationType>();
 			var team = new Team
@@ -134,7 +134,7 @@ namespace FootbalTycoon.Domain
 			};
 			foreach (var role in kRivalRoles)
 			{
-				team.Players.Add(Player.CreatePlayer(role, PlayerRole.None, 0, team));
+				team.Players.Add(Player.CreatePlayer(role, PlayerRole.None, 0, team, currentDate));
 			}
 			team.ContinueDivision(division);
 			return team;

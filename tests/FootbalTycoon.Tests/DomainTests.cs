@@ -28,7 +28,7 @@ namespace FootbalTycoon.Tests
             var team = new Team { Name = "User" };
             for (var i = 0; i < Team.kTeamSize; i++)
             {
-                team.Players.Add(Player.CreatePlayer(i == 0 ? PlayerRole.GoalKeeper : PlayerRole.Striker, PlayerRole.None, 200, team));
+                team.Players.Add(Player.CreatePlayer(i == 0 ? PlayerRole.GoalKeeper : PlayerRole.Striker, PlayerRole.None, 200, team, Start));
             }
             return team;
         }

@@ -135,7 +135,8 @@ namespace FootbalTycoon.Domain
             return player;
         }
 
-        public static Player CreatePlayer(PlayerRole role, PlayerRole secondaryRole, int fitness, Team team)
+        public static Player CreatePlayer(PlayerRole role, PlayerRole secondaryRole, int fitness, Team team,
+            DateTime currentDate)
         {
             var player = new Player();
 
@@ -149,9 +150,13 @@ namespace FootbalTycoon.Domain
             player.InitialAge = MathUtil.random(AppConfig.Players.MinimalStartingAge, AppConfig.Players.MaximalStartingAge);
             player.RetireAge = MathUtil.random(AppConfig.Players.MinimalRetireAge, AppConfig.Players.MaximalRetireAge);
             player.Rating = 0;
+            player.BirthDate = currentDate;
+            player.BirthdayYear = currentDate.Year;
             player.MoraleModifier = AppConfig.Players.MinimalMorale;
             player.CurrentFitness = fitness;
+            player.SetNextFitnessUpdateTime(currentDate, player.CurrentFitness);
             player.CoachModifier = AppConfig.Players.MinimalCoachModifier;
+            player.SetNextCoachModifierUpdateTime(currentDate);
             player.Status = new PlayerStatus();
             player.WageCoef = MathUtil.random(AppConfig.Players.MinWagePercent, AppConfig.Players.MaxWagePercent);
             player.Height = MathUtil.random(AppConfig.Players.MinHeight, AppConfig.Players.MaxHeight);
