@@ -79,6 +79,7 @@ namespace FootbalTycoon
         /// </summary>
         public UpdatedAppModel()
         {
+            User = new UserProfile();
             Championships = new UserChampionships();
             StadiumFacilities = new StadiumFacilities();
             Sponsors = new UserSponsors();
