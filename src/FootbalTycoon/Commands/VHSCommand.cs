@@ -18,10 +18,6 @@ namespace FootbalTycoon.Commands
             _effectComponent.Init(shader, textures);
         }
 
-        /// <summary>
-        /// The effect is removed only here. Releasing the command by another path leaves the
-        /// component on the camera.
-        /// </summary>
         public void FinishCommand()
         {
             UnityEngine.Object.Destroy(_effectComponent);
@@ -31,6 +27,7 @@ namespace FootbalTycoon.Commands
         protected override void OnReleaseResources()
         {
             base.OnReleaseResources();
+            UnityEngine.Object.Destroy(_effectComponent);
         }
     }
 }
