@@ -108,6 +108,7 @@ namespace FootbalTycoon.Tests
             user.UnexpectedExpensesRounds.Clear();
             MonoSingleton<MainSingletonController>.Instance.SellNextMatch(_model.Championships.Championship.GetNextMatch(_model.Team));
             user.PendingTransferOffer.Clear();
+            user.IsCheeringFans = false;
             user.TimeFrozen = false;
             var chance = $"+{AppConfig.Offers.PressConferenceWinningChancePercent}% winning chance";
             var fansPercent = $"+{AppConfig.Offers.PressConferenceFansPercent}% fans";
