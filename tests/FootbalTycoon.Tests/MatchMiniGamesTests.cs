@@ -4,6 +4,7 @@ using FootbalTycoon.Configs;
 using FootbalTycoon.Enums;
 using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow;
+using FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Components;
 using FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow;
 using FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow;
 using FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow;
@@ -141,6 +142,41 @@ namespace FootbalTycoon.Tests
 
             Assert.True(finished);
             Assert.True(window.IsGoal);
+        }
+
+        [Fact]
+        public void AnOpponentStoppedRightAfterHisTackleDoesNotStartRunningAgain()
+        {
+            // The receiver's opponent tackles at random on a pass after the first, so rounds are
+            // played until one does; a second tap at once is too fast and stops every player.
+            PlayerMiniGameComponent tackler = null;
+            for (var round = 0; round < 20 && tackler == null; round++)
+            {
+                var window = (DynamicMiniGameWindowController) PopUpController.Instance.CreatePopUp<DynamicMiniGameWindowController>(
+                    new object[] { 0, AppConfig.Colors.JerseyColors[0], AppConfig.Colors.JerseyColors[1] }).PopUp;
+                EngineLoop.Run(1.6f);
+                var cue = Field<GameObject>(window, "_tapNow");
+                var clicker = Field<ExtendedButton>(window, "MainClickerBtn").gameObject;
+                Assert.True(TouchScreen.Tap(Field<ExtendedButton>(window, "ReadyBtn").gameObject));
+                for (var i = 0; i < 3000 && tackler == null && !window.IsGoal; i++)
+                {
+                    EngineLoop.Step(0.01f);
+                    if (!cue.activeSelf)
+                        continue;
+                    Assert.True(TouchScreen.Tap(clicker));
+                    var opponent = Field<PlayerMiniGameComponent>(window, "selectedOponent");
+                    if (!window.IsGoal && opponent.CurrentAnimation == PlayerAnimations.Tackle)
+                        tackler = opponent;
+                }
+
+                if (tackler == null)
+                    window.Close();
+                else
+                    Assert.True(TouchScreen.Tap(clicker));
+            }
+            EngineLoop.Run(1.5f);
+
+            Assert.StartsWith("Idle", Field<Animator>(tackler, "_animator").CurrentState);
         }
 
         [Fact]

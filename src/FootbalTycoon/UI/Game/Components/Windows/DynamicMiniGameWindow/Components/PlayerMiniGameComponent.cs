@@ -111,7 +111,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                     }
                     
                     MoveAction(newPos, duration, isSlowRun, otherDelay);
-                }).Play();
+                }).SetTarget(RectTransform).Play();
             }
             else
             {
@@ -157,7 +157,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                     {
                         CrossFadeAnimation(PlayerAnimations.SlowRun, dir);
                     }
-                }).Play();
+                }).SetTarget(RectTransform).Play();
             }
             else
             {
@@ -323,8 +323,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                 MoveSequence.Kill(false);
             }
 
-            // Also kills any loose DOAnchorPos tweens started by MoveTo. Delayed calls that switch
-            // run animations are not stopped here.
+            // Also kills any loose DOAnchorPos tweens started by MoveTo, and its delayed calls that
+            // start the move or switch run animations.
             RectTransform.DOKill(false);
         }
 
