@@ -287,6 +287,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         {
             RectTransform.DOKill();
 
+            MoveSequence.Kill();
             ScaleSequence.Kill();
 
             // Puts the ball back on the ground at normal size after the scale tweens are killed.
