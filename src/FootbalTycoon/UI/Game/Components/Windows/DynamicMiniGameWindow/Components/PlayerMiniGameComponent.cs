@@ -140,16 +140,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             // angle is still taken from the current position.
             RectTransform.DOAnchorPos(newPos, duration).SetEase(Ease.Linear).Play();
             var dir = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, newPos));
+            var startPos = RectTransform.anchoredPosition;
 
             if (delay > 0)
             {
                 DOVirtual.DelayedCall(delay, () =>
                 {
                     // Speed in anchored units per second decides the gait; above 1 unit per second
-                    // is a fast run unless a slow run is forced. In the delayed branch the
-                    // distance is measured after the tween has moved part way, so the speed is
-                    // lower than the real one. A zero duration divides by zero.
-                    if (Vector2.Distance(RectTransform.anchoredPosition, newPos)/duration > 1f && !isSlowRun)
+                    // is a fast run unless a slow run is forced. The distance is the whole move's,
+                    // from where the tween started. A zero duration divides by zero.
+                    if (Vector2.Distance(startPos, newPos)/duration > 1f && !isSlowRun)
                     {
                         CrossFadeAnimation(PlayerAnimations.FastRun, dir);
                     }
