@@ -276,8 +276,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
 
         public void Celebration(Vector2[] positions, float[] durations, bool isWaitFinnish = false)
         {
-            // A new sequence replaces the field; an earlier sequence is not killed here, so
-            // StopMovement only reaches the latest one.
+            // An earlier celebration is killed before the new sequence replaces the field.
+            MoveSequence.Kill();
             MoveSequence = DOTween.Sequence();
             
             if (isWaitFinnish)
