@@ -197,9 +197,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             CurrentDirection = dir;
             if (otherDelay > 0)
             {
-                // Delayed plays are tagged with id 0 so StopDelayedAnimations can cancel them all
-                // together.
-                DOVirtual.DelayedCall(otherDelay, () => { _animator.Play(anim + dir.ToString()); }).SetId(0).Play();
+                // Delayed plays are tagged with this figure as id so StopDelayedAnimations can cancel
+                // them all together.
+                DOVirtual.DelayedCall(otherDelay, () => { _animator.Play(anim + dir.ToString()); }).SetId(this).Play();
             }
             else
             {
@@ -257,7 +257,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             CurrentAnimation = anim;
             if (otherDelay > 0)
             {
-                DOVirtual.DelayedCall(otherDelay, () => { _animator.Play(anim.ToString()); }).SetId(0).Play();
+                DOVirtual.DelayedCall(otherDelay, () => { _animator.Play(anim.ToString()); }).SetId(this).Play();
             }
             else
             {
@@ -330,9 +330,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
 
         public void StopDelayedAnimations()
         {
-            // Cancels every tween with id 0 across DOTween, including ones from other figures that
-            // use the same id.
-            DOTween.Kill(0, false);
+            // Cancels this figure's delayed plays, which carry it as their id.
+            DOTween.Kill(this, false);
         }
     }
 }
