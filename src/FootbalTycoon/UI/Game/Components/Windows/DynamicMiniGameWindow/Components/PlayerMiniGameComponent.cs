@@ -333,5 +333,17 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             // Cancels this figure's delayed plays, which carry it as their id.
             DOTween.Kill(this, false);
         }
+
+        protected override void OnReleaseResources()
+        {
+            base.OnReleaseResources();
+
+            // The material copy and swap texture made by Init are this figure's own.
+            if (mColorSwapTex != null)
+            {
+                Destroy(img.material);
+                Destroy(mColorSwapTex);
+            }
+        }
     }
 }
