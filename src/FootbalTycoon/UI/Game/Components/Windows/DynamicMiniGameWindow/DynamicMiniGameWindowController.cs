@@ -871,6 +871,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
 
         private void OnReplayButtonClick()
         {
+            ReplayBtn.PointerDown.RemoveAllListeners();
             EndTween.Kill();
             _transitionAnimation.Play("Play");
             // The replay starts 0.5 s later, once the transition covers the screen. The final
