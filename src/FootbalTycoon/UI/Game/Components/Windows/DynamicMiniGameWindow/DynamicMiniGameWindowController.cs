@@ -1016,11 +1016,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                                                            
                                                                player.PlayAnimation(PlayerAnimations.BycicleKick,
                                                                    direction,
-                                                                   dur - animDelay);
+                                                                   duration - animDelay);
                                                            }
 
                                                            SoundManager.Instance.PlayEffect(SoundEffect.BallKick);
-                                                           _ball.MoveToCallback(destination, dur, () =>
+                                                           _ball.MoveToCallback(destination, duration, () =>
                                                            {
                                                                SoundManager.Instance
                                                                    .PlayEffect(SoundEffect.BallKick);
