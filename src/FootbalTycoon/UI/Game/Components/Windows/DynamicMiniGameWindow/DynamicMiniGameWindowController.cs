@@ -871,6 +871,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
 
         private void OnReplayButtonClick()
         {
+            ReplayBtn.PointerDown.RemoveAllListeners();
             EndTween.Kill();
             _transitionAnimation.Play("Play");
             // The replay starts 0.5 s later, once the transition covers the screen. The final
@@ -1015,11 +1016,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                                                            
                                                                player.PlayAnimation(PlayerAnimations.BycicleKick,
                                                                    direction,
-                                                                   dur - animDelay);
+                                                                   duration - animDelay);
                                                            }
 
                                                            SoundManager.Instance.PlayEffect(SoundEffect.BallKick);
-                                                           _ball.MoveToCallback(destination, dur, () =>
+                                                           _ball.MoveToCallback(destination, duration, () =>
                                                            {
                                                                SoundManager.Instance
                                                                    .PlayEffect(SoundEffect.BallKick);

@@ -111,7 +111,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                     }
                     
                     MoveAction(newPos, duration, isSlowRun, otherDelay);
-                }).Play();
+                }).SetTarget(RectTransform).Play();
             }
             else
             {
@@ -140,16 +140,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             // angle is still taken from the current position.
             RectTransform.DOAnchorPos(newPos, duration).SetEase(Ease.Linear).Play();
             var dir = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, newPos));
+            var startPos = RectTransform.anchoredPosition;
 
             if (delay > 0)
             {
                 DOVirtual.DelayedCall(delay, () =>
                 {
                     // Speed in anchored units per second decides the gait; above 1 unit per second
-                    // is a fast run unless a slow run is forced. In the delayed branch the
-                    // distance is measured after the tween has moved part way, so the speed is
-                    // lower than the real one. A zero duration divides by zero.
-                    if (Vector2.Distance(RectTransform.anchoredPosition, newPos)/duration > 1f && !isSlowRun)
+                    // is a fast run unless a slow run is forced. The distance is the whole move's,
+                    // from where the tween started. A zero duration divides by zero.
+                    if (Vector2.Distance(startPos, newPos)/duration > 1f && !isSlowRun)
                     {
                         CrossFadeAnimation(PlayerAnimations.FastRun, dir);
                     }
@@ -157,7 +157,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                     {
                         CrossFadeAnimation(PlayerAnimations.SlowRun, dir);
                     }
-                }).Play();
+                }).SetTarget(RectTransform).Play();
             }
             else
             {
@@ -197,9 +197,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             CurrentDirection = dir;
             if (otherDelay > 0)
             {
-                // Delayed plays are tagged with id 0 so StopDelayedAnimations can cancel them all
-                // together.
-                DOVirtual.DelayedCall(otherDelay, () => { _animator.Play(anim + dir.ToString()); }).SetId(0).Play();
+                // Delayed plays are tagged with this figure as id so StopDelayedAnimations can cancel
+                // them all together.
+                DOVirtual.DelayedCall(otherDelay, () => { _animator.Play(anim + dir.ToString()); }).SetId(this).Play();
             }
             else
             {
@@ -257,7 +257,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             CurrentAnimation = anim;
             if (otherDelay > 0)
             {
-                DOVirtual.DelayedCall(otherDelay, () => { _animator.Play(anim.ToString()); }).SetId(0).Play();
+                DOVirtual.DelayedCall(otherDelay, () => { _animator.Play(anim.ToString()); }).SetId(this).Play();
             }
             else
             {
@@ -276,8 +276,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
 
         public void Celebration(Vector2[] positions, float[] durations, bool isWaitFinnish = false)
         {
-            // A new sequence replaces the field; an earlier sequence is not killed here, so
-            // StopMovement only reaches the latest one.
+            // An earlier celebration is killed before the new sequence replaces the field.
+            MoveSequence.Kill();
             MoveSequence = DOTween.Sequence();
             
             if (isWaitFinnish)
@@ -323,16 +323,27 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                 MoveSequence.Kill(false);
             }
 
-            // Also kills any loose DOAnchorPos tweens started by MoveTo. Delayed calls that switch
-            // run animations are not stopped here.
+            // Also kills any loose DOAnchorPos tweens started by MoveTo, and its delayed calls that
+            // start the move or switch run animations.
             RectTransform.DOKill(false);
         }
 
         public void StopDelayedAnimations()
         {
-            // Cancels every tween with id 0 across DOTween, including ones from other figures that
-            // use the same id.
-            DOTween.Kill(0, false);
+            // Cancels this figure's delayed plays, which carry it as their id.
+            DOTween.Kill(this, false);
+        }
+
+        protected override void OnReleaseResources()
+        {
+            base.OnReleaseResources();
+
+            // The material copy and swap texture made by Init are this figure's own.
+            if (mColorSwapTex != null)
+            {
+                Destroy(img.material);
+                Destroy(mColorSwapTex);
+            }
         }
     }
 }
