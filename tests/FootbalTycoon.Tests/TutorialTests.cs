@@ -84,6 +84,30 @@ namespace FootbalTycoon.Tests
             Assert.True(Field<Component>(game, "TutorialCircle").gameObject.activeSelf);
         }
 
+        [Fact]
+        public void AShotInTheTutorialsShootingGameLeavingTheFieldSidewaysStopsAtThatSide()
+        {
+            Start();
+            var tutorial = MonoSingleton<TutorialManager>.Instance;
+            for (var step = 0; step < 11; step++)
+            {
+                Assert.True(TouchScreen.Tap(Child(tutorial, "_background")));
+                EngineLoop.Run(0.1f);
+            }
+            var game = UnityEngine.Object.FindObjectOfType<TutorialStaticMiniGameWindowController>();
+            EngineLoop.Run(1f);
+            var ball = Field<Component>(game, "_ball").transform;
+
+            Assert.True(TouchScreen.Press(ball.gameObject, Vector2.zero));
+            TouchScreen.Drag(new Vector2(100, 10));
+            TouchScreen.Release(null);
+            EngineLoop.Run(0.5f);
+            Assert.True(TouchScreen.Tap(Field<Component>(Field<object>(game, "_closeUp"), "_closeUpBall").gameObject));
+            EngineLoop.Run(2.5f);
+
+            Assert.InRange(ball.localPosition.x, -521f, -421f);
+        }
+
         private static string CoachText(TutorialManager tutorial)
         {
             return tutorial.TutorialVisualComponent.GetComponentInChildren<TutorialTrainerComponent>(true).Text.text;

@@ -501,7 +501,8 @@ namespace FootbalTycoon.UI.Tutorial.Components
             Debug.Log(fieldOutPos);
             bool isPost = false;
             // An exit within 5 units of a post's x counts as a post hit. Otherwise the path is
-            // extended to the ad-board line by similar triangles.
+            // followed from the ball toward endPoint to the first line it crosses: a side border,
+            // the bottom border or the ad-board line.
             if (Math.Abs(postMinX - fieldOutPos.x) < 5)
             {
                 pos = new Vector2(postMinX, _topBorder);
@@ -514,8 +515,8 @@ namespace FootbalTycoon.UI.Tutorial.Components
             }
             else
             {
-                pos = endPoint.y == startPos.y ? fieldOutPos : new Vector2(startPos.x +
-                   (endPoint.x - startPos.x) * ((_adBaner - startPos.y) / (endPoint.y - startPos.y)), _adBaner);
+                pos = startPos + (endPoint - startPos) * Math.Min(((endPoint.x < startPos.x ? _leftBorder : _rightBorder) - startPos.x) / (endPoint.x - startPos.x),
+                   ((endPoint.y < startPos.y ? _botBorder : _adBaner) - startPos.y) / (endPoint.y - startPos.y));
             }
 
             // Time is scaled by the fraction of the leg actually flown before the exit point.

@@ -380,10 +380,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
             var startPos = new Vector2(_ball.RectTransform.anchoredPosition.x,
                 _ball.RectTransform.anchoredPosition.y);
             
-            // The point where the shot's line crosses the board's X line, found by linear
-            // interpolation; a shot with endPoint.x equal to the start X never crosses it, so the
-            // ball stops where it left the field.
-            var pos = endPoint.x == startPos.x ? fieldOutPos : new Vector2(_adBaner, startPos.y + (endPoint.y - startPos.y) *((_adBaner-startPos.x) / (endPoint.x-startPos.x)));
+            // The point where the shot's line, followed from the ball toward endPoint, first
+            // crosses the boards' X line, the left border, the top border or the bottom border.
+            var pos = startPos + (endPoint - startPos) * Math.Min(((endPoint.x < startPos.x ? _leftBorder : _adBaner) - startPos.x) / (endPoint.x - startPos.x), ((endPoint.y < startPos.y ? _botBorder : _topBorder) - startPos.y) / (endPoint.y - startPos.y));
             
             var maxHeightIndex = startHeightIndex <= endHeightIndex ? endHeightIndex : startHeightIndex;
 

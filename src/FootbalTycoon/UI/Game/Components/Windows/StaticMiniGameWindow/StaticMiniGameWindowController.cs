@@ -397,10 +397,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                 pos = new Vector2(postMaxX, marginMaxY);
                 isPost = true;
             } else {
-                // Otherwise the path from the ball to endPoint is projected linearly onto
-                // _goalLineMaxY to find where it crosses; a level path never crosses it, so the
-                // ball stops where it left the field.
-                pos = endPoint.y == startPos.y ? fieldOutPos : new Vector2(startPos.x + (endPoint.x - startPos.x) * ((_goalLineMaxY - startPos.y) / (endPoint.y - startPos.y)), _goalLineMaxY);
+                // Otherwise the path from the ball toward endPoint is followed to the first line it
+                // crosses: a side margin, the bottom margin or _goalLineMaxY behind the goal.
+                pos = startPos + (endPoint - startPos) * Math.Min(((endPoint.x < startPos.x ? marginMinX : marginMaxX) - startPos.x) / (endPoint.x - startPos.x), ((endPoint.y < startPos.y ? marginMinY : _goalLineMaxY) - startPos.y) / (endPoint.y - startPos.y));
             }
 
             // The duration is scaled by the share of the leg actually travelled, so the ball keeps
