@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using FootbalTycoon.UI.Components;
 using FootbalTycoon.UI.Game;
 using FootbalTycoon.UI.Game.Components.MainScreen;
 using FootbalTycoon.UI.Game.Components.Windows.FansWindow;
@@ -106,6 +107,39 @@ namespace FootbalTycoon.Tests
             EngineLoop.Run(2.5f);
 
             Assert.InRange(ball.localPosition.x, -521f, -421f);
+        }
+
+        [Fact]
+        public void TapsInTheTutorialsRunningGameEndEachLessonOnceAndTheNewMarkerStaysShown()
+        {
+            Start();
+            // Opened as the tutorial's step 13 opens it.
+            var game = (TutorialRunMiniGameWindowController) MonoSingleton<PopUpController>.Instance
+                .CreatePopUp<TutorialRunMiniGameWindowController>().PopUp;
+            EngineLoop.Run(1f);
+
+            TapField(game, 200, 600);
+            EngineLoop.Run(0.1f);
+            TapField(game, -200, 600);
+            EngineLoop.Run(2.7f);
+            Assert.Equal(1, game.GoalCount);
+
+            TapField(game, 200, 600);
+            EngineLoop.Run(1f);
+            Assert.True(Field<Component>(game, "_target").gameObject.activeSelf);
+
+            TapField(game, -200, 600);
+            EngineLoop.Run(0.1f);
+            TapField(game, 200, 600);
+            EngineLoop.Run(2.7f);
+            Assert.Equal(2, game.GoalCount);
+        }
+
+        private static void TapField(TutorialRunMiniGameWindowController game, float x, float y)
+        {
+            var point = Field<RectTransform>(game, "_field").TransformPoint(new Vector3(x, y, 0));
+            Assert.True(TouchScreen.Press(game.gameObject, point - game.transform.position));
+            TouchScreen.Release(null);
         }
 
         private static string CoachText(TutorialManager tutorial)

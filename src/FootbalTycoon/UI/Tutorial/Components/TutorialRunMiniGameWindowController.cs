@@ -126,6 +126,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 {
                     _target.gameObject.SetActive(false);
                     _targetPool.Push(_target);
+                    _target = null;
                 }
 
                 _explosion.Play("Idle");
@@ -267,15 +268,18 @@ namespace FootbalTycoon.UI.Tutorial.Components
             var localPoint = _field.InverseTransformPoint(pos);
 
             // In this step, a tap inside the goal does nothing. Any other tap moves the player
-            // there and immediately counts as a scored step.
+            // there, and the first one counts as a scored step.
             if (GoalCount == 0) //Попадание в ворота с учебным действием
             {
                 if (CheckGoal(localPoint))
                     return;
 
                 OnTouchMoveTo(localPoint);
-                IsGoal = true;
-                DelayedFinish();
+                if (!IsGoal)
+                {
+                    IsGoal = true;
+                    DelayedFinish();
+                }
             }
 
             if (GoalCount == 1) //Попадание в ворота с учебным действием + случайным действием
@@ -287,7 +291,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 // The count carries across taps and is never reset by InitField, so the step ends
                 // on the second move made in this round.
                 moveCount++;
-                if (moveCount >= 2)
+                if (moveCount >= 2 && !IsGoal)
                 {
                     IsGoal = true;
                     DelayedFinish();
