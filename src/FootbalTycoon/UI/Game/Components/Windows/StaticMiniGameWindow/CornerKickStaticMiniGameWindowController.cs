@@ -244,9 +244,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                     
                         // Splits the field height into five equal bands, from 361 up to 1295. For
                         // example, y = 550 gives (550-361)/186.8 = 1, so row 850. A y outside the
-                        // borders would give an index outside the five rows.
-                        int netIndex = (int) ((player.RectTransform.anchoredPosition.y - _botBorder) /
-                                              ((_topBorder - _botBorder) / 5));
+                        // borders takes the nearest end row.
+                        int netIndex = Mathf.Clamp((int) ((player.RectTransform.anchoredPosition.y - _botBorder) /
+                                              ((_topBorder - _botBorder) / 5)), 0, _netPositionsY.Length - 1);
                         Vector2 netPosition = new Vector2(_netPositionX, _netPositionsY[netIndex]);
 
                         // The header travels at a fixed 500 units per second, so its time grows
