@@ -337,7 +337,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             
             // The keeper stays idle until the ball passes the configured Y threshold. After that,
             // he is re-aimed at the ball every _goalkeeperUpdate seconds.
-            if (!_isGoalkeeperRun)
+            if (!_isEnd && !_isGoalkeeperRun)
             {
                 var ballPosition = _ball.RectTransform.anchoredPosition;
                 if (ballPosition.y > AppConfig.Match.OneOnOneGoalGoalkeeperDistanceRun)
