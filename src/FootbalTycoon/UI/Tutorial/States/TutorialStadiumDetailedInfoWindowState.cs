@@ -44,9 +44,8 @@ namespace FootbalTycoon.UI.Tutorial.States
         {
             // The value is saved first so closing the step restores the player's setting.
             _sliderInitialValue = _targetController.Slider.value;
-            // Half the range width, not the midpoint: with min 10 and max 30 this gives 10, not
-            // 20.
-            _targetController.Slider.value = (_targetController.Slider.maxValue - _targetController.Slider.minValue) / 2;
+            // The midpoint of the range: with min 10 and max 30 this gives 20.
+            _targetController.Slider.value = (_targetController.Slider.maxValue + _targetController.Slider.minValue) / 2;
 
             var visualComponentParams = new TutorialVisualComponentParams(string.Format(AppConfig.Texts.Tutorial.StepFacility4),
                                                                           TextAnchor.LowerCenter,
