@@ -71,7 +71,9 @@ namespace FootbalTycoon.UI.Tutorial.Components
             // empty.
             for (int i = 0; i < 10; i++)
             {
-                _targetPool.Push(Instantiate(_targetPrefab).GetComponent<Image>());
+                var target = Instantiate(_targetPrefab, _holder).GetComponent<Image>();
+                target.gameObject.SetActive(false);
+                _targetPool.Push(target);
             }
 
             _maxSteps = 4;

@@ -79,7 +79,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             // the pool is empty, so this is a starting size, not a cap.
             for (int i = 0; i < 10; i++)
             {
-                _targetPool.Push(Instantiate(_targetPrefab).GetComponent<Image>());
+                var target = Instantiate(_targetPrefab, _holder).GetComponent<Image>();
+                target.gameObject.SetActive(false);
+                _targetPool.Push(target);
             }
         }
 
