@@ -244,9 +244,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                     
                         // Splits the field height into five equal bands, from 361 up to 1295. For
                         // example, y = 550 gives (550-361)/186.8 = 1, so row 850. A y outside the
-                        // borders would give an index outside the five rows.
-                        int netIndex = (int) ((player.RectTransform.anchoredPosition.y - _botBorder) /
-                                              ((_topBorder - _botBorder) / 5));
+                        // borders takes the nearest end row.
+                        int netIndex = Mathf.Clamp((int) ((player.RectTransform.anchoredPosition.y - _botBorder) /
+                                              ((_topBorder - _botBorder) / 5)), 0, _netPositionsY.Length - 1);
                         Vector2 netPosition = new Vector2(_netPositionX, _netPositionsY[netIndex]);
 
                         // The header travels at a fixed 500 units per second, so its time grows
@@ -380,10 +380,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
             var startPos = new Vector2(_ball.RectTransform.anchoredPosition.x,
                 _ball.RectTransform.anchoredPosition.y);
             
-            // The point where the shot's line crosses the board's X line, found by linear
-            // interpolation; a shot with endPoint.x equal to the start X never crosses it, so the
-            // ball stops where it left the field.
-            var pos = endPoint.x == startPos.x ? fieldOutPos : new Vector2(_adBaner, startPos.y + (endPoint.y - startPos.y) *((_adBaner-startPos.x) / (endPoint.x-startPos.x)));
+            // The point where the shot's line, followed from the ball toward endPoint, first
+            // crosses the boards' X line, the left border, the top border or the bottom border.
+            var pos = startPos + (endPoint - startPos) * Math.Min(((endPoint.x < startPos.x ? _leftBorder : _adBaner) - startPos.x) / (endPoint.x - startPos.x), ((endPoint.y < startPos.y ? _botBorder : _topBorder) - startPos.y) / (endPoint.y - startPos.y));
             
             var maxHeightIndex = startHeightIndex <= endHeightIndex ? endHeightIndex : startHeightIndex;
 
