@@ -15,6 +15,7 @@ using FootbalTycoon.UI.Game.Components.Windows.FundsWindow;
 using FootbalTycoon.UI.Game.Components.Windows.SettingsWindow;
 using FootbalTycoon.UI.Game.Components.Windows.ShopWindow;
 using FootbalTycoon.UI.Loading;
+using SyroLio.Ad.AdMob;
 using SyroLio.Core;
 using SyroLio.Facebook;
 using SyroLio.UI;
@@ -159,6 +160,25 @@ namespace FootbalTycoon.Tests
 
             Assert.Equal(money, funds.PopUpWindowModel.User.Money);
             Assert.DoesNotContain(offer, offers);
+        }
+
+        [Fact]
+        public void ARewardedVideoLoadIsReportedInTheControllersUpdateAndNotInsideTheSdkCall()
+        {
+            StartGame();
+            var adMob = MonoSingleton<AdMobController>.Instance;
+            EngineLoop.Step(EngineLoop.FrameTime);
+            // A video still loaded is watched, and the load after it fails, so none is loaded.
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_ADS_FAIL", "1");
+            adMob.ShowRewardedVideo();
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_ADS_FAIL", null);
+            var loaded = false;
+            adMob.RewardVideoAdLoaded += () => loaded = true;
+
+            adMob.LoadRewardedVideo();
+            Assert.False(loaded);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.True(loaded);
         }
 
         /// <summary>

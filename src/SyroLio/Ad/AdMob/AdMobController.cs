@@ -54,6 +54,7 @@ namespace SyroLio.Ad.AdMob
         private bool _rewardVideoAdfailedToLoad;
         private bool _rewardVideoAdClicked;
         private bool _rewardVideoAdRewarded;
+        private bool _rewardVideoAdLoaded;
 
         private RewardBasedVideoAd _rewardVideo;
 
@@ -79,7 +80,7 @@ namespace SyroLio.Ad.AdMob
 
         private void RewardVideoOnOnAdLoaded(object sender, EventArgs eventArgs)
         {
-            ActionUtils.SafeInvoke(RewardVideoAdLoaded);
+            _rewardVideoAdLoaded = true;
         }
 
         protected override void OnScheduledUpdate()
@@ -107,6 +108,12 @@ namespace SyroLio.Ad.AdMob
                 _interstitialAdfailedToLoad = false;
                 ActionUtils.SafeInvoke(InterstitialAdFailedToLoad);
                 _interstitial = null;
+            }
+
+            if (_rewardVideoAdLoaded)
+            {
+                _rewardVideoAdLoaded = false;
+                ActionUtils.SafeInvoke(RewardVideoAdLoaded);
             }
 
             // Rewarded is checked on its own, so a reward and a close that arrive together both
