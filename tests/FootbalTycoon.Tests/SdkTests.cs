@@ -181,6 +181,42 @@ namespace FootbalTycoon.Tests
             Assert.True(loaded);
         }
 
+        [Fact]
+        public void AnInterstitialLoadedFromTheClosedHandlerCanBeShown()
+        {
+            StartGame();
+            var adMob = MonoSingleton<AdMobController>.Instance;
+            var unitId = AppConfig.Ads.AdMobAndroidInterstitialAdUnitId;
+            EngineLoop.Step(EngineLoop.FrameTime);
+            adMob.InterstitialAdClosed += () => adMob.LoadInterstitial(unitId);
+            adMob.LoadInterstitial(unitId);
+
+            adMob.ShowInterstitial();
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.True(adMob.IsInterstitialAdLoaded());
+        }
+
+        [Fact]
+        public void AnInterstitialLoadedAgainBeforeTheEarlierFailsStillReportsItsClose()
+        {
+            StartGame();
+            var adMob = MonoSingleton<AdMobController>.Instance;
+            var unitId = AppConfig.Ads.AdMobAndroidInterstitialAdUnitId;
+            EngineLoop.Step(EngineLoop.FrameTime);
+            var closed = 0;
+            adMob.InterstitialAdClosed += () => closed++;
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_ADS_FAIL", "1");
+            adMob.LoadInterstitial(unitId);
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_ADS_FAIL", null);
+            adMob.LoadInterstitial(unitId);
+
+            // The frame brings the first ad's failure; the second is shown and closes.
+            EngineLoop.Step(EngineLoop.FrameTime);
+            adMob.ShowInterstitial();
+            EngineLoop.Run(0.1f);
+            Assert.Equal(1, closed);
+        }
+
         /// <summary>
         /// Starts the app with that much money and logs in, which uploads the progress to the empty server.
         /// </summary>

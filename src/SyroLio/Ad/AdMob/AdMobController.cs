@@ -98,16 +98,16 @@ namespace SyroLio.Ad.AdMob
             else if (_interstitialAdClosed)
             {
                 _interstitialAdClosed = false;
-                ActionUtils.SafeInvoke(InterstitialAdClosed);
-                // The reference is dropped after close or failure, so IsInterstitialAdLoaded is
-                // false until LoadInterstitial is called again.
+                // The reference is dropped on close or failure, before subscribers run, so
+                // IsInterstitialAdLoaded is false until LoadInterstitial is called again.
                 _interstitial = null;
+                ActionUtils.SafeInvoke(InterstitialAdClosed);
             }
             else if (_interstitialAdfailedToLoad)
             {
                 _interstitialAdfailedToLoad = false;
-                ActionUtils.SafeInvoke(InterstitialAdFailedToLoad);
                 _interstitial = null;
+                ActionUtils.SafeInvoke(InterstitialAdFailedToLoad);
             }
 
             if (_rewardVideoAdLoaded)
@@ -232,23 +232,23 @@ namespace SyroLio.Ad.AdMob
         /// </summary>
         private void _interstitial_OnAdLeavingApplication(object sender, EventArgs e)
         {
-            _interstitial.OnAdClosed -= _interstitial_OnAdClosed;
+            ((InterstitialAd) sender).OnAdClosed -= _interstitial_OnAdClosed;
             _interstitialAdClicked = true;
         }
 
         private void _interstitial_OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
         {
-            _interstitial.OnAdClosed -= _interstitial_OnAdClosed;
-            _interstitial.OnAdFailedToLoad -= _interstitial_OnAdFailedToLoad;
-            _interstitial.OnAdLeavingApplication -= _interstitial_OnAdLeavingApplication;
+            ((InterstitialAd) sender).OnAdClosed -= _interstitial_OnAdClosed;
+            ((InterstitialAd) sender).OnAdFailedToLoad -= _interstitial_OnAdFailedToLoad;
+            ((InterstitialAd) sender).OnAdLeavingApplication -= _interstitial_OnAdLeavingApplication;
             _interstitialAdfailedToLoad = true;
         }
 
         private void _interstitial_OnAdClosed(object sender, EventArgs e)
         {
-            _interstitial.OnAdClosed -= _interstitial_OnAdClosed;
-            _interstitial.OnAdFailedToLoad -= _interstitial_OnAdFailedToLoad;
-            _interstitial.OnAdLeavingApplication -= _interstitial_OnAdLeavingApplication;
+            ((InterstitialAd) sender).OnAdClosed -= _interstitial_OnAdClosed;
+            ((InterstitialAd) sender).OnAdFailedToLoad -= _interstitial_OnAdFailedToLoad;
+            ((InterstitialAd) sender).OnAdLeavingApplication -= _interstitial_OnAdLeavingApplication;
             _interstitialAdClosed = true;
         }
 
