@@ -117,6 +117,18 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void SequencerTerminatedDuringADelayStartsNoFurtherStep()
+        {
+            var steps = new[] { new SequencedCommand(typeof(LoggingState), 0.5f, new object[] { "a" }) };
+            var sequencer = MonoCommand.ExecuteOn<StateCommandSequencer>(new GameObject("sequence"), new object[] { steps });
+
+            EngineLoop.Run(0.2f);
+            sequencer.Terminate(false);
+            EngineLoop.Run(0.5f);
+            Assert.Empty(Log);
+        }
+
+        [Fact]
         public void ParallelFinishesWhenAllHave()
         {
             var target = new GameObject("parallel");

@@ -75,12 +75,14 @@ namespace SyroLio.Core
         private void ExecuteDelay()
         {
             float delay = _sequencedCommands[_currentCommandIndex].DelayBeforeStart;
-            MonoCommand.ExecuteOn<UI.Commands.TimeCommand>(gameObject, new object[] { delay })
-                .AsyncToken.AddResponder(new Responder<StateCommand>(ExecuteNextCommand));
+            var delayCommand = MonoCommand.ExecuteOn<UI.Commands.TimeCommand>(gameObject, new object[] { delay });
+            delayCommand.AsyncToken.AddResponder(new Responder<StateCommand>(ExecuteNextCommand));
+            _commandsInProgress.Add(delayCommand);
         }
 
         private void ExecuteNextCommand(StateCommand command)
         {
+            _commandsInProgress.Remove(command);
             var commandInfo = _sequencedCommands[_currentCommandIndex];
             // The step's parameters are wrapped, so the started command receives the whole array
             // as args[0].
