@@ -124,7 +124,7 @@ namespace Prinovio
         /// </summary>
         protected override float CalculateContentHeightToIndex(int index)
         {
-            float cumulativeHeight = 0;
+            float cumulativeHeight = m_cleanCumulativeIndex >= 0 ? m_cumulativeCellHeights[m_cleanCumulativeIndex] : 0;
             while (m_cleanCumulativeIndex < index)
             {
                 m_cleanCumulativeIndex++;
