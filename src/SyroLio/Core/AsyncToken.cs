@@ -67,8 +67,8 @@ namespace SyroLio.Core
         }
 
         /// <summary>
-        /// Responders without a fault handler are skipped. Exceptions here are not caught, so one
-        /// throwing handler stops the loop and leaves the list locked.
+        /// Responders without a fault handler are skipped. An exception from one handler is logged
+        /// and the rest still run.
         /// </summary>
         internal void FireFault()
         {
@@ -77,7 +77,14 @@ namespace SyroLio.Core
             {
                 if (responder.fault != null)
                 {
-                    responder.fault(_command);
+                    try
+                    {
+                        responder.fault(_command);
+                    }
+                    catch (Exception e)
+                    {
+                        MonoLog.Log(MonoLogChannel.Exceptions, e, e);
+                    }
                 }
             }
             _lockResponders = false;
