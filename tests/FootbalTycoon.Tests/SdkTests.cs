@@ -15,6 +15,7 @@ using FootbalTycoon.UI.Game.Components.Windows.FundsWindow;
 using FootbalTycoon.UI.Game.Components.Windows.SettingsWindow;
 using FootbalTycoon.UI.Game.Components.Windows.ShopWindow;
 using FootbalTycoon.UI.Loading;
+using SyroLio.Ad.AdMob;
 using SyroLio.Core;
 using SyroLio.Facebook;
 using SyroLio.UI;
@@ -159,6 +160,61 @@ namespace FootbalTycoon.Tests
 
             Assert.Equal(money, funds.PopUpWindowModel.User.Money);
             Assert.DoesNotContain(offer, offers);
+        }
+
+        [Fact]
+        public void ARewardedVideoLoadIsReportedInTheControllersUpdateAndNotInsideTheSdkCall()
+        {
+            StartGame();
+            var adMob = MonoSingleton<AdMobController>.Instance;
+            EngineLoop.Step(EngineLoop.FrameTime);
+            // A video still loaded is watched, and the load after it fails, so none is loaded.
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_ADS_FAIL", "1");
+            adMob.ShowRewardedVideo();
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_ADS_FAIL", null);
+            var loaded = false;
+            adMob.RewardVideoAdLoaded += () => loaded = true;
+
+            adMob.LoadRewardedVideo();
+            Assert.False(loaded);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.True(loaded);
+        }
+
+        [Fact]
+        public void AnInterstitialLoadedFromTheClosedHandlerCanBeShown()
+        {
+            StartGame();
+            var adMob = MonoSingleton<AdMobController>.Instance;
+            var unitId = AppConfig.Ads.AdMobAndroidInterstitialAdUnitId;
+            EngineLoop.Step(EngineLoop.FrameTime);
+            adMob.InterstitialAdClosed += () => adMob.LoadInterstitial(unitId);
+            adMob.LoadInterstitial(unitId);
+
+            adMob.ShowInterstitial();
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.True(adMob.IsInterstitialAdLoaded());
+        }
+
+        [Fact]
+        public void AnInterstitialLoadedAgainBeforeTheEarlierFailsStillReportsItsClose()
+        {
+            StartGame();
+            var adMob = MonoSingleton<AdMobController>.Instance;
+            var unitId = AppConfig.Ads.AdMobAndroidInterstitialAdUnitId;
+            EngineLoop.Step(EngineLoop.FrameTime);
+            var closed = 0;
+            adMob.InterstitialAdClosed += () => closed++;
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_ADS_FAIL", "1");
+            adMob.LoadInterstitial(unitId);
+            Environment.SetEnvironmentVariable("FOOTBALTYCOON_ADS_FAIL", null);
+            adMob.LoadInterstitial(unitId);
+
+            // The frame brings the first ad's failure; the second is shown and closes.
+            EngineLoop.Step(EngineLoop.FrameTime);
+            adMob.ShowInterstitial();
+            EngineLoop.Run(0.1f);
+            Assert.Equal(1, closed);
         }
 
         /// <summary>
