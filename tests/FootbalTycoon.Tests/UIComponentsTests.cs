@@ -31,6 +31,23 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void AClickAfterALongPressWhoseEventWasTurnedOffIsNotSwallowed()
+        {
+            var button = new GameObject("Button").AddComponent<ExtendedLongPressButton>();
+            int clicks = 0;
+            button.PointerClick.AddListener(() => clicks++);
+            EngineLoop.Step(EngineLoop.FrameTime);
+
+            TouchScreen.Press(button.gameObject, Vector2.zero);
+            EngineLoop.Run(1);
+            TouchScreen.Release(null);
+            button.SetEnabledEvents(false, ButtonEventType.LongPress);
+            TouchScreen.Tap(button.gameObject);
+
+            Assert.Equal(1, clicks);
+        }
+
+        [Fact]
         public void BackKeyRunsOnlyTheLastHandler()
         {
             var calls = new List<string>();

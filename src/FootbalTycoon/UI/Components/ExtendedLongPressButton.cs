@@ -51,6 +51,7 @@ namespace FootbalTycoon.UI.Components {
 
         public override void OnPointerDown(PointerEventData eventData) {
             base.OnPointerDown(eventData);
+            _longPressTriggered = false;
             // Without a recorded press start, Update never fires the long press.
             if (!IsInteractable() || !LongPress.Enabled) {
                 return;
@@ -58,7 +59,6 @@ namespace FootbalTycoon.UI.Components {
 
             _timePressStarted = Time.time;
             _isPointerDown = true;
-            _longPressTriggered = false;
             _pressEventData = eventData;
         }
     }
