@@ -206,6 +206,37 @@ namespace FootbalTycoon.Tests
             }
         }
 
+        [Fact]
+        public void ALongStartCommentGivesWayToTheFirstRaceComment()
+        {
+            var model = Start();
+            var start = AppConfig.HorseRacing.HorseRaceGameCommentatorStartTxt;
+            AppConfig.HorseRacing.HorseRaceGameCommentatorStartTxt = "And they're off, and what a start it is for all four of them!";
+            try
+            {
+                var window = Open<HorseRacingPopUpWindow>(
+                    HorseRacingPopUpModel.CreateHorseRacingPopUpModelPopUpModel(model.User));
+                var count = AppConfig.HorseRacing.horses.Count;
+                var game = Field<HorseRacingGamePopUpController>(window, "_horseRacingGame");
+                game.horses.RemoveRange(count, game.horses.Count - count);
+                var comments = AppConfig.HorseRacing.horses.SelectMany(h => AppConfig.HorseRacing.HorseRaceGameCommentatorTxtArray
+                    .Select(c => string.Format(c, h.name))).Append(AppConfig.HorseRacing.HorseRaceGameCommentatorStartTxt).ToList();
+                var text = Field<TMPro.TextMeshProUGUI>(game, "_commentatorText");
+
+                var cell = window.GetComponentsInChildren<HorseSelectionCellController>().First();
+                Tap(Field<ExtendedButton>(cell, "_selectButton"));
+                for (var time = 0f; time < 3f; time += EngineLoop.FrameTime)
+                {
+                    EngineLoop.Step(EngineLoop.FrameTime);
+                    Assert.Contains(comments, c => c.StartsWith(text.text));
+                }
+            }
+            finally
+            {
+                AppConfig.HorseRacing.HorseRaceGameCommentatorStartTxt = start;
+            }
+        }
+
         private static T Open<T>(Observable model) where T : PopUpWindowController
         {
             var window = (T) PopUpController.Instance.CreateOverlayWindowWithModel<T>(model).PopUp;

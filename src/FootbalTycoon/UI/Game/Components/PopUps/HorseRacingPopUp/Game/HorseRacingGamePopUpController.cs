@@ -53,6 +53,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         [SerializeField]
         private int countEvents = 5;
 
+        private Coroutine _commentCoroutine;
+
         /// <summary>
         /// targetTh is the place a horse was last sent to, 1 being first, so this returns the horse
         /// heading for the front.
@@ -228,12 +230,16 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         }
 
         /// <summary>
-        /// The typing coroutine from an earlier comment is not stopped, so two comments close
-        /// together can type over each other.
+        /// The typing coroutine from an earlier comment is stopped, so a new comment replaces one
+        /// still being typed.
         /// </summary>
         private void SayComment(string value)
         {
-            StartCoroutine(AnimationText(value, 0.05f));
+            if (_commentCoroutine != null)
+            {
+                StopCoroutine(_commentCoroutine);
+            }
+            _commentCoroutine = StartCoroutine(AnimationText(value, 0.05f));
             _commentatorAnimator.Play("Speak");
             
         }
