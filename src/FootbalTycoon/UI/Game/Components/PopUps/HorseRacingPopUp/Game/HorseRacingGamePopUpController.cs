@@ -93,6 +93,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         {
             base.OnReleaseResources();
             StopAllCoroutines();
+            SoundManager.Instance.StopEffect(SoundEffect.HorseLoop);
         }
 
         protected override void OnModelChanged(HorseRacingGamePopUpModel model)
@@ -221,8 +222,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
                 resultHorses.Add(solver.Model.horse);
             }
 
-            // The looping hoof sound started before the events is stopped only here, after the
-            // finish move.
+            // The looping hoof sound started before the events is stopped here, after the finish
+            // move, or on release when the race is cut short.
             SoundManager.Instance.StopEffect(SoundEffect.HorseLoop);
 
             // resultHorses is in finishing order, with the winner first.
