@@ -333,9 +333,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
 
         public bool CalculateRaceResult(int chanceWin) 
         {
-            // Range(1, 100) gives 1 to 99, so a chanceWin of 100 always wins and a chanceWin of 1
-            // or less never wins.
-            var randomNumerator = UnityEngine.Random.Range(1, 100);
+            // Range(0, 100) gives 0 to 99, so a chanceWin of 1 wins one race in a hundred and a
+            // chanceWin of 100 always wins.
+            var randomNumerator = UnityEngine.Random.Range(0, 100);
             var win = randomNumerator < chanceWin ? 1 : 0;
 
             return win == 1;
