@@ -98,6 +98,34 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void TheResultWindowsMiniGamesAlsoComeFromTheWeightedGroups()
+        {
+            var model = Start();
+            var main = MonoSingleton<MainSingletonController>.Instance;
+            var groupGames = new[]
+            {
+                MatchEventType.Penalty, MatchEventType.PenaltyForMe, MatchEventType.Feint, MatchEventType.Tackle,
+                MatchEventType.CornerKick, MatchEventType.FreeKick, MatchEventType.BallPass, MatchEventType.TacticMove,
+                MatchEventType.ShootToScore, MatchEventType.ThrowIn,
+            };
+            var types = new List<MatchEventType>();
+            // Eight matches bring sixteen mini-games.
+            for (var round = 0; round < 8; round++)
+            {
+                var match = model.Championships.Championship.GetNextMatch(model.Team);
+                main.PlayNextMatch(match, 0f);
+                PopUpController.Instance.CreatePopUpWithModel<GameResultWindowController>(
+                    GameResultWindowModel.CreateGameResultWindowModel(match, model.User, model.Team, model.Settings,
+                        model.Championships.Championship.CurrentRound));
+                types.AddRange(match.MatchResult.Events.Select(e => e.Type));
+                Window<GameResultWindowController>().Close();
+                EngineLoop.Run(0.5f);
+            }
+
+            Assert.Contains(types, groupGames.Contains);
+        }
+
+        [Fact]
         public void ContinueTakesBackOnlyTheMatchsOwnNewsAndTheBadgeFollows()
         {
             var model = Start();

@@ -319,7 +319,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
         }
       }
 
-      switch (UnityEngine.Random.Range(0, 6))
+      // Draws 6 to 11 keep the group's mini-game, so half the mini-games are one of the goal
+      // mini-games below.
+      switch (UnityEngine.Random.Range(0, 12))
       {
         case 0:
           val = new MatchEventToIndexInTableAsn(MatchEventType.DynamicGoal, isForHomeTeam, randIndex);
