@@ -421,7 +421,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       {
         _continueButton.gameObject.SetActive(true);
         _caption.text = AppConfig.Texts.GameResultScreen.CaptionEnd;
-        TweenableWindow.interactable = true;
 
         // The interstitial is only considered when ads are not removed and one has already loaded.
         // Otherwise the result sound plays right away.
@@ -446,6 +445,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           }
         }
 
+        TweenableWindow.interactable = true;
         MonoSingleton<SoundManager>.Instance.PlayEffect(
           _soundToMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)], 0.1f,
           false);
