@@ -55,6 +55,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 
 		protected override void OnCellModelChanged(ReplaceCellModel cellModel)
 		{
+			if (cellModel.Player == null)
+			{
+				return;
+			}
+
 			// Indexing throws for a role missing from the map.
 			_roleImage.sprite = _roleToIndicatorColorMap[cellModel.Player.Role];
 			_playerName.text = cellModel.Player.ShortenedFullName;
@@ -62,11 +67,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 
 			_ratingIndicatorController.SetRating(cellModel.Player.Rating);
 			_roleCaption.text = cellModel.Player.Role.GetShortenedRoleName();
-
-			if (cellModel.Player == null)
-			{
-				return;
-			}
 
 			if (cellModel.Player.Role != PlayerRole.Bench)
 			{
