@@ -97,7 +97,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 				{PlayerRole.MiddlefieldLeft, _yellowRoleIndicator},
 				{PlayerRole.MiddlefieldCenter, _yellowRoleIndicator},
 				{PlayerRole.Striker, _redRoleIndicator},
-				{PlayerRole.Substitute, _blackRoleIndicator}
+				{PlayerRole.Substitute, _blackRoleIndicator},
+				{PlayerRole.Bench, _blackRoleIndicator}
 			};
 		}
 	}
