@@ -67,6 +67,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 
 			_ratingIndicatorController.SetRating(cellModel.Player.Rating);
 			_roleCaption.text = cellModel.Player.Role.GetShortenedRoleName();
+			_activePlayerGameobject.SetActive(true);
 
 			if (cellModel.Player.Role != PlayerRole.Bench)
 			{
