@@ -57,7 +57,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 			// Inserts into the shared list passed to the constructor, so the caller's list changes
 			// too.
 			updatedList.Insert(index,replaceCellModel);
-			new ReplaceDataProvider(updatedList.Count, updatedList.Count, 1, typeof(ReplaceCellModel), updatedList);
+			AvailableModelsCount++;
+			ClearCache();
 		}
 	}
 }
