@@ -76,6 +76,27 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
+        public void APopUpThatFailsToOpenIsReported()
+        {
+            var user = _model.User;
+            // Before the first round there is no match for the cheering fans to look back on.
+            user.IsCheeringFans = true;
+            var error = Console.Error;
+            var log = new StringWriter();
+            Console.SetError(log);
+            try
+            {
+                user.SetChanged();
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+
+            Assert.Contains("Exception: ", log.ToString());
+        }
+
+        [Fact]
         public void ABribeOfferComesAfterTheConfiguredLeagueRounds()
         {
             var user = _model.User;

@@ -344,9 +344,9 @@ namespace FootbalTycoon.UI.Game.Components.MainScreen
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
-				
+				Debug.LogException(e);
 			}
 		}
 		
