@@ -65,6 +65,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 			}
 
 			_panelsPassed = 0;
+			_fitnessSum = 0;
 
 			// With fitness already done no listener is attached and no panel starts, so the window
 			// only displays.
