@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FootbalTycoon.Domain;
@@ -72,6 +73,18 @@ namespace FootbalTycoon.Tests
             Assert.Equal(AppConfig.Practice.TrainingRepeatTime, _model.User.RoundsBeforePractice);
             Assert.Equal(PracticeType.Pass, _model.User.NextPracticeType);
             Assert.False(MonoSingleton<PopUpController>.Instance.AnyActiveWindows());
+        }
+
+        [Fact]
+        public void APracticeClosedBeforeItsFirstBarStartsNoBar()
+        {
+            MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<PracticeWindowController>(
+                new PracticeWindowModel(_model.User, _model.Team, _model.Settings));
+
+            Play("wait 0.5", "back", "wait 1.2");
+
+            var sounds = Game.Field<List<AudioSource>>(MonoSingleton<SoundManager>.Instance, "_effectSoundPool");
+            Assert.DoesNotContain(sounds, s => s.isPlaying && s.clip.name == nameof(SoundEffect.TrainingStart));
         }
 
         [Fact]

@@ -36,6 +36,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 
 		private PracticeMiniGameWindowController Window;
 		private DateTime TimeOpened;
+		private Tween _startDelay;
 
 		protected override void OnStart()
 		{
@@ -76,7 +77,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 
 			// The 1.5 second delay holds back input and the first panel; the button listener is
 			// added only here, so an early press does nothing.
-			DOVirtual.DelayedCall(1.5f, () =>
+			_startDelay = DOVirtual.DelayedCall(1.5f, () =>
 			                            {
 				                            Button.PointerDown.AddListener(OnPanelCicked);
 				                            ActivateNextPanel();
@@ -239,6 +240,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 
 			MonoSingleton<FlurryController>.Instance.LogTrainingClose(DateTime.Now.Subtract(TimeOpened));
 
+			_startDelay.Kill();
 			foreach (var panel in Panels)
 			{
 				panel.StopSliderAnimation();
