@@ -86,6 +86,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
             _image.sprite = sprite;
             // Resets the mask so a reused window animates from collapsed again.
             _mask.sizeDelta = new Vector2(0, 2);
+            tshirtSlide3.gameObject.SetActive(false);
+            tshirtSlide4.gameObject.SetActive(false);
+            tshirtSlide10.gameObject.SetActive(false);
 
             switch (model.Type)
             {
