@@ -319,7 +319,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
         }
       }
 
-      switch (UnityEngine.Random.Range(0, 6))
+      // Draws 6 to 11 keep the group's mini-game, so half the mini-games are one of the goal
+      // mini-games below.
+      switch (UnityEngine.Random.Range(0, 12))
       {
         case 0:
           val = new MatchEventToIndexInTableAsn(MatchEventType.DynamicGoal, isForHomeTeam, randIndex);
@@ -419,7 +421,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       {
         _continueButton.gameObject.SetActive(true);
         _caption.text = AppConfig.Texts.GameResultScreen.CaptionEnd;
-        TweenableWindow.interactable = true;
 
         // The interstitial is only considered when ads are not removed and one has already loaded.
         // Otherwise the result sound plays right away.
@@ -444,6 +445,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           }
         }
 
+        TweenableWindow.interactable = true;
         MonoSingleton<SoundManager>.Instance.PlayEffect(
           _soundToMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)], 0.1f,
           false);

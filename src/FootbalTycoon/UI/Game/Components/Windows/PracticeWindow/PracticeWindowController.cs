@@ -36,6 +36,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 
 		private PracticeMiniGameWindowController Window;
 		private DateTime TimeOpened;
+		private Tween _startDelay;
 
 		protected override void OnStart()
 		{
@@ -65,6 +66,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 			}
 
 			_panelsPassed = 0;
+			_fitnessSum = 0;
 
 			// With fitness already done no listener is attached and no panel starts, so the window
 			// only displays.
@@ -75,7 +77,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 
 			// The 1.5 second delay holds back input and the first panel; the button listener is
 			// added only here, so an early press does nothing.
-			DOVirtual.DelayedCall(1.5f, () =>
+			_startDelay = DOVirtual.DelayedCall(1.5f, () =>
 			                            {
 				                            Button.PointerDown.AddListener(OnPanelCicked);
 				                            ActivateNextPanel();
@@ -238,6 +240,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 
 			MonoSingleton<FlurryController>.Instance.LogTrainingClose(DateTime.Now.Subtract(TimeOpened));
 
+			_startDelay.Kill();
 			foreach (var panel in Panels)
 			{
 				panel.StopSliderAnimation();

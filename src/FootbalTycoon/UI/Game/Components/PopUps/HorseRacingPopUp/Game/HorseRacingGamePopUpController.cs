@@ -53,6 +53,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         [SerializeField]
         private int countEvents = 5;
 
+        private Coroutine _commentCoroutine;
+
         /// <summary>
         /// targetTh is the place a horse was last sent to, 1 being first, so this returns the horse
         /// heading for the front.
@@ -91,6 +93,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         {
             base.OnReleaseResources();
             StopAllCoroutines();
+            SoundManager.Instance.StopEffect(SoundEffect.HorseLoop);
         }
 
         protected override void OnModelChanged(HorseRacingGamePopUpModel model)
@@ -219,8 +222,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
                 resultHorses.Add(solver.Model.horse);
             }
 
-            // The looping hoof sound started before the events is stopped only here, after the
-            // finish move.
+            // The looping hoof sound started before the events is stopped here, after the finish
+            // move, or on release when the race is cut short.
             SoundManager.Instance.StopEffect(SoundEffect.HorseLoop);
 
             // resultHorses is in finishing order, with the winner first.
@@ -228,12 +231,16 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         }
 
         /// <summary>
-        /// The typing coroutine from an earlier comment is not stopped, so two comments close
-        /// together can type over each other.
+        /// The typing coroutine from an earlier comment is stopped, so a new comment replaces one
+        /// still being typed.
         /// </summary>
         private void SayComment(string value)
         {
-            StartCoroutine(AnimationText(value, 0.05f));
+            if (_commentCoroutine != null)
+            {
+                StopCoroutine(_commentCoroutine);
+            }
+            _commentCoroutine = StartCoroutine(AnimationText(value, 0.05f));
             _commentatorAnimator.Play("Speak");
             
         }
@@ -326,9 +333,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
 
         public bool CalculateRaceResult(int chanceWin) 
         {
-            // Range(1, 100) gives 1 to 99, so a chanceWin of 100 always wins and a chanceWin of 1
-            // or less never wins.
-            var randomNumerator = UnityEngine.Random.Range(1, 100);
+            // Range(0, 100) gives 0 to 99, so a chanceWin of 1 wins one race in a hundred and a
+            // chanceWin of 100 always wins.
+            var randomNumerator = UnityEngine.Random.Range(0, 100);
             var win = randomNumerator < chanceWin ? 1 : 0;
 
             return win == 1;

@@ -55,6 +55,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 
 		protected override void OnCellModelChanged(ReplaceCellModel cellModel)
 		{
+			if (cellModel.Player == null)
+			{
+				return;
+			}
+
 			// Indexing throws for a role missing from the map.
 			_roleImage.sprite = _roleToIndicatorColorMap[cellModel.Player.Role];
 			_playerName.text = cellModel.Player.ShortenedFullName;
@@ -62,11 +67,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 
 			_ratingIndicatorController.SetRating(cellModel.Player.Rating);
 			_roleCaption.text = cellModel.Player.Role.GetShortenedRoleName();
-
-			if (cellModel.Player == null)
-			{
-				return;
-			}
+			_activePlayerGameobject.SetActive(true);
 
 			if (cellModel.Player.Role != PlayerRole.Bench)
 			{
@@ -97,7 +98,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 				{PlayerRole.MiddlefieldLeft, _yellowRoleIndicator},
 				{PlayerRole.MiddlefieldCenter, _yellowRoleIndicator},
 				{PlayerRole.Striker, _redRoleIndicator},
-				{PlayerRole.Substitute, _blackRoleIndicator}
+				{PlayerRole.Substitute, _blackRoleIndicator},
+				{PlayerRole.Bench, _blackRoleIndicator}
 			};
 		}
 	}
