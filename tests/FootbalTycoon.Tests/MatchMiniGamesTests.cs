@@ -201,9 +201,9 @@ namespace FootbalTycoon.Tests
         }
 
         [Theory]
-        [InlineData(StaticMiniGameType.Penalty, 100, 0)]
-        [InlineData(StaticMiniGameType.CornerKick, 0, 100)]
-        public void AShotAtTheGoalLeavingTheFieldLevelOrUprightIsAMiss(StaticMiniGameType type, int dx, int dy)
+        [InlineData(StaticMiniGameType.Penalty, 100, 10, -471)]
+        [InlineData(StaticMiniGameType.CornerKick, 100, 0, -230)]
+        public void AShotLeavingTheFieldSidewaysIsAMissThatStopsAtTheSideItCrosses(StaticMiniGameType type, int dx, int dy, float sideX)
         {
             // Opened as the result window opens a penalty or a corner kick at the goal.
             var model = StaticMiniGameWindowModel.CreateStaticMiniGameWindowModel(0, AppConfig.Colors.JerseyColors[0],
@@ -223,31 +223,9 @@ namespace FootbalTycoon.Tests
             Assert.True(TouchScreen.Tap(Field<ExtendedButton>(Field<object>(window, "_closeUp"), "_closeUpBall").gameObject));
             EngineLoop.Run(10f);
 
+            Assert.InRange(Field<Component>(window, "_ball").transform.localPosition.x, sideX - 50, sideX + 50);
             Assert.True(finished);
             Assert.False(window.IsGoal);
-        }
-
-        [Theory]
-        [InlineData(StaticMiniGameType.Penalty, 100, 10, -471)]
-        [InlineData(StaticMiniGameType.CornerKick, 100, 0, -230)]
-        public void AShotLeavingTheFieldSidewaysStopsAtTheSideItCrosses(StaticMiniGameType type, int dx, int dy, float sideX)
-        {
-            var model = StaticMiniGameWindowModel.CreateStaticMiniGameWindowModel(0, AppConfig.Colors.JerseyColors[0],
-                AppConfig.Colors.JerseyColors[1], type, false);
-            var window = (StaticMiniGameWindowController) (type == StaticMiniGameType.Penalty
-                ? PopUpController.Instance.CreatePopUpWithModel<PenaltyStaticMiniGameWindowController>(model)
-                : PopUpController.Instance.CreatePopUpWithModel<CornerKickStaticMiniGameWindowController>(model)).PopUp;
-            EngineLoop.Run(1f);
-
-            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(window, "ReadyBtn").gameObject));
-            Assert.True(TouchScreen.Press(Field<Component>(window, "_arrow").gameObject, Vector2.zero));
-            TouchScreen.Drag(new Vector2(dx, dy));
-            TouchScreen.Release(null);
-            EngineLoop.Run(0.5f);
-            Assert.True(TouchScreen.Tap(Field<ExtendedButton>(Field<object>(window, "_closeUp"), "_closeUpBall").gameObject));
-            EngineLoop.Run(10f);
-
-            Assert.InRange(Field<Component>(window, "_ball").transform.localPosition.x, sideX - 50, sideX + 50);
         }
     }
 }

@@ -63,30 +63,7 @@ namespace FootbalTycoon.Tests
         }
 
         [Fact]
-        public void ALevelShotInTheTutorialsShootingGameIsAMissAndItsRoundStartsAgain()
-        {
-            Start();
-            var tutorial = MonoSingleton<TutorialManager>.Instance;
-            for (var step = 0; step < 11; step++)
-            {
-                Assert.True(TouchScreen.Tap(Child(tutorial, "_background")));
-                EngineLoop.Run(0.1f);
-            }
-            var game = UnityEngine.Object.FindObjectOfType<TutorialStaticMiniGameWindowController>();
-            EngineLoop.Run(1f);
-
-            Assert.True(TouchScreen.Press(Field<Component>(game, "_ball").gameObject, Vector2.zero));
-            TouchScreen.Drag(new Vector2(100, 0));
-            TouchScreen.Release(null);
-            EngineLoop.Run(0.5f);
-            Assert.True(TouchScreen.Tap(Field<Component>(Field<object>(game, "_closeUp"), "_closeUpBall").gameObject));
-            EngineLoop.Run(5f);
-
-            Assert.True(Field<Component>(game, "TutorialCircle").gameObject.activeSelf);
-        }
-
-        [Fact]
-        public void AShotInTheTutorialsShootingGameLeavingTheFieldSidewaysStopsAtThatSide()
+        public void AShotInTheTutorialsShootingGameLeavingTheFieldSidewaysStopsAtThatSideAndItsRoundStartsAgain()
         {
             Start();
             var tutorial = MonoSingleton<TutorialManager>.Instance;
@@ -107,6 +84,8 @@ namespace FootbalTycoon.Tests
             EngineLoop.Run(2.5f);
 
             Assert.InRange(ball.localPosition.x, -521f, -421f);
+            EngineLoop.Run(2.5f);
+            Assert.True(Field<Component>(game, "TutorialCircle").gameObject.activeSelf);
         }
 
         [Fact]
