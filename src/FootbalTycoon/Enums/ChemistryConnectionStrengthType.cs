@@ -1,25 +1,16 @@
-using System;
-
 namespace FootbalTycoon.Enums
 {
-    public class ChemistryConnectionValueAttribute : Attribute
+    /// <summary>
+    /// Each strength carries a numeric value through its attribute: 0, 0.5 or 1, rising in
+    /// declaration order.
+    /// </summary>
+    public enum ChemistryConnectionStrengthType
     {
-        public float Value;
-
-        public ChemistryConnectionValueAttribute(float value)
-        {
-            Value = value;
-        }
+        [ChemistryConnectionValue(0.0f)]
+        NoMatch,
+        [ChemistryConnectionValue(0.5f)]
+        SemiMatch,
+        [ChemistryConnectionValue(1.0f)]
+        FullMatch
     }
-
-    public static class ChemistryConnectionStrengthExtensionMethods
-	{
-        /// <summary>
-        /// Throws if the enum value lacks ChemistryConnectionValueAttribute.
-        /// </summary>
-        public static float GetValue(this ChemistryConnectionStrengthType type)
-        {
-            return EnumUtils.GetAttribute<ChemistryConnectionValueAttribute>(type).Value;
-        }
-	}
 }

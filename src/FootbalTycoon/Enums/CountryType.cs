@@ -1,32 +1,20 @@
-using System;
-
-
 namespace FootbalTycoon.Enums
 {
-    public class CountrySubTypeAttribute : Attribute
+    /// <summary>
+    /// Only None has sub-type 0. The other countries fall into three groups of three, with
+    /// sub-types 1 to 3.
+    /// </summary>
+    public enum CountryType
     {
-        public int SubType;
-
-        public CountrySubTypeAttribute(int subType)
-        {
-            SubType = subType;
-        }
-    }
-
-    public static class CountryTypeExtensions
-    {
-        /// <summary>
-        /// Each CountryType value needs a CountrySubTypeAttribute, or the lookup fails.
-        /// </summary>
-        public static int GetSubType(this CountryType type)
-        {
-            return EnumUtils.GetAttribute<CountrySubTypeAttribute>(type).SubType;
-        }
-
-        public static string GetCountryName(this CountryType type)
-        {
-            // Throws KeyNotFoundException for a country missing from the name table.
-            return AppConfig.Texts.CountryNames[type];
-        }
+        [CountrySubType(0)] None,
+        [CountrySubType(1)] Brazil,
+        [CountrySubType(1)] Argentina,
+        [CountrySubType(1)] Portugal,
+        [CountrySubType(2)] France,
+        [CountrySubType(2)] Italy,
+        [CountrySubType(2)] Spain,
+        [CountrySubType(3)] UnitedKingdom,
+        [CountrySubType(3)] Germany,
+        [CountrySubType(3)] Netherlands
     }
 }

@@ -1,34 +1,29 @@
-using System;
+using UnityEngine;
 
 namespace FootbalTycoon.Enums
 {
-    public sealed class NoImageCounterAttribute : Attribute
+    /// <summary>
+    /// The first seven facilities have no attributes. From Stadium on, every member is marked
+    /// IsStadiumFacility, and only Stadium also has NoImageCounter.
+    /// </summary>
+    public enum FacilityType
     {
-    }
-
-    public sealed class IsStadiumFacilityAttribute : Attribute
-    {
-    }
-
-    public static class FacilityTypeExtensions
-    {
-        public static string GetFacilityName(this FacilityType type)
-        {
-            return AppConfig.Texts.FacilityNames[type];
-        }
-
-        /// <summary>
-        /// True only for facility values marked with IsStadiumFacilityAttribute.
-        /// </summary>
-        public static bool IsStadiumFacility(this FacilityType type)
-        {
-            return EnumUtils.HasAttribute<IsStadiumFacilityAttribute>(type);
-        }
-
-        public static bool HasImageCounter(this FacilityType type)
-        {
-            // Opt-out: every facility has a counter unless marked NoImageCounter.
-            return !EnumUtils.HasAttribute<NoImageCounterAttribute>(type);
-        }
+        DressingRoom,
+        Gym,
+        Pool,
+        PhysioCenter,
+        Spa,
+        Shrink,
+        YouthAcademy,
+        [NoImageCounter,
+         IsStadiumFacility] Stadium,
+        [IsStadiumFacility] Pizza,
+        [IsStadiumFacility] IceCreamStand,
+        [IsStadiumFacility] BeerStand,
+        [IsStadiumFacility] Cafe,
+        [IsStadiumFacility] BurgerVan,
+        [IsStadiumFacility] HotDogStand,
+        [IsStadiumFacility] GiftShop,
+        [IsStadiumFacility] Museum
     }
 }

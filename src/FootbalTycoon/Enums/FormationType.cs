@@ -1,27 +1,38 @@
-using System;
-
 namespace FootbalTycoon.Enums
 {
-    public sealed class DefenceAttribute : Attribute
+    /// <summary>
+    /// FreePlay (0) is neither defence nor offence. Values 1 to 8 carry Defence and 9 to 16 carry
+    /// Offence, so each kind forms one unbroken numeric range.
+    /// </summary>
+    public enum FormationType
     {
-    }
+        FreePlay = 0,
 
-    public sealed class OffenceAttribute : Attribute
-    {
-    }
+        #region defence
 
-    public static class FormationTypeExtension
-    {
-        /// <summary>
-        /// A formation can carry both markers, one, or neither.
-        /// </summary>
-        public static bool IsDefence(this FormationType formation)
-        {
-            return EnumUtils.HasAttribute<DefenceAttribute>(formation);
-        }
-        public static bool IsOffence(this FormationType formation)
-        {
-            return EnumUtils.HasAttribute<OffenceAttribute>(formation);
-        }
+        [Defence] Defence1 = 1,
+        [Defence] Defence2 = 2,
+        [Defence] Defence3 = 3,
+        [Defence] Defence4 = 4,
+
+        [Defence] Defence5 = 5,
+        [Defence] Defence6 = 6,
+        [Defence] Defence7 = 7,
+        [Defence] Defence8 = 8,
+        #endregion
+
+        #region offence
+
+        [Offence] Offence1 = 9,
+        [Offence] Offence2 = 10,
+        [Offence] Offence3 = 11,
+        [Offence] Offence4 = 12,
+
+        [Offence] Offence5 = 13,
+        [Offence] Offence6 = 14,
+        [Offence] Offence7 = 15,
+        [Offence] Offence8 = 16,
+
+        #endregion offence
     }
 }

@@ -1,46 +1,43 @@
-using System;
-using System.Collections.Generic;
-using LinqTools;
-
 namespace FootbalTycoon.Enums
 {
-    public class GameBoostAttribute : Attribute
+    /// <summary>
+    /// The first GameBoost argument is false for the free group and true for the premium group. The
+    /// second runs from 1 to 4 and never decreases within a group. Each group has eleven members.
+    /// Ordinals are implicit, so inserting a free boost shifts every premium value.
+    /// </summary>
+    public enum GameBoostType
     {
-        /// <summary>
-        /// Tiers count up to this limit; GetBoostItemsOfTier does not enforce it.
-        /// </summary>
-        public const int MAXTIERS = 4;
+        #region free boosts
 
-        public int Tier;
-        public bool IsHomeItem;
+        [GameBoost(false, 1)] FiveStarHotelRoyalSuits,
+        [GameBoost(false, 1)] CelebritiesParty,
+        [GameBoost(false, 2)] VIPPrivateJet,
+        [GameBoost(false, 2)] FirstClassFlight,
+        [GameBoost(false, 2)] VegasTrip,
+        [GameBoost(false, 3)] VIPBus,
+        [GameBoost(false, 3)] LuxuriousVan,
+        [GameBoost(false, 3)] ClothingBonus,
+        [GameBoost(false, 4)] WelcomeParty,
+        [GameBoost(false, 4)] ChefsRestaurant,
+        [GameBoost(false, 4)] SpaTreatment,
 
-        public GameBoostAttribute(bool isHomeItem, int tier)
-        {
-            IsHomeItem = isHomeItem;
-            Tier = tier;
-        }
 
-        public bool IsEqualTo(int tier, bool isHomeItem)
-        {
-            return IsHomeItem == isHomeItem && Tier == tier;
-        }
-    }
+        #endregion
 
-    public static class GameBoostTypeExtension
-    {
-        /// <summary>
-        /// Every GameBoostType value needs a GameBoostAttribute, or this throws; an unused tier
-        /// gives an empty list.
-        /// </summary>
-        public static List<GameBoostType> GetBoostItemsOfTier(int tier, bool isHomeItem)
-        {
-            return EnumUtils.GetValues<GameBoostType>().Where(b =>
-                EnumUtils.GetAttribute<GameBoostAttribute>(b).IsEqualTo(tier, isHomeItem)).ToList();
-        }
+        #region premium boosts
 
-        public static string GetBoostName(this GameBoostType type)
-        {
-            return AppConfig.Texts.GameBoostNames[type];
-        }
+        [GameBoost(true, 1)] BonusPlan,
+        [GameBoost(true, 1)] LuxuryYachtGiveaway,
+        [GameBoost(true, 2)] ExoticVacation,
+        [GameBoost(true, 2)] LuxuryCarGiveaway,
+        [GameBoost(true, 3)] LimoServices,
+        [GameBoost(true, 3)] PersonalMasseuse,
+        [GameBoost(true, 3)] CasinoVisit,
+        [GameBoost(true, 3)] LuxuryClothingGiveaway,
+        [GameBoost(true, 4)] SpaHotel,
+        [GameBoost(true, 4)] LifeCoach,
+        [GameBoost(true, 4)] StripClubVisitHome
+
+        #endregion
     }
 }

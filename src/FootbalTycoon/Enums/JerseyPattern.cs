@@ -1,25 +1,14 @@
-using System;
-
 namespace FootbalTycoon.Enums
 {
-    public sealed class PatternColorsCountAttribute : Attribute
+    /// <summary>
+    /// The attribute gives the number of colours each pattern uses, from 1 for Solid to 3 for
+    /// Sleeves.
+    /// </summary>
+    public enum JerseyPattern
     {
-        public int ColorsCount;
-
-        public PatternColorsCountAttribute(int colorsCount)
-        {
-            ColorsCount = colorsCount;
-        }
-    }
-
-    public static class JerseyPatternExtensions
-    {
-        /// <summary>
-        /// Number of jersey colours the pattern takes; each pattern needs the attribute.
-        /// </summary>
-        public static int GetColorsCount(this JerseyPattern leagueType)
-        {
-            return EnumUtils.GetAttribute<PatternColorsCountAttribute>(leagueType).ColorsCount;
-        }
+        [PatternColorsCount(1)] Solid,
+        [PatternColorsCount(2)] Stripes,
+        [PatternColorsCount(2)] Half,
+        [PatternColorsCount(3)] Sleeves
     }
 }

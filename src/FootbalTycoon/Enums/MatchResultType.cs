@@ -1,35 +1,16 @@
-using System;
-
 namespace FootbalTycoon.Enums
 {
-    public sealed class LeaguePointsAmountAttribute : Attribute
+    /// <summary>
+    /// Values are the sign of the outcome: 1, -1 or 0. League points come from the attribute: 3
+    /// wins, 1 draw and 2 losses give 3 × 3 + 1 = 10.
+    /// </summary>
+    public enum MatchResultType
     {
-        public int PointsAmount;
-
-        /// <summary>
-        /// With no argument the value awards 0 points.
-        /// </summary>
-        public LeaguePointsAmountAttribute()
-        {
-        }
-
-        public LeaguePointsAmountAttribute(int pointsAmount)
-        {
-            PointsAmount = pointsAmount;
-        }
-    }
-
-    public static class MatchResultExtensions
-    {
-        public static int GetPoints(this MatchResultType matchResultType)
-        {
-            // League points for the result; needs the attribute on every value.
-            return EnumUtils.GetAttribute<LeaguePointsAmountAttribute>(matchResultType).PointsAmount;
-        }
-
-        public static string GetShortName(this MatchResultType matchResultType)
-        {
-            return AppConfig.Texts.MatchResultShortName[matchResultType];
-        }
+        [LeaguePointsAmount(3)]
+        Win = 1,
+        [LeaguePointsAmount(0)]
+        Loss = -1,
+        [LeaguePointsAmount(1)]
+        Draw = 0
     }
 }

@@ -1,31 +1,32 @@
-using System;
-
 namespace FootbalTycoon.Enums
 {
-    public class PersonalitySubTypeAttribute : Attribute
+    /// <summary>
+    /// Only None has sub-type 0. The rest form three groups of three, with sub-types 1 to 3.
+    /// </summary>
+    public enum PersonalityType
     {
-        public int SubType;
+        [PersonalitySubType(0)]
+        None,
 
-        public PersonalitySubTypeAttribute(int subType)
-        {
-            SubType = subType;
-        }
-    }
+        [PersonalitySubType(1)]
+        Aggressive,
+        [PersonalitySubType(1)]
+        Unpredictable,
+        [PersonalitySubType(1)]
+        Arrogant,
 
-    public static class PersonalityTypeExtensions
-    {
-        /// <summary>
-        /// Needs PersonalitySubTypeAttribute on each value.
-        /// </summary>
-        public static int GetSubType(this PersonalityType type)
-        {
-            return EnumUtils.GetAttribute<PersonalitySubTypeAttribute>(type).SubType;
-        }
-        
-        public static string GetPersonalityName(this PersonalityType type)
-        {
-            return AppConfig.Texts.PersonalityNames[type];
-        }
+        [PersonalitySubType(2)]
+        Balanced,
+        [PersonalitySubType(2)]
+        Leader,
+        [PersonalitySubType(2)]
+        Responsible,
 
+        [PersonalitySubType(3)]
+        Hardworking,
+        [PersonalitySubType(3)]
+        Cooperative,
+        [PersonalitySubType(3)]
+        FastLearner
     }
 }

@@ -2,26 +2,22 @@ using System;
 
 namespace FootbalTycoon.Enums
 {
-    public sealed class CannotScoreAttribute : Attribute
+    /// <summary>
+    /// GoalKeeper is the only role marked CannotScore. Using Substitute produces an obsolete
+    /// warning.
+    /// </summary>
+    public enum PlayerRole
     {
-    }
-
-    public static class PlayerRoleExtension
-    {
-        public static bool CanScore(this PlayerRole playerRole)
-        {
-            // Any role may score unless marked CannotScore.
-            return !EnumUtils.HasAttribute<CannotScoreAttribute>(playerRole);
-        }
-
-        public static string GetRoleName(this PlayerRole role)
-        {
-            return AppConfig.Texts.PlayerRolesNames[role];
-        }
-
-        public static string GetShortenedRoleName(this PlayerRole role)
-        {
-            return AppConfig.Texts.PlayerShortenedRoles[role];
-        }
+        None = 0,
+        [CannotScore] GoalKeeper,
+        DefenderRight,
+        DefenderLeft,
+        DefenderCenter,
+        MiddlefieldRight,
+        MiddlefieldLeft,
+        MiddlefieldCenter,
+        Striker,
+        [Obsolete] Substitute,
+        Bench
     }
 }
