@@ -52,7 +52,7 @@ namespace FootbalTycoon.Domain
 		/// Rebuilds from the played results what depends on them, after the user's match result
 		/// changed.
 		/// </summary>
-		public void UpdateCurrentMatchRelault()
+		public void UpdateCurrentMatchResult()
 		{
 			UpdateStandings();
 		}

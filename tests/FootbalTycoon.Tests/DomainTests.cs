@@ -69,7 +69,7 @@ namespace FootbalTycoon.Tests
             Assert.Equal(result.Events.Count(e => e.Type == MatchEventType.Goal) - homeGoals, result.GetTeamScore(match.AwayTeam));
 
             match.InsertNewEvent(result.Events.Length - 1, MatchEventType.GoalInMiniGame, match.HomeTeam == team, true);
-            league.UpdateCurrentMatchRelault();
+            league.UpdateCurrentMatchResult();
             Assert.Equal(match.MatchResult.GetTeamScore(team), league.GetLeagueTeam(team).GoalsScored);
         }
 

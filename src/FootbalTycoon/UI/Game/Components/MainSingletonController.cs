@@ -532,7 +532,7 @@ namespace FootbalTycoon.UI.Game.Components
                 Model.SetChanged();
             }
 
-            Model.Championships.Championship.UpdateCurrentMatchRelault();
+            Model.Championships.Championship.UpdateCurrentMatchResult();
 
             // The round index comes from GetLastCupCurrentRound, not CurrentRound.
             var currentRound = Model.Championships.Championship.GetLastCupCurrentRound();
