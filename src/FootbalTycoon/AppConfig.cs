@@ -14,8 +14,8 @@ namespace FootbalTycoon
     {
         #region Constants
         
-        public static readonly string ClienVersion       = string.Empty;
-        public static readonly int    ClienDataVersion   = 0;
+        public static readonly string ClientVersion      = string.Empty;
+        public static readonly int    ClientDataVersion  = 0;
 
         /// <summary>
         /// These fields are mutable statics, so code that replaces one instance changes it for
@@ -57,10 +57,10 @@ namespace FootbalTycoon
         static AppConfig()
         {
             TextAsset versionAsset = Resources.Load<TextAsset>("Version");
-            // When the project has no "Version" text asset, ClienVersion keeps its initializer.
+            // When the project has no "Version" text asset, ClientVersion keeps its initializer.
             if (null != versionAsset)
             {
-                ClienVersion = versionAsset.text;
+                ClientVersion = versionAsset.text;
             }
         }
         #endregion
