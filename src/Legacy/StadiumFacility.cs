@@ -60,7 +60,7 @@ namespace FootbalTycoon.Domain
 			Level++;
 		}
 
-		public void SetTickerPrice(float price)
+		public void SetTicketPrice(float price)
 		{
 			TicketPrice = price;
 		}
@@ -90,7 +90,7 @@ namespace FootbalTycoon.Domain
 			return GetMaxPrice(level).ToString("0.##");
 		}
 
-		public string GetUserFriendlyTickerPrice()
+		public string GetUserFriendlyTicketPrice()
 		{
 			return TicketPrice.ToString("0.##");
 		}

@@ -112,14 +112,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 
         private void UpdateTicketTexts()
         {
-            _ticketPrice.text = string.Format(AppConfig.Texts.FundsFormat, PopUpWindowModel.GetUserFriendlyTickerPrice());
+            _ticketPrice.text = string.Format(AppConfig.Texts.FundsFormat, PopUpWindowModel.GetUserFriendlyTicketPrice());
             _happiness.text = string.Format(AppConfig.Texts.PercentageFormat, PopUpWindowModel.GetUserFriendlyFanReaction());
             _happiness.color = PopUpWindowModel.FanReaction.GetColorsByHappiness();
         }
 
         private void OnTicketPriceChanged(float arg0)
         {
-            PopUpWindowModel.SetTickerPrice(arg0);
+            PopUpWindowModel.SetTicketPrice(arg0);
             UpdateTicketTexts();
         }
 

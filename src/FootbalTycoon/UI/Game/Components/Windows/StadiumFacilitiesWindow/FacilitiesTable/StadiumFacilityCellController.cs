@@ -39,7 +39,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow.Facil
 			if (cellModel.Facility.IsPurchased)
 			{
 				_income.text = string.Format(AppConfig.Texts.StadiumFacilitiesScreen.IncomeFormat,
-					cellModel.Facility.GetUserFriendlyTickerPrice());
+					cellModel.Facility.GetUserFriendlyTicketPrice());
 				_satisfactionPercentage.text =
 					string.Format(AppConfig.Texts.PercentageFormat, cellModel.Facility.GetUserFriendlyFanReaction());
 				_satisfactionCaption.text = AppConfig.Texts.StadiumFacilitiesScreen.SatisfactionCaption;
