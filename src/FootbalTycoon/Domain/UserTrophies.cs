@@ -13,17 +13,14 @@ namespace FootbalTycoon.Domain {
 
         public static UserTrophies CreateUserTrophies()
         {
-            var trophies = new UserTrophies();
-
-            return trophies;
+            return new UserTrophies();
         }
 
         /// <summary>
-        /// Remembers the trophy so RemoveLastTrophe can undo this one add; saves immediately.
+        /// Remembers the trophy so RemoveLastTrophy can undo this one add; saves immediately.
         /// </summary>
         public void AddTrophy(Trophy trophy)
         {
-            _lastTrophy = new Trophy();
             _lastTrophy=trophy;
             Trophies.Add(trophy);
             Save(StorageType.Documents);
@@ -32,7 +29,7 @@ namespace FootbalTycoon.Domain {
 	    /// <summary>
 	    /// Makes the last add permanent by forgetting which trophy it was.
 	    /// </summary>
-	    public void ClearLastTrophe()
+	    public void ClearLastTrophy()
 	    {
 		    _lastTrophy = null;
 	    }
@@ -40,7 +37,7 @@ namespace FootbalTycoon.Domain {
         /// <summary>
         /// Does nothing unless a trophy was added since the last clear; undoes at most once.
         /// </summary>
-        public void RemoveLastTrophe()
+        public void RemoveLastTrophy()
         {
             if (_lastTrophy==null)
             {

@@ -493,7 +493,7 @@ namespace FootbalTycoon.UI.Game.Components
                     var cup = (Cup) Model.Championships.Championship;
 
                     // The last trophy is cleared before a cup result is recorded.
-                    Model.Trophies.ClearLastTrophe();
+                    Model.Trophies.ClearLastTrophy();
 
                     int place = cup.GetTeamPlace(Model.Team);
 
@@ -522,7 +522,7 @@ namespace FootbalTycoon.UI.Game.Components
             if (_updateModel)
             {
                 _updateModel = false;
-                Model.Trophies.RemoveLastTrophe();
+                Model.Trophies.RemoveLastTrophy();
                 Model.Championships.Championship = Model.Championships.OldChampionship;
                 Model.Championships.OldChampionship = null;
                 if (Model.Championships.Championship is League)
