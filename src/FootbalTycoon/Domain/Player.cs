@@ -65,9 +65,9 @@ namespace FootbalTycoon.Domain
             var player = new Player();
 
             player.Avatar = PlayerAvatar.CreatePlayerAvatar();
-            var random = PlayerService.GetRandomName();
-            player.FirstName = random[0];
-            player.LastName = random[1];
+            var name = PlayerService.GetRandomName();
+            player.FirstName = name[0];
+            player.LastName = name[1];
             player.Role = role;
             player.SecondaryRole = secondaryRole;
             player.InitialAge = MathUtil.random(AppConfig.Players.MinimalStartingAge, AppConfig.Players.MaximalStartingAge);
@@ -100,9 +100,9 @@ namespace FootbalTycoon.Domain
             var player = new Player();
 
             player.Avatar = PlayerAvatar.CreatePlayerAvatar();
-            var random = PlayerService.GetRandomName();
-            player.FirstName = random[0];
-            player.LastName = random[1];
+            var name = PlayerService.GetRandomName();
+            player.FirstName = name[0];
+            player.LastName = name[1];
             player.Role = role;
             player.SecondaryRole = secondaryRole;
             player.Team = team;
@@ -141,9 +141,9 @@ namespace FootbalTycoon.Domain
             var player = new Player();
 
             player.Avatar = PlayerAvatar.CreatePlayerAvatar();
-            var random = PlayerService.GetRandomName();
-            player.FirstName = random[0];
-            player.LastName = random[1];
+            var name = PlayerService.GetRandomName();
+            player.FirstName = name[0];
+            player.LastName = name[1];
             player.Role = role;
             player.SecondaryRole = secondaryRole;
             player.Team = team;
@@ -206,9 +206,9 @@ namespace FootbalTycoon.Domain
             var player = new Player();
 
             player.Avatar = PlayerAvatar.CreatePlayerAvatar();
-            var random = PlayerService.GetRandomName();
-            player.FirstName = random[0];
-            player.LastName = random[1];
+            var name = PlayerService.GetRandomName();
+            player.FirstName = name[0];
+            player.LastName = name[1];
             player.Role = role;
             player.SecondaryRole = secondaryRole;
             player.Team = team;
@@ -369,9 +369,7 @@ namespace FootbalTycoon.Domain
             var ageMod = GetAgeModifier() + 1;
             // Example: fitness 100, modifier 2 (bonus +4), age modifier 2 + 1 = 3 gives 100 * (1 +
             // 0.4 * 0.03) = 101.2.
-            var result = intervalFitness * (1 + (fitnessBonus / 10) * (ageMod / 100));
-            
-            return result;
+            return intervalFitness * (1 + (fitnessBonus / 10) * (ageMod / 100));
         }
 
         private void SetNextCoachModifierUpdateTime(DateTime currentDate)

@@ -69,14 +69,12 @@ namespace FootbalTycoon.Domain
 
         public float GetIncomePerSeason()
         {
-            var sponsorsIncomePerSeason = ActiveSponsors.Sum(s => s.IncomePerSeason);
-            return sponsorsIncomePerSeason;
+            return ActiveSponsors.Sum(s => s.IncomePerSeason);
         }
 
         public float GetIncomePerMatch()
         {
-            var sponsorsIncomePerMatch = ActiveSponsors.Sum(s => s.IncomePerMatch);
-            return sponsorsIncomePerMatch;
+            return ActiveSponsors.Sum(s => s.IncomePerMatch);
         }
 
         public void Save()

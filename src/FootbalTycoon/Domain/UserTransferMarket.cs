@@ -50,9 +50,7 @@ namespace FootbalTycoon.Domain
 				outbidTimes = MathUtil.random(AppConfig.TransferMarket.MinOutbidTimes, AppConfig.TransferMarket.MaxOutbidTimes);
 			}
 			
-			var newOffer = new TransferMarketOffer(player,time, outbidTimes);
-
-			return newOffer;
+			return new TransferMarketOffer(player,time, outbidTimes);
 		}
 
 		public void AddOutbid(TransferMarketOffer offer, int time)
