@@ -110,7 +110,7 @@ namespace FootbalTycoon.Tests
             var window = Tap<FansWindowController>(mainScreen.FansButton.gameObject);
 
             Assert.Same(fans, window.PopUpWindowModel);
-            Assert.Equal(string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(fans.GetIncomePerGame())),
+            Assert.Equal(string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(fans.GetIncomePerGame())),
                 Field<TextMeshProUGUI>(window, "_incomePerMatch").text);
         }
 

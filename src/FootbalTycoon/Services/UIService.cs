@@ -11,7 +11,7 @@ namespace FootbalTycoon.Services
         /// <summary>
         /// 1234567 gives "1,234,567".
         /// </summary>
-        public static string FormatNumberWithThousandSeperator(long number)
+        public static string FormatNumberWithThousandSeparator(long number)
         {
             return number.ToString("#,0", CultureInfo.InvariantCulture);
         }

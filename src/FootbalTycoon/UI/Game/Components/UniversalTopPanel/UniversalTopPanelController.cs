@@ -94,7 +94,7 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
         return;
       // The date shows as day/month/year plus the hour with AM/PM, e.g. "05/03/2024 3PM".
       this._currentTime.text = string.Format("{0}", (object) model.CurrentGameTime.ToString("dd/MM/yyyy htt"));
-      this._balanceLabel.text = string.Format(AppConfig.Texts.FundsFormat, (object) UIService.FormatNumberWithThousandSeperator(model.Money));
+      this._balanceLabel.text = string.Format(AppConfig.Texts.FundsFormat, (object) UIService.FormatNumberWithThousandSeparator(model.Money));
       // The opponent name is cached on the model when it is empty. Later updates reuse the cached
       // name and skip the championship lookup until something clears it.
       string str = string.IsNullOrEmpty(model.NextMatchOpponentName) ? (model.NextMatchOpponentName = UpdatedAppModel.Instance.Championships.Championship.GetNextMatch(UpdatedAppModel.Instance.Team).GetOpponent(UpdatedAppModel.Instance.Team).Name) : model.NextMatchOpponentName;

@@ -19,8 +19,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.BribeOfferPopUp
         {
             _caption.text = AppConfig.Texts.OfferWindow.BribeOfferTopText;
             _text.text = string.Format(AppConfig.Texts.OfferWindow.BribeOfferBotText,
-                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(model.Amount)),
-                UIService.FormatNumberWithThousandSeperator(model.FansLost));
+                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(model.Amount)),
+                UIService.FormatNumberWithThousandSeparator(model.FansLost));
             _okButtonText.text = AppConfig.Texts.OfferWindow.BribeOfferOkBtnText;
             _cancelButtonText.text = AppConfig.Texts.OfferWindow.BribeOfferCancelBtnText;
             _closeButtonText.text = AppConfig.Texts.OfferWindow.BribeOfferScndConfirmText;

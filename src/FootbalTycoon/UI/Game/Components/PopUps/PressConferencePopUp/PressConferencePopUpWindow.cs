@@ -74,7 +74,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp
 
             if (model.ResultType == MatchResultType.Win)
             {
-                _text.text = string.Format(texts.PressConferenceDescription, UIService.FormatNumberWithThousandSeperator(model.Reward));
+                _text.text = string.Format(texts.PressConferenceDescription, UIService.FormatNumberWithThousandSeparator(model.Reward));
                 switch (MathUtil.random(0, 2))
                 {
                     case 0:
@@ -107,7 +107,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp
                 var isLoss = model.ResultType == MatchResultType.Loss;
                 if (_opinionQuestion == 0)
                 {
-                    _text.text = string.Format(texts.PressConferenceDescriptionLooserTxt1, winningChance, UIService.FormatNumberWithThousandSeperator(_fans));
+                    _text.text = string.Format(texts.PressConferenceDescriptionLooserTxt1, winningChance, UIService.FormatNumberWithThousandSeparator(_fans));
                     _questionText.text = isLoss ? texts.PressConferenceLooserQuestionTxt1 : texts.PressConferenceDrawQuestionTxt1;
                     _answers.Add(texts.PressConferenceLooserAcceptBtnTxt1);
                     _answers.Add(texts.PressConferenceLooserCancelBtnTxt1);
@@ -158,7 +158,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp
                 {
                     MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.OfferSuccess);
                     UserService.AddMoney(PopUpWindowModel.Reward);
-                    _text.text = string.Format(texts.PressConferenceWinnerTxt, UIService.FormatNumberWithThousandSeperator(PopUpWindowModel.Reward));
+                    _text.text = string.Format(texts.PressConferenceWinnerTxt, UIService.FormatNumberWithThousandSeparator(PopUpWindowModel.Reward));
                 }
                 else
                 {
@@ -195,7 +195,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp
                 _text.text = winningChance
                     ? string.Format(affect, AppConfig.Offers.PressConferenceWinningChancePercent)
                     : _opinionQuestion == 0
-                        ? string.Format(affect, UIService.FormatNumberWithThousandSeperator(_fans))
+                        ? string.Format(affect, UIService.FormatNumberWithThousandSeparator(_fans))
                         : string.Format(affect, AppConfig.Offers.PressConferenceFansPercent);
             }
 

@@ -20,9 +20,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.SellGameOfferPopUp
 
             _isSold = false;
             _caption.text = string.Format(AppConfig.Texts.OfferWindow.SellGameOfferTopText,
-                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(PopUpWindowModel.Income)));
+                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(PopUpWindowModel.Income)));
             _text.text = string.Format(AppConfig.Texts.OfferWindow.SellGameOfferBotText,
-                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(PopUpWindowModel.Fine)));
+                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(PopUpWindowModel.Fine)));
             _okButtonText.text = AppConfig.Texts.OfferWindow.SellGameOfferOkBtnText;
             _cancelButtonText.text = AppConfig.Texts.OfferWindow.SellGameOfferNoBtnText;
         }

@@ -41,7 +41,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.SponsorPendingPaymentPopUp
         {
             _caption.text = AppConfig.Texts.SponsorPopUps.CongratulationCaption;
             _text.text = string.Format(AppConfig.Texts.SponsorPopUps.PaymentText, model.UserProfile.Name,
-                UIService.FormatNumberWithThousandSeperator(model.Sponsor.PaymentAmount));
+                UIService.FormatNumberWithThousandSeparator(model.Sponsor.PaymentAmount));
             _signatureText.text = AppConfig.Texts.SponsorPopUps.YoursSincerly;
             _companyText.text = model.Sponsor.Company.GetCompanyName();
             _okButtonText.text = AppConfig.Texts.SponsorPopUps.ExcellentButton;

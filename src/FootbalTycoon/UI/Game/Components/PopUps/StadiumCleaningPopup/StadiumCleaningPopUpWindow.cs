@@ -18,9 +18,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.StadiumCleaningPopup
         {
             _caption.text = AppConfig.Texts.OfferWindow.CleaningStadiumTitle;
             _text.text = string.Format(AppConfig.Texts.OfferWindow.CleaningStadiumDescription,
-                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(model.Price)),
-                UIService.FormatNumberWithThousandSeperator(model.Fans.Amount),
-                UIService.FormatNumberWithThousandSeperator(model.NewFans));
+                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(model.Price)),
+                UIService.FormatNumberWithThousandSeparator(model.Fans.Amount),
+                UIService.FormatNumberWithThousandSeparator(model.NewFans));
             _okButtonText.text = AppConfig.Texts.OfferWindow.CleaningStadiumOkBtnTxt;
             _cancelButtonText.text = AppConfig.Texts.OfferWindow.CleaningStadiumCancelBtnTxt;
             _closeButtonText.text = AppConfig.Texts.OfferWindow.CleaningStadiumScndConfirmText;

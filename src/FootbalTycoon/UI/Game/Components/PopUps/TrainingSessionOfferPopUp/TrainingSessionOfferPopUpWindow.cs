@@ -16,7 +16,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.TrainingSessionOfferPopUp
             _caption.text = AppConfig.Texts.OfferWindow.TrainingOfferTitleText;
             _text.text = string.Format(AppConfig.Texts.OfferWindow.TrainingOfferDescriptionText,
                 PopUpWindowModel.Fans.Amount, PopUpWindowModel.NewFans,
-                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(PopUpWindowModel.Price)));
+                string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(PopUpWindowModel.Price)));
             _okButtonText.text = AppConfig.Texts.OfferWindow.TrainingOfferAcceptBtnTxt;
             _cancelButtonText.text = AppConfig.Texts.OfferWindow.TrainingOfferCancelBtnTxt;
         }

@@ -19,9 +19,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.UpgradedInternetPopUp
             _caption.text = AppConfig.Texts.OfferWindow.UpgradedInternetTitle;
             // The text has its own $ before the price.
             _text.text = string.Format(AppConfig.Texts.OfferWindow.UpgradedInternetDescription,
-                UIService.FormatNumberWithThousandSeperator(model.Price),
-                UIService.FormatNumberWithThousandSeperator(model.Fans.Amount),
-                UIService.FormatNumberWithThousandSeperator(model.NewFans));
+                UIService.FormatNumberWithThousandSeparator(model.Price),
+                UIService.FormatNumberWithThousandSeparator(model.Fans.Amount),
+                UIService.FormatNumberWithThousandSeparator(model.NewFans));
             _okButtonText.text = AppConfig.Texts.OfferWindow.UpgradedInternetOkBtnTxt;
             _cancelButtonText.text = AppConfig.Texts.OfferWindow.UpgradedInternetCancelBtnTxt;
             _closeButtonText.text = AppConfig.Texts.OfferWindow.UpgradedInternetScndOkBtnTxt;

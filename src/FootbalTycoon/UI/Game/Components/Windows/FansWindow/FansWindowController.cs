@@ -42,9 +42,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.FansWindow
 		{
 			_caption.text = string.Format(AppConfig.Texts.FansScreen.CaptionFormat,
 				MonoSingleton<AppController>.Instance.Model.Team.Name);
-			_fansAmount.text = UIService.FormatNumberWithThousandSeperator(model.Amount);
+			_fansAmount.text = UIService.FormatNumberWithThousandSeparator(model.Amount);
 			_incomePerMatch.text = string.Format(AppConfig.Texts.FundsFormat,
-				UIService.FormatNumberWithThousandSeperator(model.GetIncomePerGame()));
+				UIService.FormatNumberWithThousandSeparator(model.GetIncomePerGame()));
 
 			_stadiumFacilitiesReaction.fillAmount = GetReactionFill(model.StadiumFacilitiesReaction);
 			_teamPerformanceReaction.fillAmount = GetReactionFill(model.WinReaction);

@@ -225,7 +225,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.FundsWindow
 
         private static string FormatFunds(long amount)
         {
-            return string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(amount));
+            return string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(amount));
         }
 
         private void AddIndexedListeners(ExtendedButton[] buttons, Action<int> handler)

@@ -94,7 +94,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GamePreparationWindow
             {
                 _boostName.text = model.Boost.GetBoostName();
                 _price.text = string.Format(AppConfig.Texts.FundsFormat,
-                    UIService.FormatNumberWithThousandSeperator(model.BoostPrice));
+                    UIService.FormatNumberWithThousandSeparator(model.BoostPrice));
                 _fitnessBonus.text = string.Format(AppConfig.Texts.PercentageFormat,
                     Mathf.RoundToInt(model.BoostBonus * 100));
             }

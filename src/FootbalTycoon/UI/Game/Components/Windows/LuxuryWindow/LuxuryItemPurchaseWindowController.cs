@@ -58,7 +58,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow
 		{
 			_icon.sprite = Resources.Load<Sprite>(model.GetLuxuryItemImageName());
 			_name.text = model.GetLuxuryItemName();
-			_price.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(model.GetPurchaseCost()));
+			_price.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(model.GetPurchaseCost()));
 			_price.color = IsEnoughMoneyForPurchase()
 				? AppConfig.Colors.PositiveSatisfactionColor
 				: AppConfig.Colors.NegativeSatisfactionColor;

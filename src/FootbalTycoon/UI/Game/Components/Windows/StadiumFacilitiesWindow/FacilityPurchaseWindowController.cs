@@ -56,7 +56,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 			_facilityView.Model = new StadiumFacility(model) { Level = model.Level + 1 };
 			_caption.text = string.Format(AppConfig.Texts.PurchaseFacilityScreen.Caption, model.GetFacilityName());
 			_ticketPrice.text = string.Format(AppConfig.Texts.FundsFormat, model.GetUserFriendlyMaxPrice(model.Level + 1));
-			_price.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(model.GetUpgradeCost()));
+			_price.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(model.GetUpgradeCost()));
 			_price.color = IsEnoughMoneyForPurchase()
 				? AppConfig.Colors.PositiveSatisfactionColor
 				: AppConfig.Colors.NegativeSatisfactionColor;

@@ -79,7 +79,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 			_updatedTicketPrice.text = string.Format(AppConfig.Texts.FundsFormat, model.GetUserFriendlyMaxPrice(model.Level + 1));
 			_currentSatisfaction.text = string.Format(AppConfig.Texts.PercentageFormat, model.GetUserFriendlyFanReaction());
 			_updatedSatisfaction.text = string.Format(AppConfig.Texts.PercentageFormat, model.GetUserFriendlyFanReaction(model.Level + 1));
-			_price.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(model.GetUpgradeCost()));
+			_price.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(model.GetUpgradeCost()));
 			// Colour is recomputed on every model change, which is why the shop's close handler
 			// calls SetChanged after a possible top-up.
 			_price.color = IsEnoughMoneyForUpgrade()

@@ -286,7 +286,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TeamWindow
 
         private static string FormatFunds(long amount)
         {
-            return string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(amount));
+            return string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(amount));
         }
 
         private void ShowConfirmation(string caption, string text, string yesText, string noText,
@@ -425,7 +425,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TeamWindow
 
             ShowConfirmation(AppConfig.Texts.CoachReplacePopUp.Caption,
                 string.Format(AppConfig.Texts.CoachReplacePopUp.OfferText,
-                    UIService.FormatNumberWithThousandSeperator(PopUpWindowModel.Team.GetCoachReplacePrice())),
+                    UIService.FormatNumberWithThousandSeparator(PopUpWindowModel.Team.GetCoachReplacePrice())),
                 AppConfig.Texts.CoachReplacePopUp.AcceptButton, AppConfig.Texts.CoachReplacePopUp.CancelButton,
                 OnCoachConfirmationClosed);
         }

@@ -66,7 +66,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferRequestWindow
 
         protected override void OnPopUpWindowModelChanged(TransferRequestWindowModel model)
         {
-            var price = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(model.Price));
+            var price = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(model.Price));
             _caption.text = model.IsTransferOffer
                 ? AppConfig.Texts.TransferRequestWindow.TransferRequestCaption
                 : AppConfig.Texts.TransferRequestWindow.ScoutingOpportunityCaption;

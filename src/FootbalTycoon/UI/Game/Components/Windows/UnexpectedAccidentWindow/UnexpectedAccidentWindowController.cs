@@ -66,7 +66,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.UnexpectedAccidentWindow
             _expenseCaption.text = _expense.Expense.GetExpenseCaption();
             _text.text = _expense.Expense.GetExpenseText();
             _costCaption.text = AppConfig.Texts.UnexpectedExpensesWindow.CostCaption;
-            _cost.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(_expense.Amount));
+            _cost.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(_expense.Amount));
             _payButtonText.text = AppConfig.Texts.UnexpectedExpensesWindow.PayButton;
         }
 

@@ -51,7 +51,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.UnexpectedExpensesWindow
             _caption.text = model.Expense.GetExpenseCaption();
             _text.text = model.Expense.GetExpenseText();
             _costCaption.text = AppConfig.Texts.UnexpectedExpensesWindow.CostCaption;
-            _cost.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(model.Amount));
+            _cost.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeparator(model.Amount));
             _payButtonText.text = AppConfig.Texts.UnexpectedExpensesWindow.PayButton;
         }
 

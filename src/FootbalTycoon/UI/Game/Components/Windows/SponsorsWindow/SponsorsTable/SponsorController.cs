@@ -49,7 +49,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SponsorsWindow.SponsorsTable
             // Logo is loaded by a resource name made from the jersey sponsor type and the company.
             _logo.sprite = Resources.Load<Sprite>(string.Format("{0}{1}", SponsorType.Jersey, model.Sponsor.Company));
             _offer.text = string.Format(AppConfig.Texts.SponsorsWindow.OfferFormat, model.Sponsor.PaymentAmount, model.Sponsor.PaymentType.GetPaymentName());
-            _fansRequirement.text = UIService.FormatNumberWithThousandSeperator(model.Sponsor.FansRequirement);
+            _fansRequirement.text = UIService.FormatNumberWithThousandSeparator(model.Sponsor.FansRequirement);
 
             // The active sponsor is drawn in white whatever the fan count; otherwise the
             // requirement turns to the insufficient colour when fans are short.

@@ -63,7 +63,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow.Transfer
 			_fitness.text = ((int)player.CurrentFitness).ToString();
 			_ratingIndicatorController.SetRating(player.Rating);
 			_price.text = string.Format(AppConfig.Texts.FundsFormat,
-				UIService.FormatNumberWithThousandSeperator(cellModel.Offer.TotalPrice));
+				UIService.FormatNumberWithThousandSeparator(cellModel.Offer.TotalPrice));
 			_timeLeft.text = TimeSpan.FromSeconds(Math.Max(0, cellModel.Offer.TradeSeconds)).ToString(@"m\:ss");
 
 			var isUserBid = cellModel.IsUserBid;
