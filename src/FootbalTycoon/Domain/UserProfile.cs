@@ -142,7 +142,7 @@ namespace FootbalTycoon.Domain
                 EnumUtils.GetValues<LuxuryItemType>().Select(lit => new LuxuryItem(lit)).ToList();
         }
 
-        public static UserProfile CreateUserProfile(string name, string stadiumName, DateTime currentDate, Championship championShip)
+        public static UserProfile CreateUserProfile(string name, string stadiumName, DateTime currentDate, Championship championship)
         {
             var model = new UserProfile();
             model.Name = name;
@@ -165,28 +165,28 @@ namespace FootbalTycoon.Domain
 
             // Sets match timing before the news pop-up and season reset, which read
             // CurrentGameTime set above.
-            model.SetTimeTillNextMatch(championShip);
+            model.SetTimeTillNextMatch(championship);
             model.ResetNextNewsPopUpTime();
-            model.NewSeasonReset(championShip);
+            model.NewSeasonReset(championship);
 
             return model;
         }
 
-        public void NewSeasonReset(Championship championShip)
+        public void NewSeasonReset(Championship championship)
         {
             UnexpectedExpensesSeason = 0;
             UnexpectedExpensesRounds = new List<int>();
             BribeOfferRound = 0;
             // Unity's int Random.Range excludes the upper bound, so this is 0..Count-1, while
             // expense rounds below run 1..Count.
-            CheeringFansRound = UnityEngine.Random.Range(0, championShip.Rounds.Count);
+            CheeringFansRound = UnityEngine.Random.Range(0, championship.Rounds.Count);
 
             var countOfOffers = MathUtil.random(AppConfig.UnexpectedExpenses.MinExpensePerSeason,
                 AppConfig.UnexpectedExpenses.MaxExpensePerSeason);
             for (var i = 0; i < countOfOffers; i++)
             {
                 // Rounds are drawn independently, so one round can appear more than once.
-                UnexpectedExpensesRounds.Add(MathUtil.random(1, championShip.Rounds.Count));
+                UnexpectedExpensesRounds.Add(MathUtil.random(1, championship.Rounds.Count));
             }
 
             var targetSlides = SlideShown.ToList();
@@ -280,13 +280,13 @@ namespace FootbalTycoon.Domain
             UpdateBankruptcy(Money);
         }
 
-        public void SetTimeTillNextMatch(Championship championShip)
+        public void SetTimeTillNextMatch(Championship championship)
         {
             // If the round time has already come, the match is pending and NextMatchTime keeps its
             // old value.
-            PendingMatch = CurrentGameTime >= championShip.NextRoundTime;
+            PendingMatch = CurrentGameTime >= championship.NextRoundTime;
             if (!PendingMatch)
-                NextMatchTime = championShip.NextRoundTime;
+                NextMatchTime = championship.NextRoundTime;
         }
 
         /// <summary>
