@@ -42,7 +42,7 @@ namespace FootbalTycoon.Configs
         /// timestamp.
         /// </summary>
         public string DownloadSaveDataRequest => ServerAddress + "/download?token=";
-        public string DownloadRimeStampRequest => ServerAddress + "/timestamp?token=";
+        public string DownloadTimeStampRequest => ServerAddress + "/timestamp?token=";
         public string UploadSaveDataRequest => ServerAddress + "/upload?timestamp={0}&token=";
     }
 }

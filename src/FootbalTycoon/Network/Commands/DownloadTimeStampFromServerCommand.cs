@@ -46,7 +46,7 @@ namespace FootbalTycoon.Network.Commands
 		private IEnumerator Download()
 		{
 			// The access token string is appended directly to the configured request prefix.
-			UnityWebRequest www = UnityWebRequest.Get(AppConfig.General.DownloadRimeStampRequest + global::Facebook.Unity.AccessToken.CurrentAccessToken.TokenString);
+			UnityWebRequest www = UnityWebRequest.Get(AppConfig.General.DownloadTimeStampRequest + global::Facebook.Unity.AccessToken.CurrentAccessToken.TokenString);
 		
 			yield return www.SendWebRequest();
 			if (www.isNetworkError || www.isHttpError)
