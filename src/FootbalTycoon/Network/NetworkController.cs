@@ -21,7 +21,7 @@ namespace FootbalTycoon.Network
 		/// <summary>
 		/// Raised when a login or a logout has gone through.
 		/// </summary>
-		public event Action Successed;
+		public event Action Succeeded;
 
 		#endregion
 
@@ -42,7 +42,7 @@ namespace FootbalTycoon.Network
 		/// <summary>
 		/// Uploads only while a user is logged in.
 		/// </summary>
-		public void TryUploadProgrees()
+		public void TryUploadProgress()
 		{
 			if (!MonoSingleton<FacebookService>.Instance.IsLoggedIn)
 			{
@@ -74,8 +74,8 @@ namespace FootbalTycoon.Network
 				return;
 			}
 
-			TryUploadProgrees();
-			ActionUtils.SafeInvoke(Successed);
+			TryUploadProgress();
+			ActionUtils.SafeInvoke(Succeeded);
 		}
 
 		private void OnProgressDownloaded(StateCommand command)
@@ -86,7 +86,7 @@ namespace FootbalTycoon.Network
 				ApplyProgress(download.Dto, download.TimeStamp);
 			}
 
-			ActionUtils.SafeInvoke(Successed);
+			ActionUtils.SafeInvoke(Succeeded);
 		}
 
 		private void OnProgressUploaded(StateCommand command)
@@ -103,7 +103,7 @@ namespace FootbalTycoon.Network
 		{
 			UpdatedAppModel.Instance.User.IsFacebookLoged = false;
 			UpdatedAppModel.Instance.User.Save(StorageType.Documents);
-			ActionUtils.SafeInvoke(Successed);
+			ActionUtils.SafeInvoke(Succeeded);
 		}
 
 		/// <summary>

@@ -658,7 +658,7 @@ namespace FootbalTycoon.UI.Game.Components
             TeamController.UpdateMatchResult(matchResult);
             FansController.ApplyMatchResult(matchResult, Model.Team);
             // Progress is uploaded only on this path.
-            NetworkController.Instance.TryUploadProgrees();
+            NetworkController.Instance.TryUploadProgress();
         }
 
 

@@ -96,7 +96,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SettingsWindow
 
 			// Unsubscribed here rather than in OnClosed, so a closed but unreleased window still
 			// refreshes on network success.
-			MonoSingleton<NetworkController>.Instance.Successed -= NetworkController_OnSuccessed;
+			MonoSingleton<NetworkController>.Instance.Succeeded -= NetworkController_OnSucceeded;
 
 
 			base.OnReleaseResources();
@@ -139,7 +139,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SettingsWindow
 			_removeAds.Button.PointerClick.AddListener(OnRemoveAdsClicked);
 			_restorePurchases.Button.PointerClick.AddListener(OnRestorePurchasesClicked);
 			
-			MonoSingleton<NetworkController>.Instance.Successed += NetworkController_OnSuccessed;
+			MonoSingleton<NetworkController>.Instance.Succeeded += NetworkController_OnSucceeded;
 		}
 
 		protected override void OnPopUpWindowModelChanged(SettingsWindowModel model)
@@ -398,7 +398,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SettingsWindow
 			}
 		}
 
-		private void NetworkController_OnSuccessed()
+		private void NetworkController_OnSucceeded()
 		{
 			// Login and logout both end in a network success, which re-reads login state and
 			// profile image.

@@ -143,7 +143,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ShopWindow
             MonoSingleton<FlurryController>.Instance.LogPurchaseMoney(inApp.Id);
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.PurchaseSellOperation);
 
-            MonoSingleton<Network.NetworkController>.Instance.TryUploadProgrees();
+            MonoSingleton<Network.NetworkController>.Instance.TryUploadProgress();
         }
 
         private void OnPurchaseFault(StateCommand obj)

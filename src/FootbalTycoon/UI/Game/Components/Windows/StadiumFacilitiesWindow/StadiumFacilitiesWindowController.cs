@@ -72,7 +72,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 			// Progress is uploaded only when money changed while the window was open.
 			if (_moneyOnStart != UpdatedAppModel.Instance.User.Money)
 			{
-				MonoSingleton<NetworkController>.Instance.TryUploadProgrees();
+				MonoSingleton<NetworkController>.Instance.TryUploadProgress();
 			}
 			if (_facilityWindow != null)
 			{
