@@ -15,8 +15,7 @@ namespace FootbalTycoon.Components
     {
         private const float kMaxMovementDuration = .5f;
         /// <summary>
-        /// Local Y of the content when fully shown. The curves below use the same values as
-        /// literals, so change them together.
+        /// Local Y of the content when fully shown.
         /// </summary>
         private const int kOnScreenPositionY = 1362; //1920 - 558;
         private const int kOffScreenPositionY = -586;
@@ -25,10 +24,10 @@ namespace FootbalTycoon.Components
         [SerializeField] private ExtendedScrollRect _scrollRect;
 
         // closing curve
-        private readonly AnimationCurve _closingCurve = AnimationCurve.Linear(-586, 0, 1362, kMaxMovementDuration);
+        private readonly AnimationCurve _closingCurve = AnimationCurve.Linear(kOffScreenPositionY, 0, kOnScreenPositionY, kMaxMovementDuration);
 
         // opening curve
-        private AnimationCurve _openingCurve = AnimationCurve.Linear(1362, 0, -586, kMaxMovementDuration);
+        private AnimationCurve _openingCurve = AnimationCurve.Linear(kOnScreenPositionY, 0, kOffScreenPositionY, kMaxMovementDuration);
 
         // start coordinate
         private Vector2 _lastDragPosition;
