@@ -17,9 +17,9 @@ namespace FootbalTycoon.Enums
         /// <summary>
         /// Number of jersey colours the pattern takes; each pattern needs the attribute.
         /// </summary>
-        public static int GetColorsCount(this JerseyPattern leagueType)
+        public static int GetColorsCount(this JerseyPattern pattern)
         {
-            return EnumUtils.GetAttribute<PatternColorsCountAttribute>(leagueType).ColorsCount;
+            return EnumUtils.GetAttribute<PatternColorsCountAttribute>(pattern).ColorsCount;
         }
     }
 }

@@ -13,14 +13,14 @@ namespace FootbalTycoon.Enums {
         /// <summary>
         /// The lowest value, 0, returns itself.
         /// </summary>
-        public static DivisionType GetDemotedDivisionType (this DivisionType leagueType) {
-            var index = (int)leagueType - 1;
-            return (DivisionType)(index < 0 ? (int)leagueType : index);
+        public static DivisionType GetDemotedDivisionType (this DivisionType divisionType) {
+            var index = (int)divisionType - 1;
+            return (DivisionType)(index < 0 ? (int)divisionType : index);
         }
 
-        public static string GetLeagueName (this DivisionType leaguetype)
+        public static string GetLeagueName (this DivisionType divisionType)
         {
-            return AppConfig.Texts.DivisionNameByType[leaguetype];
+            return AppConfig.Texts.DivisionNameByType[divisionType];
         }
     }
 }

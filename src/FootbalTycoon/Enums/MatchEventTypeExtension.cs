@@ -6,17 +6,17 @@ namespace FootbalTycoon.Enums
         /// Mini-game goals and penalties for the player share the text of plain goals and
         /// penalties.
         /// </summary>
-        public static string GetEventText(this MatchEventType role)
+        public static string GetEventText(this MatchEventType type)
         {
-            if (role == MatchEventType.PenaltyForMe)
+            if (type == MatchEventType.PenaltyForMe)
             {
-                role = MatchEventType.Penalty;
+                type = MatchEventType.Penalty;
             }
-            if (role == MatchEventType.GoalInMiniGame)
+            if (type == MatchEventType.GoalInMiniGame)
             {
-                role = MatchEventType.Goal;
+                type = MatchEventType.Goal;
             }
-            return AppConfig.Texts.MatchEventTexts[role];
+            return AppConfig.Texts.MatchEventTexts[type];
         }
     }
 }
