@@ -7,7 +7,7 @@ namespace FootbalTycoon.Domain
 {
 	public sealed class LuxuryItem : Observable
 	{
-		public const string kFacilityImageNameFormat = "LuxuryItem{0}";
+		public const string kLuxuryItemImageNameFormat = "LuxuryItem{0}";
 		public LuxuryItemType Type;
 		public bool IsPurchased;
 
@@ -48,7 +48,7 @@ namespace FootbalTycoon.Domain
 		{
 			// Formatting an enum gives its member name, not its number, so the image name is
 			// "LuxuryItem" followed by the type's name.
-			return string.Format( kFacilityImageNameFormat, Type );
+			return string.Format( kLuxuryItemImageNameFormat, Type );
 		}
 
 		public string GetLuxuryItemName()
