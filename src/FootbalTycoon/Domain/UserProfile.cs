@@ -181,9 +181,9 @@ namespace FootbalTycoon.Domain
             // expense rounds below run 1..Count.
             CheeringFansRound = UnityEngine.Random.Range(0, championship.Rounds.Count);
 
-            var countOfOffers = MathUtil.random(AppConfig.UnexpectedExpenses.MinExpensePerSeason,
+            var countOfExpenses = MathUtil.random(AppConfig.UnexpectedExpenses.MinExpensePerSeason,
                 AppConfig.UnexpectedExpenses.MaxExpensePerSeason);
-            for (var i = 0; i < countOfOffers; i++)
+            for (var i = 0; i < countOfExpenses; i++)
             {
                 // Rounds are drawn independently, so one round can appear more than once.
                 UnexpectedExpensesRounds.Add(MathUtil.random(1, championship.Rounds.Count));
