@@ -25,7 +25,7 @@ namespace SyroLio.UI
         /// <summary>
         /// A copy of the prefab at the Resources path.
         /// </summary>
-        public static GameObject InstatiatePrefab(string resourcePath)
+        public static GameObject InstantiatePrefab(string resourcePath)
         {
             return Object.Instantiate(Resources.Load<GameObject>(resourcePath));
         }

@@ -85,7 +85,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow
 			// The prefab is found by the enum member's name, so renaming a member needs a matching
 			// prefab under the animations folder, e.g. Miss loads
 			// "Game/Components/MiniGames/Animations/Miss".
-			var animPrefab = SyroLio.UI.PrefabFactory.InstatiatePrefab(string.Format(kAnimPrefabFilePathFormat, AnimationType));
+			var animPrefab = SyroLio.UI.PrefabFactory.InstantiatePrefab(string.Format(kAnimPrefabFilePathFormat, AnimationType));
 			var animator = animPrefab.GetComponent<MiniGamesAnimator>();
 			// Passing false keeps the prefab's local layout instead of its world position when
 			// parented into the container.

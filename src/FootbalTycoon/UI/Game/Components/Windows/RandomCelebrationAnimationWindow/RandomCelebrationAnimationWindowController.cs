@@ -43,7 +43,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.RandomCelebrationAnimationWin
 			var animType = animTypes[animTypeIndex];
 	        // The prefab path is built from the enum name, so each celebration type needs a prefab
 	        // with the same name under the animation folder.
-	        var animGameObject = PrefabFactory.InstatiatePrefab(string.Format(kAnimPrefabFilePathFormat, animType));
+	        var animGameObject = PrefabFactory.InstantiatePrefab(string.Format(kAnimPrefabFilePathFormat, animType));
 	        var animator = animGameObject.GetComponent<MiniGamesAnimator>();
 	        // Passing false keeps the prefab's local layout rather than its world position.
 	        animator.transform.SetParent(AnimationsContainerGo.transform, false);
