@@ -2,9 +2,9 @@ using System;
 
 namespace SyroLio.Core
 {
-    public sealed class SingletoneAttribute : System.Attribute
+    public sealed class SingletonAttribute : System.Attribute
     {
-        public SingletoneAttribute()
+        public SingletonAttribute()
         {
 
         }

@@ -33,10 +33,10 @@ namespace SyroLio.Core
             var instance = FindObjectOfType(typeof(T)) as MonoBehaviour;
             if (instance == null)
             {
-                var supportParrent = GetMGGameObject();
+                var supportParent = GetMGGameObject();
                 var go = new GameObject(typeof(T).ToString());
                 go.AddComponent(typeof(T));
-                go.transform.parent = supportParrent.transform;
+                go.transform.parent = supportParent.transform;
                 _instance = go.GetComponent<T>();
             }
             else
