@@ -47,11 +47,11 @@ namespace SyroLio.Ad.AdMob
         private InterstitialAd _interstitial;
 
         private bool _interstitialAdClosed;
-        private bool _interstitialAdfailedToLoad;
+        private bool _interstitialAdFailedToLoad;
         private bool _interstitialAdClicked;
 
         private bool _rewardVideoAdClosed;
-        private bool _rewardVideoAdfailedToLoad;
+        private bool _rewardVideoAdFailedToLoad;
         private bool _rewardVideoAdClicked;
         private bool _rewardVideoAdRewarded;
         private bool _rewardVideoAdLoaded;
@@ -103,9 +103,9 @@ namespace SyroLio.Ad.AdMob
                 _interstitial = null;
                 ActionUtils.SafeInvoke(InterstitialAdClosed);
             }
-            else if (_interstitialAdfailedToLoad)
+            else if (_interstitialAdFailedToLoad)
             {
-                _interstitialAdfailedToLoad = false;
+                _interstitialAdFailedToLoad = false;
                 _interstitial = null;
                 ActionUtils.SafeInvoke(InterstitialAdFailedToLoad);
             }
@@ -134,9 +134,9 @@ namespace SyroLio.Ad.AdMob
                 _rewardVideoAdClosed = false;
                 ActionUtils.SafeInvoke(RewardVideoAdClosed);
             }
-            else if (_rewardVideoAdfailedToLoad)
+            else if (_rewardVideoAdFailedToLoad)
             {
-                _rewardVideoAdfailedToLoad = false;
+                _rewardVideoAdFailedToLoad = false;
                 ActionUtils.SafeInvoke(RewardVideoAdFailedToLoad);
             }
         }
@@ -241,7 +241,7 @@ namespace SyroLio.Ad.AdMob
             ((InterstitialAd) sender).OnAdClosed -= _interstitial_OnAdClosed;
             ((InterstitialAd) sender).OnAdFailedToLoad -= _interstitial_OnAdFailedToLoad;
             ((InterstitialAd) sender).OnAdLeavingApplication -= _interstitial_OnAdLeavingApplication;
-            _interstitialAdfailedToLoad = true;
+            _interstitialAdFailedToLoad = true;
         }
 
         private void _interstitial_OnAdClosed(object sender, EventArgs e)
@@ -259,7 +259,7 @@ namespace SyroLio.Ad.AdMob
 
         private void RewardVideoOnOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs adFailedToLoadEventArgs)
         {
-            _rewardVideoAdfailedToLoad = true;
+            _rewardVideoAdFailedToLoad = true;
         }
 
         /// <summary>
