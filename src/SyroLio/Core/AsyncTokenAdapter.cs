@@ -10,7 +10,7 @@ namespace SyroLio.Core
     {
         public AsyncTokenAdapter(TSource command) : base(command as TDestination)
         {
-            (command).AsyncToken.AddResponder(new Responder<StateCommand>(OnSuccess, OnFault));
+            command.AsyncToken.AddResponder(new Responder<StateCommand>(OnSuccess, OnFault));
         }
 
         void OnSuccess(StateCommand command)
