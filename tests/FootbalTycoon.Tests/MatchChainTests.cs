@@ -140,7 +140,7 @@ namespace FootbalTycoon.Tests
             // A won match that the result window's mini-games turned into a 1-1 draw, which makes no news.
             main.PlayNextMatch(match, 100f);
             match.MatchResult.Events = match.MatchResult.Teams.Select(t => new MatchEvent { Type = MatchEventType.Goal, Team = t }).ToArray();
-            main.UpdateCurrentRoundRelault();
+            main.UpdateCurrentRoundResult();
 
             Assert.Equal(NewsEventType.RandomNews, model.UserNews.NewsEvents.Peek().Type);
             Assert.Equal(news, model.UserNews.NewsEvents.Skip(1));
@@ -212,7 +212,7 @@ namespace FootbalTycoon.Tests
             }
             var money = model.User.Money;
 
-            main.UpdateCurrentRoundRelault();
+            main.UpdateCurrentRoundResult();
 
             Assert.Equal(money, model.User.Money);
         }
@@ -231,7 +231,7 @@ namespace FootbalTycoon.Tests
             var trophies = model.Trophies.Trophies.ToList();
 
             main.PlayNextMatch(model.Championships.Championship.GetNextMatch(model.Team), 0f);
-            main.UpdateCurrentRoundRelault();
+            main.UpdateCurrentRoundResult();
             main.ShowMatchResultsWindows();
 
             Window<ChampionshipRoundResultPopUpWindowController>();
@@ -260,7 +260,7 @@ namespace FootbalTycoon.Tests
             {
                 AppConfig.Match.MinGoalChance = minGoalChance;
             }
-            main.UpdateCurrentRoundRelault();
+            main.UpdateCurrentRoundResult();
 
             Assert.Same(cup, model.Championships.Championship);
             Assert.Equal(1, cup.CurrentRound);

@@ -406,7 +406,7 @@ namespace FootbalTycoon.UI.Game.Components
                 }
             }
 
-            // The flag lets UpdateCurrentRoundRelault undo the season rollover that
+            // The flag lets UpdateCurrentRoundResult undo the season rollover that
             // UpdateChampionships is about to perform.
             if (Model.Championships.Championship.IsFinished)
             {
@@ -517,7 +517,7 @@ namespace FootbalTycoon.UI.Game.Components
         /// old championship restored. The result is then recomputed and UpdateChampionships rolls
         /// over again.
         /// </summary>
-        public void UpdateCurrentRoundRelault()
+        public void UpdateCurrentRoundResult()
         {
             if (_updateModel)
             {
@@ -757,7 +757,7 @@ namespace FootbalTycoon.UI.Game.Components
             }
 
             // Cleared so the end-of-championship pop-ups are not shown again, and so
-            // UpdateCurrentRoundRelault has nothing to restore afterward.
+            // UpdateCurrentRoundResult has nothing to restore afterward.
             Model.Championships.OldChampionship = null;
             _updateModel = false;
             Model.Championships.Save();

@@ -600,7 +600,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
         LoaderPopUpWindowModel.CreateLoaderPopUpWindowModel(
           () =>
           {
-            MonoSingleton<MainSingletonController>.Instance.UpdateCurrentRoundRelault();
+            MonoSingleton<MainSingletonController>.Instance.UpdateCurrentRoundResult();
             // In C#, && binds tighter than ||. The victory, install-age and first-review checks
             // form one branch. The days since the last review form the other branch on their own.
             if (_isVictory && DateTime.UtcNow.Subtract(UpdatedAppModel.Instance.AppReviewData.InstallDate).Days >= AppConfig.Review.DaysUntilFirstReviewAvailable && !UpdatedAppModel.Instance.AppReviewData.FirstReviewShown || DateTime.UtcNow.Subtract(UpdatedAppModel.Instance.AppReviewData.LastReviewDate).Days >= AppConfig.Review.DaysUntilSecondReviewAvailable)
