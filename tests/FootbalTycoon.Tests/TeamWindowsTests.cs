@@ -148,7 +148,7 @@ namespace FootbalTycoon.Tests
             Tap(Cells<TransferMarketOfferCellController>().First().gameObject, "_bidButton");
 
             offer.TradeSeconds = 1;
-            MonoSingleton<MainSingletonController>.Instance.UpdateTranserMarket(_model.User.CurrentGameTime, 1);
+            MonoSingleton<MainSingletonController>.Instance.UpdateTransferMarket(_model.User.CurrentGameTime, 1);
             EngineLoop.Run(1.5f);
 
             Assert.Equal(offer.Player.FullName, Assert.Single(_model.Team.Players).FullName);

@@ -28,7 +28,7 @@ namespace FootbalTycoon.Commands
             // one game hour into 6 real seconds.
             MainSingletonController.Instance.UpdateTime(Controller.Model.User.CurrentGameTime.AddMinutes(AppConfig.General.GameMinutesPerRealSeconds));
             // Runs after the clock advance, so the market receives the time read after that call.
-            MainSingletonController.Instance.UpdateTranserMarket(Controller.Model.User.CurrentGameTime, 1);
+            MainSingletonController.Instance.UpdateTransferMarket(Controller.Model.User.CurrentGameTime, 1);
         }
     }
 }

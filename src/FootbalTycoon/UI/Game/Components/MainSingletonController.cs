@@ -128,7 +128,7 @@ namespace FootbalTycoon.UI.Game.Components
             Model.User.SetChanged();
         }
 
-        public void UpdateTranserMarket(DateTime currentDate, int seconds)
+        public void UpdateTransferMarket(DateTime currentDate, int seconds)
         {
             TransferMarketController.UpdateTime(currentDate, seconds);
         }
