@@ -180,7 +180,7 @@ namespace FootbalTycoon.Tests
             try
             {
                 var window = Open<HorseRacingPopUpWindow>(
-                    HorseRacingPopUpModel.CreateHorseRacingPopUpModelPopUpModel(model.User));
+                    HorseRacingPopUpModel.CreateHorseRacingPopUpModel(model.User));
                 // The prefab has one horse view and one result row per configured horse.
                 var count = AppConfig.HorseRacing.horses.Count;
                 var game = Field<HorseRacingGamePopUpController>(window, "_horseRacingGame");
@@ -215,7 +215,7 @@ namespace FootbalTycoon.Tests
             try
             {
                 var window = Open<HorseRacingPopUpWindow>(
-                    HorseRacingPopUpModel.CreateHorseRacingPopUpModelPopUpModel(model.User));
+                    HorseRacingPopUpModel.CreateHorseRacingPopUpModel(model.User));
                 var count = AppConfig.HorseRacing.horses.Count;
                 var game = Field<HorseRacingGamePopUpController>(window, "_horseRacingGame");
                 game.horses.RemoveRange(count, game.horses.Count - count);

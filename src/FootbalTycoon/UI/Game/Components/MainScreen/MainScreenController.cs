@@ -798,7 +798,7 @@ namespace FootbalTycoon.UI.Game.Components.MainScreen
 		
 		private void ShowHorseRacingPopUp()
 		{
-			MonoSingleton<PopUpController>.Instance.CreatePopUpWithModel<HorseRacingPopUpWindow>(HorseRacingPopUpModel.CreateHorseRacingPopUpModelPopUpModel(Model));
+			MonoSingleton<PopUpController>.Instance.CreatePopUpWithModel<HorseRacingPopUpWindow>(HorseRacingPopUpModel.CreateHorseRacingPopUpModel(Model));
 		}
 
 		private void ShowProfitLossPopUp()

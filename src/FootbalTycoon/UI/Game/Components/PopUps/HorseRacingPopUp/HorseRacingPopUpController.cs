@@ -17,7 +17,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp {
 
         }
 
-        public static HorseRacingPopUpModel CreateHorseRacingPopUpModelPopUpModel(UserProfile user) {
+        public static HorseRacingPopUpModel CreateHorseRacingPopUpModel(UserProfile user) {
             var model = new HorseRacingPopUpModel() { User = user };
             return model;
         }
