@@ -217,9 +217,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
 
             var resultHorses = new List<Horse>();
 
-            foreach (var solver in horses)
+            foreach (var horse in horses)
             {
-                resultHorses.Add(solver.Model.horse);
+                resultHorses.Add(horse.Model.horse);
             }
 
             // The looping hoof sound started before the events is stopped here, after the finish
@@ -260,9 +260,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
 
         private void MoveToStartPositions()
         {
-            foreach (var solver in horses)
+            foreach (var horse in horses)
             {
-                solver.transform.localPosition = new Vector3(_startPoint.localPosition.x, solver.transform.localPosition.y, solver.transform.localPosition.z);
+                horse.transform.localPosition = new Vector3(_startPoint.localPosition.x, horse.transform.localPosition.y, horse.transform.localPosition.z);
             }
 
             SayComment(AppConfig.HorseRacing.HorseRaceGameCommentatorStartTxt);
@@ -274,14 +274,14 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         /// </summary>
         private void MoveToFinishPositions()
         {
-            foreach (var solver in horses)
+            foreach (var horse in horses)
             {
-                var distance = (solver.transform.localPosition - _finishPoint.localPosition).magnitude;
+                var distance = (horse.transform.localPosition - _finishPoint.localPosition).magnitude;
                 // If every horse is already at the finish point, the longest distance is 0 and
                 // this divides by zero.
                 var time = distance / GetLongestDistance(_finishPoint.localPosition);
 
-                solver.transform.DOLocalMoveX(_finishPoint.localPosition.x, 3 * time);
+                horse.transform.DOLocalMoveX(_finishPoint.localPosition.x, 3 * time);
             }
 
             _finishLine.position = _finishPoint.position;
@@ -298,9 +298,9 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         private float GetLongestDistance(Vector3 targetPosition)
         {
             float longest = 0;
-            foreach (var solver in horses)
+            foreach (var horse in horses)
             {
-                float distance = (solver.transform.localPosition - targetPosition).magnitude;
+                float distance = (horse.transform.localPosition - targetPosition).magnitude;
 
                 if (longest < distance)
                 {

@@ -42,7 +42,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Result
             _acceptButton.PointerClick.AddListener(OnAcceptButtonClicked);
         }
 
-        private void OnAcceptButtonClicked(PointerEventData obj) {
+        private void OnAcceptButtonClicked(PointerEventData eventData) {
 
             SoundManager.Instance.PlayEffect(SoundEffect.OkButtonClick);
 

@@ -31,7 +31,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Selection
             _selectButton.PointerClick.AddListener(OnSelectHorseButtonClicked);
         }
 
-        private void OnSelectHorseButtonClicked(PointerEventData obj) {
+        private void OnSelectHorseButtonClicked(PointerEventData eventData) {
 
             SoundManager.Instance.PlayEffect(SoundEffect.ButtonClick);
 
