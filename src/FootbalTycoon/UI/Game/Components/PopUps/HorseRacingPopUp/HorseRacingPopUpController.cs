@@ -18,8 +18,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp {
         }
 
         public static HorseRacingPopUpModel CreateHorseRacingPopUpModel(UserProfile user) {
-            var model = new HorseRacingPopUpModel() { User = user };
-            return model;
+            return new HorseRacingPopUpModel() { User = user };
         }
     }
     

@@ -7,7 +7,6 @@ using UnityEngine;
 using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine.UI;
-using DG.Tweening;
 using TMPro;
 
 namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game 
@@ -170,13 +169,13 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
 
                         if (won && ranIds[playerHorseTh] == 1)
                         {
-                            SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorFinishWinTxt, playerHorse.Model.horse.name.ToString()));
+                            SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorFinishWinTxt, playerHorse.Model.horse.name));
                             break;
                         }
                         
                         if (!won && ranIds[playerHorseTh] != 1)
                         {
-                            SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorFinishLoseTxt, playerHorse.Model.horse.name.ToString()));
+                            SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorFinishLoseTxt, playerHorse.Model.horse.name));
                             break;
                         }
                     }
