@@ -2,6 +2,7 @@ using FootbalTycoon.Domain;
 using FootbalTycoon.Services;
 using SyroLio.Data;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace FootbalTycoon.UI.Game.Components
@@ -29,7 +30,7 @@ namespace FootbalTycoon.UI.Game.Components
     {
       // Only one active sponsor is kept per Type. Hiring a new one replaces the old one of that
       // type without retiring it.
-      Sponsor sponsor = this._model.ActiveSponsors.FirstOrDefault<Sponsor>((Func<Sponsor, bool>) (s => s.Type == newSponsor.Type));
+      Sponsor sponsor = this._model.ActiveSponsors.FirstOrDefault(s => s.Type == newSponsor.Type);
       if (sponsor != null)
         this._model.ActiveSponsors.Remove(sponsor);
       newSponsor.SetNextPaymentTime(currentDate);
@@ -39,24 +40,24 @@ namespace FootbalTycoon.UI.Game.Components
 
     private void UpdateSponsorRetiredStatus()
     {
-      System.Collections.Generic.List<Sponsor> sponsorList = new System.Collections.Generic.List<Sponsor>();
+      List<Sponsor> remainingSponsors = new List<Sponsor>();
       foreach (Sponsor activeSponsor in this._model.ActiveSponsors)
       {
         if (activeSponsor.IsRetired)
           this._model.RetiredSponsors.Add(activeSponsor);
         else
-          sponsorList.Add(activeSponsor);
+          remainingSponsors.Add(activeSponsor);
       }
       // The list is saved only when at least one sponsor retired.
-      if (sponsorList.Count == this._model.ActiveSponsors.Count)
+      if (remainingSponsors.Count == this._model.ActiveSponsors.Count)
         return;
-      this._model.ActiveSponsors = sponsorList;
+      this._model.ActiveSponsors = remainingSponsors;
       this._model.Save(StorageType.Documents);
     }
 
     private void UpdateSponsorsPaymentTime(DateTime currentDate)
     {
-      bool flag = false;
+      bool paymentAdded = false;
       foreach (Sponsor activeSponsor in this._model.ActiveSponsors)
       {
         activeSponsor.UpdateTime(currentDate);
@@ -65,10 +66,10 @@ namespace FootbalTycoon.UI.Game.Components
         for (; activeSponsor.PendingPayments > 0; --activeSponsor.PendingPayments)
         {
           this._model.PendingPayments.Add(activeSponsor);
-          flag = true;
+          paymentAdded = true;
         }
       }
-      if (!flag)
+      if (!paymentAdded)
         return;
       this._model.Save(StorageType.Documents);
     }
