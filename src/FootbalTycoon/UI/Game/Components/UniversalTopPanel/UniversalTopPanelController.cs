@@ -52,15 +52,15 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
     {
       base.OnStart();
 
-      this._shopButtonTop.PointerClick.AddListener(new System.Action(this.OnShopButtonClicked));
-      this._shopButton.PointerClick.AddListener(new System.Action(this.OnShopButtonClicked));
-      this._luxuryButton.PointerClick.AddListener(new System.Action(this.OnLuxuryClicked));
-      this._homeSettingsButton.PointerClick.AddListener(new System.Action(this.OnHomeSettingsButtonClicked));
-      this._newsButton.PointerClick.AddListener(new System.Action(this.OnNewsButtonClicked));
+      this._shopButtonTop.PointerClick.AddListener(this.OnShopButtonClicked);
+      this._shopButton.PointerClick.AddListener(this.OnShopButtonClicked);
+      this._luxuryButton.PointerClick.AddListener(this.OnLuxuryClicked);
+      this._homeSettingsButton.PointerClick.AddListener(this.OnHomeSettingsButtonClicked);
+      this._newsButton.PointerClick.AddListener(this.OnNewsButtonClicked);
       // Both pop-up events refresh the home/settings icon, so it follows windows opened or closed
       // from anywhere, not just from this panel.
-      MonoSingleton<PopUpController>.Instance.PopUpClosed += new System.Action<PopUpWindowController>(this.OnPopUpsUpdated);
-      MonoSingleton<PopUpController>.Instance.PopUpShown += new System.Action<PopUpWindowController>(this.OnPopUpsUpdated);
+      MonoSingleton<PopUpController>.Instance.PopUpClosed += this.OnPopUpsUpdated;
+      MonoSingleton<PopUpController>.Instance.PopUpShown += this.OnPopUpsUpdated;
       // Sets the icon for the pop-up state at start, since no pop-up event has fired yet.
       this._homeSettingsButtonImage.sprite = !MonoSingleton<PopUpController>.Instance.AnyActiveWindows() ? this._settingsIcon : this._homeIcon;
     }
@@ -70,13 +70,13 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
       base.OnReleaseResources();
       // Each removal passes a new delegate over the same method, so it matches the one added in
       // OnStart only if PointerClick compares delegates by target and method.
-      this._shopButtonTop.PointerClick.RemoveListener(new System.Action(this.OnShopButtonClicked));
-      this._shopButton.PointerClick.RemoveListener(new System.Action(this.OnShopButtonClicked));
-      this._luxuryButton.PointerClick.RemoveListener(new System.Action(this.OnLuxuryClicked));
-      this._homeSettingsButton.PointerClick.RemoveListener(new System.Action(this.OnHomeSettingsButtonClicked));
-      this._newsButton.PointerClick.RemoveListener(new System.Action(this.OnNewsButtonClicked));
-      MonoSingleton<PopUpController>.Instance.PopUpClosed -= new System.Action<PopUpWindowController>(this.OnPopUpsUpdated);
-      MonoSingleton<PopUpController>.Instance.PopUpShown -= new System.Action<PopUpWindowController>(this.OnPopUpsUpdated);
+      this._shopButtonTop.PointerClick.RemoveListener(this.OnShopButtonClicked);
+      this._shopButton.PointerClick.RemoveListener(this.OnShopButtonClicked);
+      this._luxuryButton.PointerClick.RemoveListener(this.OnLuxuryClicked);
+      this._homeSettingsButton.PointerClick.RemoveListener(this.OnHomeSettingsButtonClicked);
+      this._newsButton.PointerClick.RemoveListener(this.OnNewsButtonClicked);
+      MonoSingleton<PopUpController>.Instance.PopUpClosed -= this.OnPopUpsUpdated;
+      MonoSingleton<PopUpController>.Instance.PopUpShown -= this.OnPopUpsUpdated;
     }
 
     protected override void OnApplyModel(UserProfile model)
@@ -93,12 +93,12 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
       if (UpdatedAppModel.Instance.Championships.Championship.IsFinished)
         return;
       // The date shows as day/month/year plus the hour with AM/PM, e.g. "05/03/2024 3PM".
-      this._currentTime.text = string.Format("{0}", (object) model.CurrentGameTime.ToString("dd/MM/yyyy htt"));
-      this._balanceLabel.text = string.Format(AppConfig.Texts.FundsFormat, (object) UIService.FormatNumberWithThousandSeperator(model.Money));
+      this._currentTime.text = string.Format("{0}", model.CurrentGameTime.ToString("dd/MM/yyyy htt"));
+      this._balanceLabel.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(model.Money));
       // The opponent name is cached on the model when it is empty. Later updates reuse the cached
       // name and skip the championship lookup until something clears it.
       string str = string.IsNullOrEmpty(model.NextMatchOpponentName) ? (model.NextMatchOpponentName = UpdatedAppModel.Instance.Championships.Championship.GetNextMatch(UpdatedAppModel.Instance.Team).GetOpponent(UpdatedAppModel.Instance.Team).Name) : model.NextMatchOpponentName;
-      this._nextMatchTime.text = string.Format(AppConfig.Texts.TopPanel.MatchAgainstFormat, (object) str, (object) UIService.GetNextDateFormattedTime(model.TimeTillNextMatch));
+      this._nextMatchTime.text = string.Format(AppConfig.Texts.TopPanel.MatchAgainstFormat, str, UIService.GetNextDateFormattedTime(model.TimeTillNextMatch));
     }
 
     private void OnShopButtonClicked()
@@ -109,18 +109,18 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
       // window stack is closed before the shop opens, so the shop never stacks on top.
       if (MonoSingleton<PopUpController>.Instance.AnyActiveWindows())
       {
-        PopUpWindowController popUp = MonoSingleton<PopUpController>.Instance.ActiveWindows.Last<PopUpWindowContainer>().PopUp;
+        PopUpWindowController popUp = MonoSingleton<PopUpController>.Instance.ActiveWindows.Last().PopUp;
         // A container without a loaded pop-up makes the click do nothing.
         if (popUp == null)
           return;
         if (popUp.GetType() != typeof (ShopWindowController))
         {
           MonoSingleton<PopUpController>.Instance.CloseAllWindows();
-          MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>(new object[0]);
+          MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
         }
       }
       else
-        MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>(new object[0]);
+        MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
     }
 
     private void OnLuxuryClicked()
@@ -131,17 +131,17 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
       // other stack.
       if (MonoSingleton<PopUpController>.Instance.AnyActiveWindows())
       {
-        PopUpWindowController popUp = MonoSingleton<PopUpController>.Instance.ActiveWindows.Last<PopUpWindowContainer>().PopUp;
+        PopUpWindowController popUp = MonoSingleton<PopUpController>.Instance.ActiveWindows.Last().PopUp;
         if (popUp == null)
           return;
         if (popUp.GetType() != typeof (LuxuryWindowController))
         {
           MonoSingleton<PopUpController>.Instance.CloseAllWindows();
-          MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<LuxuryWindowController>(LuxuryWindowModel.CreateLuxuryWindowModel(this.Model), new object[0]);
+          MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<LuxuryWindowController>(LuxuryWindowModel.CreateLuxuryWindowModel(this.Model));
         }
       }
       else
-        MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<LuxuryWindowController>(LuxuryWindowModel.CreateLuxuryWindowModel(this.Model), new object[0]);
+        MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<LuxuryWindowController>(LuxuryWindowModel.CreateLuxuryWindowModel(this.Model));
     }
 
     private void OnHomeSettingsButtonClicked()
@@ -152,7 +152,7 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
       if (MonoSingleton<PopUpController>.Instance.AnyActiveWindows())
         MonoSingleton<PopUpController>.Instance.CloseAllWindows();
       else
-        MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<SettingsWindowController>(SettingsWindowModel.CreateSettingsWindowModel(UpdatedAppModel.Instance.Settings), new object[0]);
+        MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<SettingsWindowController>(SettingsWindowModel.CreateSettingsWindowModel(UpdatedAppModel.Instance.Settings));
       // Updates the icon here as well as in the pop-up events, so it is right even if those events
       // fire before the state settles.
       this._homeSettingsButtonImage.sprite = !MonoSingleton<PopUpController>.Instance.AnyActiveWindows() ? this._settingsIcon : this._homeIcon;
@@ -169,17 +169,17 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
       MonoSingleton<AppController>.Instance.Model.UserNews.SetChanged();
       if (MonoSingleton<PopUpController>.Instance.AnyActiveWindows())
       {
-        PopUpWindowController popUp = MonoSingleton<PopUpController>.Instance.ActiveWindows.Last<PopUpWindowContainer>().PopUp;
+        PopUpWindowController popUp = MonoSingleton<PopUpController>.Instance.ActiveWindows.Last().PopUp;
         if (popUp == null)
           return;
         if (popUp.GetType() != typeof (NewsWindowController))
         {
           MonoSingleton<PopUpController>.Instance.CloseAllWindows();
-          MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<NewsWindowController>(MonoSingleton<AppController>.Instance.Model.UserNews, new object[0]);
+          MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<NewsWindowController>(MonoSingleton<AppController>.Instance.Model.UserNews);
         }
       }
       else
-        MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<NewsWindowController>(MonoSingleton<AppController>.Instance.Model.UserNews, new object[0]);
+        MonoSingleton<PopUpController>.Instance.CreateOverlayWindowWithModel<NewsWindowController>(MonoSingleton<AppController>.Instance.Model.UserNews);
     }
 
     private void OnPopUpsUpdated(PopUpWindowController window) => this._homeSettingsButtonImage.sprite = !MonoSingleton<PopUpController>.Instance.AnyActiveWindows() ? this._settingsIcon : this._homeIcon;
