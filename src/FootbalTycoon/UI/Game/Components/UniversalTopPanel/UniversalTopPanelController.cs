@@ -97,8 +97,8 @@ namespace FootbalTycoon.UI.Game.Components.UniversalTopPanel
       this._balanceLabel.text = string.Format(AppConfig.Texts.FundsFormat, UIService.FormatNumberWithThousandSeperator(model.Money));
       // The opponent name is cached on the model when it is empty. Later updates reuse the cached
       // name and skip the championship lookup until something clears it.
-      string str = string.IsNullOrEmpty(model.NextMatchOpponentName) ? (model.NextMatchOpponentName = UpdatedAppModel.Instance.Championships.Championship.GetNextMatch(UpdatedAppModel.Instance.Team).GetOpponent(UpdatedAppModel.Instance.Team).Name) : model.NextMatchOpponentName;
-      this._nextMatchTime.text = string.Format(AppConfig.Texts.TopPanel.MatchAgainstFormat, str, UIService.GetNextDateFormattedTime(model.TimeTillNextMatch));
+      string opponentName = string.IsNullOrEmpty(model.NextMatchOpponentName) ? (model.NextMatchOpponentName = UpdatedAppModel.Instance.Championships.Championship.GetNextMatch(UpdatedAppModel.Instance.Team).GetOpponent(UpdatedAppModel.Instance.Team).Name) : model.NextMatchOpponentName;
+      this._nextMatchTime.text = string.Format(AppConfig.Texts.TopPanel.MatchAgainstFormat, opponentName, UIService.GetNextDateFormattedTime(model.TimeTillNextMatch));
     }
 
     private void OnShopButtonClicked()
