@@ -859,7 +859,7 @@ namespace FootbalTycoon.UI.Game.Components
             if (retiredSponsor != null)
             {
                 // -1 passed as the jersey id when a jersey sponsor has retired.
-                TeamController.NewJerseySponsorHired(-1);
+                TeamController.NewJerseySponsorHired(Jersey.kEmptySponsorIndex);
             }
         }
 
