@@ -937,8 +937,7 @@ namespace FootbalTycoon.UI.Game.Components
                 }
                 else
                 {
-                    PopUpWindowContainer window =
-                        PopUpController.Instance.CreatePopUpWithModel<GamePreparationWindowController>(GamePreparationWindowModel.CreateGamePreparationWindowModel(
+                    PopUpController.Instance.CreatePopUpWithModel<GamePreparationWindowController>(GamePreparationWindowModel.CreateGamePreparationWindowModel(
                                 nextMatch, Model.User, Model.Team, Model.Settings), this);
                 }
             }

@@ -169,7 +169,7 @@ namespace FootbalTycoon.UI.Game.Components.MainScreen
 		}
 		
 
-		protected override void OnModelChanged(FootbalTycoon.Domain.UserProfile model)
+		protected override void OnModelChanged(UserProfile model)
 		{	
 			// Runs before the labels are refreshed, so every model change is also a chance to show
 			// the next queued popup.
@@ -684,7 +684,7 @@ namespace FootbalTycoon.UI.Game.Components.MainScreen
 			
 			// The replacement keeps 50 to 60 percent of the retired player's fitness, rounded
 			// down. A fitness of 80 at a factor of 0.55 gives 44.
-			float adaptationRandomizer = (float) MathUtil.random(0.5f, 0.6f);
+			float adaptationRandomizer = MathUtil.random(0.5f, 0.6f);
 			int fitness = (int)(playerRetiredPopUpWindow.Player.CurrentFitness * adaptationRandomizer);
 			Player player = Player.CreateYouthSubstitutePlayer(playerRetiredPopUpWindow.Player.Role,
 				playerRetiredPopUpWindow.Player.SecondaryRole, playerRetiredPopUpWindow.Player.Rating, fitness,
