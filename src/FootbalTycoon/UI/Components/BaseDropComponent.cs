@@ -23,10 +23,10 @@ namespace FootbalTycoon.UI.Components
             if (null == dropped)
                 return;
 
-            var originalObj = dropped.GetComponent<BaseDragComponent>();
-            if (null != originalObj)
+            var dragComponent = dropped.GetComponent<BaseDragComponent>();
+            if (null != dragComponent)
             {
-                originalObj.OnDrop(this);
+                dragComponent.OnDrop(this);
             }
         }
 
@@ -45,10 +45,10 @@ namespace FootbalTycoon.UI.Components
             if (null == dropped)
                 return;
 
-            var originalObj = dropped.GetComponent<BaseDragComponent>();
-            if (null != originalObj)
+            var dragComponent = dropped.GetComponent<BaseDragComponent>();
+            if (null != dragComponent)
             {
-                originalObj.OnPointerEnter(this);
+                dragComponent.OnPointerEnter(this);
             }
         }
 
@@ -63,10 +63,10 @@ namespace FootbalTycoon.UI.Components
             if (null == dropped)
                 return;
 
-            var originalObj = dropped.GetComponent<BaseDragComponent>();
-            if (null != originalObj)
+            var dragComponent = dropped.GetComponent<BaseDragComponent>();
+            if (null != dragComponent)
             {
-                originalObj.OnPointerExit(this);
+                dragComponent.OnPointerExit(this);
             }
         }
     }
