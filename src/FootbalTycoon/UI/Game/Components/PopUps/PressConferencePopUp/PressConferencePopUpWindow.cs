@@ -171,8 +171,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp
                 MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.OkButtonClick);
                 // Each choice gives what the text shown after it says: the first question's support
                 // and the second question's "affected" give the winning chance, the others fans.
-                var winningChance = index == 0;
-                if (winningChance)
+                var givesWinningChance = index == 0;
+                if (givesWinningChance)
                 {
                     UpdatedAppModel.Instance.Team.FitnessCoef += AppConfig.Offers.PressConferenceWinningChancePercent / 100f;
                     UpdatedAppModel.Instance.Team.SetChanged();
@@ -192,7 +192,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.PressConferencePopUp
                 {
                     affect = index == 0 ? texts.PressConferenceLooserAcceptAffectTxt2 : texts.PressConferenceLooserCancelAffectTxt2;
                 }
-                _text.text = winningChance
+                _text.text = givesWinningChance
                     ? string.Format(affect, AppConfig.Offers.PressConferenceWinningChancePercent)
                     : _opinionQuestion == 0
                         ? string.Format(affect, UIService.FormatNumberWithThousandSeperator(_fans))
