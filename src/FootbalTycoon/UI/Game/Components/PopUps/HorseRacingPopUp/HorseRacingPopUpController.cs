@@ -17,9 +17,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp {
 
         }
 
-        public static HorseRacingPopUpModel CreateHorseRacingPopUpModelPopUpModel(UserProfile user) {
-            var model = new HorseRacingPopUpModel() { User = user };
-            return model;
+        public static HorseRacingPopUpModel CreateHorseRacingPopUpModel(UserProfile user) {
+            return new HorseRacingPopUpModel() { User = user };
         }
     }
     
