@@ -63,7 +63,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
     /// Maps the user's result to the closing sound. Every MatchResultType returned by
     /// GetMatchResultType needs an entry here, or the lookup throws.
     /// </summary>
-    private readonly Dictionary<MatchResultType, SoundEffect> _soundToMatchResultType =
+    private readonly Dictionary<MatchResultType, SoundEffect> _soundByMatchResultType =
       new Dictionary<MatchResultType, SoundEffect>
       {
         { MatchResultType.Draw, SoundEffect.GameDraw },
@@ -100,12 +100,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
         // Copy of the loop index for the delayed closure. Capturing i directly would make every
         // callback see its final value.
-        int num = i;
+        int animatorIndex = i;
         _playerAnimatiors[i].enabled = false;
         DOVirtual.DelayedCall(0.5f, () =>
         {
-          _playerAnimatiors[num].enabled = true;
-          _playerAnimatiors[num].Play("Run");
+          _playerAnimatiors[animatorIndex].enabled = true;
+          _playerAnimatiors[animatorIndex].Play("Run");
         }, false).Play();
       }
     }
@@ -159,16 +159,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       // Unity's integer Random.Range excludes the upper bound. The status event therefore lands at
       // index 1 or later and never before the first event.
       int randIndex = Random.Range(1, PopUpWindowModel.Match.MatchResult.Events.Length);
-      float randomTeam = MathUtil.random(0.0f, 1.0f);
+      float randomOutcome = MathUtil.random(0.0f, 1.0f);
       bool isHomeTeam = UpdatedAppModel.Instance.Team == PopUpWindowModel.Match.HomeTeam;
       // The player is drawn from the model's Team, but the event side comes from comparing the
       // app's team with the home team. Both refer to the user's side here.
       Player player = PopUpWindowModel.Team.GetRandomPlayer();
 
-      // randomTeam is one draw in [0, 1] that picks exactly one outcome. At or above 0.75 is a red
+      // randomOutcome is one draw in [0, 1] that picks exactly one outcome. At or above 0.75 is a red
       // card (about 25%), 0.5 up to 0.75 is a yellow (about 25%), and below 0.5 is an injury
       // (about 50%).
-      if (randomTeam >= 0.75f)
+      if (randomOutcome >= 0.75f)
       {
         player.Status = new PlayerStatus(PlayerStatusType.Red, PopUpWindowModel.Round);
 
@@ -186,8 +186,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
             // The sent-off player is removed by name, so the replacement is always a different
             // scorable player.
             activePlayers.Remove(player.ShortenedFullName);
-            int num = MathUtil.random(0, activePlayers.Count - 1);
-            matchEvent.PlayerName = activePlayers[num];
+            int replacementIndex = MathUtil.random(0, activePlayers.Count - 1);
+            matchEvent.PlayerName = activePlayers[replacementIndex];
           }
         }
 
@@ -206,7 +206,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
         MonoSingleton<MainSingletonController>.Instance.MoveToReserve(player);
       }
 
-      if (randomTeam >= 0.5f && randomTeam < 0.75f)
+      if (randomOutcome >= 0.5f && randomOutcome < 0.75f)
       {
         // A second yellow sets the status to Red, but the event logged is still YellowCard.
         if (player.Status.StatusType == PlayerStatusType.Yellow)
@@ -221,7 +221,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
         InsertMatchEventInTable(randIndex, MatchEventType.YellowCard, isHomeTeam, true, player.ShortenedFullName);
       }
 
-      if (randomTeam < 0.5f)
+      if (randomOutcome < 0.5f)
       {
         player.Status = new PlayerStatus(PlayerStatusType.Injury, PopUpWindowModel.Round);
         InsertMatchEventInTable(randIndex, MatchEventType.Injury, isHomeTeam, true, player.ShortenedFullName);
@@ -245,11 +245,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       // Exactly two mini-game events are inserted per match, each at its own random index.
       for (int i = 0; i < 2; i++)
       {
-        GenerateEventsForMiniGames_Recursive();
+        GenerateEventForMiniGame();
       }
     }
 
-    private void GenerateEventsForMiniGames_Recursive()
+    private void GenerateEventForMiniGame()
     {
       // The three group weights are summed so one float draw in [0, groupSum] picks a group. For
       // example, weights 2, 1, 1 give a sum of 4: a draw ≤ 2 picks group 0, ≤ 3 picks group 1,
@@ -265,25 +265,25 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       // falls into the last group.
       float random = Random.Range(0, groupSum);
 
-      var val = new MatchEventToIndexInTableAsn(MatchEventType.TacticMove, isForHomeTeam, randIndex);
+      var miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.TacticMove, isForHomeTeam, randIndex);
 
       if (random <= AppConfig.Match.MiniGameGroupProbability[0])
       {
         switch (Random.Range(0, 4))
         {
           case 0:
-            val = new MatchEventToIndexInTableAsn(MatchEventType.Penalty, isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.Penalty, isForHomeTeam, randIndex);
             break;
           case 1:
             // PenaltyForMe is recorded for the opposing side (!isForHomeTeam), unlike every other
             // mini-game type.
-            val = new MatchEventToIndexInTableAsn(MatchEventType.PenaltyForMe, !isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.PenaltyForMe, !isForHomeTeam, randIndex);
             break;
           case 2:
-            val = new MatchEventToIndexInTableAsn(MatchEventType.Feint, isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.Feint, isForHomeTeam, randIndex);
             break;
           case 3:
-            val = new MatchEventToIndexInTableAsn(MatchEventType.Tackle, isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.Tackle, isForHomeTeam, randIndex);
             break;
         }
       }
@@ -293,16 +293,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
         switch (Random.Range(0, 4))
         {
           case 0:
-            val = new MatchEventToIndexInTableAsn(MatchEventType.CornerKick, isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.CornerKick, isForHomeTeam, randIndex);
             break;
           case 1:
-            val = new MatchEventToIndexInTableAsn(MatchEventType.FreeKick, isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.FreeKick, isForHomeTeam, randIndex);
             break;
           case 2:
-            val = new MatchEventToIndexInTableAsn(MatchEventType.BallPass, isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.BallPass, isForHomeTeam, randIndex);
             break;
           case 3:
-            val = new MatchEventToIndexInTableAsn(MatchEventType.TacticMove, isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.TacticMove, isForHomeTeam, randIndex);
             break;
         }
       }
@@ -311,10 +311,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
         switch (Random.Range(0, 2))
         {
           case 0:
-            val = new MatchEventToIndexInTableAsn(MatchEventType.ShootToScore, isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.ShootToScore, isForHomeTeam, randIndex);
             break;
           case 1:
-            val = new MatchEventToIndexInTableAsn(MatchEventType.ThrowIn, isForHomeTeam, randIndex);
+            miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.ThrowIn, isForHomeTeam, randIndex);
             break;
         }
       }
@@ -324,28 +324,28 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       switch (UnityEngine.Random.Range(0, 12))
       {
         case 0:
-          val = new MatchEventToIndexInTableAsn(MatchEventType.DynamicGoal, isForHomeTeam, randIndex);
+          miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.DynamicGoal, isForHomeTeam, randIndex);
           break;
         case 1:
-          val = new MatchEventToIndexInTableAsn(MatchEventType.ShootToScoreStaticGoal, isForHomeTeam, randIndex);
+          miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.ShootToScoreStaticGoal, isForHomeTeam, randIndex);
           break;
         case 2:
-          val = new MatchEventToIndexInTableAsn(MatchEventType.PenaltyStaticGoal, isForHomeTeam, randIndex);
+          miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.PenaltyStaticGoal, isForHomeTeam, randIndex);
           break;
         case 3:
-          val = new MatchEventToIndexInTableAsn(MatchEventType.FreeKickStaticGoal, isForHomeTeam, randIndex);
+          miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.FreeKickStaticGoal, isForHomeTeam, randIndex);
           break;
         case 4:
-          val = new MatchEventToIndexInTableAsn(MatchEventType.CornerKickStaticGoal, isForHomeTeam, randIndex);
+          miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.CornerKickStaticGoal, isForHomeTeam, randIndex);
           break;
         case 5:
-          val = new MatchEventToIndexInTableAsn(MatchEventType.OneOnOne, isForHomeTeam, randIndex);
+          miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.OneOnOne, isForHomeTeam, randIndex);
           break;
       }
 
       // Only the type and side are used. randIndex is passed separately, so the Index field is not
       // read here.
-      InsertMatchEventInTable(randIndex, val.MatchEventType, val.isForHomeTeam, false);
+      InsertMatchEventInTable(randIndex, miniGameEvent.MatchEventType, miniGameEvent.isForHomeTeam, false);
     }
 
     protected override void OnPopUpWindowModelChanged(GameResultWindowModel model)
@@ -366,7 +366,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       {
         PopUpWindowModel.AdWasClosedEventTriggered = false;
         MonoSingleton<SoundManager>.Instance.PlayEffect(
-          _soundToMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)],
+          _soundByMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)],
           false);
         TweenableWindow.interactable = true;
       }
@@ -401,7 +401,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
         // A mini-game event does not advance the cursor here. StartMiniGame advances it 0.6 s
         // later, and the reveal resumes only from the mini-game's finished handler.
-        if (isMiniGame(matchEvent.Type))
+        if (IsMiniGame(matchEvent.Type))
         {
           StartMiniGame_Delayed(matchEvent.Type);
         }
@@ -447,7 +447,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
         TweenableWindow.interactable = true;
         MonoSingleton<SoundManager>.Instance.PlayEffect(
-          _soundToMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)], 0.1f,
+          _soundByMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)], 0.1f,
           false);
       }
     }
@@ -542,18 +542,18 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
     /// These are the event types that pause the reveal and open a window in StartMiniGame. A type
     /// added here also needs a case there, or the reveal stops at that event.
     /// </summary>
-    private bool isMiniGame(MatchEventType matchEvent)
+    private bool IsMiniGame(MatchEventType matchEventType)
     {
-      return matchEvent == MatchEventType.BallPass || matchEvent == MatchEventType.CornerKick ||
-             matchEvent == MatchEventType.Feint ||
-             matchEvent == MatchEventType.FreeKick || matchEvent == MatchEventType.ShootToScore ||
-             matchEvent == MatchEventType.PenaltyForMe ||
-             matchEvent == MatchEventType.Penalty || matchEvent == MatchEventType.TacticMove ||
-             matchEvent == MatchEventType.Tackle || matchEvent == MatchEventType.ThrowIn ||
-             matchEvent == MatchEventType.DynamicGoal
-             || matchEvent == MatchEventType.ShootToScoreStaticGoal || matchEvent == MatchEventType.PenaltyStaticGoal
-             || matchEvent == MatchEventType.FreeKickStaticGoal
-             || matchEvent == MatchEventType.CornerKickStaticGoal || matchEvent == MatchEventType.OneOnOne;
+      return matchEventType == MatchEventType.BallPass || matchEventType == MatchEventType.CornerKick ||
+             matchEventType == MatchEventType.Feint ||
+             matchEventType == MatchEventType.FreeKick || matchEventType == MatchEventType.ShootToScore ||
+             matchEventType == MatchEventType.PenaltyForMe ||
+             matchEventType == MatchEventType.Penalty || matchEventType == MatchEventType.TacticMove ||
+             matchEventType == MatchEventType.Tackle || matchEventType == MatchEventType.ThrowIn ||
+             matchEventType == MatchEventType.DynamicGoal
+             || matchEventType == MatchEventType.ShootToScoreStaticGoal || matchEventType == MatchEventType.PenaltyStaticGoal
+             || matchEventType == MatchEventType.FreeKickStaticGoal
+             || matchEventType == MatchEventType.CornerKickStaticGoal || matchEventType == MatchEventType.OneOnOne;
     }
 
     /// <summary>
@@ -568,7 +568,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       MonoSingleton<FlurryController>.Instance.LogAdServed(
         AdProviderType.AdMob, AdScreenType.Match, false);
       MonoSingleton<SoundManager>.Instance.PlayEffect(
-        _soundToMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)], false);
+        _soundByMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)], false);
       TweenableWindow.interactable = true;
     }
 
@@ -584,7 +584,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       MonoSingleton<FlurryController>.Instance.LogAdServed(
         AdProviderType.AdMob, AdScreenType.Match, true);
       MonoSingleton<SoundManager>.Instance.PlayEffect(
-        _soundToMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)], false);
+        _soundByMatchResultType[PopUpWindowModel.Match.MatchResult.GetMatchResultType(PopUpWindowModel.Team)], false);
       TweenableWindow.interactable = true;
     }
 
@@ -723,8 +723,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       // before the last event. The recursion stops because one more goal always breaks the tie.
       if (!match.DrawIsPossible && match.MatchResult.GetMatchResultType(match.AwayTeam) == MatchResultType.Draw)
       {
-        bool val = Random.Range(0, 2) == 0;
-        InsertMatchEventInTable(match.MatchResult.Events.Length - 1, MatchEventType.Goal, val,
+        bool isHomeTeamGoal = Random.Range(0, 2) == 0;
+        InsertMatchEventInTable(match.MatchResult.Events.Length - 1, MatchEventType.Goal, isHomeTeamGoal,
           true);
       }
     }
