@@ -114,9 +114,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow
 			_moneyPerTap.text = string.Format(AppConfig.Texts.LuxuryWindow.MoneyPerTapFormat, string.Format(AppConfig.Texts.FundsFormat, funds));
 		}
 
-		private void OnTableCellsBecameVisible(IEnumerable<TableCell> obj)
+		private void OnTableCellsBecameVisible(IEnumerable<TableCell> cells)
 		{
-			foreach (LuxuryItemCellController cell in obj.Cast<LuxuryItemCellController>())
+			foreach (LuxuryItemCellController cell in cells.Cast<LuxuryItemCellController>())
 			{
 				// Removing before adding keeps one subscription per cell when the same cell
 				// becomes visible again after scrolling.
@@ -125,7 +125,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow
 			}
 		}
 
-		private void OnLuxuryItemSelected(TableCell obj)
+		private void OnLuxuryItemSelected(TableCell tableCell)
 		{
 			if (_sliderAnimationInProgress)
 			{
@@ -135,7 +135,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow
 
 			SoundManager.Instance.PlayEffect(SoundEffect.ButtonClick);
 			
-			LuxuryItemCellController cell = obj as LuxuryItemCellController;
+			LuxuryItemCellController cell = tableCell as LuxuryItemCellController;
 			_luxuryItemWindow = PopUpController.Instance.CreateOverlayWindowWithModel<LuxuryItemPurchaseWindowController>(cell.CellModel.LuxuryItem);
 			_luxuryItemWindow.Closed += OnLuxuryItemWindowClosed;
 		}

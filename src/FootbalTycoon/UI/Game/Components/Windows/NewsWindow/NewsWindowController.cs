@@ -86,8 +86,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.NewsWindow {
 
         protected override void OnPopUpWindowModelChanged(UserNews model) { }
 
-        private void OnTableCellsBecameVisible(IEnumerable<TableCell> obj) {
-            foreach(var cell in obj.Cast<NewsEventCellController>()) {
+        private void OnTableCellsBecameVisible(IEnumerable<TableCell> cells) {
+            foreach(var cell in cells.Cast<NewsEventCellController>()) {
                 // Removing before adding keeps a reused cell from getting the handler twice when
                 // it becomes visible again.
                 cell.Clicked -= OnNewsEventClicked;
@@ -95,7 +95,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.NewsWindow {
             }
         }
 
-        private void OnNewsEventClicked(TableCell obj) {
+        private void OnNewsEventClicked(TableCell cell) {
             
         }
     }

@@ -62,20 +62,20 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow
         /// Unsubscribing before subscribing keeps one handler per cell when a cell becomes visible
         /// again, so a click is not handled twice.
         /// </summary>
-        private void OnTableCellsBecameVisible(IEnumerable<TableCell> obj)
+        private void OnTableCellsBecameVisible(IEnumerable<TableCell> cells)
         {
-            foreach (var cell in obj.Cast<PlayerCellController>())
+            foreach (var cell in cells.Cast<PlayerCellController>())
             {
                 cell.Clicked -= OnReplaceSelected;
                 cell.Clicked += OnReplaceSelected;
             }
         }
 
-        private void OnReplaceSelected(TableCell obj)
+        private void OnReplaceSelected(TableCell tableCell)
         {
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
             
-            var cell = obj as PlayerCellController;
+            var cell = tableCell as PlayerCellController;
 
             // With no goalkeeper and ten or more team players, only a goalkeeper may be picked;
             // any other choice opens the goalkeeper pop-up and changes nothing.

@@ -210,27 +210,27 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SettingsWindow
 			_languageSelectionWindow.Closed += OnLanguageSelectionWindowClosed;
 		}
 
-		private void OnMusicToggled(bool arg0)
+		private void OnMusicToggled(bool isEnabled)
 		{
 			MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 
-			PopUpWindowModel.Settings.SetMusicActive(arg0);
+			PopUpWindowModel.Settings.SetMusicActive(isEnabled);
 			PopUpWindowModel.Settings.Save(StorageType.Documents, UnityConfig<GameSettings, JSonSerializationPolicy>.GetName());
 		}
 
-		private void OnSoundEffectsToggled(bool arg0)
+		private void OnSoundEffectsToggled(bool isEnabled)
 		{
 			MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 
-			PopUpWindowModel.Settings.SetEffectsActive(arg0);
+			PopUpWindowModel.Settings.SetEffectsActive(isEnabled);
 			PopUpWindowModel.Settings.Save(StorageType.Documents, UnityConfig<GameSettings, JSonSerializationPolicy>.GetName());
 		}
 
-		private void OnNotificationsToggled(bool arg0)
+		private void OnNotificationsToggled(bool isEnabled)
 		{
 			MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 
-			PopUpWindowModel.Settings.NotificationsEnabled = arg0;
+			PopUpWindowModel.Settings.NotificationsEnabled = isEnabled;
 			PopUpWindowModel.Settings.Save(StorageType.Documents, UnityConfig<GameSettings, JSonSerializationPolicy>.GetName());
 		}
 

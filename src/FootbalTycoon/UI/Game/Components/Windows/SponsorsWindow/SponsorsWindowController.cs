@@ -118,11 +118,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SponsorsWindow
 			_table.Model = new TableModel(model.SponsorsDataProvider, 1, typeof(GroupedSponsorsCompositeCell));
 		}
 
-		private void OnTableCellsBecameVisible(IEnumerable<TableCell> obj)
+		private void OnTableCellsBecameVisible(IEnumerable<TableCell> cells)
 		{
 			// Removing before adding keeps a single handler when the same cell becomes visible
 			// again after scrolling.
-			foreach (var cell in obj.Cast<GroupedSponsorsCellController>())
+			foreach (var cell in cells.Cast<GroupedSponsorsCellController>())
 			{
 				cell.SponsorClicked -= OnSponsorClicked;
 				cell.SponsorClicked += OnSponsorClicked;

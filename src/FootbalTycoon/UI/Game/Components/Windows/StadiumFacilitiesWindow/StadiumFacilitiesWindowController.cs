@@ -43,24 +43,24 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 		/// All buildings are unsubscribed while a facility popup is open, so further clicks are
 		/// ignored until OnFacilityWindowClosed resubscribes them.
 		/// </summary>
-		private void OnStadiumFacilityClicked(StadiumFacility obj)
+		private void OnStadiumFacilityClicked(StadiumFacility facility)
 		{
-			foreach (var facility in _buildings)
+			foreach (var building in _buildings)
 			{
-				facility.Clicked -= OnStadiumFacilityClicked;
+				building.Clicked -= OnStadiumFacilityClicked;
 			}
 			MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 			
-			if (obj.IsPurchased)
+			if (facility.IsPurchased)
 			{
 				_facilityWindow = MonoSingleton<FootbalTycoon.UI.Components.PopUpController>.Instance
-					.CreatePopUpWithModel<StadiumFacilityDetailedInfoWindow>(obj);
+					.CreatePopUpWithModel<StadiumFacilityDetailedInfoWindow>(facility);
 				_facilityWindow.Closed += OnFacilityWindowClosed;
 			}
 			else
 			{
 				_facilityWindow = MonoSingleton<FootbalTycoon.UI.Components.PopUpController>.Instance
-					.CreatePopUpWithModel<FacilityPurchaseWindowController>(obj);
+					.CreatePopUpWithModel<FacilityPurchaseWindowController>(facility);
 				_facilityWindow.Closed += OnFacilityWindowClosed;
 			}
 		}

@@ -117,9 +117,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
             _happiness.color = PopUpWindowModel.FanReaction.GetColorsByHappiness();
         }
 
-        private void OnTicketPriceChanged(float arg0)
+        private void OnTicketPriceChanged(float ticketPrice)
         {
-            PopUpWindowModel.SetTickerPrice(arg0);
+            PopUpWindowModel.SetTickerPrice(ticketPrice);
             UpdateTicketTexts();
         }
 
@@ -141,7 +141,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
         /// Reapplying the model after an upgrade refreshes the caption, icon, slider range and
         /// button state.
         /// </summary>
-        private void OnUpgradeWindowClosed(PopUpWindowController obj)
+        private void OnUpgradeWindowClosed(PopUpWindowController window)
         {
             _upgradeWindow.Closed -= OnUpgradeWindowClosed;
             OnApplyModel(PopUpWindowModel);

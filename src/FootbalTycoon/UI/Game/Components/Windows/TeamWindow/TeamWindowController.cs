@@ -311,20 +311,20 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TeamWindow
 
         #region Handlers
 
-        private void OnTableCellsBecameVisible(IEnumerable<TableCell> obj)
+        private void OnTableCellsBecameVisible(IEnumerable<TableCell> cells)
         {
-            foreach (var cell in obj.Cast<PlayerCellController>())
+            foreach (var cell in cells.Cast<PlayerCellController>())
             {
                 cell.Clicked -= OnPlayerSelected;
                 cell.Clicked += OnPlayerSelected;
             }
         }
 
-        private void OnPlayerSelected(TableCell obj)
+        private void OnPlayerSelected(TableCell cell)
         {
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 
-            PopUpWindowModel.Player = (obj as PlayerCellController).CellModel.Player;
+            PopUpWindowModel.Player = (cell as PlayerCellController).CellModel.Player;
             PopUpWindowModel.UpdatePlayers();
             PopUpWindowModel.SetChanged();
         }

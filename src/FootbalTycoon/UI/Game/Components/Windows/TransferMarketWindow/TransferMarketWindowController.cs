@@ -131,9 +131,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferMarketWindow
 
         #region Handlers
 
-        private void OnTableCellsBecameVisible(IEnumerable<TableCell> obj)
+        private void OnTableCellsBecameVisible(IEnumerable<TableCell> cells)
         {
-            foreach (var cell in obj.Cast<TransferMarketOfferCellController>())
+            foreach (var cell in cells.Cast<TransferMarketOfferCellController>())
             {
                 Unsubscribe(cell);
                 cell.BidClicked += OnBidClicked;
