@@ -27,7 +27,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow
 		[SerializeField] private ExtendedButton  _purchaseButton;
 		[SerializeField] private ExtendedButton  _backButton;
 
-		private PopUpWindowContainer _shopWindowController;
+		private PopUpWindowContainer _shopWindow;
 
 		protected override void OnStart()
 		{
@@ -48,9 +48,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow
 			_purchaseButton.PointerClick.RemoveListener(OnPurchaseButtonClicked);
 			_backButton.PointerClick.RemoveListener(OnBackButtonClicked);
 
-			if (_shopWindowController != null)
+			if (_shopWindow != null)
 			{
-				_shopWindowController.Closed -= OnShopWindowClosed;
+				_shopWindow.Closed -= OnShopWindowClosed;
 			}
 		}
 
@@ -86,8 +86,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow
 			else
 			{
 				MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
-				_shopWindowController = MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
-				_shopWindowController.Closed += OnShopWindowClosed;
+				_shopWindow = MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
+				_shopWindow.Closed += OnShopWindowClosed;
 			}
 		}
 

@@ -43,7 +43,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SponsorsWindow
 		}
 
 		private GroupedSponsorsCellController _selectedGroupSponsor;
-		private DateTime TimeOpened;
+		private DateTime _timeOpened;
 
 		/// <summary>
 		/// The open time is kept so the close event can report how long the window stayed open.
@@ -51,7 +51,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SponsorsWindow
 		protected override void OnStart()
 		{
 			base.OnStart();
-			TimeOpened = DateTime.Now;
+			_timeOpened = DateTime.Now;
 			MonoSingleton<FlurryController>.Instance.LogSponsorsOpen();
 		}
 
@@ -83,7 +83,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SponsorsWindow
 		protected override void OnClosed()
 		{
 			base.OnClosed();
-			MonoSingleton<FlurryController>.Instance.LogSponsorsClose(DateTime.Now.Subtract(TimeOpened));
+			MonoSingleton<FlurryController>.Instance.LogSponsorsClose(DateTime.Now.Subtract(_timeOpened));
 
 			// Only visible cells are unsubscribed here; this matches the subscription rule in
 			// OnTableCellsBecameVisible.
@@ -139,13 +139,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SponsorsWindow
 			// sponsor's next payment, so the replace popup can show what would be given up.
 			if (PopUpWindowModel.Sponsors.ContainsSponsorOfType(type))
 			{
-				TimeSpan newSponsorTimeToPayment =
+				TimeSpan currentSponsorTimeToPayment =
 					PopUpWindowModel.Sponsors.GetSponsorOfType(type).NextPaymentTime
 						.Subtract(PopUpWindowModel.UserProfile.CurrentGameTime);
 				_sponsorChangeRequestWindow =
 					MonoSingleton<FootbalTycoon.UI.Components.PopUpController>.Instance
 						.CreatePopUpWithModel<SponsorReplacePopUpWindow>(sponsorController.Model.Sponsor,
-							newSponsorTimeToPayment);
+							currentSponsorTimeToPayment);
 				_sponsorChangeRequestWindow.Closed += OnSponsorChangeRequestWindowClosed;
 			}
 			else

@@ -31,7 +31,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 		
 		private PopUpWindowContainer _facilityWindow;
 		private float _initialFanReaction;
-		private DateTime TimeOpened;
+		private DateTime _timeOpened;
 		private long _moneyOnStart;
 
 		public StadiumBuildings[] Buildings
@@ -90,7 +90,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 				_buildings[i].Model = PopUpWindowModel.StadiumFacility[i];
 				_buildings[i].Clicked += OnStadiumFacilityClicked;
 			}
-			TimeOpened = DateTime.Now;
+			_timeOpened = DateTime.Now;
 			MonoSingleton<FlurryController>.Instance.LogStadiumFacilitiesOpen();
 		    // The 0.5 offset keeps the ratio in OnClosed away from division by zero when the
 		    // reaction is zero. For example, 0 rising to 1 compares 1.5 against 0.5, a ratio of 3.
@@ -101,7 +101,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 		protected override void OnClosed()
 		{
 			base.OnClosed();
-			MonoSingleton<FlurryController>.Instance.LogStadiumFacilitiesClose(DateTime.Now.Subtract(TimeOpened));
+			MonoSingleton<FlurryController>.Instance.LogStadiumFacilitiesClose(DateTime.Now.Subtract(_timeOpened));
 			for (int i = 0; i < _buildings.Length; i++)
 			{
 				_buildings[i].Model = null;

@@ -31,7 +31,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 		[UnityEngine.SerializeField] private TextMeshProUGUI                  _price;
 		[UnityEngine.SerializeField] private ExtendedButton                  _upgradeButton;
 		[UnityEngine.SerializeField] private ExtendedButton                  _backButton;
-		private                              PopUpWindowContainer           _shopWindowController;
+		private                              PopUpWindowContainer           _shopWindow;
 
 		#endregion
 
@@ -62,8 +62,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 			_upgradeButton.PointerClick.RemoveListener(OnUpgradeButtonClicked);
 			_backButton.PointerClick.RemoveListener(OnBackButtonClicked);
 
-			if (_shopWindowController != null) {
-				_shopWindowController.Closed -= OnShopWindowClosed;
+			if (_shopWindow != null) {
+				_shopWindow.Closed -= OnShopWindowClosed;
 			}
 		}
 
@@ -128,8 +128,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 				MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick, false);
 				// The handle is kept so OnReleaseResources can unsubscribe if this window is
 				// released while the shop is still open.
-				_shopWindowController = MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
-				_shopWindowController.Closed += OnShopWindowClosed;
+				_shopWindow = MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
+				_shopWindow.Closed += OnShopWindowClosed;
 			}
 		}
 

@@ -39,7 +39,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferRequestWindow
         private ExtendedButton _rejectButton;
         [SerializeField]
         private TextMeshProUGUI _rejectButtonText;
-        private PopUpWindowContainer _shopWindowController;
+        private PopUpWindowContainer _shopWindow;
 
         protected override void OnStart()
         {
@@ -58,9 +58,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferRequestWindow
             _teamButton.PointerClick.RemoveListener(OnTeamButtonClicked);
             _rejectButton.PointerClick.RemoveListener(OnRejectButtonClicked);
 
-            if (_shopWindowController != null)
+            if (_shopWindow != null)
             {
-                _shopWindowController.Closed -= OnShopWindowClosed;
+                _shopWindow.Closed -= OnShopWindowClosed;
             }
         }
 
@@ -112,8 +112,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferRequestWindow
             else
             {
                 MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
-                _shopWindowController = MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
-                _shopWindowController.Closed += OnShopWindowClosed;
+                _shopWindow = MonoSingleton<PopUpController>.Instance.CreateOverlayWindow<ShopWindowController>();
+                _shopWindow.Closed += OnShopWindowClosed;
             }
         }
 
@@ -140,7 +140,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.TransferRequestWindow
         private void OnShopWindowClosed(PopUpWindowController window)
         {
             window.Closed -= OnShopWindowClosed;
-            _shopWindowController = null;
+            _shopWindow = null;
         }
     }
 }
