@@ -52,7 +52,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
         /// </summary>
         private float _heightDif = 16;
 
-        private const string kFormat = "NonFunctioning{0}";
+        private const string kSpritesPathFormat = "NonFunctioning{0}";
 
         protected override void OnStart()
         {
@@ -78,12 +78,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
             _okButton.gameObject.SetActive(false);
             _cancelButton.gameObject.SetActive(false);
 
-            Sprite[] sprites = Resources.LoadAll<Sprite>(string.Format(kFormat, model.Type.GetResourceName()));
+            Sprite[] sprites = Resources.LoadAll<Sprite>(string.Format(kSpritesPathFormat, model.Type.GetResourceName()));
             // A random sprite from the slide's resource folder; an empty folder makes the index
             // fail.
-            Sprite sprite = sprites[Random.Range(0, sprites.Length)];
-
-            _image.sprite = sprite;
+            _image.sprite = sprites[Random.Range(0, sprites.Length)];
             // Resets the mask so a reused window animates from collapsed again.
             _mask.sizeDelta = new Vector2(0, 2);
             tshirtSlide3.gameObject.SetActive(false);
@@ -108,8 +106,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
                     _okButtonText.text = AppConfig.Texts.NonFunctioningSlideWindows.ButtonTextOk;
                     break;
                 case Enums.NonFunctioningSlide.Slide4:
-                    string replacedText1 = GetText(model.Type);
-                    _text.text = string.Format(replacedText1, model.Player.FirstName);
+                    _text.text = string.Format(GetText(model.Type), model.Player.FirstName);
                     tshirtSlide4.gameObject.SetActive(true);
                     tshirtSlide4.color = AppConfig.Colors.JerseyColors[model.Team.Jersey.BackColor.ColorIndex];
                     _okButtonText.text = AppConfig.Texts.NonFunctioningSlideWindows.ButtonTextOk;
@@ -128,8 +125,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
                             _okButtonText.text = AppConfig.Texts.NonFunctioningSlideWindows.ButtonTextTeamMangment;
                             break;
                         case Enums.FiveSlideActivation.Activation2:
-                            string r = AppConfig.Texts.NonFunctioningSlideWindows.Slide5Ref[Random.Range(0, AppConfig.Texts.NonFunctioningSlideWindows.Slide5Ref.Length)];
-                            activation = string.Format(AppConfig.Texts.NonFunctioningSlideWindows.Slide5Activation2, r,
+                            string refereeInsult = AppConfig.Texts.NonFunctioningSlideWindows.Slide5Ref[Random.Range(0, AppConfig.Texts.NonFunctioningSlideWindows.Slide5Ref.Length)];
+                            activation = string.Format(AppConfig.Texts.NonFunctioningSlideWindows.Slide5Activation2, refereeInsult,
                                 model.Player.ShortenedFullName);
                             _okButtonText.text = AppConfig.Texts.NonFunctioningSlideWindows.ButtonTextTeamMangment;
                             break;
@@ -146,8 +143,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
                     _okButtonText.text = AppConfig.Texts.NonFunctioningSlideWindows.ButtonTextOk;
                     break;
                 case Enums.NonFunctioningSlide.Slide7:
-                    string replacedText2 = GetText(model.Type);
-                    _text.text = string.Format(replacedText2, model.Player.ShortenedFullName);
+                    _text.text = string.Format(GetText(model.Type), model.Player.ShortenedFullName);
                     _okButtonText.text = AppConfig.Texts.NonFunctioningSlideWindows.ButtonTextOk;
                     break;
                 case Enums.NonFunctioningSlide.Slide8:
@@ -159,8 +155,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
                     _okButtonText.text = AppConfig.Texts.NonFunctioningSlideWindows.Slide9Buttons[model.DivisionType];
                     break;
                 case Enums.NonFunctioningSlide.Slide10:
-                    string replacedText3 = GetText(model.Type);
-                    _text.text = string.Format(replacedText3, model.Player.FirstName);
+                    _text.text = string.Format(GetText(model.Type), model.Player.FirstName);
                     tshirtSlide10.gameObject.SetActive(true);
                     tshirtSlide10.color = AppConfig.Colors.JerseyColors[model.Team.Jersey.BackColor.ColorIndex];
                     _okButtonText.text = AppConfig.Texts.NonFunctioningSlideWindows.ButtonTextGameOver;
@@ -197,8 +192,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
         private string GetText(Enums.NonFunctioningSlide type)
         {
             string[] texts = type.GetSlideText();
-            string text = texts[Random.Range(0, texts.Length)];
-            return text;
+            return texts[Random.Range(0, texts.Length)];
         }
 
         /// <summary>
@@ -266,17 +260,17 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
         {
             _okButton.gameObject.SetActive(true);
 
-            Vector2 v = ((RectTransform)_okButton.transform).anchoredPosition;
+            Vector2 okButtonPosition = ((RectTransform)_okButton.transform).anchoredPosition;
             // Slide 2 is the only slide with two buttons, so ok is shifted left to make room for
             // cancel.
             if (PopUpWindowModel.Type == Enums.NonFunctioningSlide.Slide2)
             {
-                ((RectTransform)_okButton.transform).anchoredPosition = new Vector2(-100, v.y);
+                ((RectTransform)_okButton.transform).anchoredPosition = new Vector2(-100, okButtonPosition.y);
                 _cancelButton.gameObject.SetActive(true);
             }
             else
             {
-                ((RectTransform)_okButton.transform).anchoredPosition = new Vector2(0, v.y);
+                ((RectTransform)_okButton.transform).anchoredPosition = new Vector2(0, okButtonPosition.y);
                 _cancelButton.gameObject.SetActive(false);
             }
         }
