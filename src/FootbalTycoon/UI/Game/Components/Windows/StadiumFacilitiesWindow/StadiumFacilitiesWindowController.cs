@@ -87,7 +87,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 			// as many entries as _buildings.
 			for (int i = 0; i < _buildings.Length; i++)
 			{
-				_buildings[i].Model = PopUpWindowModel.StadiumFacility[i];
+				_buildings[i].Model = PopUpWindowModel.Facilities[i];
 				_buildings[i].Clicked += OnStadiumFacilityClicked;
 			}
 			_timeOpened = DateTime.Now;

@@ -5,7 +5,7 @@ using SyroLio.Core;
 namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 {
 	/// <summary>
-	/// Window model; StadiumFacility is the fans' own facility list, not a copy, so price changes
+	/// Window model; Facilities is the fans' own facility list, not a copy, so price changes
 	/// made in popups show up here directly.
 	/// </summary>
 	public sealed class StadiumFacilitiesWindowModel : Observable
@@ -13,7 +13,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 		public UserProfile UserProfile;
 		public Fans Fans;
 		public Team Team;
-		public List<StadiumFacility> StadiumFacility;
+		public List<StadiumFacility> Facilities;
 
 		public static StadiumFacilitiesWindowModel CreateStadiumFacilitiesWindowModel(UserProfile userProfile,
 			Fans fans, Team team)
@@ -22,7 +22,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 			model.UserProfile = userProfile;
 			model.Team = team;
 			model.Fans = fans;
-			model.StadiumFacility = fans.StadiumFacilities.Facilities;
+			model.Facilities = fans.StadiumFacilities.Facilities;
 			return model;
 		}
 	}

@@ -15,9 +15,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 		{
 		}
 
-		public ReplaceCellModel(Player playerSlot)
+		public ReplaceCellModel(Player player)
 		{
-			this.Player = playerSlot;
+			this.Player = player;
 		}
 
 		protected override void OnModelDataWasLoaded(params object[] data)

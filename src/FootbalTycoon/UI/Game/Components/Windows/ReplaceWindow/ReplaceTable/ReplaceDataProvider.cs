@@ -16,10 +16,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 					   int compositeCellCacheSize,
 					   int itemsPerCompositeCell,
 					   Type tableCellModelType,
-					   List<TableCellModel> _tableCellModels
+					   List<TableCellModel> tableCellModels
 		) : base(0, loadableCompositeCellQuantity, compositeCellCacheSize, itemsPerCompositeCell, tableCellModelType)
 		{
-			this._tableCellModels = _tableCellModels;
+			this._tableCellModels = tableCellModels;
 		}
 
 		public int AvailableModelsCount
@@ -53,10 +53,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow.ReplaceTable
 
 		public void InsertReplaceCellModel(int index, ReplaceCellModel replaceCellModel)
 		{
-			var updatedList = this._tableCellModels;
 			// Inserts into the shared list passed to the constructor, so the caller's list changes
 			// too.
-			updatedList.Insert(index,replaceCellModel);
+			this._tableCellModels.Insert(index,replaceCellModel);
 			AvailableModelsCount++;
 			ClearCache();
 		}
