@@ -59,7 +59,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow
 
 			// Cells still visible at close keep their Clicked subscription unless removed here,
 			// since the table is reloaded with no model next.
-			foreach (TableCell cell in _table.GetVisibleViewsList().Cast<TableCell>())
+			foreach (TableCell cell in _table.GetVisibleViewsList())
 			{
 				cell.Clicked -= OnLuxuryItemSelected;
 			}

@@ -48,7 +48,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.ReplaceWindow
 
             _closeButton.PointerClick.RemoveListener(OnCloseButtonClicked);
 
-            foreach (var cell in _table.GetVisibleViewsList().Cast<TableCell>())
+            foreach (var cell in _table.GetVisibleViewsList())
             {
                 cell.Clicked -= OnReplaceSelected;
             }
