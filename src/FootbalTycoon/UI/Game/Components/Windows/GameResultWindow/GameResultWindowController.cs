@@ -1222,7 +1222,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           ? PopUpWindowModel.Match.AwayTeam.Jersey
           : PopUpWindowModel.Match.HomeTeam.Jersey;
 
-      Color _ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
+      Color ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
 
       if (PopUpWindowModel.Team.Jersey.BackColor.ColorIndex == jersey.BackColor.ColorIndex)
       {
@@ -1233,11 +1233,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           // second call removes a duplicate entry if there is one, or nothing.
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex]);
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.PatternColor.ColorIndex]);
-          _ballColor = colors[MathUtil.random(0, colors.Count - 1)];
+          ballColor = colors[MathUtil.random(0, colors.Count - 1)];
         }
         else
         {
-          _ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
+          ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
         }
       }
 
@@ -1249,7 +1249,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           {
             PopUpWindowModel.FieldTypeId,
             AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex],
-            _ballColor
+            ballColor
           });
 
       if (windowContainer.IsLoaded)
@@ -1296,7 +1296,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           ? PopUpWindowModel.Match.AwayTeam.Jersey
           : PopUpWindowModel.Match.HomeTeam.Jersey;
 
-      Color _ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
+      Color ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
 
       if (PopUpWindowModel.Team.Jersey.BackColor.ColorIndex == jersey.BackColor.ColorIndex)
       {
@@ -1305,11 +1305,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           List<Color> colors = AppConfig.Colors.JerseyColors.ToList();
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex]);
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.PatternColor.ColorIndex]);
-          _ballColor = colors[MathUtil.random(0, colors.Count - 1)];
+          ballColor = colors[MathUtil.random(0, colors.Count - 1)];
         }
         else
         {
-          _ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
+          ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
         }
       }
 
@@ -1319,7 +1319,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
             StaticMiniGameWindowModel.CreateStaticMiniGameWindowModel(
               PopUpWindowModel.FieldTypeId,
               AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex],
-              _ballColor,
+              ballColor,
               StaticMiniGameType.ShootToScore,
               PopUpWindowModel.Snow));
 
@@ -1367,7 +1367,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           ? PopUpWindowModel.Match.AwayTeam.Jersey
           : PopUpWindowModel.Match.HomeTeam.Jersey;
 
-      Color _ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
+      Color ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
 
       if (PopUpWindowModel.Team.Jersey.BackColor.ColorIndex == jersey.BackColor.ColorIndex)
       {
@@ -1376,11 +1376,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           List<Color> colors = AppConfig.Colors.JerseyColors.ToList();
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex]);
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.PatternColor.ColorIndex]);
-          _ballColor = colors[MathUtil.random(0, colors.Count - 1)];
+          ballColor = colors[MathUtil.random(0, colors.Count - 1)];
         }
         else
         {
-          _ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
+          ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
         }
       }
 
@@ -1390,7 +1390,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
             StaticMiniGameWindowModel.CreateStaticMiniGameWindowModel(
               PopUpWindowModel.FieldTypeId,
               AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex],
-              _ballColor,
+              ballColor,
               StaticMiniGameType.Penalty,
               PopUpWindowModel.Snow));
 
@@ -1438,7 +1438,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           ? PopUpWindowModel.Match.AwayTeam.Jersey
           : PopUpWindowModel.Match.HomeTeam.Jersey;
 
-      Color _ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
+      Color ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
 
       if (PopUpWindowModel.Team.Jersey.BackColor.ColorIndex == jersey.BackColor.ColorIndex)
       {
@@ -1447,11 +1447,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           List<Color> colors = AppConfig.Colors.JerseyColors.ToList();
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex]);
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.PatternColor.ColorIndex]);
-          _ballColor = colors[MathUtil.random(0, colors.Count - 1)];
+          ballColor = colors[MathUtil.random(0, colors.Count - 1)];
         }
         else
         {
-          _ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
+          ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
         }
       }
 
@@ -1461,7 +1461,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
             StaticMiniGameWindowModel.CreateStaticMiniGameWindowModel(
               PopUpWindowModel.FieldTypeId,
               AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex],
-              _ballColor,
+              ballColor,
               StaticMiniGameType.FreeKick,
               PopUpWindowModel.Snow));
 
@@ -1509,7 +1509,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           ? PopUpWindowModel.Match.AwayTeam.Jersey
           : PopUpWindowModel.Match.HomeTeam.Jersey;
 
-      Color _ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
+      Color ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
 
       if (PopUpWindowModel.Team.Jersey.BackColor.ColorIndex == jersey.BackColor.ColorIndex)
       {
@@ -1518,11 +1518,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           List<Color> colors = AppConfig.Colors.JerseyColors.ToList();
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex]);
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.PatternColor.ColorIndex]);
-          _ballColor = colors[MathUtil.random(0, colors.Count - 1)];
+          ballColor = colors[MathUtil.random(0, colors.Count - 1)];
         }
         else
         {
-          _ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
+          ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
         }
       }
 
@@ -1532,7 +1532,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
             StaticMiniGameWindowModel.CreateStaticMiniGameWindowModel(
               PopUpWindowModel.FieldTypeId,
               AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex],
-              _ballColor,
+              ballColor,
               StaticMiniGameType.CornerKick,
               PopUpWindowModel.Snow));
 
@@ -1580,7 +1580,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           ? PopUpWindowModel.Match.AwayTeam.Jersey
           : PopUpWindowModel.Match.HomeTeam.Jersey;
 
-      Color _ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
+      Color ballColor = AppConfig.Colors.JerseyColors[jersey.BackColor.ColorIndex];
 
       if (PopUpWindowModel.Team.Jersey.BackColor.ColorIndex == jersey.BackColor.ColorIndex)
       {
@@ -1589,11 +1589,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           List<Color> colors = AppConfig.Colors.JerseyColors.ToList();
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex]);
           colors.Remove(AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.PatternColor.ColorIndex]);
-          _ballColor = colors[MathUtil.random(0, colors.Count - 1)];
+          ballColor = colors[MathUtil.random(0, colors.Count - 1)];
         }
         else
         {
-          _ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
+          ballColor = AppConfig.Colors.JerseyColors[jersey.PatternColor.ColorIndex];
         }
       }
 
@@ -1603,7 +1603,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
             OneOnOneMiniGameWindowModel.CreateOneOnOneMiniGameWindowModel(
               PopUpWindowModel.FieldTypeId,
               AppConfig.Colors.JerseyColors[PopUpWindowModel.Team.Jersey.BackColor.ColorIndex],
-              _ballColor,
+              ballColor,
               PopUpWindowModel.Snow));
 
       if (windowContainer.IsLoaded)
