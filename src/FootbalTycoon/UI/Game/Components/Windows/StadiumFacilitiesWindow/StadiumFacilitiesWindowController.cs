@@ -31,7 +31,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 		
 		private PopUpWindowContainer _facilityWindow;
 		private float _initialFanReaction;
-		private DateTime TimeOpened;
+		private DateTime _timeOpened;
 		private long _moneyOnStart;
 
 		public StadiumBuildings[] Buildings
@@ -43,24 +43,24 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 		/// All buildings are unsubscribed while a facility popup is open, so further clicks are
 		/// ignored until OnFacilityWindowClosed resubscribes them.
 		/// </summary>
-		private void OnStadiumFacilityClicked(StadiumFacility obj)
+		private void OnStadiumFacilityClicked(StadiumFacility facility)
 		{
-			foreach (var facility in _buildings)
+			foreach (var building in _buildings)
 			{
-				facility.Clicked -= OnStadiumFacilityClicked;
+				building.Clicked -= OnStadiumFacilityClicked;
 			}
 			MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 			
-			if (obj.IsPurchased)
+			if (facility.IsPurchased)
 			{
 				_facilityWindow = MonoSingleton<FootbalTycoon.UI.Components.PopUpController>.Instance
-					.CreatePopUpWithModel<StadiumFacilityDetailedInfoWindow>(obj);
+					.CreatePopUpWithModel<StadiumFacilityDetailedInfoWindow>(facility);
 				_facilityWindow.Closed += OnFacilityWindowClosed;
 			}
 			else
 			{
 				_facilityWindow = MonoSingleton<FootbalTycoon.UI.Components.PopUpController>.Instance
-					.CreatePopUpWithModel<FacilityPurchaseWindowController>(obj);
+					.CreatePopUpWithModel<FacilityPurchaseWindowController>(facility);
 				_facilityWindow.Closed += OnFacilityWindowClosed;
 			}
 		}
@@ -87,10 +87,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 			// as many entries as _buildings.
 			for (int i = 0; i < _buildings.Length; i++)
 			{
-				_buildings[i].Model = PopUpWindowModel.StadiumFacility[i];
+				_buildings[i].Model = PopUpWindowModel.Facilities[i];
 				_buildings[i].Clicked += OnStadiumFacilityClicked;
 			}
-			TimeOpened = DateTime.Now;
+			_timeOpened = DateTime.Now;
 			MonoSingleton<FlurryController>.Instance.LogStadiumFacilitiesOpen();
 		    // The 0.5 offset keeps the ratio in OnClosed away from division by zero when the
 		    // reaction is zero. For example, 0 rising to 1 compares 1.5 against 0.5, a ratio of 3.
@@ -101,7 +101,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow
 		protected override void OnClosed()
 		{
 			base.OnClosed();
-			MonoSingleton<FlurryController>.Instance.LogStadiumFacilitiesClose(DateTime.Now.Subtract(TimeOpened));
+			MonoSingleton<FlurryController>.Instance.LogStadiumFacilitiesClose(DateTime.Now.Subtract(_timeOpened));
 			for (int i = 0; i < _buildings.Length; i++)
 			{
 				_buildings[i].Model = null;
