@@ -117,7 +117,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 CachedRectTransform.rect.height / 2.0f - _ball.transform.localPosition.y));
             _player.transform.localPosition = _ballSpawnPos;
             _player.PlayAnimation(Enums.PlayerAnimations.Idle, Enums.PlayerAnimationDirection.Top,
-                isWaitFinnish: false);
+                isWaitFinish: false);
 
             _layerObjects.Add(player.transform);
             {
@@ -168,7 +168,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                     Vector2 playerPosition = new Vector2(-CachedRectTransform.rect.width / 2f, _ballSpawnPos.y);
                     _player.transform.localPosition = playerPosition;
                     _player.PlayAnimation(Enums.PlayerAnimations.Idle, Enums.PlayerAnimationDirection.Top,
-                        isWaitFinnish: false);
+                        isWaitFinish: false);
 
                     ballPosition = new Vector2(playerPosition.x + _ballDistance, playerPosition.y);
                     _ball.RectTransform.anchoredPosition = ballPosition;
@@ -198,7 +198,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                             {
                                 _player.StopMovement();
                                 _player.PlayAnimation(Enums.PlayerAnimations.Idle, _player.CurrentDirection,
-                                    isWaitFinnish: false);
+                                    isWaitFinish: false);
                                 _ball.StopMovement();
                                 _ball.StopAnimation();
                                 OnRoundEnd();
@@ -381,7 +381,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                     {
                         _player.StopMovement();
                         _player.PlayAnimation(Enums.PlayerAnimations.Idle, _player.CurrentDirection,
-                            isWaitFinnish: false);
+                            isWaitFinish: false);
                         _ball.StopMovement();
                         _ball.StopAnimation();
                     })
@@ -431,7 +431,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
             _isEnd = true;
             tween.Kill();
             _player.StopMovement();
-            _player.PlayAnimation(Enums.PlayerAnimations.Kick, endPos, isWaitFinnish: false);
+            _player.PlayAnimation(Enums.PlayerAnimations.Kick, endPos, isWaitFinish: false);
             SoundManager.Instance.PlayEffect(SoundEffect.BallKick, false);
 
             var steps = 20;

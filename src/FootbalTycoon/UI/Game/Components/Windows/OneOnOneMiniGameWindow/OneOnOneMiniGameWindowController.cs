@@ -178,7 +178,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             SetFieldPosition(new Vector2(-_ball.transform.localPosition.x, CachedRectTransform.rect.height / 2 - _ball.transform.localPosition.y));
             _cameraAnchor = _ball.GetComponent<RectTransform>();
             
-            _goalkeeper.PlayAnimation(PlayerAnimations.Idle, ballPosition, 0f, isWaitFinnish: false);
+            _goalkeeper.PlayAnimation(PlayerAnimations.Idle, ballPosition, 0f, isWaitFinish: false);
             
             for (int i = 0; i < oponents; i++)
             {
@@ -274,14 +274,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                 {
                     _isEnd = true;
                     _player.StopMovement();
-                    _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                    _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                     _goalkeeper.StopMovement();
-                    _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                    _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                     
                     foreach (var oponent in _oponentPlayers)
                     {
                         oponent.StopMovement();
-                        oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                        oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
                     }
                     
                     DelayedLoseFinish();
@@ -302,14 +302,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                 _ball.StopMovement();
                 _ball.StopAnimation();
                 _player.StopMovement();
-                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                 _goalkeeper.StopMovement();
-                _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                     
                 foreach (var oponent in _oponentPlayers)
                 {
                     oponent.StopMovement();
-                    oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                    oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
                 }
                 GoalCelebration();
             }
@@ -319,14 +319,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                 _ball.StopMovement();
                 _ball.StopAnimation();
                 _player.StopMovement();
-                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                 _goalkeeper.StopMovement();
-                _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                     
                 foreach (var oponent in _oponentPlayers)
                 {
                     oponent.StopMovement();
-                    oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                    oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
                 }
                 
                 DelayedLoseFinish();
@@ -347,7 +347,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                     // so a greater distance gives a proportionally longer tween.
                     _goalkeeper.MoveTo(_ball.RectTransform.anchoredPosition,
                         Vector2.Distance(_goalkeeper.RectTransform.anchoredPosition,
-                            _player.RectTransform.anchoredPosition) / _goalkeeperSpeed, isSlowRun: true, 0f, isWaitFinnish: false);
+                            _player.RectTransform.anchoredPosition) / _goalkeeperSpeed, isSlowRun: true, 0f, isWaitFinish: false);
                     _goalkeeperCurrentDuration = 0;
                 }
             }
@@ -357,7 +357,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                 _goalkeeper.StopMovement();
                 _goalkeeper.MoveTo(_ball.RectTransform.anchoredPosition,
                     Vector2.Distance(_goalkeeper.RectTransform.anchoredPosition,
-                        _player.RectTransform.anchoredPosition) / _goalkeeperSpeed, isSlowRun: true, 0f, isWaitFinnish: false);
+                        _player.RectTransform.anchoredPosition) / _goalkeeperSpeed, isSlowRun: true, 0f, isWaitFinish: false);
                 _goalkeeperCurrentDuration = 0;
             }
             
@@ -370,7 +370,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                     oponent.StopMovement();
                     oponent.MoveTo(_ball.RectTransform.anchoredPosition,
                         Vector2.Distance(oponent.RectTransform.anchoredPosition,
-                            _player.RectTransform.anchoredPosition) / _oponentSpeed, isSlowRun: true, 0f, isWaitFinnish: false);
+                            _player.RectTransform.anchoredPosition) / _oponentSpeed, isSlowRun: true, 0f, isWaitFinish: false);
                     _oponentCurrentDuration = 0;
                 }
             }
@@ -480,7 +480,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                                           / AppConfig.Match.OneOnOnePlayerSpeed, () =>
             {
                 _player.StopMovement();
-                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
             }).Play();
         }
 
@@ -507,14 +507,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             tween?.Kill();
 
             _player.StopMovement();
-            _player.PlayAnimation(PlayerAnimations.Kick, _player.CurrentDirection, isWaitFinnish: false);
+            _player.PlayAnimation(PlayerAnimations.Kick, _player.CurrentDirection, isWaitFinish: false);
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.BallKick);
             _goalkeeper.StopMovement();
             
             foreach (var oponent in _oponentPlayers)
             {
                 oponent.StopMovement();
-                oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
             }
             
             var steps = 20;
@@ -565,7 +565,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) is true 
                 && Vector2.Distance(startPosition, _goalkeeper.RectTransform.anchoredPosition) > 25f)
             {
-                _goalkeeper.PlayAnimation(position.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(position.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinish: false);
                 // The ball stops beside the keeper, offset 30 units toward the side the ball came
                 // from and 20 units higher, so it lands in the diving hands.
                 _ball.MoveToCallback(
@@ -578,7 +578,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             else
             {
                 MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.Tackle);
-                _goalkeeper.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinish: false);
                 _ball.MoveToCallback(new Vector2(_goalkeeper.RectTransform.anchoredPosition.x, _goalkeeper.RectTransform.anchoredPosition.y), dur, () =>
                 {
                     DelayedLoseFinish();
@@ -603,12 +603,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             
             if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) is true)
             {
-                _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinnish: false); 
+                _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinish: false); 
             }
             else
             {
                 MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.Tackle);
-                _goalkeeper.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinish: false);
             }
 
             // Turns the chosen position value back into its index, 0 to 4. That index is used as
@@ -620,10 +620,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                 switch (UnityEngine.Random.Range(0, 2))
                 {
                     case 0:
-                        _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.BackwardLeftGoalkeeperFly : PlayerAnimations.BackwardRightGoalkeeperFly, 0f, isWaitFinnish: true);
+                        _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.BackwardLeftGoalkeeperFly : PlayerAnimations.BackwardRightGoalkeeperFly, 0f, isWaitFinish: true);
                         break;
                     case 1:
-                        _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperFly : PlayerAnimations.RightGoalkeeperFly, 0f, isWaitFinnish: true);
+                        _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperFly : PlayerAnimations.RightGoalkeeperFly, 0f, isWaitFinish: true);
                         break;
                 }
 
@@ -691,21 +691,21 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
         private void BallTackled(PlayerMiniGameComponent tacklePlayer)
         {
             _player.StopMovement();
-            _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+            _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
             _goalkeeper.StopMovement();
-            _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+            _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
             
             foreach (var oponent in _oponentPlayers)
             {
                 oponent.StopMovement();
-                oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
             }
             
             _cameraAnchor = tacklePlayer.RectTransform;
             // The loss timer starts first, then the tackler knocks the ball only 50 units, which
             // is shorter than the default clearance.
             DelayedLoseFinish();
-            tacklePlayer.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinnish: false);
+            tacklePlayer.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinish: false);
             KickBallAway(tacklePlayer, 50f);
             
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.Tackle);

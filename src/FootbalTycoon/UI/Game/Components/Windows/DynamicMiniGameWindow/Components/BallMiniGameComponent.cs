@@ -25,7 +25,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         private string animationString = "Move{0}";
 
         #region  Components props
-        private RectTransform _cahchedRectTransform;
+        private RectTransform _cachedRectTransform;
         /// <summary>
         /// Looks up the component once and reuses it on later calls.
         /// </summary>
@@ -33,11 +33,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         {
             get
             {
-                if (_cahchedRectTransform == null)
+                if (_cachedRectTransform == null)
                 {
-                    _cahchedRectTransform = GetComponent<RectTransform>();
+                    _cachedRectTransform = GetComponent<RectTransform>();
                 }
-                return _cahchedRectTransform;
+                return _cachedRectTransform;
             }
         }
 
@@ -55,7 +55,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             RectTransform.DOKill();
 
             MoveSequence.Kill();
-            DoLongKickSacle(RectTransform.anchoredPosition, newPos, duration);
+            DoLongKickScale(RectTransform.anchoredPosition, newPos, duration);
 
             RectTransform.DOAnchorPos(newPos, duration).SetEase(easeType).OnComplete(callback).Play();
         }
@@ -127,7 +127,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             RectTransform.DOKill();
 
             MoveSequence.Kill();
-            DoLongKickSacle(RectTransform.anchoredPosition, newPos, duration);
+            DoLongKickScale(RectTransform.anchoredPosition, newPos, duration);
             RectTransform.DOAnchorPos(newPos, duration).SetEase(Ease.Linear).Play();
             PlayerAnimationDirection animationDirection = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, newPos));
             _animator.Play(string.Format(animationString, animationDirection.ToString()));
@@ -187,7 +187,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             RectTransform.DOKill();
             // positions and durations must be non-empty, and durations must be at least as long as
             // positions.
-            DoLongKickSacle(RectTransform.anchoredPosition, positions[0], durations[0]);
+            DoLongKickScale(RectTransform.anchoredPosition, positions[0], durations[0]);
 
             for (int i = 0; i < positions.Length; i++)
             {
@@ -208,7 +208,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             MoveSequence.Play();
         }
 
-        public void DoLongKickSacle(Vector2 startPos,Vector2 endPos, float duration)
+        public void DoLongKickScale(Vector2 startPos,Vector2 endPos, float duration)
         {
             ScaleSequence.Kill();
             ScaleSequence = DOTween.Sequence();

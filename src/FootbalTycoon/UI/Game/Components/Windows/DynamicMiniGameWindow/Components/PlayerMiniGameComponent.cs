@@ -22,7 +22,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
 
         private Sequence MoveSequence;
         
-        private RectTransform _cahchedRectTransform;
+        private RectTransform _cachedRectTransform;
 
         public PlayerMiniGameComponent()
         {
@@ -32,12 +32,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         {
             get
             {
-                if (_cahchedRectTransform == null)
+                if (_cachedRectTransform == null)
                 {
-                    _cahchedRectTransform = GetComponent<RectTransform>();
+                    _cachedRectTransform = GetComponent<RectTransform>();
                 }
 
-                return _cahchedRectTransform;
+                return _cachedRectTransform;
             }
         }
 
@@ -83,7 +83,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         }
 
 
-        public void MoveTo(Vector2 newPos, float duration, bool isSlowRun = false, float delay = 0, bool isWaitFinnish = false)
+        public void MoveTo(Vector2 newPos, float duration, bool isSlowRun = false, float delay = 0, bool isWaitFinish = false)
         {
             if (delay > 0)
             {
@@ -91,7 +91,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                 {
                     float otherDelay = 0f;
                     
-                    if (isWaitFinnish)
+                    if (isWaitFinish)
                     {
                         float animatorDelayTime;
                         var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
@@ -117,7 +117,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             {
                 float otherDelay = 0f;
                     
-                if (isWaitFinnish)
+                if (isWaitFinish)
                 {
                     float animatorDelayTime;
                     var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
@@ -172,11 +172,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             }
         }
 
-        public void PlayAnimation(PlayerAnimations anim, PlayerAnimationDirection dir, float delay = 0, bool isWaitFinnish = false)
+        public void PlayAnimation(PlayerAnimations anim, PlayerAnimationDirection dir, float delay = 0, bool isWaitFinish = false)
         {
             float otherDelay = delay;
                     
-            if (isWaitFinnish)
+            if (isWaitFinish)
             {
                 float animatorDelayTime;
                 var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
@@ -209,11 +209,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             }
         }
 
-        public void PlayAnimation(PlayerAnimations anim, Vector2 direction, float delay = 0, bool isWaitFinnish = false)
+        public void PlayAnimation(PlayerAnimations anim, Vector2 direction, float delay = 0, bool isWaitFinish = false)
         {
             float otherDelay = delay;
                     
-            if (isWaitFinnish)
+            if (isWaitFinish)
             {
                 float animatorDelayTime;
                 var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
@@ -237,11 +237,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         /// <summary>
         /// Plays a state named only by the animation, without a direction suffix.
         /// </summary>
-        public void PlayAnimation(PlayerAnimations anim, float delay = 0, bool isWaitFinnish = false)
+        public void PlayAnimation(PlayerAnimations anim, float delay = 0, bool isWaitFinish = false)
         {
             float otherDelay = delay;
                     
-            if (isWaitFinnish)
+            if (isWaitFinish)
             {
                 float animatorDelayTime;
                 var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
@@ -274,13 +274,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             _animator.CrossFade(anim.ToString()+dir, 0.1f);
         }
 
-        public void Celebration(Vector2[] positions, float[] durations, bool isWaitFinnish = false)
+        public void Celebration(Vector2[] positions, float[] durations, bool isWaitFinish = false)
         {
             // An earlier celebration is killed before the new sequence replaces the field.
             MoveSequence.Kill();
             MoveSequence = DOTween.Sequence();
             
-            if (isWaitFinnish)
+            if (isWaitFinish)
             {
                 float animatorDelayTime;
                 var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
