@@ -75,10 +75,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             ScaleSequence.Kill();
 
             Vector2 startPos = Vector2.zero;
-            Vector2 bigPos = Vector2.one;
+            Vector2 startScale = Vector2.one;
             float stepTime = 0.25f;
             _ball.anchoredPosition = startPos;
-            _ball.localScale = bigPos;
+            _ball.localScale = startScale;
             ScaleSequence = DOTween.Sequence();
             // Runs for Ceiling(duration / stepTime) - 1 steps, starting at i = 1. For example, a
             // duration of 1.0 gives Ceiling(4) = 4, so i is 1..3: three steps of 0.25 s, 0.75 s in
@@ -193,13 +193,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             {
                 // Copies the index so each callback keeps its own value instead of the loop's last
                 // one.
-                int tmp = i;
+                int index = i;
                 // The direction is worked out when the segment starts, from the position reached
                 // after the previous segment.
                 MoveSequence.AppendCallback(() =>
                 {
-                    int j = tmp;
-                    PlayerAnimationDirection animationDirection = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, positions[j]));
+                    PlayerAnimationDirection animationDirection = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, positions[index]));
                     _animator.Play(string.Format(animationString, animationDirection.ToString()));
                 })
                     .Append(RectTransform.DOAnchorPos(positions[i], durations[i]).SetEase(Ease.Linear));
@@ -251,10 +250,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
 
             RectTransform.DOAnchorPos(endPos, duration).SetEase(Ease.Linear).Play();
 
-            Vector3 point1 = new Vector3(1 + multScale * endHeightIndex, 1 + multScale * endHeightIndex, 1f);
+            Vector3 endScale = new Vector3(1 + multScale * endHeightIndex, 1 + multScale * endHeightIndex, 1f);
 
             ScaleSequence.Append(_ball.DOAnchorPos(pointPosition, duration).SetEase(Ease.Linear))
-                .Insert(0, _ball.DOScale(point1, duration).SetEase(Ease.Linear)).Play();
+                .Insert(0, _ball.DOScale(endScale, duration).SetEase(Ease.Linear)).Play();
 
             PlayerAnimationDirection animationDirection = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, endPos));
             _animator.Play(string.Format(animationString, animationDirection.ToString()));
@@ -271,10 +270,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             // Height index 2 gives a 10-unit lift and a scale of 1.4.
             Vector2 pointPosition = new Vector2(0, multPos * endHeightIndex);
 
-            Vector3 point1 = new Vector3(1 + multScale * endHeightIndex, 1 + multScale * endHeightIndex, 1f);
+            Vector3 endScale = new Vector3(1 + multScale * endHeightIndex, 1 + multScale * endHeightIndex, 1f);
 
             ScaleSequence.Append(_ball.DOAnchorPos(pointPosition, duration).SetEase(Ease.Linear))
-                .Insert(0, _ball.DOScale(point1, duration).SetEase(Ease.Linear)).Play();
+                .Insert(0, _ball.DOScale(endScale, duration).SetEase(Ease.Linear)).Play();
 
         }
  

@@ -75,11 +75,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             mColorSwapTex = tex;
         }
 
-        public void SwapColor(int c, Color color)
+        public void SwapColor(int index, Color color)
         {
             // The index must be within 0 to 255; the pixel only shows after Apply.
-            mSpriteColors[c] = color;
-            mColorSwapTex.SetPixel(c, 0, color);
+            mSpriteColors[index] = color;
+            mColorSwapTex.SetPixel(index, 0, color);
         }
 
 
@@ -94,7 +94,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                     if (isWaitFinish)
                     {
                         float animatorDelayTime;
-                        var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                         // Time left in the current loop of layer 0: length minus the elapsed
                         // fraction of one loop times length. Example: length 1.0 s, normalizedTime
                         // 2.25 gives 1.0 - 0.25 = 0.75 s.
@@ -120,7 +119,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                 if (isWaitFinish)
                 {
                     float animatorDelayTime;
-                    var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                     animatorDelayTime  =
                         _animator.GetCurrentAnimatorStateInfo(0).length  -
                         _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -179,7 +177,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             if (isWaitFinish)
             {
                 float animatorDelayTime;
-                var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                 animatorDelayTime  =
                     _animator.GetCurrentAnimatorStateInfo(0).length  -
                     _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -216,7 +213,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             if (isWaitFinish)
             {
                 float animatorDelayTime;
-                var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                 animatorDelayTime  =
                     _animator.GetCurrentAnimatorStateInfo(0).length  -
                     _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -244,7 +240,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             if (isWaitFinish)
             {
                 float animatorDelayTime;
-                var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                 animatorDelayTime  =
                     _animator.GetCurrentAnimatorStateInfo(0).length  -
                     _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -283,7 +278,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             if (isWaitFinish)
             {
                 float animatorDelayTime;
-                var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                 animatorDelayTime  =
                     _animator.GetCurrentAnimatorStateInfo(0).length  -
                     _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -298,14 +292,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             {
                 // The loop index is copied so that each callback captures its own value and not
                 // the final one.
-                int tmp = i;
+                int index = i;
                 MoveSequence
                     .AppendCallback(() =>
                     {
-                        int tmp2 = tmp;
                         // The facing is read when the callback runs, at the start of each leg, so
                         // it points from where the previous leg ended.
-                        var dir = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, positions[tmp2]));
+                        var dir = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, positions[index]));
                         CrossFadeAnimation(PlayerAnimations.Celebration, dir);
                     })
                     .Append(RectTransform.DOAnchorPos(positions[i], durations[i]).SetEase(Ease.Linear));
