@@ -54,7 +54,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
         /// <summary>
         /// X of the advertising boards that an out-of-field ball bounces off in OutField.
         /// </summary>
-        protected float _adBaner = 299;
+        protected float _adBanner = 299;
         
         protected override void OnPopUpWindowModelApplied(StaticMiniGameWindowModel model)
         {
@@ -158,7 +158,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
         /// close distance he dives, under half of it he saves in the center, and in between he
         /// catches to one side.
         /// </summary>
-        protected override void GoalkeepertKick(PlayerMiniGameComponent player, float dur, float delay, Vector2 ballPos)
+        protected override void GoalkeeperKick(PlayerMiniGameComponent player, float dur, float delay, Vector2 ballPos)
         {
             PlayKickoutMovement(null);
             
@@ -382,17 +382,17 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
             
             // The point where the shot's line, followed from the ball toward endPoint, first
             // crosses the boards' X line, the left border, the top border or the bottom border.
-            var pos = startPos + (endPoint - startPos) * Math.Min(((endPoint.x < startPos.x ? _leftBorder : _adBaner) - startPos.x) / (endPoint.x - startPos.x), ((endPoint.y < startPos.y ? _botBorder : _topBorder) - startPos.y) / (endPoint.y - startPos.y));
+            var pos = startPos + (endPoint - startPos) * Math.Min(((endPoint.x < startPos.x ? _leftBorder : _adBanner) - startPos.x) / (endPoint.x - startPos.x), ((endPoint.y < startPos.y ? _botBorder : _topBorder) - startPos.y) / (endPoint.y - startPos.y));
             
             var maxHeightIndex = startHeightIndex <= endHeightIndex ? endHeightIndex : startHeightIndex;
 
             // Time to reach the board is the full duration scaled by the fraction of the distance
             // covered, and the height is interpolated by the same fraction.
             float time = duration * Vector2.Distance(startPos, pos) / Vector2.Distance(startPos, endPoint);
-            int tmpHeight = (int) Mathf.Lerp((float) startHeightIndex, (float) endHeightIndex, time / duration);
+            int stopHeightIndex = (int) Mathf.Lerp(startHeightIndex, endHeightIndex, time / duration);
             
             _ball.DoKickWithHeight(pos, startHeightIndex,
-                Mathf.Clamp(tmpHeight, 0, maxHeightIndex/2), time);
+                Mathf.Clamp(stopHeightIndex, 0, maxHeightIndex/2), time);
             DOVirtual.DelayedCall(time, () =>
             {
                 SoundManager.Instance.PlayEffect(SoundEffect.BallPanelHit);
@@ -408,7 +408,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                     VectorUtils.TwoPointsAngle(pos, new Vector2(startPos.x, pos.y + top)), dist);
                 
                 _ball.MoveToCallback(dest, 1, () => _ball.StopAnimation(), Ease.Linear);
-                _ball.DoScaleByHeight(tmpHeight,0,.3f);
+                _ball.DoScaleByHeight(stopHeightIndex,0,.3f);
             }, true).Play();
         }
         
@@ -420,17 +420,17 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
             {
                 // Each teammate runs to a spot near the ball spawn, then to the left border. Both
                 // legs are timed at 70 units per second.
-                var pp = new Vector2(_ballSpawnX + MathUtil.random(-20,20),  _ballSpawnY+ + MathUtil.random(-20,20));
-                var pp2 = new Vector2(_leftBorder + MathUtil.random(-20, 20), _ballSpawnY  + MathUtil.random(-20, 20));
+                var spawnSpot = new Vector2(_ballSpawnX + MathUtil.random(-20,20),  _ballSpawnY + MathUtil.random(-20,20));
+                var borderSpot = new Vector2(_leftBorder + MathUtil.random(-20, 20), _ballSpawnY  + MathUtil.random(-20, 20));
                 player.Celebration(new []
                     {
-                        pp,
-                        pp2
+                        spawnSpot,
+                        borderSpot
                     },
                     new float[]
                     {
-                        Vector2.Distance(pp, player.RectTransform.anchoredPosition) / 70,
-                        Vector2.Distance(pp, pp2) / 70
+                        Vector2.Distance(spawnSpot, player.RectTransform.anchoredPosition) / 70,
+                        Vector2.Distance(spawnSpot, borderSpot) / 70
                     });
             }
         }
@@ -456,7 +456,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                         break;
                     case 1:
                         //run back or forward
-                        var temp = pl;
                         var dest = new Vector2(pl.RectTransform.anchoredPosition.x + MathUtil.random(-50, 50),
                             pl.RectTransform.anchoredPosition.y + MathUtil.random(-50, 50));
 
@@ -468,8 +467,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                         
                         DOVirtual.DelayedCall(time, () =>
                         {
-                            temp.StopMovement();
-                            temp.PlayAnimation(PlayerAnimations.Idle, temp.CurrentDirection);
+                            pl.StopMovement();
+                            pl.PlayAnimation(PlayerAnimations.Idle, pl.CurrentDirection);
                         }, true).Play();
                         
                         break;
@@ -496,7 +495,6 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                         break;
                     case 1:
                         //run back or forward
-                        var temp = pl;
                         var dest = new Vector2(pl.RectTransform.anchoredPosition.x + MathUtil.random(-50, 50),
                             pl.RectTransform.anchoredPosition.y + MathUtil.random(-50, 50));
 
@@ -506,8 +504,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                         
                         DOVirtual.DelayedCall(time, () =>
                         {
-                            temp.StopMovement();
-                            temp.PlayAnimation(PlayerAnimations.Idle, temp.CurrentDirection);
+                            pl.StopMovement();
+                            pl.PlayAnimation(PlayerAnimations.Idle, pl.CurrentDirection);
                         }, true).Play();
                         
                         break;

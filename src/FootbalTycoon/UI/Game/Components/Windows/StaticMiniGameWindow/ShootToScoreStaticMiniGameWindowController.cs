@@ -16,7 +16,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
         
         private float _ballSpawnMinY = 500, _ballSpawnMaxY = 600, _ballSpawnMinX = -150, _ballSpawnMaxX = 150;
 
-        private Tween RuningDelay;
+        private Tween _runningDelay;
         
         protected override void OnPopUpWindowModelApplied(StaticMiniGameWindowModel model)
         {
@@ -95,11 +95,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
 
             // The oponent's run lasts 0.2 s longer than the tackle timer, so the tackle fires
             // while the oponent is still closing in rather than after it has stopped on the ball.
-            var runningDistance = AppConfig.Match.StaticGoalTimer + 0.2f;
-            _runningOponent.MoveTo(_ball.RectTransform.anchoredPosition, runningDistance);
+            var runDuration = AppConfig.Match.StaticGoalTimer + 0.2f;
+            _runningOponent.MoveTo(_ball.RectTransform.anchoredPosition, runDuration);
 
-            RuningDelay = DOVirtual.DelayedCall(AppConfig.Match.StaticGoalTimer, () => { BallTackled(); });
-            RuningDelay.Play();
+            _runningDelay = DOVirtual.DelayedCall(AppConfig.Match.StaticGoalTimer, () => { BallTackled(); });
+            _runningDelay.Play();
         }
 
         public override void OnEndDrag(UnityEngine.EventSystems.PointerEventData eventData)
@@ -116,7 +116,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
             
             // Killing the delayed call stops BallTackled from firing after the shot has been
             // taken; the oponent is then halted and returned to idle facing its current direction.
-            RuningDelay.Kill();
+            _runningDelay.Kill();
             _runningOponent.StopMovement();
             _runningOponent.CrossFadeAnimation(PlayerAnimations.Idle, _runningOponent.CurrentDirection);
         }

@@ -147,10 +147,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
             // Depth sort: objects higher on the field are placed earlier among their siblings, so
             // they draw behind lower objects. This runs every frame because the ball and
             // goalkeeper move.
-            var renderScript =_layerObjects.OrderByDescending(x => x.localPosition.y);
+            var sorted =_layerObjects.OrderByDescending(x => x.localPosition.y);
 
-            foreach(Transform item in renderScript) {
-                item.SetSiblingIndex(renderScript.IndexOf(item));
+            foreach(Transform item in sorted) {
+                item.SetSiblingIndex(sorted.IndexOf(item));
             }
         }
 
@@ -209,7 +209,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
 
             float dur = 0.8f;
             for (int j = 0; j <= mult; j++) {
-                Vector2 pos = Vector2.Lerp(startPoint, midPoint, ((float)1 / (float)mult) * j);
+                Vector2 pos = Vector2.Lerp(startPoint, midPoint, 1f / mult * j);
                 // Rising segment: a low kick (startHeightIndex 0) passes this test only past the
                 // end of the loop, so every step is checked for players, goal and edges. A lifted
                 // kick skips those checks near the end of the first half. With mult 10 and
@@ -238,7 +238,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                         }
                         if(nearPlayer==_goalkeeper) {
                             IsGoal = false;
-                            GoalkeepertKick(nearPlayer, dur * j / (2 * mult), 0, pos);
+                            GoalkeeperKick(nearPlayer, dur * j / (2 * mult), 0, pos);
                         }
                         if (_playerPlayers.Contains(nearPlayer)) {
                             IsGoal = true;
@@ -263,7 +263,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
             _ball.DoKickWithHeight(midPoint, 0, startHeightIndex, dur / 2);
 
             for (int i = 0; i <= mult; i++) {
-                Vector2 curPos = Vector2.Lerp(midPoint, endPoint, ((float)1 / (float)mult) * i);
+                Vector2 curPos = Vector2.Lerp(midPoint, endPoint, 1f / mult * i);
                 // Falling segment: while i + 2 is below the height index, the ball counts as
                 // airborne and only the field edges are checked. With height 4, steps 0 and 1 skip
                 // the player and goal checks.
@@ -288,7 +288,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                         }
                         if (nearPlayer == _goalkeeper) {
                             IsGoal = false;
-                            GoalkeepertKick(nearPlayer, dur * i / (2 * mult), dur / 2, curPos);
+                            GoalkeeperKick(nearPlayer, dur * i / (2 * mult), dur / 2, curPos);
                         }
                         if (_playerPlayers.Contains(nearPlayer)) {
                             IsGoal = true;
@@ -316,9 +316,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
             // in the same direction. Only teammates and opponents are checked along the roll, not
             // the goal or the edges.
             float rollDist = Vector2.Distance(midPoint, endPoint) * _rollCoef;
-            Vector2 makeRollPoint = VectorUtils.PointByAngleAndDistance(endPoint, VectorUtils.TwoPointsAngle(midPoint, endPoint), rollDist);
+            Vector2 rollEndPoint = VectorUtils.PointByAngleAndDistance(endPoint, VectorUtils.TwoPointsAngle(midPoint, endPoint), rollDist);
             for (int k = 0; k <= mult; k++) {
-                Vector2 curPos = Vector2.Lerp(endPoint, makeRollPoint, ((float)1 / (float)mult) * k);
+                Vector2 curPos = Vector2.Lerp(endPoint, rollEndPoint, 1f / mult * k);
                 PlayerMiniGameComponent nearPlayer = CheckNearPlayers(curPos);
                 if (nearPlayer != null) {
                     Debug.Log(nearPlayer);
@@ -371,8 +371,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                         float rollSpeedWithHeight = 0.7f;
                         float jumpDist = 5 * startHeightIndex * rollSpeedWithHeight;
                         float dur = 1 + 0.2f * startHeightIndex * rollSpeedWithHeight;
-                        Vector2 RollPoint = VectorUtils.PointByAngleAndDistance(_ball.RectTransform.anchoredPosition, VectorUtils.TwoPointsAngle(startPoint, endPoint), rollDist);
-                        _ball.MoveToBounce(RollPoint, 2, jumpDist, dur, Ease.OutQuad, ()=>_ball.StopAnimation());
+                        Vector2 rollPoint = VectorUtils.PointByAngleAndDistance(_ball.RectTransform.anchoredPosition, VectorUtils.TwoPointsAngle(startPoint, endPoint), rollDist);
+                        _ball.MoveToBounce(rollPoint, 2, jumpDist, dur, Ease.OutQuad, ()=>_ball.StopAnimation());
                     }
                 }, true).Play();
             }, true).Play();
@@ -381,9 +381,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
         protected virtual void OutField(Vector2 fieldOutPos, Vector2 endPoint, int startHeightIndex, int endHeightIndex, float duration) {
             Vector2 startPos = new Vector2(_ball.RectTransform.anchoredPosition.x, _ball.RectTransform.anchoredPosition.y);
             Vector2 pos;
-            // finalHeigh is the larger of the two height indices. The landing height below is
+            // maxHeightIndex is the larger of the two height indices. The landing height below is
             // clamped to half of it.
-            int finalHeigh = startHeightIndex <= endHeightIndex ? endHeightIndex : startHeightIndex;
+            int maxHeightIndex = startHeightIndex <= endHeightIndex ? endHeightIndex : startHeightIndex;
             Debug.Log(fieldOutPos);
 
             bool isPost = false;
@@ -406,9 +406,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
             // the same speed up to the stop point.
             float dur = duration * Vector2.Distance(startPos, pos) / Vector2.Distance(startPos, endPoint);
 
-            int tmpHeight = (int)Mathf.Lerp(startHeightIndex, endHeightIndex, dur / duration);
+            int stopHeightIndex = (int)Mathf.Lerp(startHeightIndex, endHeightIndex, dur / duration);
 
-            _ball.DoKickWithHeight(pos, startHeightIndex, Mathf.Clamp(tmpHeight, 0, finalHeigh/2), dur);
+            _ball.DoKickWithHeight(pos, startHeightIndex, Mathf.Clamp(stopHeightIndex, 0, maxHeightIndex/2), dur);
             DOVirtual.DelayedCall(dur, () => {
                 if(isPost) {
                     SoundManager.Instance.PlayEffect(SoundEffect.GoalPostHit);
@@ -417,13 +417,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                     SoundManager.Instance.PlayEffect(SoundEffect.BallPanelHit);
                 }
                 DelayedLoseFinish();
-                int speed = 30;
+                int bounceDistance = 30;
                 float difX = pos.x - startPos.x;
                 // After the hit, the ball bounces 30 units, with its x direction kept and its y
                 // direction reversed.
-                Vector2 tmpPos = VectorUtils.PointByAngleAndDistance(_ball.RectTransform.anchoredPosition, VectorUtils.TwoPointsAngle(pos, new Vector2(pos.x + difX,startPos.y)), speed);
-                _ball.MoveToCallback(tmpPos, 1, () => _ball.StopAnimation());
-                _ball.DoScaleByHeight(tmpHeight, 0, 0.3f);
+                Vector2 bouncePos = VectorUtils.PointByAngleAndDistance(_ball.RectTransform.anchoredPosition, VectorUtils.TwoPointsAngle(pos, new Vector2(pos.x + difX,startPos.y)), bounceDistance);
+                _ball.MoveToCallback(bouncePos, 1, () => _ball.StopAnimation());
+                _ball.DoScaleByHeight(stopHeightIndex, 0, 0.3f);
             }, true).Play();
         }
 
@@ -438,7 +438,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
             }, true).Play();
         }
 
-        protected virtual void GoalkeepertKick(PlayerMiniGameComponent player, float dur, float delay, Vector2 ballPos) {
+        protected virtual void GoalkeeperKick(PlayerMiniGameComponent player, float dur, float delay, Vector2 ballPos) {
             Debug.Log("goalkeeperKick");
             float dist = Math.Abs(player.RectTransform.anchoredPosition.x - ballPos.x);
             Debug.Log(dist);
@@ -507,8 +507,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                                 _ball.StopAnimation();
                             });
                             float[] scales = { 1, 1.5f, 1, 1.5f, 1 };
-                            float[] durs = { 0, 5f, 0, 5f, 0f };
-                            _ball.DoScaleSeq(scales, durs, 2);
+                            float[] heights = { 0, 5f, 0, 5f, 0f };
+                            _ball.DoScaleSeq(scales, heights, 2);
                             GoalCelebration();
                         }).Play();
                 }, Ease.Linear);
@@ -524,25 +524,25 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                 // Picks the _netPositionsX value nearest to the goal point. On a tie the earlier
                 // entry is kept. That value is then turned into its index, and the index chooses
                 // the goalkeeper dive and the net animation name.
-                float randomPoint = _netPositionsX.Aggregate((x1, x2) => Mathf.Abs(x1 - position.x) > Mathf.Abs(x2 - position.x) ? x2 : x1);
-                randomPoint = ArrayUtils.IndexOf(_netPositionsX, randomPoint);
+                float netIndex = _netPositionsX.Aggregate((x1, x2) => Mathf.Abs(x1 - position.x) > Mathf.Abs(x2 - position.x) ? x2 : x1);
+                netIndex = ArrayUtils.IndexOf(_netPositionsX, netIndex);
                 seq.AppendInterval(dur/2)
                     .AppendCallback(() => {
-                        _goalkeeper.PlayAnimation(randomPoint > 2 ? PlayerAnimations.SaveCenterLeft : PlayerAnimations.SaveCenterRight, _goalkeeper.CurrentDirection);
+                        _goalkeeper.PlayAnimation(netIndex > 2 ? PlayerAnimations.SaveCenterLeft : PlayerAnimations.SaveCenterRight, _goalkeeper.CurrentDirection);
                     }).AppendInterval(dur/2)
                     .AppendCallback(() => {
                         // Indices above 2 are the negative-x net positions, so upset faces the
                         // side matching that dive.
-                        PlayGoalkeeperUpset(randomPoint > 2, UnityEngine.Random.Range(0, 2));
+                        PlayGoalkeeperUpset(netIndex > 2, UnityEngine.Random.Range(0, 2));
                         SoundManager.Instance.PlayEffect(SoundEffect.BallNetHit);
-                        _net.Play(randomPoint.ToString());
+                        _net.Play(netIndex.ToString());
                         GoalCelebration();
                         _ball.MoveToCallback(new Vector2(position.x, marginMaxY), 3, () => {
                             _ball.StopAnimation();
                         });
                         float[] scales = { 1, 1.5f, 1, 1.5f, 1 };
-                        float[] durs = { 0, 5f, 0, 5f, 0f };
-                        _ball.DoScaleSeq(scales, durs, 2);
+                        float[] heights = { 0, 5f, 0, 5f, 0f };
+                        _ball.DoScaleSeq(scales, heights, 2);
                     }).Play();
                 _ball.DoKickWithHeight(new Vector2(position.x, _netPositionY), heightIndex, 0, dur);
             }).Play();
@@ -602,9 +602,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
             // above or below the arrow. Adding 180 points the shot opposite the drag, like a
             // slingshot.
             var angleToDir = (Vector2.Angle(Vector2.right, vector) * signOfYDirection) + 180;
-            var angle = angleToDir;
             PopUpWindowModel.ArrowAngle = angleToDir;
-            _arrow.transform.eulerAngles = new Vector3(0, 0, angle);
+            _arrow.transform.eulerAngles = new Vector3(0, 0, angleToDir);
         }
 
         protected virtual void BallTackled() {
