@@ -42,7 +42,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
       this.IsGoal = false;
       // The ready button only starts listening after 1.5 seconds, so taps during that time are
       // ignored.
-      DOVirtual.DelayedCall(1.5f, (TweenCallback) (() => this.ReadyClickerBtn.PointerDown.AddListener(new System.Action(this.OnReadyClickerBtnClicked_Handler))), false).Play<Tween>();
+      DOVirtual.DelayedCall(1.5f, () => this.ReadyClickerBtn.PointerDown.AddListener(this.OnReadyClickerBtnClicked_Handler), false).Play();
     }
 
     protected override void OnClosed()
@@ -63,7 +63,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
       {
         this.ReadyText.text = i.ToString();
         // Shows 3, 2, 1 for one second each, about 3 seconds before the ball appears.
-        yield return (object) new WaitForSeconds(1f);
+        yield return new WaitForSeconds(1f);
       }
       this.ReadyText.gameObject.SetActive(false);
       this.ReadyClickerBtn.gameObject.SetActive(false);
@@ -74,15 +74,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
     {
       // The tap and the move ending each unsubscribe both handlers, so only the first of the two
       // decides the result.
-      this._ball.Button.PointerDown.AddListener(new System.Action(this.OnTargetClicked_Handler));
-      this._ball.OnAnimationFinish += new System.Action(this.OnMiniGameFinished);
+      this._ball.Button.PointerDown.AddListener(this.OnTargetClicked_Handler);
+      this._ball.OnAnimationFinish += this.OnMiniGameFinished;
       this._ball.StartAnimation();
     }
 
     private void OnTargetClicked_Handler()
     {
-      this._ball.Button.PointerDown.RemoveListener(new System.Action(this.OnTargetClicked_Handler));
-      this._ball.OnAnimationFinish -= new System.Action(this.OnMiniGameFinished);
+      this._ball.Button.PointerDown.RemoveListener(this.OnTargetClicked_Handler);
+      this._ball.OnAnimationFinish -= this.OnMiniGameFinished;
       this._ball.StopAnimation();
       this.IsGoal = true;
       this.StartFirstGoalOrMissAnimation();
@@ -90,8 +90,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
 
     private void OnMiniGameFinished()
     {
-      this._ball.Button.PointerDown.RemoveListener(new System.Action(this.OnTargetClicked_Handler));
-      this._ball.OnAnimationFinish -= new System.Action(this.OnMiniGameFinished);
+      this._ball.Button.PointerDown.RemoveListener(this.OnTargetClicked_Handler);
+      this._ball.OnAnimationFinish -= this.OnMiniGameFinished;
       this.IsGoal = false;
       this.StartFirstGoalOrMissAnimation();
     }
@@ -118,35 +118,35 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
       }
       // A goal picks one of the eight goal animations with equal chance. A miss always uses Miss.
       MiniGamesAnimationWindowController.EMiniGameAnimationType gameAnimationType = typeList[UnityEngine.Random.Range(0, typeList.Count)];
-      PopUpWindowContainer animationWindowContainer = MonoSingleton<PopUpController>.Instance.CreatePopUp<MiniGamesAnimationWindowController>((object) new MiniGamesAnimationWindowController.ParamsClass(gameAnimationType, !this.IsGoal ? AppConfig.Texts.MiniGameWindows.MissedText : AppConfig.Texts.MiniGameWindows.GoalText));
+      PopUpWindowContainer animationWindowContainer = MonoSingleton<PopUpController>.Instance.CreatePopUp<MiniGamesAnimationWindowController>(new MiniGamesAnimationWindowController.ParamsClass(gameAnimationType, !this.IsGoal ? AppConfig.Texts.MiniGameWindows.MissedText : AppConfig.Texts.MiniGameWindows.GoalText));
       // The pop-up may still be loading. If so, the handler is attached once the container reports
       // it loaded.
       if (animationWindowContainer.IsLoaded)
       {
         MiniGamesAnimationWindowController popUp = (MiniGamesAnimationWindowController) animationWindowContainer.PopUp;
-        popUp.OnFinished_Event += new System.Action<MiniGamesAnimationWindowController>(this.FirstAnimationWindow_OnFinished_Handler);
-        this._animationWindows = (PopUpWindowController) popUp;
+        popUp.OnFinished_Event += this.FirstAnimationWindow_OnFinished_Handler;
+        this._animationWindows = popUp;
       }
       else
-        animationWindowContainer.Loaded += (System.Action) (() =>
+        animationWindowContainer.Loaded += () =>
         {
           MiniGamesAnimationWindowController popUp = (MiniGamesAnimationWindowController) animationWindowContainer.PopUp;
-          popUp.OnFinished_Event += new System.Action<MiniGamesAnimationWindowController>(this.FirstAnimationWindow_OnFinished_Handler);
-          this._animationWindows = (PopUpWindowController) popUp;
-        });
+          popUp.OnFinished_Event += this.FirstAnimationWindow_OnFinished_Handler;
+          this._animationWindows = popUp;
+        };
     }
 
     private void FirstAnimationWindow_OnFinished_Handler(
       MiniGamesAnimationWindowController animationWindow)
     {
-      animationWindow.OnFinished_Event -= new System.Action<MiniGamesAnimationWindowController>(this.FirstAnimationWindow_OnFinished_Handler);
+      animationWindow.OnFinished_Event -= this.FirstAnimationWindow_OnFinished_Handler;
       // Closes whichever animation window was stored last before moving to the next step.
-      if ((UnityEngine.Object) this._animationWindows != (UnityEngine.Object) null)
+      if (this._animationWindows != null)
         this._animationWindows.Close();
       if (this.IsGoal)
         this.StartCelebrationAnimation();
       else
-        ActionUtils.SafeInvoke<BallMiniGameWindowController>(this.OnFinished_Event, this);
+        ActionUtils.SafeInvoke(this.OnFinished_Event, this);
     }
 
     private void StartCelebrationAnimation()
@@ -155,25 +155,25 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
       if (animationWindowContainer.IsLoaded)
       {
         RandomCelebrationAnimationWindowController popUp = (RandomCelebrationAnimationWindowController) animationWindowContainer.PopUp;
-        popUp.OnFinished_Event += new Action<RandomCelebrationAnimationWindowController>(this.CelebrationAnimationWindow_OnFinished_Handler);
-        this._animationWindows = (PopUpWindowController) popUp;
+        popUp.OnFinished_Event += this.CelebrationAnimationWindow_OnFinished_Handler;
+        this._animationWindows = popUp;
       }
       else
-        animationWindowContainer.Loaded += (Action) (() =>
+        animationWindowContainer.Loaded += () =>
         {
           RandomCelebrationAnimationWindowController popUp = (RandomCelebrationAnimationWindowController) animationWindowContainer.PopUp;
-          popUp.OnFinished_Event += new Action<RandomCelebrationAnimationWindowController>(this.CelebrationAnimationWindow_OnFinished_Handler);
-          this._animationWindows = (PopUpWindowController) popUp;
-        });
+          popUp.OnFinished_Event += this.CelebrationAnimationWindow_OnFinished_Handler;
+          this._animationWindows = popUp;
+        };
     }
 
     private void CelebrationAnimationWindow_OnFinished_Handler(
       RandomCelebrationAnimationWindowController animationWindow)
     {
-      animationWindow.OnFinished_Event -= new Action<RandomCelebrationAnimationWindowController>(this.CelebrationAnimationWindow_OnFinished_Handler);
-      if ((UnityEngine.Object) this._animationWindows != (UnityEngine.Object) null)
+      animationWindow.OnFinished_Event -= this.CelebrationAnimationWindow_OnFinished_Handler;
+      if (this._animationWindows != null)
         this._animationWindows.Close();
-      ActionUtils.SafeInvoke<BallMiniGameWindowController>(this.OnFinished_Event, this);
+      ActionUtils.SafeInvoke(this.OnFinished_Event, this);
     }
   }
 }

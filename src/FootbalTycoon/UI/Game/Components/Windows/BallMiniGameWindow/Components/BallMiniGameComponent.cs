@@ -38,23 +38,22 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow.Components
 
     private void SetTargetRandomPosition()
     {
-      Transform transform = this._target.gameObject.transform;
-      transform.localPosition = (Vector3) this.GetPointInCircle(this.gameObject.GetComponent<RectTransform>(), this._target.GetComponent<RectTransform>());
+      this._target.gameObject.transform.localPosition = this.GetPointInCircle(this.gameObject.GetComponent<RectTransform>(), this._target.GetComponent<RectTransform>());
     }
 
     private Vector2 GetPointInCircle(RectTransform circle, RectTransform target)
     {
       // Gives how far the dot's centre can move while staying inside the ball. E.g. a 200-wide
       // ball and a 40-wide dot give 100 - 20 = 80.
-      float num1 = (float) ((double) circle.sizeDelta.x / 2.0 - (double) target.sizeDelta.x / 2.0);
-      float num2 = (float) ((double) circle.sizeDelta.y / 2.0 - (double) target.sizeDelta.y / 2.0);
-      Vector2 vector2;
+      float maxOffsetX = circle.sizeDelta.x / 2f - target.sizeDelta.x / 2f;
+      float maxOffsetY = circle.sizeDelta.y / 2f - target.sizeDelta.y / 2f;
+      Vector2 point;
       do
       {
-        vector2 = new Vector2(UnityEngine.Random.Range(-num1, num1), UnityEngine.Random.Range(-num2, num2));
+        point = new Vector2(UnityEngine.Random.Range(-maxOffsetX, maxOffsetX), UnityEngine.Random.Range(-maxOffsetY, maxOffsetY));
       }
-      while ((double) vector2.magnitude > (double) num1);
-      return vector2;
+      while (point.magnitude > maxOffsetX);
+      return point;
     }
 
     private void StartRotation(bool side)
@@ -63,7 +62,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow.Components
         this._rotationTween.Kill(false);
       // Loops forever turning 360 degrees in the chosen direction at a random speed; it stops only
       // through StopAnimation.
-      this._rotationTween = this.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, (float) (!side ? -360 : 360)), UnityEngine.Random.Range(AppConfig.Match.BallMiniGameWindowRotateSec.Min, AppConfig.Match.BallMiniGameWindowRotateSec.Max), RotateMode.FastBeyond360).SetEase<Tweener>(Ease.Linear).SetLoops<Tweener>(-1).Play<Tweener>();
+      this._rotationTween = this.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, !side ? -360 : 360), UnityEngine.Random.Range(AppConfig.Match.BallMiniGameWindowRotateSec.Min, AppConfig.Match.BallMiniGameWindowRotateSec.Max), RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1).Play();
     }
 
     private void StartMove()
@@ -72,7 +71,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow.Components
         this._moveTween.Kill(false);
       // Moves to the mirrored x, so the ball crosses to the opposite side. Completing the move
       // counts as a miss.
-      this._moveTween = this.transform.DOMoveX(-this.transform.position.x, UnityEngine.Random.Range(AppConfig.Match.BallMiniGameWindowMoveSec.Min, AppConfig.Match.BallMiniGameWindowMoveSec.Max)).SetEase<Tweener>(Ease.Linear).OnComplete<Tweener>(new TweenCallback(this.AnimationFinished)).Play<Tweener>();
+      this._moveTween = this.transform.DOMoveX(-this.transform.position.x, UnityEngine.Random.Range(AppConfig.Match.BallMiniGameWindowMoveSec.Min, AppConfig.Match.BallMiniGameWindowMoveSec.Max)).SetEase(Ease.Linear).OnComplete(this.AnimationFinished).Play();
     }
 
     public void StopAnimation()
