@@ -34,7 +34,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
         private float _goalkeeperY = 850;
         private float _goalkeeperSpeed;
 
-        private float _adBaner = 988;
+        private float _adBanner = 988;
         private float _ballDistance = 10;
 
         /// <summary>
@@ -217,16 +217,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             {
                 _explosion.GetComponent<RectTransform>().anchoredPosition = localPoint.ToVector2();
                 _explosion.Play("Kick");
-                var t = 0.5f;
+                var blinkTime = 0.5f;
 
                 _highlightSequence = DOTween.Sequence();
                 _highlightSequence.AppendCallback(() =>
                 {
                     _netHighlight.SetActive(true);
-                }).AppendInterval(t).AppendCallback(() =>
+                }).AppendInterval(blinkTime).AppendCallback(() =>
                 {
                     _netHighlight.SetActive(false);
-                }).AppendInterval(t)
+                }).AppendInterval(blinkTime)
                .SetLoops(-1).Play();
 
                 KickBall(_ball.RectTransform.anchoredPosition, (Vector2)localPoint);
@@ -237,12 +237,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             // because the fade lowered alpha to zero.
             if (_target != null)
             {
-                var t = _target;
+                var oldTarget = _target;
                 _target.DOFade(0, 0.5f).OnComplete(() =>
                 {
-                    t.gameObject.SetActive(false);
-                    t.color = Color.white;
-                    _targetPool.Push(t);
+                    oldTarget.gameObject.SetActive(false);
+                    oldTarget.color = Color.white;
+                    _targetPool.Push(oldTarget);
                 }).Play();
             }
 
@@ -250,8 +250,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             // movement early.
             tween.Kill(false);
 
-            var targetPoolCount = _targetPool.Count;
-            Image target = targetPoolCount <= 0 ? Instantiate(_targetPrefab).GetComponent<Image>() : _targetPool.Pop();
+            Image target = _targetPool.Count <= 0 ? Instantiate(_targetPrefab).GetComponent<Image>() : _targetPool.Pop();
             target.transform.parent = _holder;
             target.transform.localScale = Vector2.one;
             target.transform.localPosition = new UnityEngine.Vector3(localPoint.x, localPoint.y, 0);
@@ -304,10 +303,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
         {
             // Draw order follows height: lower objects get later sibling indices and render on
             // top. The sort is repeated for each IndexOf call.
-            var list = _layerObjects.OrderByDescending(x => x.localPosition.y);
-            foreach (Transform t1 in list)
+            var sorted = _layerObjects.OrderByDescending(x => x.localPosition.y);
+            foreach (Transform item in sorted)
             {
-                t1.SetSiblingIndex(list.IndexOf(t1));
+                item.SetSiblingIndex(sorted.IndexOf(item));
             }
 
             // Goal and out checks come before the tackle check, and each sets _isEnd so only the
@@ -408,7 +407,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             // 100 steps over the path give each sample 1% of the way, so a defender thinner than
             // that gap can be skipped.
             var steps = 100;
-            var t = 0.8f;
+            var flightTime = 0.8f;
             for (int i = 0; i <= steps; i++)
             {
                 var pos = Vector2.Lerp(startPos, endPos, 1f / steps * i);
@@ -416,19 +415,19 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
                 var tacklePlayer = CheckNearPlayers(pos);
                 if (tacklePlayer != null)
                 {
-                    Save(startPos, pos, t * i / steps, tacklePlayer);
+                    Save(startPos, pos, flightTime * i / steps, tacklePlayer);
                     return;
                 }
 
                 if (CheckGoal(pos))
                 {
                     IsGoal = true;
-                    ScoreGoal(endPos, t * i / steps);
+                    ScoreGoal(endPos, flightTime * i / steps);
                     return;
                 }
                 if (CheckOutField(pos))
                 {
-                    OutField(pos, t * i / steps);
+                    OutField(pos, flightTime * i / steps);
                     IsGoal = false;
                     return;
                 }
@@ -478,9 +477,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
                 }, Ease.Linear);
 
                 float[] scales = new float[] { 1f, 1.5f, 1f, 1.5f, 1f };
-                float[] rotat = new float[] { 0f, 5f, 0f, 5f, 0f };
+                float[] heights = new float[] { 0f, 5f, 0f, 5f, 0f };
 
-                _ball.DoScaleSeq(scales, rotat, 2f);
+                _ball.DoScaleSeq(scales, heights, 2f);
             }).Play();
         }
 
@@ -501,9 +500,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
                 }, Ease.Linear);
 
                 float[] scales = new float[] { 1f, 1.5f, 1f, 1.5f, 1f };
-                float[] rotat = new float[] { 0f, 5f, 0f, 5f, 0f };
+                float[] heights = new float[] { 0f, 5f, 0f, 5f, 0f };
 
-                _ball.DoScaleSeq(scales, rotat, 2f);
+                _ball.DoScaleSeq(scales, heights, 2f);
             }, Ease.Linear);
         }
 

@@ -64,7 +64,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
         
         private float _goalkeeperY = 912;
         
-        private float _adBaner = 988;
+        private float _adBanner = 988;
         
         private float[] _netPositionsX = new[] {60f, 30f, 0f, -30f, -60f};
         private float _netPositionY = 974;
@@ -155,8 +155,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             _oponentSpeed = MathUtil.random(AppConfig.Match.OneOnOneMiniGameConfig.PlayerSpeed[difficulty].Min,
                 AppConfig.Match.OneOnOneMiniGameConfig.PlayerSpeed[difficulty].Max);
 
-            var player = Instantiate(_playerPrefab);
-            _player = player.GetComponent<PlayerMiniGameComponent>();
+            var playerObject = Instantiate(_playerPrefab);
+            _player = playerObject.GetComponent<PlayerMiniGameComponent>();
 
             _player.transform.parent = _holder;
             _player.transform.localScale = Vector2.one;
@@ -168,7 +168,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             
             _player.Init(model.PlayerColor);
 
-            _layerObjects.Add(player.transform);
+            _layerObjects.Add(playerObject.transform);
             
             var ballPosition = new Vector2(position.x, position.y + _ballDistance);
             _ball.RectTransform.anchoredPosition = ballPosition;
@@ -200,10 +200,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
             if (PopUpWindowModel.Snow)
             {
-                GameObject snowPreticle =
+                GameObject snowParticle =
                     Instantiate(Resources.Load(snowParticlePath) as GameObject, _goalSign.transform);
-                snowPreticle.transform.localScale = Vector3.one;
-                snowPreticle.transform.parent = transform;
+                snowParticle.transform.localScale = Vector3.one;
+                snowParticle.transform.parent = transform;
             }
 
             _highlightSequence = DOTween.Sequence();
@@ -417,8 +417,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
             // Converts the screen point through Camera.main and then into _field local space, so
             // the tap can be compared directly with the field boundary and goal constants.
-            Vector3 newPos = Camera.main.ScreenToWorldPoint(eventData.position);
-            Vector3 newLocalPos = _field.InverseTransformPoint(newPos);
+            Vector3 worldPos = Camera.main.ScreenToWorldPoint(eventData.position);
+            Vector3 newLocalPos = _field.InverseTransformPoint(worldPos);
 
             // A tap inside the goal rectangle is a shot. Any other tap moves the striker there and
             // the ball along with him.
@@ -643,9 +643,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                     _ball.StopAnimation();
                 }, Ease.Linear);
 
-                float[] xFactors = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
-                float[] zRot = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
-                _ball.DoScaleSeq(xFactors, zRot, 2f);
+                float[] scales = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
+                float[] heights = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
+                _ball.DoScaleSeq(scales, heights, 2f);
 
 
             }).Play();
@@ -672,9 +672,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                     _ball.StopAnimation();
                 }, Ease.Linear);
 
-                float[] xFactors = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
-                float[] zRot = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
-                _ball.DoScaleSeq(xFactors, zRot, 2f);
+                float[] scales = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
+                float[] heights = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
+                _ball.DoScaleSeq(scales, heights, 2f);
             }, Ease.Linear);
         }
         
@@ -734,10 +734,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
         void GoalCelebration()
         {
-            GameObject comperyPreticle =
+            GameObject confettiParticle =
                 Instantiate(Resources.Load(confettiParticlePath) as GameObject, transform);
 
-            comperyPreticle.transform.localScale = Vector3.one * 70;
+            confettiParticle.transform.localScale = Vector3.one * 70;
 
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.GoalCelebration);
             _goalSign.Play("Play");
