@@ -111,7 +111,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
         private RectTransform _cameraAnchor;
         private int _playerCount;
 
-        private Vector2[] CelebreationPositionsCircle =
+        private Vector2[] CelebrationPositionsCircle =
         {
             new Vector2(0f, 640f),
             new Vector2(-200f, 550f),
@@ -124,7 +124,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
             new Vector2(0f, 640f)
         };
 
-        private Vector2[] CelebreationPositionsSqare =
+        private Vector2[] CelebrationPositionsSquare =
         {
             new Vector2(0f, 630f),
             new Vector2(-290f, 630f),
@@ -290,7 +290,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
         /// </summary>
         private void CalculateMoveTo(int step, bool isIntercepting)
         {
-            List<PlayerMiniGameComponent> avaiablePlayers = _playerPlayers.ToList();
+            List<PlayerMiniGameComponent> availablePlayers = _playerPlayers.ToList();
 
             foreach (PlayerMiniGameComponent player in _playerPlayers)
             {
@@ -303,7 +303,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                 // Each teammate is then removed, so each opponent gets a different one. If there
                 // are more opponents than teammates the list runs out and Aggregate throws, so the
                 // two counts must match, as they do in OnPopUpStart.
-                PlayerMiniGameComponent closePlayer = avaiablePlayers
+                PlayerMiniGameComponent closePlayer = availablePlayers
                     .Aggregate((x1,
                         x2) => x1 != null &&
                                Vector2.Distance(_movementMap[x1], _oponentPlayers[i].RectTransform.anchoredPosition) <=
@@ -324,7 +324,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                     // Opponents that are not intercepting aim at a random offset of 25 to 50 units
                     // on each axis, each with a random sign, around their matched teammate's
                     // target.
-                    Vector2 tempVector = new Vector2((_movementMap[closePlayer].x +
+                    Vector2 aimPosition = new Vector2((_movementMap[closePlayer].x +
                                                       (MathUtil.random(0f, 1f) > 0.5f ? -1 : 1) *
                                                       MathUtil.random(25, 50)),
                         (_movementMap[closePlayer].y + (MathUtil.random(0f, 1f) > 0.5f ? -1 : 1) *
@@ -332,22 +332,22 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
 
                     // Opponents cover at most half a step's run distance per half-step, the same
                     // cap teammates have in NewRunPosition.
-                    if (Vector2.Distance(oponentPlayerPos, tempVector) > _playerDistanceRun / 2f)
+                    if (Vector2.Distance(oponentPlayerPos, aimPosition) > _playerDistanceRun / 2f)
                     {
                         newPosition = VectorUtils.PointByAngleAndDistance(oponentPlayerPos,
                             VectorUtils.TwoPointsAngle(oponentPlayerPos,
-                                tempVector),
+                                aimPosition),
                             _playerDistanceRun / 2f);
                     }
                     else
                     {
-                        newPosition = tempVector;
+                        newPosition = aimPosition;
                     }
 
                     _movementMap[_oponentPlayers[i]] = newPosition;
                 }
 
-                avaiablePlayers.Remove(closePlayer);
+                availablePlayers.Remove(closePlayer);
             }
         }
 
@@ -363,12 +363,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
 
             var currentPosition = player.RectTransform.anchoredPosition;
 
-            // Despite its name, this is the width of one lane per teammate, not a quarter of the
-            // field.
-            float quarterWidth = (_rightBorder - _leftBorder) / _playerPlayers.Count;
+            // The width of one lane per teammate.
+            float laneWidth = (_rightBorder - _leftBorder) / _playerPlayers.Count;
 
-            float leftBorder = _leftBorder + index * quarterWidth;
-            float rightBorder = _leftBorder + (index + 1) * quarterWidth;
+            float leftBorder = _leftBorder + index * laneWidth;
+            float rightBorder = _leftBorder + (index + 1) * laneWidth;
 
             var newPos = new Vector2(
                 MathUtil.random(leftBorder, rightBorder),
@@ -391,9 +390,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
             // Objects that are higher on the field get lower sibling indices, so they draw behind
             // objects nearer the bottom of the screen.
             var orderObjects = _layerObjects.OrderByDescending(x => x.localPosition.y);
-            foreach (var obj in orderObjects)
+            foreach (var item in orderObjects)
             {
-                obj.SetSiblingIndex(orderObjects.IndexOf(obj));
+                item.SetSiblingIndex(orderObjects.IndexOf(item));
             }
 
             if (_cameraAnchor != null)
@@ -664,9 +663,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                         var netPosition = new Vector2(_netPositionsX[positionIndex + 2], _netPositionY);
                         // The ball travels at 500 units per second: first to the scorer, then to
                         // the net slot, then it drifts to the top border over 3 s.
-                        float duration2 = Vector2.Distance(_ball.RectTransform.anchoredPosition, netPosition) / speed;
+                        float netDuration = Vector2.Distance(_ball.RectTransform.anchoredPosition, netPosition) / speed;
 
-                        _ball.MoveToCallback(netPosition, duration2,
+                        _ball.MoveToCallback(netPosition, netDuration,
                             () =>
                             {
                                 _ball.MoveToCallback(new Vector2(netPosition.x, _topBorder), 3f, () =>
@@ -679,14 +678,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                         // The keeper dives halfway through the ball's flight to the net and reacts
                         // when the ball arrives. _randGoalkeeperUpset is stored so the replay
                         // shows the same reaction.
-                        sequence.AppendInterval(duration2 / 2f)
+                        sequence.AppendInterval(netDuration / 2f)
                             .AppendCallback(() =>
                             {
                                 _goalkeeper.PlayAnimation(positionIndex >= 0
                                         ? PlayerAnimations.Dive
                                         : PlayerAnimations.DiveLeft,
                                     PlayerAnimationDirection.Bot);
-                            }).AppendInterval(duration2 / 2f)
+                            }).AppendInterval(netDuration / 2f)
                             .AppendCallback(() =>
                             {
                                 _randGoalkeeperUpset = UnityEngine.Random.Range(0, 2);
@@ -729,16 +728,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                     int step = _currentStep;
 
                     bool intercepting = false;
-                    PlayerMiniGameComponent playerMiniGameComponent = null;
+                    PlayerMiniGameComponent interceptor = null;
                     if (selectedOponent != null)
                     {
-                        playerMiniGameComponent = selectedOponent;
+                        interceptor = selectedOponent;
                         intercepting = MathUtil.random(0f, 1f) > 0.5f;
 
                         if (intercepting)
                         {
-                            playerMiniGameComponent.StopMovement();
-                            playerMiniGameComponent.PlayAnimation(PlayerAnimations.Tackle,
+                            interceptor.StopMovement();
+                            interceptor.PlayAnimation(PlayerAnimations.Tackle,
                                 _ball.RectTransform.anchoredPosition);
 
                             SoundManager.Instance.PlayEffect(SoundEffect.Tackle);
@@ -755,7 +754,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                         player.RectTransform.DOKill();
 
                         player.MoveTo(_movementMap[player], _duration / 2, false, 0.05f,
-                            intercepting && playerMiniGameComponent == player);
+                            intercepting && interceptor == player);
                     }
 
                     runTween = DOVirtual.DelayedCall(_duration / 2, () =>
@@ -1029,10 +1028,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                                                                var netPosition =
                                                                    new Vector2(_netPositionsX[positionIndex + 2],
                                                                        _netPositionY);
-                                                               float duration2 = Vector2.Distance(
+                                                               float netDuration = Vector2.Distance(
                                                                    _ball.RectTransform.anchoredPosition,
                                                                    netPosition) / speed;
-                                                               _ball.MoveToCallback(netPosition, duration2,
+                                                               _ball.MoveToCallback(netPosition, netDuration,
                                                                    () =>
                                                                    {
                                                                        _ball.MoveToCallback(
@@ -1040,7 +1039,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                                                                            () => _ball.StopAnimation(), Ease.Linear);
                                                                    }, Ease.Linear);
                                                                Sequence sequence = DOTween.Sequence();
-                                                               sequence.AppendInterval(duration2 / 2f)
+                                                               sequence.AppendInterval(netDuration / 2f)
                                                                    .AppendCallback(() =>
                                                                    {
                                                                        _goalkeeper.PlayAnimation(positionIndex >= 0
@@ -1048,7 +1047,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                                                                                : PlayerAnimations.DiveLeft,
                                                                            PlayerAnimationDirection.Bot);
 
-                                                                   }).AppendInterval(duration2 / 2f)
+                                                                   }).AppendInterval(netDuration / 2f)
                                                                    .AppendCallback(() =>
                                                                    {
                                                                        switch (_randGoalkeeperUpset)
@@ -1096,9 +1095,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
             switch (randCelebration)
             {
                 case 0:
-                    foreach (PlayerMiniGameComponent play in _playerPlayers)
+                    foreach (PlayerMiniGameComponent teammate in _playerPlayers)
                     {
-                        play.Celebration(
+                        teammate.Celebration(
                             new Vector2[]
                             {
                                 new Vector2(MathUtil.random(-50, 50), 0)
@@ -1107,28 +1106,28 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                             {
                                 7
                             },
-                            play == player);
+                            teammate == player);
                     }
                     break;
                 case 1:
-                    bool direction = MathUtil.random(0f, 1f) > 0.5f;
-                    foreach (PlayerMiniGameComponent play in _playerPlayers)
+                    bool isCircleForward = MathUtil.random(0f, 1f) > 0.5f;
+                    foreach (PlayerMiniGameComponent teammate in _playerPlayers)
                     {
-                        var positions = new Vector2[CelebreationPositionsCircle.Length];
-                        var durations = new float[CelebreationPositionsCircle.Length];
+                        var positions = new Vector2[CelebrationPositionsCircle.Length];
+                        var durations = new float[CelebrationPositionsCircle.Length];
                         
-                        for (int i = 0; i < CelebreationPositionsCircle.Length; i++)
+                        for (int i = 0; i < CelebrationPositionsCircle.Length; i++)
                         {
-                            // When direction is false the waypoints are walked in reverse order;
+                            // When isCircleForward is false the waypoints are walked in reverse order;
                             // both paths start and end at the same point.
-                            var ii = !direction ? CelebreationPositionsCircle.Length - i - 1 : i;
-                            positions[i] = new Vector2(CelebreationPositionsCircle[ii].x + MathUtil.random(-20, 20),
-                                CelebreationPositionsCircle[ii].y + MathUtil.random(-20, 20));
+                            var waypoint = !isCircleForward ? CelebrationPositionsCircle.Length - i - 1 : i;
+                            positions[i] = new Vector2(CelebrationPositionsCircle[waypoint].x + MathUtil.random(-20, 20),
+                                CelebrationPositionsCircle[waypoint].y + MathUtil.random(-20, 20));
 
                             Vector2 prevPosition = new Vector2();
                             if (i == 0)
                             {
-                                prevPosition = play.RectTransform.anchoredPosition;
+                                prevPosition = teammate.RectTransform.anchoredPosition;
                             }
                             else
                             {
@@ -1138,28 +1137,28 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                             durations[i] = Vector2.Distance(positions[i], prevPosition) / AppConfig.Match.DynamicGoalPlayerSpeed;
                         }
 
-                        play.Celebration(positions, durations,
-                            play == player);
+                        teammate.Celebration(positions, durations,
+                            teammate == player);
                     }
 
                     break;
                 case 2:
-                    bool direction2 = MathUtil.random(0f, 1f) > 0.5f;
-                    foreach (PlayerMiniGameComponent play in _playerPlayers)
+                    bool isSquareForward = MathUtil.random(0f, 1f) > 0.5f;
+                    foreach (PlayerMiniGameComponent teammate in _playerPlayers)
                     {
-                        var positions = new Vector2[CelebreationPositionsSqare.Length];
-                        var durations = new float[CelebreationPositionsSqare.Length];
+                        var positions = new Vector2[CelebrationPositionsSquare.Length];
+                        var durations = new float[CelebrationPositionsSquare.Length];
                         
-                        for (int i = 0; i < CelebreationPositionsSqare.Length; i++)
+                        for (int i = 0; i < CelebrationPositionsSquare.Length; i++)
                         {
-                            var ii = !direction2 ? CelebreationPositionsSqare.Length - i - 1 : i;
-                            positions[i] = new Vector2(CelebreationPositionsSqare[ii].x + MathUtil.random(-20, 20),
-                                CelebreationPositionsSqare[ii].y + MathUtil.random(-20, 20));
+                            var waypoint = !isSquareForward ? CelebrationPositionsSquare.Length - i - 1 : i;
+                            positions[i] = new Vector2(CelebrationPositionsSquare[waypoint].x + MathUtil.random(-20, 20),
+                                CelebrationPositionsSquare[waypoint].y + MathUtil.random(-20, 20));
                             
                             Vector2 prevPosition = new Vector2();
                             if (i == 0)
                             {
-                                prevPosition = play.RectTransform.anchoredPosition;
+                                prevPosition = teammate.RectTransform.anchoredPosition;
                             }
                             else
                             {
@@ -1170,8 +1169,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                         }
                         
                         
-                        play.Celebration(positions, durations,
-                            play == player);
+                        teammate.Celebration(positions, durations,
+                            teammate == player);
                     }
                     break;
             }
