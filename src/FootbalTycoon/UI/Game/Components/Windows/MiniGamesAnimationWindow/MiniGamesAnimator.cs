@@ -42,7 +42,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow
 			}
 
 			_currFrame = 0;
-			SwitchFrame_Recurcive();
+			SwitchFrame_Recursive();
 
 			if (GoalTxt != null && GoalCanvasGroup != null)
 			{
@@ -52,7 +52,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow
 			}
 		}
 		
-		private void SwitchFrame_Recurcive()
+		private void SwitchFrame_Recursive()
 		{
 			// After the last frame the finish event fires once and no further call is scheduled;
 			// an empty list finishes at once.
@@ -66,7 +66,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.MiniGamesAnimationWindow
 			_currFrame++;
 			// Each frame shows for 1/Fps seconds, e.g. Fps 12 gives about 0.083 s; Fps must be
 			// above zero.
-			_frameSwitcherDCall = DOVirtual.DelayedCall(1f / Fps, SwitchFrame_Recurcive).Play();
+			_frameSwitcherDCall = DOVirtual.DelayedCall(1f / Fps, SwitchFrame_Recursive).Play();
 		}
 
 		protected override void OnReleaseResources()

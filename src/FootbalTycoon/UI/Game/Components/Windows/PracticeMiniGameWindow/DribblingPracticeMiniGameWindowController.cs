@@ -30,25 +30,25 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
 
             _maxSteps = 5;
 
-            var go = Instantiate(_playerPrefab);
-            _player = go.GetComponent<PlayerMiniGameComponent>();
-            go.transform.parent = _holder;
-            go.transform.localScale = Vector2.one;
-            go.transform.localPosition = _startPosition;
+            var playerObject = Instantiate(_playerPrefab);
+            _player = playerObject.GetComponent<PlayerMiniGameComponent>();
+            playerObject.transform.parent = _holder;
+            playerObject.transform.localScale = Vector2.one;
+            playerObject.transform.localPosition = _startPosition;
             _player.Init(_playerColor);
-            _layerObjects.Add(go.transform);
+            _layerObjects.Add(playerObject.transform);
 
             for (int i = 0; i < _maxSteps; i++)
             {
-                var d = Instantiate(_playerPrefab);
-                var defender = d.GetComponent<PlayerMiniGameComponent>();
-                d.transform.parent = _holder;
-                d.transform.localScale = Vector2.one;
-                d.transform.localPosition = new Vector2(0, _startPosition.y + _defenderDistance * (i + 1));
+                var defenderObject = Instantiate(_playerPrefab);
+                var defender = defenderObject.GetComponent<PlayerMiniGameComponent>();
+                defenderObject.transform.parent = _holder;
+                defenderObject.transform.localScale = Vector2.one;
+                defenderObject.transform.localPosition = new Vector2(0, _startPosition.y + _defenderDistance * (i + 1));
                 defender.Init(Color.white);
                 defender.PlayAnimation(PlayerAnimations.Idle, _startPosition);
                 _defenders.Add(defender);
-                _layerObjects.Add(d.transform);
+                _layerObjects.Add(defenderObject.transform);
             }
 
             _ball.RectTransform.anchoredPosition = new Vector2(_startPosition.x, _startPosition.y + _ballDistance);

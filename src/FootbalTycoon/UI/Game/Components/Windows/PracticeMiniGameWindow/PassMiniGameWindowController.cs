@@ -36,14 +36,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
             // _layerObjects and the players join the depth sort behind them.
             for (int i = 0; i < 3; i++)
             {
-                var p = Instantiate(_playerPrefab);
-                var player = p.GetComponent<PlayerMiniGameComponent>();
-                p.transform.parent = _holder;
-                p.transform.localScale = Vector2.one;
-                p.transform.localPosition = PlayerPositions[i];
+                var playerObject = Instantiate(_playerPrefab);
+                var player = playerObject.GetComponent<PlayerMiniGameComponent>();
+                playerObject.transform.parent = _holder;
+                playerObject.transform.localScale = Vector2.one;
+                playerObject.transform.localPosition = PlayerPositions[i];
                 player.Init(_playerColor);
                 _players.Add(player);
-                _layerObjects.Add(p.transform);
+                _layerObjects.Add(playerObject.transform);
             }
 
             // The ball starts on player 0, raised by _ballDistance, because the first pass goes
@@ -89,9 +89,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
 
             DOVirtual.DelayedCall(0.5f, () =>
             {
-                foreach(var pl in _players)
+                foreach(var player in _players)
                 {
-                    pl.PlayAnimation(PlayerAnimations.Idle, pl.CurrentDirection);
+                    player.PlayAnimation(PlayerAnimations.Idle, player.CurrentDirection);
                 }
 
             }, false).Play();

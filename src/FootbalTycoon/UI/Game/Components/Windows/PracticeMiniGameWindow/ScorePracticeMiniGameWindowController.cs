@@ -40,21 +40,21 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
         {
             base.OnPopUpStart(args);
 
-            var go = Instantiate(_playerPrefab);
-            _scorePlayer = go.GetComponent<PlayerMiniGameComponent>();
-            go.transform.parent = _holder;
-            go.transform.localScale = Vector2.one;
-            go.transform.localPosition = _startScorePos;
+            var scorerObject = Instantiate(_playerPrefab);
+            _scorePlayer = scorerObject.GetComponent<PlayerMiniGameComponent>();
+            scorerObject.transform.parent = _holder;
+            scorerObject.transform.localScale = Vector2.one;
+            scorerObject.transform.localPosition = _startScorePos;
             _scorePlayer.Init(_playerColor);
-            _layerObjects.Add(go.transform);
+            _layerObjects.Add(scorerObject.transform);
 
-            var go1 = Instantiate(_playerPrefab);
-            _passPlayer = go1.GetComponent<PlayerMiniGameComponent>();
-            go1.transform.parent = _holder;
-            go1.transform.localScale = Vector2.one;
-            go1.transform.localPosition = _startPassPos;
+            var passerObject = Instantiate(_playerPrefab);
+            _passPlayer = passerObject.GetComponent<PlayerMiniGameComponent>();
+            passerObject.transform.parent = _holder;
+            passerObject.transform.localScale = Vector2.one;
+            passerObject.transform.localPosition = _startPassPos;
             _passPlayer.Init(_playerColor);
-            _layerObjects.Add(go1.transform);
+            _layerObjects.Add(passerObject.transform);
 
             // The ball starts just below the passer, the spot that DoPass resets it to for each
             // cross.

@@ -79,7 +79,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 			// added only here, so an early press does nothing.
 			_startDelay = DOVirtual.DelayedCall(1.5f, () =>
 			                            {
-				                            Button.PointerDown.AddListener(OnPanelCicked);
+				                            Button.PointerDown.AddListener(OnPanelClicked);
 				                            ActivateNextPanel();
 			                            }, false)
 			         .Play();
@@ -101,16 +101,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 			var panel = Panels[_panelsPassed];
 			// TimerEnd leads to the same handler as a button press, so a panel that times out
 			// counts the value it reached.
-			panel.TimerEnd += OnPanelCicked;
+			panel.TimerEnd += OnPanelClicked;
 			panel.StartSliderAnimation();
 		}
 
-		private void OnPanelCicked()
+		private void OnPanelClicked()
 		{
 			var panel = Panels[_panelsPassed];
 			// Unsubscribing before advancing keeps a late timer callback from this panel from
 			// running the handler a second time.
-			panel.TimerEnd -= OnPanelCicked;
+			panel.TimerEnd -= OnPanelClicked;
 			panel.StopSliderAnimation();
 
 			_fitnessSum += panel.SliderValue;

@@ -38,7 +38,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
                 (int) AppConfig.Match.StaticGoalMiniGameOponents.Max);
             
             // Gap between neighbouring players in the wall.
-            float playerPosX = 15;
+            float playerGap = 15;
             
             for (int i = 0; i < oponents; i++)
             {
@@ -50,7 +50,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
             
                 // Centers the wall on half the ball's X. For example, 4 opponents at ball X 100
                 // gives X values 20, 35, 50 and 65.
-                Vector2 pos = new Vector2(ballPos.x/2 + playerPosX * i - playerPosX*oponents/2,
+                Vector2 pos = new Vector2(ballPos.x/2 + playerGap * i - playerGap*oponents/2,
                     (ballPos.y+ _goalLineY ) /2); 
                 playerObj.transform.localPosition = pos;
             

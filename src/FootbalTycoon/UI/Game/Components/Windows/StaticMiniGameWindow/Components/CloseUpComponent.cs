@@ -51,16 +51,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow.Componen
             _closeUpBall.PointerDown.RemoveAllListeners();
             Timer.Kill(false);
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.BallKick, false);
-            var wpos = Camera.main.ScreenToWorldPoint(pointer.position);
-            var lpos = transform.InverseTransformPoint(wpos);
+            var worldPos = Camera.main.ScreenToWorldPoint(pointer.position);
+            var localPos = transform.InverseTransformPoint(worldPos);
             _closeUpBallKick.gameObject.SetActive(true);
-            _closeUpBallKick.GetComponent<RectTransform>().anchoredPosition = lpos.ToVector2();
+            _closeUpBallKick.GetComponent<RectTransform>().anchoredPosition = localPos.ToVector2();
             _closeUpBallKick.Play("Kick");
-            var tr = _closeUpBall.GetComponent<RectTransform>();
-            var v = lpos.ToVector2() - tr.anchoredPosition;
+            var ballRect = _closeUpBall.GetComponent<RectTransform>();
+            var offset = localPos.ToVector2() - ballRect.anchoredPosition;
             // Offset normalised by half the ball's size: the centre gives (0,0) and the edges ±1,
             // e.g. 25 units right on a 100-wide ball gives x = 0.5.
-            _pointerPosition = new Vector2(v.x / (tr.sizeDelta.x / 2), v.y / (tr.sizeDelta.y / 2));
+            _pointerPosition = new Vector2(offset.x / (ballRect.sizeDelta.x / 2), offset.y / (ballRect.sizeDelta.y / 2));
             // The short delay lets the kick animation show before the screen hides.
             Timer = DOVirtual.DelayedCall(0.5f, Hide).Play();
         }
