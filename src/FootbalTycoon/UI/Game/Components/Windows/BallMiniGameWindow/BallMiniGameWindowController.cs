@@ -30,7 +30,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
     protected BallMiniGameComponent _ball;
     [SerializeField]
     protected Text TutorialText;
-    private PopUpWindowController _animationWindows;
+    private PopUpWindowController _animationWindow;
 
     public bool IsGoal { get; private set; }
 
@@ -125,14 +125,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
       {
         MiniGamesAnimationWindowController popUp = (MiniGamesAnimationWindowController) animationWindowContainer.PopUp;
         popUp.OnFinished_Event += this.FirstAnimationWindow_OnFinished_Handler;
-        this._animationWindows = popUp;
+        this._animationWindow = popUp;
       }
       else
         animationWindowContainer.Loaded += () =>
         {
           MiniGamesAnimationWindowController popUp = (MiniGamesAnimationWindowController) animationWindowContainer.PopUp;
           popUp.OnFinished_Event += this.FirstAnimationWindow_OnFinished_Handler;
-          this._animationWindows = popUp;
+          this._animationWindow = popUp;
         };
     }
 
@@ -141,8 +141,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
     {
       animationWindow.OnFinished_Event -= this.FirstAnimationWindow_OnFinished_Handler;
       // Closes whichever animation window was stored last before moving to the next step.
-      if (this._animationWindows != null)
-        this._animationWindows.Close();
+      if (this._animationWindow != null)
+        this._animationWindow.Close();
       if (this.IsGoal)
         this.StartCelebrationAnimation();
       else
@@ -156,14 +156,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
       {
         RandomCelebrationAnimationWindowController popUp = (RandomCelebrationAnimationWindowController) animationWindowContainer.PopUp;
         popUp.OnFinished_Event += this.CelebrationAnimationWindow_OnFinished_Handler;
-        this._animationWindows = popUp;
+        this._animationWindow = popUp;
       }
       else
         animationWindowContainer.Loaded += () =>
         {
           RandomCelebrationAnimationWindowController popUp = (RandomCelebrationAnimationWindowController) animationWindowContainer.PopUp;
           popUp.OnFinished_Event += this.CelebrationAnimationWindow_OnFinished_Handler;
-          this._animationWindows = popUp;
+          this._animationWindow = popUp;
         };
     }
 
@@ -171,8 +171,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.BallMiniGameWindow
       RandomCelebrationAnimationWindowController animationWindow)
     {
       animationWindow.OnFinished_Event -= this.CelebrationAnimationWindow_OnFinished_Handler;
-      if (this._animationWindows != null)
-        this._animationWindows.Close();
+      if (this._animationWindow != null)
+        this._animationWindow.Close();
       ActionUtils.SafeInvoke(this.OnFinished_Event, this);
     }
   }

@@ -150,7 +150,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
             }
         }
 
-        private FootbalTycoon.UI.Components.PopUpWindowController _animationWindows;
+        private FootbalTycoon.UI.Components.PopUpWindowController _animationWindow;
         private RectTransform CachedRectTransform;
 
         private List<PlayerMiniGameComponent> _playerPlayers = new List<PlayerMiniGameComponent>();

@@ -131,8 +131,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             _layerObjects.Add(playerObject.transform);
 
             DefencePosition = new Vector2(0, _netPositionMinY);
-            var playerPosition = new Vector2(randomVector.x, randomVector.y + _ballDistance);
-            _ball.RectTransform.anchoredPosition = playerPosition;
+            var ballPosition = new Vector2(randomVector.x, randomVector.y + _ballDistance);
+            _ball.RectTransform.anchoredPosition = ballPosition;
             // Centres the view on the ball: the field is shifted by the negated ball x and so the
             // ball y lands at half the window height.
             SetFieldPosition(new Vector2(-_ball.transform.localPosition.x, CachedRectTransform.rect.height / 2f - _ball.transform.localPosition.y));

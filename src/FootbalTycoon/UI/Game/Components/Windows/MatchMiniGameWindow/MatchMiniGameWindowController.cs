@@ -26,7 +26,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.MatchMiniGameWindow
     protected ExtendedButton ReadyClickerBtn;
     [SerializeField]
     protected Text TutorialText;
-    private PopUpWindowController _animationWindows;
+    private PopUpWindowController _animationWindow;
 
     public bool IsGoal { get; protected set; }
 
@@ -118,7 +118,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.MatchMiniGameWindow
     private void SubscribeOnAnimationFinished(PopUpWindowContainer animationWindowContainer, bool celebrate)
     {
       MiniGamesAnimationWindowController popUp = (MiniGamesAnimationWindowController)animationWindowContainer.PopUp;
-      _animationWindows = popUp;
+      _animationWindow = popUp;
       if (celebrate)
       {
         popUp.OnFinished_Event += FirstAnimationWindow_OnFinished_Handler;
@@ -132,7 +132,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.MatchMiniGameWindow
     private void FirstAnimationWindow_OnFinished_Handler(MiniGamesAnimationWindowController animationWindow)
     {
       animationWindow.OnFinished_Event -= FirstAnimationWindow_OnFinished_Handler;
-      _animationWindows.Close();
+      _animationWindow.Close();
 
       PopUpWindowContainer animationWindowContainer =
         MonoSingleton<PopUpController>.Instance.CreatePopUp<RandomCelebrationAnimationWindowController>();
@@ -151,20 +151,20 @@ namespace FootbalTycoon.UI.Game.Components.Windows.MatchMiniGameWindow
       RandomCelebrationAnimationWindowController popUp =
         (RandomCelebrationAnimationWindowController)animationWindowContainer.PopUp;
       popUp.OnFinished_Event += CelebrationAnimationWindow_OnFinished_Handler;
-      _animationWindows = popUp;
+      _animationWindow = popUp;
     }
 
     private void LastAnimationWindow_OnFinished_Handler(MiniGamesAnimationWindowController animationWindow)
     {
       animationWindow.OnFinished_Event -= LastAnimationWindow_OnFinished_Handler;
-      _animationWindows.Close();
+      _animationWindow.Close();
       OnFinished_Event.SafeInvoke((T)this);
     }
 
     private void CelebrationAnimationWindow_OnFinished_Handler(RandomCelebrationAnimationWindowController animationWindow)
     {
       animationWindow.OnFinished_Event -= CelebrationAnimationWindow_OnFinished_Handler;
-      _animationWindows.Close();
+      _animationWindow.Close();
       OnFinished_Event.SafeInvoke((T)this);
     }
   }

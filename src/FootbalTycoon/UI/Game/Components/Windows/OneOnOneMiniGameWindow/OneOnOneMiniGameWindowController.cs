@@ -654,13 +654,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
         void OutField(Vector2 fieldOutPos, float duration)
         {
             var ballPos = _ball.RectTransform.anchoredPosition;
-            var correctPos = new Vector2(ballPos.x, ballPos.y);
             Vector2 pos = new Vector2();
             Debug.Log(fieldOutPos);
             // The ball is redirected to a goal post on the side it was on, just above the goal
             // line (_netPositionMinY + 10). It then drifts 30 units further outward, so the shot
             // looks like it went wide.
-            pos = new Vector2(correctPos.x < 0 ? _goalkeeperLeft : _goalkeeperRight, _netPositionMinY + 10);
+            pos = new Vector2(ballPos.x < 0 ? _goalkeeperLeft : _goalkeeperRight, _netPositionMinY + 10);
             // DelayedLoseFinish is scheduled here, before the ball starts moving, so the 2 second
             // finish timer runs alongside the ball animation.
             DelayedLoseFinish();
