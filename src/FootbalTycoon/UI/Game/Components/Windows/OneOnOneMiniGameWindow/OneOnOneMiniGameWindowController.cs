@@ -591,7 +591,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
         {
             Debug.Log("goal");
             _flashes.Play("GoalFlash");
-            var delayedCall = DOTween.Sequence();
+            var seq = DOTween.Sequence();
 
             // Picks the value in _netPositionsX nearest to the shot's X. On a tie, the earlier
             // value wins, because x2 replaces x1 only when strictly closer. The result is a
@@ -615,7 +615,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             // the net animation state name, for example "2" for the centre value 0.
             netIndex = Array.IndexOf(_netPositionsX, netIndex);
 
-            delayedCall.AppendInterval(dur).AppendCallback(() =>
+            seq.AppendInterval(dur).AppendCallback(() =>
             {
                 switch (UnityEngine.Random.Range(0, 2))
                 {
