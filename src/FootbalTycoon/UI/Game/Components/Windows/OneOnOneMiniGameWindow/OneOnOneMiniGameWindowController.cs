@@ -64,7 +64,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
         
         private float _goalkeeperY = 912;
         
-        private float _adBaner = 988;
+        private float _adBanner = 988;
         
         private float[] _netPositionsX = new[] {60f, 30f, 0f, -30f, -60f};
         private float _netPositionY = 974;
@@ -155,8 +155,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             _oponentSpeed = MathUtil.random(AppConfig.Match.OneOnOneMiniGameConfig.PlayerSpeed[difficulty].Min,
                 AppConfig.Match.OneOnOneMiniGameConfig.PlayerSpeed[difficulty].Max);
 
-            var player = Instantiate(_playerPrefab);
-            _player = player.GetComponent<PlayerMiniGameComponent>();
+            var playerObject = Instantiate(_playerPrefab);
+            _player = playerObject.GetComponent<PlayerMiniGameComponent>();
 
             _player.transform.parent = _holder;
             _player.transform.localScale = Vector2.one;
@@ -168,7 +168,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             
             _player.Init(model.PlayerColor);
 
-            _layerObjects.Add(player.transform);
+            _layerObjects.Add(playerObject.transform);
             
             var ballPosition = new Vector2(position.x, position.y + _ballDistance);
             _ball.RectTransform.anchoredPosition = ballPosition;
@@ -178,7 +178,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             SetFieldPosition(new Vector2(-_ball.transform.localPosition.x, CachedRectTransform.rect.height / 2 - _ball.transform.localPosition.y));
             _cameraAnchor = _ball.GetComponent<RectTransform>();
             
-            _goalkeeper.PlayAnimation(PlayerAnimations.Idle, ballPosition, 0f, isWaitFinnish: false);
+            _goalkeeper.PlayAnimation(PlayerAnimations.Idle, ballPosition, 0f, isWaitFinish: false);
             
             for (int i = 0; i < oponents; i++)
             {
@@ -200,10 +200,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
             if (PopUpWindowModel.Snow)
             {
-                GameObject snowPreticle =
+                GameObject snowParticle =
                     Instantiate(Resources.Load(snowParticlePath) as GameObject, _goalSign.transform);
-                snowPreticle.transform.localScale = Vector3.one;
-                snowPreticle.transform.parent = transform;
+                snowParticle.transform.localScale = Vector3.one;
+                snowParticle.transform.parent = transform;
             }
 
             _highlightSequence = DOTween.Sequence();
@@ -274,14 +274,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                 {
                     _isEnd = true;
                     _player.StopMovement();
-                    _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                    _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                     _goalkeeper.StopMovement();
-                    _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                    _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                     
                     foreach (var oponent in _oponentPlayers)
                     {
                         oponent.StopMovement();
-                        oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                        oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
                     }
                     
                     DelayedLoseFinish();
@@ -302,14 +302,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                 _ball.StopMovement();
                 _ball.StopAnimation();
                 _player.StopMovement();
-                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                 _goalkeeper.StopMovement();
-                _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                     
                 foreach (var oponent in _oponentPlayers)
                 {
                     oponent.StopMovement();
-                    oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                    oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
                 }
                 GoalCelebration();
             }
@@ -319,14 +319,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                 _ball.StopMovement();
                 _ball.StopAnimation();
                 _player.StopMovement();
-                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                 _goalkeeper.StopMovement();
-                _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
                     
                 foreach (var oponent in _oponentPlayers)
                 {
                     oponent.StopMovement();
-                    oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                    oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
                 }
                 
                 DelayedLoseFinish();
@@ -347,7 +347,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                     // so a greater distance gives a proportionally longer tween.
                     _goalkeeper.MoveTo(_ball.RectTransform.anchoredPosition,
                         Vector2.Distance(_goalkeeper.RectTransform.anchoredPosition,
-                            _player.RectTransform.anchoredPosition) / _goalkeeperSpeed, isSlowRun: true, 0f, isWaitFinnish: false);
+                            _player.RectTransform.anchoredPosition) / _goalkeeperSpeed, isSlowRun: true, 0f, isWaitFinish: false);
                     _goalkeeperCurrentDuration = 0;
                 }
             }
@@ -357,7 +357,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                 _goalkeeper.StopMovement();
                 _goalkeeper.MoveTo(_ball.RectTransform.anchoredPosition,
                     Vector2.Distance(_goalkeeper.RectTransform.anchoredPosition,
-                        _player.RectTransform.anchoredPosition) / _goalkeeperSpeed, isSlowRun: true, 0f, isWaitFinnish: false);
+                        _player.RectTransform.anchoredPosition) / _goalkeeperSpeed, isSlowRun: true, 0f, isWaitFinish: false);
                 _goalkeeperCurrentDuration = 0;
             }
             
@@ -370,7 +370,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                     oponent.StopMovement();
                     oponent.MoveTo(_ball.RectTransform.anchoredPosition,
                         Vector2.Distance(oponent.RectTransform.anchoredPosition,
-                            _player.RectTransform.anchoredPosition) / _oponentSpeed, isSlowRun: true, 0f, isWaitFinnish: false);
+                            _player.RectTransform.anchoredPosition) / _oponentSpeed, isSlowRun: true, 0f, isWaitFinish: false);
                     _oponentCurrentDuration = 0;
                 }
             }
@@ -417,8 +417,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
             // Converts the screen point through Camera.main and then into _field local space, so
             // the tap can be compared directly with the field boundary and goal constants.
-            Vector3 newPos = Camera.main.ScreenToWorldPoint(eventData.position);
-            Vector3 newLocalPos = _field.InverseTransformPoint(newPos);
+            Vector3 worldPos = Camera.main.ScreenToWorldPoint(eventData.position);
+            Vector3 newLocalPos = _field.InverseTransformPoint(worldPos);
 
             // A tap inside the goal rectangle is a shot. Any other tap moves the striker there and
             // the ball along with him.
@@ -480,7 +480,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                                           / AppConfig.Match.OneOnOnePlayerSpeed, () =>
             {
                 _player.StopMovement();
-                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+                _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
             }).Play();
         }
 
@@ -507,14 +507,14 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             tween?.Kill();
 
             _player.StopMovement();
-            _player.PlayAnimation(PlayerAnimations.Kick, _player.CurrentDirection, isWaitFinnish: false);
+            _player.PlayAnimation(PlayerAnimations.Kick, _player.CurrentDirection, isWaitFinish: false);
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.BallKick);
             _goalkeeper.StopMovement();
             
             foreach (var oponent in _oponentPlayers)
             {
                 oponent.StopMovement();
-                oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
             }
             
             var steps = 20;
@@ -565,7 +565,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) is true 
                 && Vector2.Distance(startPosition, _goalkeeper.RectTransform.anchoredPosition) > 25f)
             {
-                _goalkeeper.PlayAnimation(position.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(position.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinish: false);
                 // The ball stops beside the keeper, offset 30 units toward the side the ball came
                 // from and 20 units higher, so it lands in the diving hands.
                 _ball.MoveToCallback(
@@ -578,7 +578,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             else
             {
                 MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.Tackle);
-                _goalkeeper.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinish: false);
                 _ball.MoveToCallback(new Vector2(_goalkeeper.RectTransform.anchoredPosition.x, _goalkeeper.RectTransform.anchoredPosition.y), dur, () =>
                 {
                     DelayedLoseFinish();
@@ -591,7 +591,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
         {
             Debug.Log("goal");
             _flashes.Play("GoalFlash");
-            var delayedCall = DOTween.Sequence();
+            var seq = DOTween.Sequence();
 
             // Picks the value in _netPositionsX nearest to the shot's X. On a tie, the earlier
             // value wins, because x2 replaces x1 only when strictly closer. The result is a
@@ -603,27 +603,27 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             
             if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) is true)
             {
-                _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinnish: false); 
+                _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinish: false); 
             }
             else
             {
                 MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.Tackle);
-                _goalkeeper.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinnish: false);
+                _goalkeeper.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinish: false);
             }
 
             // Turns the chosen position value back into its index, 0 to 4. That index is used as
             // the net animation state name, for example "2" for the centre value 0.
             netIndex = Array.IndexOf(_netPositionsX, netIndex);
 
-            delayedCall.AppendInterval(dur).AppendCallback(() =>
+            seq.AppendInterval(dur).AppendCallback(() =>
             {
                 switch (UnityEngine.Random.Range(0, 2))
                 {
                     case 0:
-                        _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.BackwardLeftGoalkeeperFly : PlayerAnimations.BackwardRightGoalkeeperFly, 0f, isWaitFinnish: true);
+                        _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.BackwardLeftGoalkeeperFly : PlayerAnimations.BackwardRightGoalkeeperFly, 0f, isWaitFinish: true);
                         break;
                     case 1:
-                        _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperFly : PlayerAnimations.RightGoalkeeperFly, 0f, isWaitFinnish: true);
+                        _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperFly : PlayerAnimations.RightGoalkeeperFly, 0f, isWaitFinish: true);
                         break;
                 }
 
@@ -643,9 +643,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                     _ball.StopAnimation();
                 }, Ease.Linear);
 
-                float[] xFactors = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
-                float[] zRot = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
-                _ball.DoScaleSeq(xFactors, zRot, 2f);
+                float[] scales = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
+                float[] heights = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
+                _ball.DoScaleSeq(scales, heights, 2f);
 
 
             }).Play();
@@ -654,13 +654,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
         void OutField(Vector2 fieldOutPos, float duration)
         {
             var ballPos = _ball.RectTransform.anchoredPosition;
-            var correctPos = new Vector2(ballPos.x, ballPos.y);
             Vector2 pos = new Vector2();
             Debug.Log(fieldOutPos);
             // The ball is redirected to a goal post on the side it was on, just above the goal
             // line (_netPositionMinY + 10). It then drifts 30 units further outward, so the shot
             // looks like it went wide.
-            pos = new Vector2(correctPos.x < 0 ? _goalkeeperLeft : _goalkeeperRight, _netPositionMinY + 10);
+            pos = new Vector2(ballPos.x < 0 ? _goalkeeperLeft : _goalkeeperRight, _netPositionMinY + 10);
             // DelayedLoseFinish is scheduled here, before the ball starts moving, so the 2 second
             // finish timer runs alongside the ball animation.
             DelayedLoseFinish();
@@ -672,9 +671,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
                     _ball.StopAnimation();
                 }, Ease.Linear);
 
-                float[] xFactors = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
-                float[] zRot = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
-                _ball.DoScaleSeq(xFactors, zRot, 2f);
+                float[] scales = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
+                float[] heights = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
+                _ball.DoScaleSeq(scales, heights, 2f);
             }, Ease.Linear);
         }
         
@@ -691,21 +690,21 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
         private void BallTackled(PlayerMiniGameComponent tacklePlayer)
         {
             _player.StopMovement();
-            _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+            _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
             _goalkeeper.StopMovement();
-            _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinnish: false);
+            _goalkeeper.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection, isWaitFinish: false);
             
             foreach (var oponent in _oponentPlayers)
             {
                 oponent.StopMovement();
-                oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinnish: false);
+                oponent.PlayAnimation(PlayerAnimations.Idle, oponent.CurrentDirection, isWaitFinish: false);
             }
             
             _cameraAnchor = tacklePlayer.RectTransform;
             // The loss timer starts first, then the tackler knocks the ball only 50 units, which
             // is shorter than the default clearance.
             DelayedLoseFinish();
-            tacklePlayer.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinnish: false);
+            tacklePlayer.PlayAnimation(PlayerAnimations.GoalkeeperTackle, _goalkeeper.CurrentDirection, isWaitFinish: false);
             KickBallAway(tacklePlayer, 50f);
             
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.Tackle);
@@ -734,10 +733,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
         void GoalCelebration()
         {
-            GameObject comperyPreticle =
+            GameObject confettiParticle =
                 Instantiate(Resources.Load(confettiParticlePath) as GameObject, transform);
 
-            comperyPreticle.transform.localScale = Vector3.one * 70;
+            confettiParticle.transform.localScale = Vector3.one * 70;
 
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.GoalCelebration);
             _goalSign.Play("Play");

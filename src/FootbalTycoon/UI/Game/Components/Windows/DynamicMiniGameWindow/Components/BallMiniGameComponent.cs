@@ -25,7 +25,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         private string animationString = "Move{0}";
 
         #region  Components props
-        private RectTransform _cahchedRectTransform;
+        private RectTransform _cachedRectTransform;
         /// <summary>
         /// Looks up the component once and reuses it on later calls.
         /// </summary>
@@ -33,11 +33,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         {
             get
             {
-                if (_cahchedRectTransform == null)
+                if (_cachedRectTransform == null)
                 {
-                    _cahchedRectTransform = GetComponent<RectTransform>();
+                    _cachedRectTransform = GetComponent<RectTransform>();
                 }
-                return _cahchedRectTransform;
+                return _cachedRectTransform;
             }
         }
 
@@ -55,7 +55,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             RectTransform.DOKill();
 
             MoveSequence.Kill();
-            DoLongKickSacle(RectTransform.anchoredPosition, newPos, duration);
+            DoLongKickScale(RectTransform.anchoredPosition, newPos, duration);
 
             RectTransform.DOAnchorPos(newPos, duration).SetEase(easeType).OnComplete(callback).Play();
         }
@@ -75,10 +75,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             ScaleSequence.Kill();
 
             Vector2 startPos = Vector2.zero;
-            Vector2 bigPos = Vector2.one;
+            Vector2 startScale = Vector2.one;
             float stepTime = 0.25f;
             _ball.anchoredPosition = startPos;
-            _ball.localScale = bigPos;
+            _ball.localScale = startScale;
             ScaleSequence = DOTween.Sequence();
             // Runs for Ceiling(duration / stepTime) - 1 steps, starting at i = 1. For example, a
             // duration of 1.0 gives Ceiling(4) = 4, so i is 1..3: three steps of 0.25 s, 0.75 s in
@@ -127,7 +127,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             RectTransform.DOKill();
 
             MoveSequence.Kill();
-            DoLongKickSacle(RectTransform.anchoredPosition, newPos, duration);
+            DoLongKickScale(RectTransform.anchoredPosition, newPos, duration);
             RectTransform.DOAnchorPos(newPos, duration).SetEase(Ease.Linear).Play();
             PlayerAnimationDirection animationDirection = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, newPos));
             _animator.Play(string.Format(animationString, animationDirection.ToString()));
@@ -187,19 +187,18 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             RectTransform.DOKill();
             // positions and durations must be non-empty, and durations must be at least as long as
             // positions.
-            DoLongKickSacle(RectTransform.anchoredPosition, positions[0], durations[0]);
+            DoLongKickScale(RectTransform.anchoredPosition, positions[0], durations[0]);
 
             for (int i = 0; i < positions.Length; i++)
             {
                 // Copies the index so each callback keeps its own value instead of the loop's last
                 // one.
-                int tmp = i;
+                int index = i;
                 // The direction is worked out when the segment starts, from the position reached
                 // after the previous segment.
                 MoveSequence.AppendCallback(() =>
                 {
-                    int j = tmp;
-                    PlayerAnimationDirection animationDirection = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, positions[j]));
+                    PlayerAnimationDirection animationDirection = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, positions[index]));
                     _animator.Play(string.Format(animationString, animationDirection.ToString()));
                 })
                     .Append(RectTransform.DOAnchorPos(positions[i], durations[i]).SetEase(Ease.Linear));
@@ -208,7 +207,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             MoveSequence.Play();
         }
 
-        public void DoLongKickSacle(Vector2 startPos,Vector2 endPos, float duration)
+        public void DoLongKickScale(Vector2 startPos,Vector2 endPos, float duration)
         {
             ScaleSequence.Kill();
             ScaleSequence = DOTween.Sequence();
@@ -251,10 +250,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
 
             RectTransform.DOAnchorPos(endPos, duration).SetEase(Ease.Linear).Play();
 
-            Vector3 point1 = new Vector3(1 + multScale * endHeightIndex, 1 + multScale * endHeightIndex, 1f);
+            Vector3 endScale = new Vector3(1 + multScale * endHeightIndex, 1 + multScale * endHeightIndex, 1f);
 
             ScaleSequence.Append(_ball.DOAnchorPos(pointPosition, duration).SetEase(Ease.Linear))
-                .Insert(0, _ball.DOScale(point1, duration).SetEase(Ease.Linear)).Play();
+                .Insert(0, _ball.DOScale(endScale, duration).SetEase(Ease.Linear)).Play();
 
             PlayerAnimationDirection animationDirection = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, endPos));
             _animator.Play(string.Format(animationString, animationDirection.ToString()));
@@ -271,10 +270,10 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             // Height index 2 gives a 10-unit lift and a scale of 1.4.
             Vector2 pointPosition = new Vector2(0, multPos * endHeightIndex);
 
-            Vector3 point1 = new Vector3(1 + multScale * endHeightIndex, 1 + multScale * endHeightIndex, 1f);
+            Vector3 endScale = new Vector3(1 + multScale * endHeightIndex, 1 + multScale * endHeightIndex, 1f);
 
             ScaleSequence.Append(_ball.DOAnchorPos(pointPosition, duration).SetEase(Ease.Linear))
-                .Insert(0, _ball.DOScale(point1, duration).SetEase(Ease.Linear)).Play();
+                .Insert(0, _ball.DOScale(endScale, duration).SetEase(Ease.Linear)).Play();
 
         }
  

@@ -22,7 +22,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
 
         private Sequence MoveSequence;
         
-        private RectTransform _cahchedRectTransform;
+        private RectTransform _cachedRectTransform;
 
         public PlayerMiniGameComponent()
         {
@@ -32,12 +32,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         {
             get
             {
-                if (_cahchedRectTransform == null)
+                if (_cachedRectTransform == null)
                 {
-                    _cahchedRectTransform = GetComponent<RectTransform>();
+                    _cachedRectTransform = GetComponent<RectTransform>();
                 }
 
-                return _cahchedRectTransform;
+                return _cachedRectTransform;
             }
         }
 
@@ -75,15 +75,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             mColorSwapTex = tex;
         }
 
-        public void SwapColor(int c, Color color)
+        public void SwapColor(int index, Color color)
         {
             // The index must be within 0 to 255; the pixel only shows after Apply.
-            mSpriteColors[c] = color;
-            mColorSwapTex.SetPixel(c, 0, color);
+            mSpriteColors[index] = color;
+            mColorSwapTex.SetPixel(index, 0, color);
         }
 
 
-        public void MoveTo(Vector2 newPos, float duration, bool isSlowRun = false, float delay = 0, bool isWaitFinnish = false)
+        public void MoveTo(Vector2 newPos, float duration, bool isSlowRun = false, float delay = 0, bool isWaitFinish = false)
         {
             if (delay > 0)
             {
@@ -91,10 +91,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
                 {
                     float otherDelay = 0f;
                     
-                    if (isWaitFinnish)
+                    if (isWaitFinish)
                     {
                         float animatorDelayTime;
-                        var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                         // Time left in the current loop of layer 0: length minus the elapsed
                         // fraction of one loop times length. Example: length 1.0 s, normalizedTime
                         // 2.25 gives 1.0 - 0.25 = 0.75 s.
@@ -117,10 +116,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             {
                 float otherDelay = 0f;
                     
-                if (isWaitFinnish)
+                if (isWaitFinish)
                 {
                     float animatorDelayTime;
-                    var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                     animatorDelayTime  =
                         _animator.GetCurrentAnimatorStateInfo(0).length  -
                         _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -172,14 +170,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             }
         }
 
-        public void PlayAnimation(PlayerAnimations anim, PlayerAnimationDirection dir, float delay = 0, bool isWaitFinnish = false)
+        public void PlayAnimation(PlayerAnimations anim, PlayerAnimationDirection dir, float delay = 0, bool isWaitFinish = false)
         {
             float otherDelay = delay;
                     
-            if (isWaitFinnish)
+            if (isWaitFinish)
             {
                 float animatorDelayTime;
-                var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                 animatorDelayTime  =
                     _animator.GetCurrentAnimatorStateInfo(0).length  -
                     _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -209,14 +206,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             }
         }
 
-        public void PlayAnimation(PlayerAnimations anim, Vector2 direction, float delay = 0, bool isWaitFinnish = false)
+        public void PlayAnimation(PlayerAnimations anim, Vector2 direction, float delay = 0, bool isWaitFinish = false)
         {
             float otherDelay = delay;
                     
-            if (isWaitFinnish)
+            if (isWaitFinish)
             {
                 float animatorDelayTime;
-                var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                 animatorDelayTime  =
                     _animator.GetCurrentAnimatorStateInfo(0).length  -
                     _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -237,14 +233,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
         /// <summary>
         /// Plays a state named only by the animation, without a direction suffix.
         /// </summary>
-        public void PlayAnimation(PlayerAnimations anim, float delay = 0, bool isWaitFinnish = false)
+        public void PlayAnimation(PlayerAnimations anim, float delay = 0, bool isWaitFinish = false)
         {
             float otherDelay = delay;
                     
-            if (isWaitFinnish)
+            if (isWaitFinish)
             {
                 float animatorDelayTime;
-                var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                 animatorDelayTime  =
                     _animator.GetCurrentAnimatorStateInfo(0).length  -
                     _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -274,16 +269,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             _animator.CrossFade(anim.ToString()+dir, 0.1f);
         }
 
-        public void Celebration(Vector2[] positions, float[] durations, bool isWaitFinnish = false)
+        public void Celebration(Vector2[] positions, float[] durations, bool isWaitFinish = false)
         {
             // An earlier celebration is killed before the new sequence replaces the field.
             MoveSequence.Kill();
             MoveSequence = DOTween.Sequence();
             
-            if (isWaitFinnish)
+            if (isWaitFinish)
             {
                 float animatorDelayTime;
-                var animatorState = _animator.GetCurrentAnimatorStateInfo(0);
                 animatorDelayTime  =
                     _animator.GetCurrentAnimatorStateInfo(0).length  -
                     _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * _animator.GetCurrentAnimatorStateInfo(0).length;
@@ -298,14 +292,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow.Compone
             {
                 // The loop index is copied so that each callback captures its own value and not
                 // the final one.
-                int tmp = i;
+                int index = i;
                 MoveSequence
                     .AppendCallback(() =>
                     {
-                        int tmp2 = tmp;
                         // The facing is read when the callback runs, at the start of each leg, so
                         // it points from where the previous leg ended.
-                        var dir = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, positions[tmp2]));
+                        var dir = MatchService.DirectionByAngle(VectorUtils.TwoPointsAngle(RectTransform.anchoredPosition, positions[index]));
                         CrossFadeAnimation(PlayerAnimations.Celebration, dir);
                     })
                     .Append(RectTransform.DOAnchorPos(positions[i], durations[i]).SetEase(Ease.Linear));
