@@ -167,7 +167,7 @@ namespace FootbalTycoon.UI.Tutorial
         /// Saves step progress first. Only when every step has RemainingSteps at zero or below is
         /// the tutorial marked finished and the app model saved.
         /// </summary>
-        public void UpdateTutorialDate()
+        public void UpdateTutorialData()
         {
             Data.Save(StorageType.Documents);
 

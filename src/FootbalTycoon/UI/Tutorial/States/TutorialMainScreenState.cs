@@ -157,7 +157,7 @@ namespace FootbalTycoon.UI.Tutorial.States
         private void OnTutorialVisualComponentClosed()
         {
             MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked -= OnTutorialVisualComponentClosed;
-            TutorialStep nextStep = DecrementTutorialRemaingSteps();
+            TutorialStep nextStep = DecrementTutorialRemainingSteps();
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
 
             // Continues from the saved CurrentStep rather than _currentStepIndex + 1, so the
@@ -181,7 +181,7 @@ namespace FootbalTycoon.UI.Tutorial.States
         {
             window.OnFinished_Event -= OnMiniGameComplete;
             window.Close();
-            TutorialStep nextStep = DecrementTutorialRemaingSteps();
+            TutorialStep nextStep = DecrementTutorialRemainingSteps();
 
             if (nextStep.RemainingSteps > 0)
             {

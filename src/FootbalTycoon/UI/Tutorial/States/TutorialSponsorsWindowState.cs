@@ -88,7 +88,7 @@ namespace FootbalTycoon.UI.Tutorial.States
         {
             MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked -= OnTutorialVisualComponentClosed;
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
-            DecrementTutorialRemaingSteps();
+            DecrementTutorialRemainingSteps();
             FinishCommand();
         }
 

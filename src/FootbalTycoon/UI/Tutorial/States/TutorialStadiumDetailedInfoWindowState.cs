@@ -64,7 +64,7 @@ namespace FootbalTycoon.UI.Tutorial.States
             _targetController.Slider.value = _sliderInitialValue;
             MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked -= OnTutorialVisualComponentClosed;
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.ButtonClick);
-            DecrementTutorialRemaingSteps();
+            DecrementTutorialRemainingSteps();
             FinishCommand();
         }
 

@@ -34,12 +34,12 @@ namespace FootbalTycoon.UI.Tutorial.States
         /// Progress is looked up by the target controller type, so each controller type maps to one
         /// TutorialStep.
         /// </summary>
-        protected TutorialStep DecrementTutorialRemaingSteps()
+        protected TutorialStep DecrementTutorialRemainingSteps()
         {
             TutorialStep step = Controller.GetStep(typeof(TargetControllerType));
             step.DecrementRemainingSteps();
             // Saves after every decrement, so progress survives a restart partway through.
-            MonoSingleton<TutorialManager>.Instance.UpdateTutorialDate();
+            MonoSingleton<TutorialManager>.Instance.UpdateTutorialData();
 
             return step;
         }

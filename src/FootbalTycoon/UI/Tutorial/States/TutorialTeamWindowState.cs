@@ -40,7 +40,7 @@ namespace FootbalTycoon.UI.Tutorial.States
         private void OnTutorialVisualComponentClosed()
         {
             MonoSingleton<TutorialManager>.Instance.TutorialVisualComponent.ButtonClicked -= OnTutorialVisualComponentClosed;
-            DecrementTutorialRemaingSteps();
+            DecrementTutorialRemainingSteps();
             FinishCommand();
         }
 
