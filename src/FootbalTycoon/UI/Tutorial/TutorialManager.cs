@@ -113,7 +113,7 @@ namespace FootbalTycoon.UI.Tutorial
         /// </summary>
         public UIControllerStrategyFactory GetStrategyFactory()
         {
-            return IsTutorialFinished() ? null : (UIControllerStrategyFactory) new TutorialAppStrategyFactory();
+            return IsTutorialFinished() ? null : new TutorialAppStrategyFactory();
         }
 
         /// <summary>
