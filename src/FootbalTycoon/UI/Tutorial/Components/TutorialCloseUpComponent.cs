@@ -43,9 +43,9 @@ namespace FootbalTycoon.UI.Tutorial.Components
             gameObject.SetActive(true);
             _background.sprite = _backgroundSprites[bgIndex];
 
-            var tr = _closeUpBall.GetComponent<RectTransform>();
+            var ballTransform = _closeUpBall.GetComponent<RectTransform>();
             _tapHere.gameObject.SetActive(true);
-            _tapHere.anchoredPosition = tr.anchoredPosition + Vector2.Scale(_stepKickPoints[step], tr.sizeDelta / 2);
+            _tapHere.anchoredPosition = ballTransform.anchoredPosition + Vector2.Scale(_stepKickPoints[step], ballTransform.sizeDelta / 2);
 
             _closeUpBall.PointerDown.AddListener(OnBallClicked);
         }
@@ -57,15 +57,15 @@ namespace FootbalTycoon.UI.Tutorial.Components
             _closeUpBall.PointerDown.RemoveAllListeners();
             _tapHere.gameObject.SetActive(false);
             MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.BallKick, false);
-            var wpos = Camera.main.ScreenToWorldPoint(pointer.position);
-            var lpos = transform.InverseTransformPoint(wpos);
+            var worldPosition = Camera.main.ScreenToWorldPoint(pointer.position);
+            var localPosition = transform.InverseTransformPoint(worldPosition);
             _closeUpBallKick.gameObject.SetActive(true);
-            _closeUpBallKick.GetComponent<RectTransform>().anchoredPosition = lpos.ToVector2();
+            _closeUpBallKick.GetComponent<RectTransform>().anchoredPosition = localPosition.ToVector2();
             _closeUpBallKick.Play("Kick");
-            var tr = _closeUpBall.GetComponent<RectTransform>();
-            var v = lpos.ToVector2() - tr.anchoredPosition;
+            var ballTransform = _closeUpBall.GetComponent<RectTransform>();
+            var offset = localPosition.ToVector2() - ballTransform.anchoredPosition;
             // Offset normalised by half the ball's size: the centre gives (0,0) and the edges -1 or 1.
-            _pointerPosition = new Vector2(v.x / (tr.sizeDelta.x / 2), v.y / (tr.sizeDelta.y / 2));
+            _pointerPosition = new Vector2(offset.x / (ballTransform.sizeDelta.x / 2), offset.y / (ballTransform.sizeDelta.y / 2));
             // The short delay lets the kick animation show before the screen hides.
             DOVirtual.DelayedCall(0.5f, Hide).Play();
         }
