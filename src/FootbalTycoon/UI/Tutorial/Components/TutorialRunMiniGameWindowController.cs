@@ -175,13 +175,13 @@ namespace FootbalTycoon.UI.Tutorial.Components
                     SetFieldPosition(new Vector2(-_ballSpawnPos.x,
                         CachedRectTransform.rect.height / 3.0f - _ballSpawnPos.y));
 
-                    Vector2 tPosition = new Vector2(CachedRectTransform.rect.width / 2f, _ballSpawnPos.y);
-                    _player.MoveTo(tPosition,
-                        Vector2.Distance(tPosition, _player.RectTransform.anchoredPosition) /
+                    Vector2 runEndPosition = new Vector2(CachedRectTransform.rect.width / 2f, _ballSpawnPos.y);
+                    _player.MoveTo(runEndPosition,
+                        Vector2.Distance(runEndPosition, _player.RectTransform.anchoredPosition) /
                         AppConfig.Match.OneOnOnePlayerSpeed, false);
 
                     Vector2 ballMoveToPos =
-                        CalculateBallMoveToPosition(_player.RectTransform.anchoredPosition, tPosition);
+                        CalculateBallMoveToPosition(_player.RectTransform.anchoredPosition, runEndPosition);
                     _ball.RectTransform.anchoredPosition = Vector2.Lerp(_player.RectTransform.anchoredPosition,
                         ballMoveToPos,
                         _ballDistance /
@@ -193,7 +193,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                     // The delay equals the run's travel time, so the stop and the round end happen
                     // as the player arrives. The handle is stored so a later kill can cancel it.
                     tween = DOVirtual.DelayedCall(
-                            Vector2.Distance(tPosition, _player.RectTransform.anchoredPosition) /
+                            Vector2.Distance(runEndPosition, _player.RectTransform.anchoredPosition) /
                             AppConfig.Match.OneOnOnePlayerSpeed, () =>
                             {
                                 _player.StopMovement();
@@ -208,7 +208,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
             }
         }
 
-        private void OnNextButtonClick(PointerEventData obj)
+        private void OnNextButtonClick(PointerEventData eventData)
         {
             NewRound();
         }
@@ -351,14 +351,14 @@ namespace FootbalTycoon.UI.Tutorial.Components
             // The previous stop callback is killed so it cannot halt the player and ball partway
             // through this new run.
             tween.Kill();
-            var answer = _targetPool.Count > 0
+            var newTarget = _targetPool.Count > 0
                 ? _targetPool.Pop()
                 : Instantiate(_targetPrefab).GetComponent<Image>();
-            answer.transform.parent = _holder;
-            answer.transform.localScale = Vector2.one;
-            answer.transform.localPosition = new Vector3(localPoint.x, localPoint.y, 0);
-            answer.gameObject.SetActive(true);
-            _target = answer;
+            newTarget.transform.parent = _holder;
+            newTarget.transform.localScale = Vector2.one;
+            newTarget.transform.localPosition = new Vector3(localPoint.x, localPoint.y, 0);
+            newTarget.gameObject.SetActive(true);
+            _target = newTarget;
 
             _player.StopMovement();
             _player.MoveTo(localPoint, Vector2.Distance(localPoint, _player.RectTransform.anchoredPosition) /
@@ -412,10 +412,10 @@ namespace FootbalTycoon.UI.Tutorial.Components
         {
             // Objects are re-ordered every frame by descending y, so anything lower on screen gets
             // a higher sibling index and is drawn on top.
-            var soterded = _layerObjects.OrderByDescending(x => x.localPosition.y);
-            foreach (var item in soterded)
+            var ordered = _layerObjects.OrderByDescending(x => x.localPosition.y);
+            foreach (var item in ordered)
             {
-                item.SetSiblingIndex(soterded.IndexOf(item));
+                item.SetSiblingIndex(ordered.IndexOf(item));
             }
 
             if (_cameraAnchor)
