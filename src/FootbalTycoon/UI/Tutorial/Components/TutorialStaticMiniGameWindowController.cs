@@ -86,7 +86,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
             // Puts the ball a third of the window height up from the bottom; Update keeps easing
             // toward the same framing.
             SetFieldPosition(new Vector2(-pos.x, CachedRectTransform.rect.height / 3
-                - ((RectTransform)_ball.transform).localPosition.y));
+                - _ball.transform.localPosition.y));
             Tutorial.gameObject.SetActive(true);
             TutorialAimHere.gameObject.SetActive(true);
             // GoalCount picks the stage: 0 has no defenders, 1 and 2 add a wall of three. A missed
