@@ -552,9 +552,8 @@ namespace FootbalTycoon.UI.Tutorial.Components
         {
             {
                 Debug.Log("oponentKick");
-                // Animation ids 8 and 9 are cast directly; they are timed to land 0.2 s before the
-                // ball reaches the player.
-                player.PlayAnimation((PlayerAnimations)(MathUtil.random(0, 1) != 0 ? 8 : 9), player.CurrentDirection, delay + dur - 0.2f);
+                // A header or a kick, timed to land 0.2 s before the ball reaches the player.
+                player.PlayAnimation(MathUtil.random(0, 1) != 0 ? PlayerAnimations.Head : PlayerAnimations.Kick, player.CurrentDirection, delay + dur - 0.2f);
                 DOVirtual.DelayedCall(delay, () =>
                 {
                     _ball.MoveToCallback(player.RectTransform.anchoredPosition, dur, () =>
