@@ -628,20 +628,19 @@ namespace FootbalTycoon.UI.Tutorial.Components
 
         private void SetArrowAngle(PointerEventData eventData)
         {
-            Vector3 vector = Camera.main.ScreenToWorldPoint(eventData.position);
-            var d = _field.InverseTransformPoint(vector);
-            var v = VectorUtils.ToVector2(d) - _arrow.anchoredPosition;
+            Vector3 worldPoint = Camera.main.ScreenToWorldPoint(eventData.position);
+            var localPoint = _field.InverseTransformPoint(worldPoint);
+            var drag = VectorUtils.ToVector2(localPoint) - _arrow.anchoredPosition;
             // Power is the drag distance capped at 100 units, mapped to 0 to 1. The arrow's length
             // shows it.
-            ArrowPower = Mathf.Clamp(Vector2.Distance(d, _arrow.anchoredPosition), 0, 100) / 100f;
+            ArrowPower = Mathf.Clamp(Vector2.Distance(localPoint, _arrow.anchoredPosition), 0, 100) / 100f;
             _arrow.sizeDelta = new Vector2(ArrowPower * 100, _arrow.sizeDelta.y);
             // The sign comes from world y, so the angle covers the full circle. Adding 180 points
             // the arrow opposite the drag, like a slingshot.
-            var a = vector.y < _arrow.transform.position.y ? -1 : 1;
-            var angle = Vector2.Angle(Vector2.right, v) * a + 180;
-            var x = angle;
+            var sign = worldPoint.y < _arrow.transform.position.y ? -1 : 1;
+            var angle = Vector2.Angle(Vector2.right, drag) * sign + 180;
             ArrowAngle = angle;
-            _arrow.transform.eulerAngles = new Vector3(0, 0, x);
+            _arrow.transform.eulerAngles = new Vector3(0, 0, angle);
         }
         private float ArrowAngle;
         private float ArrowPower;
