@@ -67,11 +67,11 @@ namespace FootbalTycoon.UI.Tutorial.Components
         protected void InitField()
         {
             // Iterates a copy because the loop body destroys each player.
-            foreach (var x in _oponentPlayers.ToList())
+            foreach (var opponent in _oponentPlayers.ToList())
             {
-                x.StopMovement();
-                _layerObjects.Remove(x.transform);
-                Destroy(x.gameObject);
+                opponent.StopMovement();
+                _layerObjects.Remove(opponent.transform);
+                Destroy(opponent.gameObject);
             }
             _oponentPlayers = new List<PlayerMiniGameComponent>();
             _ball.StopMovement();
@@ -97,31 +97,31 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 Tutorial.anchoredPosition = _tutorBotPosition;
                 TutorialText.text = AppConfig.Texts.Tutorial.StepGame0;
             }
-            var distPL = 15f;
+            var wallSpacing = 15f;
             if (GoalCount > 0)
             {
-                var n = 3;
-                for (int i = 0; i < n; i++)
+                var wallSize = 3;
+                for (int i = 0; i < wallSize; i++)
                 {
-                    var pl = Instantiate(_playerPrefab);
-                    var plc = pl.GetComponent<PlayerMiniGameComponent>();
-                    pl.transform.SetParent(_holder);
-                    pl.transform.localScale = Vector2.one;
-                    // Wall centred halfway between ball and net line. With distPL 15 and n 3, x
-                    // offsets are -22.5, -7.5 and 7.5 around pos.x / 2.
-                    var p = new Vector2(pos.x / 2 + distPL * i - distPL * n / 2, (pos.y + _netPositionMinY) / 2);
-                    pl.transform.localPosition = p;
-                    _oponentPlayers.Add(plc);
-                    plc.Init(_playerColor);
-                    plc.PlayAnimation(PlayerAnimations.Idle, pos, 0, false);
-                    _layerObjects.Add(pl.transform);
+                    var opponentObject = Instantiate(_playerPrefab);
+                    var opponent = opponentObject.GetComponent<PlayerMiniGameComponent>();
+                    opponentObject.transform.SetParent(_holder);
+                    opponentObject.transform.localScale = Vector2.one;
+                    // Wall centred halfway between ball and net line. With wallSpacing 15 and wallSize
+                    // 3, x offsets are -22.5, -7.5 and 7.5 around pos.x / 2.
+                    var wallPosition = new Vector2(pos.x / 2 + wallSpacing * i - wallSpacing * wallSize / 2, (pos.y + _netPositionMinY) / 2);
+                    opponentObject.transform.localPosition = wallPosition;
+                    _oponentPlayers.Add(opponent);
+                    opponent.Init(_playerColor);
+                    opponent.PlayAnimation(PlayerAnimations.Idle, pos, 0, false);
+                    _layerObjects.Add(opponentObject.transform);
                 }
             }
 
             if (GoalCount == 1)
             {
                 // Aim hint at x -45, left of the wall's leftmost player at -22.5.
-                TutorialAimHere.anchoredPosition = new Vector2(-distPL * 3, (pos.y + _netPositionMinY) / 2);
+                TutorialAimHere.anchoredPosition = new Vector2(-wallSpacing * 3, (pos.y + _netPositionMinY) / 2);
                 Tutorial.anchoredPosition = _tutorBotPosition;
                 TutorialText.text = AppConfig.Texts.Tutorial.StepGame2;
             }
@@ -319,15 +319,15 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 }
                 else
                 {
-                    var pl = CheckNearPlayers(curPos);
-                    if (pl != null)
+                    var nearPlayer = CheckNearPlayers(curPos);
+                    if (nearPlayer != null)
                     {
-                        if (_oponentPlayers.Contains(pl))
+                        if (_oponentPlayers.Contains(nearPlayer))
                         {
                             IsGoal = false;
                             // Timing is the fraction of the first leg already flown, with no
                             // delay.
-                            OponentKick(pl, totalDuration * i / (2 * count), 0);
+                            OponentKick(nearPlayer, totalDuration * i / (2 * count), 0);
                         }
                         // Returns on any player hit, but a non-opponent leaves IsGoal unchanged
                         // and schedules no finish.
@@ -376,13 +376,13 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 }
                 else
                 {
-                    var pl = CheckNearPlayers(curPos);
-                    if (pl != null)
+                    var nearPlayer = CheckNearPlayers(curPos);
+                    if (nearPlayer != null)
                     {
-                        if (_oponentPlayers.Contains(pl))
+                        if (_oponentPlayers.Contains(nearPlayer))
                         {
                             IsGoal = false;
-                            OponentKick(pl, totalDuration * i / (2 * count), totalDuration / 2);
+                            OponentKick(nearPlayer, totalDuration * i / (2 * count), totalDuration / 2);
                         }
                         return;
                     }
@@ -413,15 +413,15 @@ namespace FootbalTycoon.UI.Tutorial.Components
             for (int i = 0; i <= count; i++)
             {
                 var pos = Vector2.Lerp(endPoint, rollpos, (1f / count) * i);
-                var pl = CheckNearPlayers(pos);
-                if (pl != null)
+                var nearPlayer = CheckNearPlayers(pos);
+                if (nearPlayer != null)
                 {
-                    if (_oponentPlayers.Contains(pl))
+                    if (_oponentPlayers.Contains(nearPlayer))
                     {
                         IsGoal = false;
                         // Stops the ball 90% of the way toward the blocking player, not at the
                         // player.
-                        RollToPlayer(secondPoint, endPoint, Vector2.Lerp(endPoint, pl.RectTransform.anchoredPosition, 0.9f), heightIndex, 0, totalDuration / 2);
+                        RollToPlayer(secondPoint, endPoint, Vector2.Lerp(endPoint, nearPlayer.RectTransform.anchoredPosition, 0.9f), heightIndex, 0, totalDuration / 2);
                     }
                     return;
                 }
@@ -521,8 +521,8 @@ namespace FootbalTycoon.UI.Tutorial.Components
 
             // Time is scaled by the fraction of the leg actually flown before the exit point.
             var newDur = duration * Vector2.Distance(startPos, pos) / Vector2.Distance(startPos, endPoint);
-            var tmpHeight = (int)Mathf.Lerp(startHeightIndex, endHeightIndex, newDur / duration);
-            _ball.DoKickWithHeight(pos, startHeightIndex, Mathf.Clamp(tmpHeight, 0, yIndex / 2), newDur);
+            var exitHeight = (int)Mathf.Lerp(startHeightIndex, endHeightIndex, newDur / duration);
+            _ball.DoKickWithHeight(pos, startHeightIndex, Mathf.Clamp(exitHeight, 0, yIndex / 2), newDur);
             DOVirtual.DelayedCall(newDur, () =>
             {
                 if (isPost)
@@ -544,7 +544,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 _ball.MoveToCallback(newPos, 1f, () => {
                     _ball.StopAnimation();
                 }, Ease.Linear);
-                _ball.DoScaleByHeight(tmpHeight, 0, 0.3f);
+                _ball.DoScaleByHeight(exitHeight, 0, 0.3f);
             }).Play();
         }
 
@@ -587,8 +587,8 @@ namespace FootbalTycoon.UI.Tutorial.Components
                         _ball.StopAnimation();
                     }, Ease.Linear);
                     float[] scales = { 1f, 1.5f, 1f, 1.5f, 1f };
-                    float[] ds = { 0f, 5, 0, 5f, 0 };
-                    _ball.DoScaleSeq(scales, ds, 2f);
+                    float[] rotations = { 0f, 5, 0, 5f, 0 };
+                    _ball.DoScaleSeq(scales, rotations, 2f);
                 }).Play();
                 // Runs at once while the sequence waits dur, so the net reacts as the ball
                 // arrives.
@@ -600,14 +600,14 @@ namespace FootbalTycoon.UI.Tutorial.Components
 
         private PlayerMiniGameComponent CheckNearPlayers(Vector2 position)
         {
-            foreach (var a in _oponentPlayers)
+            foreach (var opponent in _oponentPlayers)
             {
                 // Returns the first opponent within catch range in list order, not necessarily the
                 // nearest.
-                if (Vector2.Distance(a.RectTransform.anchoredPosition, position) <
+                if (Vector2.Distance(opponent.RectTransform.anchoredPosition, position) <
                     AppConfig.Match.StaticGoalOponentDistanceCatch)
                 {
-                    return a;
+                    return opponent;
                 }
             }
             return null;
