@@ -97,17 +97,17 @@ namespace FootbalTycoon.UI.Tutorial.States
                 case 11:
                     // The mini-game popup may load asynchronously, so its finish handler is
                     // attached either now or on the Loaded callback.
-                    var swc = MonoSingleton<PopUpController>.Instance.CreatePopUp<TutorialStaticMiniGameWindowController>();
-                    if(swc.IsLoaded)
+                    var shootingGameContainer = MonoSingleton<PopUpController>.Instance.CreatePopUp<TutorialStaticMiniGameWindowController>();
+                    if(shootingGameContainer.IsLoaded)
                     {
-                        var controller = swc.PopUp as TutorialStaticMiniGameWindowController;
+                        var controller = shootingGameContainer.PopUp as TutorialStaticMiniGameWindowController;
                         controller.OnFinished_Event += OnMiniGameComplete;
                     }
                     else
                     {
-                        swc.Loaded += () =>
+                        shootingGameContainer.Loaded += () =>
                         {
-                            var controller = swc.PopUp as TutorialStaticMiniGameWindowController;
+                            var controller = shootingGameContainer.PopUp as TutorialStaticMiniGameWindowController;
                             controller.OnFinished_Event += OnMiniGameComplete;
                         };
                     }
@@ -118,17 +118,17 @@ namespace FootbalTycoon.UI.Tutorial.States
                     visualComponentParams = new TutorialVisualComponentParams(string.Format(AppConfig.Texts.Tutorial.StepHome12), TextAnchor.MiddleCenter, true, null, new TutorialButtonParams(string.Empty, nextStepButtonTitle, TutorialNextStepButtonPosition.Bottom));
                     break;
                 case 13:
-                    var cwc = MonoSingleton<PopUpController>.Instance.CreatePopUp<TutorialRunMiniGameWindowController>();
-                    if (cwc.IsLoaded)
+                    var runningGameContainer = MonoSingleton<PopUpController>.Instance.CreatePopUp<TutorialRunMiniGameWindowController>();
+                    if (runningGameContainer.IsLoaded)
                     {
-                        var controller = cwc.PopUp as TutorialRunMiniGameWindowController;
+                        var controller = runningGameContainer.PopUp as TutorialRunMiniGameWindowController;
                         controller.OnFinished_Event += OnMiniGameComplete;
                     }
                     else
                     {
-                        cwc.Loaded += () =>
+                        runningGameContainer.Loaded += () =>
                         {
-                            var controller = cwc.PopUp as TutorialRunMiniGameWindowController;
+                            var controller = runningGameContainer.PopUp as TutorialRunMiniGameWindowController;
                             controller.OnFinished_Event += OnMiniGameComplete;
                         };
                     }
