@@ -47,11 +47,11 @@ namespace FootbalTycoon.UI.Tutorial.States
             // found.
             if(_target == null)
             {
-                var visibleCells = _targetController.Table.GetVisibleViewsList().FirstOrDefault();
+                var firstVisibleCell = _targetController.Table.GetVisibleViewsList().FirstOrDefault();
 
                 // The table may not have laid out any cells yet, so polling continues until one is
                 // visible.
-                if(visibleCells == null)
+                if(firstVisibleCell == null)
                 {
                     ScheduleUpdate();
                     return;
@@ -59,7 +59,7 @@ namespace FootbalTycoon.UI.Tutorial.States
                     
                 // Assumes the first visible cell is a grouped sponsors cell holding at least one
                 // sponsor; anything else throws here.
-                _target = (visibleCells as GroupedSponsorsCellController).Sponsors.FirstOrDefault().CachedTransform as RectTransform;
+                _target = (firstVisibleCell as GroupedSponsorsCellController).Sponsors.FirstOrDefault().CachedTransform as RectTransform;
                 // A short delay before showing, so the highlight is placed after the cell has
                 // settled.
                 ScheduleUpdate(0.02f);
