@@ -38,7 +38,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
         private float _goalkeeperRight = 72;
         private float _goalkeeperY = 912;
 
-        private float _adBaner = 988;
+        private float _adBanner = 988;
 
         /// <summary>
         /// This is the gap kept between the player and the ball, both while standing and while

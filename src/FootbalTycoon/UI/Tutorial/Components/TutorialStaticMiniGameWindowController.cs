@@ -34,7 +34,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
         protected float _goalkeeperLeft = -70;
         protected float _goalkeeperRight = 70;
         protected float _goalkeeperY = 912;
-        protected float _adBaner = 988;
+        protected float _adBanner = 988;
         protected float postMinX = -74;
         protected float postMaxX = 74;
         /// <summary>
@@ -516,7 +516,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
             else
             {
                 pos = startPos + (endPoint - startPos) * Math.Min(((endPoint.x < startPos.x ? _leftBorder : _rightBorder) - startPos.x) / (endPoint.x - startPos.x),
-                   ((endPoint.y < startPos.y ? _botBorder : _adBaner) - startPos.y) / (endPoint.y - startPos.y));
+                   ((endPoint.y < startPos.y ? _botBorder : _adBanner) - startPos.y) / (endPoint.y - startPos.y));
             }
 
             // Time is scaled by the fraction of the leg actually flown before the exit point.
