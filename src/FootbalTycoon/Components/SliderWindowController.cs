@@ -31,19 +31,19 @@ namespace FootbalTycoon.Components
 
         // start coordinate
         private Vector2 _lastDragPosition;
-        private Vector2 _accumulatedSwipeDistance;
+        private Vector2 _lastSwipeDelta;
 
         public void OnBeginDrag(PointerEventData eventData)
         {
             _lastDragPosition = eventData.position;
-            _accumulatedSwipeDistance = Vector3.zero;
+            _lastSwipeDelta = Vector3.zero;
         }
 
         public void OnDrag(PointerEventData eventData)
         {
             // Holds only the last drag step, not a total, so the direction of the final movement
             // decides open or close.
-            _accumulatedSwipeDistance = eventData.position - _lastDragPosition;
+            _lastSwipeDelta = eventData.position - _lastDragPosition;
             _lastDragPosition = eventData.position;
         }
 
@@ -51,7 +51,7 @@ namespace FootbalTycoon.Components
         {
             // A downward last movement closes the window. Any other, including zero, slides it
             // fully open.
-            DoSlide(_accumulatedSwipeDistance.y < 0);
+            DoSlide(_lastSwipeDelta.y < 0);
         }
 
         protected override void OnStart()
