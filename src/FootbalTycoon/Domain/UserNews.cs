@@ -37,24 +37,24 @@ namespace FootbalTycoon.Domain
         /// </summary>
         public void RemoveCacheEvent()
         {
-            List<NewsEvent> cachedNewsEvents = NewsEvents.ToList();
-            List<NewsEvent> cachedUnreadNews = UnreadNews.ToList();
+            List<NewsEvent> newsEvents = NewsEvents.ToList();
+            List<NewsEvent> unreadNews = UnreadNews.ToList();
             
             for (int i = 0; i < CacheNews.Count; i++)
             {
                 // Matches by Type only, so one entry per cached event goes, even if it is a
                 // different event of that type; no match removes nothing.
-                cachedNewsEvents.Remove(
-                    cachedNewsEvents.FirstOrDefault(first => first.Type == CacheNews[i].Type));
+                newsEvents.Remove(
+                    newsEvents.FirstOrDefault(newsEvent => newsEvent.Type == CacheNews[i].Type));
                 
-                cachedUnreadNews.Remove(
-                    cachedUnreadNews.FirstOrDefault(first => first.Type == CacheNews[i].Type));
+                unreadNews.Remove(
+                    unreadNews.FirstOrDefault(newsEvent => newsEvent.Type == CacheNews[i].Type));
             }
             
             // Stack.ToList yields top first, so the list is reversed before rebuilding to keep the
             // newest item on top.
-            NewsEvents = new Stack<NewsEvent>(Enumerable.Reverse(cachedNewsEvents));
-			UnreadNews = new Stack<NewsEvent>(Enumerable.Reverse(cachedUnreadNews));
+            NewsEvents = new Stack<NewsEvent>(Enumerable.Reverse(newsEvents));
+			UnreadNews = new Stack<NewsEvent>(Enumerable.Reverse(unreadNews));
             CacheNews = new List<NewsEvent>();
             
             Save(StorageType.Documents);
