@@ -189,14 +189,14 @@ namespace FootbalTycoon.Domain
                 UnexpectedExpensesRounds.Add(MathUtil.random(1, championship.Rounds.Count));
             }
 
-            var targetSlides = SlideShown.ToList();
-            foreach (var targetSlide in targetSlides)
+            var slides = SlideShown.ToList();
+            foreach (var slide in slides)
             {
-                if (targetSlide.Key == NonFunctioningSlide.Slide10)
+                if (slide.Key == NonFunctioningSlide.Slide10)
                 {
                     continue;
                 }
-                SlideShown[targetSlide.Key] = false;
+                SlideShown[slide.Key] = false;
             }
 
             IsSlide5_1SeasonShown = false;
@@ -234,8 +234,8 @@ namespace FootbalTycoon.Domain
         /// </summary>
         public void GenerateTransferOffers(UserProfile modelUser, Team modelTeam)
         {
-            float r = MathUtil.random(0f,1f);
-            if (r> AppConfig.Team.TransferOfferDoubleChance)
+            float doubleOfferRoll = MathUtil.random(0f,1f);
+            if (doubleOfferRoll> AppConfig.Team.TransferOfferDoubleChance)
             {
                 if (MathUtil.random(0,1)==0)
                 {
