@@ -74,20 +74,20 @@ namespace FootbalTycoon.Network.Commands
                 	byte[] data = www.downloadHandler.data;
                
 
-                	string dec = Encoding.UTF8.GetString(data);
+                	string responseJson = Encoding.UTF8.GetString(data);
 	
 
-                	Debug.Log(dec);
+                	Debug.Log(responseJson);
 
-                	ResponseDTO response = JSonSerializer.Deserialize<ResponseDTO>(dec);
+                	ResponseDTO response = JSonSerializer.Deserialize<ResponseDTO>(responseJson);
               
-                	byte[] encoded = Convert.FromBase64String(response.MSG);
+                	byte[] saveDataBytes = Convert.FromBase64String(response.MSG);
 
-                	string decoded = Encoding.UTF8.GetString(encoded);
+                	string saveDataJson = Encoding.UTF8.GetString(saveDataBytes);
 
 
 
-                	Dto = JSonSerializer.Deserialize<SaveDataDTO>(decoded);
+                	Dto = JSonSerializer.Deserialize<SaveDataDTO>(saveDataJson);
                 	TimeStamp = response.TIMESTAMP;
                 }
                 catch (Exception e) {

@@ -61,12 +61,12 @@ namespace FootbalTycoon.Network.Commands
                 	byte[] data = www.downloadHandler.data;
                
 
-                	string dec = Encoding.UTF8.GetString(data);
+                	string responseJson = Encoding.UTF8.GetString(data);
 	
 
-                	Debug.Log(dec);
+                	Debug.Log(responseJson);
 
-                	Dto = JSonSerializer.Deserialize<TimeStampResponseDTO>(dec);
+                	Dto = JSonSerializer.Deserialize<TimeStampResponseDTO>(responseJson);
                 	
                 	Debug.Log(Dto.TIMESTAMP);
                 	// An "ERR" status maps TimeStamp to 1, the same value used when parsing fails.

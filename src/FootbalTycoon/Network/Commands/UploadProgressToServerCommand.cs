@@ -94,12 +94,12 @@ namespace FootbalTycoon.Network.Commands
 				try {
                 	byte[] data = www.downloadHandler.data;
 
-                	string dec = Encoding.UTF8.GetString(data);
+                	string responseJson = Encoding.UTF8.GetString(data);
 	
 
-                	Debug.Log(dec);
+                	Debug.Log(responseJson);
 
-                	Dto = JSonSerializer.Deserialize<ResponseDTO>(dec);
+                	Dto = JSonSerializer.Deserialize<ResponseDTO>(responseJson);
                 	Debug.Log(Dto.TIMESTAMP);
                 }
                 catch (Exception e) {
