@@ -1,5 +1,6 @@
 using FootbalTycoon.Domain;
 using System;
+using System.Collections.Generic;
 using FootbalTycoon.Enums;
 using SyroLio.Core;
 
@@ -33,8 +34,8 @@ namespace Legacy
 		/// <summary>
 		/// Fitness history as date and value pairs, starting empty.
 		/// </summary>
-		public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<DateTime, float>> FitnessByMonths =
-			new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<DateTime, float>>();
+		public List<KeyValuePair<DateTime, float>> FitnessByMonths =
+			new List<KeyValuePair<DateTime, float>>();
 
 		public string ShortenedFullName
 		{

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Text;
 using FootbalTycoon.Domain;
+using Facebook.Unity;
 using SyroLio.Core;
 using SyroLio.Facebook;
 using UnityEngine;
@@ -46,7 +47,7 @@ namespace FootbalTycoon.Network.Commands
 		private IEnumerator Download()
 		{
 			// The access token string is appended directly to the configured request prefix.
-			UnityWebRequest www = UnityWebRequest.Get(AppConfig.General.DownloadTimeStampRequest + global::Facebook.Unity.AccessToken.CurrentAccessToken.TokenString);
+			UnityWebRequest www = UnityWebRequest.Get(AppConfig.General.DownloadTimeStampRequest + AccessToken.CurrentAccessToken.TokenString);
 		
 			yield return www.SendWebRequest();
 			if (www.isNetworkError || www.isHttpError)
