@@ -347,9 +347,9 @@ namespace FootbalTycoon.Domain
             // The chance of a gain is CurrentAge * 2 / 100. At age 25 it is 0.5 and at age 30 it
             // is 0.6. From age 50 on, the bonus is always positive.
             var sign = intervalRandom > CurrentAge * 2f / 100f ? -1 : 1;
-            var mod = GetFitnessModifier();
+            var modifier = GetFitnessModifier();
             // The modifier is squared, so the sign comes only from the random draw.
-            return mod * mod * sign;
+            return modifier * modifier * sign;
         }
 
         private float GetAgeModifier()
@@ -366,10 +366,10 @@ namespace FootbalTycoon.Domain
         {
             var intervalFitness = CurrentFitness;
             var fitnessBonus = GetFitnessBonus();
-            var ageMod = GetAgeModifier() + 1;
+            var ageModifier = GetAgeModifier() + 1;
             // Example: fitness 100, modifier 2 (bonus +4), age modifier 2 + 1 = 3 gives 100 * (1 +
             // 0.4 * 0.03) = 101.2.
-            return intervalFitness * (1 + (fitnessBonus / 10) * (ageMod / 100));
+            return intervalFitness * (1 + (fitnessBonus / 10) * (ageModifier / 100));
         }
 
         private void SetNextCoachModifierUpdateTime(DateTime currentDate)

@@ -112,10 +112,10 @@ namespace FootbalTycoon.Domain
         /// </summary>
         public void ContinueDivision(DivisionType newDivision)
         {
-            var fitness = AppConfig.Leagues.FitnessByDivision[newDivision];
+            var fitnessRange = AppConfig.Leagues.FitnessByDivision[newDivision];
             foreach (var player in Players)
             {
-                player.CurrentFitness = MathUtil.random(fitness[0], fitness[1]);
+                player.CurrentFitness = MathUtil.random(fitnessRange[0], fitnessRange[1]);
             }
         }
 
