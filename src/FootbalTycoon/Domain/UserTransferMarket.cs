@@ -39,7 +39,7 @@ namespace FootbalTycoon.Domain
 		public static TransferMarketOffer CreateTransferMarketOffer(DateTime currentDate)
 		{
 			var player = ScoutingService.GetTransferMarketPlayer(currentDate);
-			var time = MathUtil.random(AppConfig.TransferMarket.MinTradeDurationSeconds,
+			var tradeSeconds = MathUtil.random(AppConfig.TransferMarket.MinTradeDurationSeconds,
 				AppConfig.TransferMarket.MaxTradeDurationSeconds);
 
 			var outbidTimes = 0;
@@ -50,7 +50,7 @@ namespace FootbalTycoon.Domain
 				outbidTimes = MathUtil.random(AppConfig.TransferMarket.MinOutbidTimes, AppConfig.TransferMarket.MaxOutbidTimes);
 			}
 			
-			return new TransferMarketOffer(player,time, outbidTimes);
+			return new TransferMarketOffer(player,tradeSeconds, outbidTimes);
 		}
 
 		public void AddOutbid(TransferMarketOffer offer, int time)
