@@ -86,22 +86,22 @@ namespace Prinovio
         /// </summary>
         protected override void UpdateScrollRectDynamicFillerElements()
         {
-            float combinedHeightOfActiveCells = 0;
+            float runningHeight = 0;
 
             for (int i = 0; i < m_visibleCellRange.from; ++i)
             {
-                combinedHeightOfActiveCells += m_cellSizes[i].y;
+                runningHeight += m_cellSizes[i].y;
             }
-            m_topScrollRectDynamicFiller.preferredHeight = combinedHeightOfActiveCells;
+            m_topScrollRectDynamicFiller.preferredHeight = runningHeight;
 
             // Last() is inclusive, so the loop uses <=.
             for (int i = m_visibleCellRange.from; i <= m_visibleCellRange.Last(); ++i)
             {
-                combinedHeightOfActiveCells += m_cellSizes[i].y;
+                runningHeight += m_cellSizes[i].y;
             }
 
-            float combinedHeightOfInactiveCells = (ScrollRect.content.rect.height - combinedHeightOfActiveCells);
-            m_bottomScrollRectDynamicFiller.preferredHeight = combinedHeightOfInactiveCells;
+            float combinedHeightOfCellsBelow = (ScrollRect.content.rect.height - runningHeight);
+            m_bottomScrollRectDynamicFiller.preferredHeight = combinedHeightOfCellsBelow;
         }
 
         protected override Range CalculateCurrentVisibleCellRange()
