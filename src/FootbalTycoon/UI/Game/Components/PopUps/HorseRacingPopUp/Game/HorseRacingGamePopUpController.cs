@@ -107,8 +107,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         {
             if (updateSwapNumbers)
             {
-                var orderedHorses = horses.OrderBy(i => {
-                                                        return i.transform.localPosition.x;
+                var orderedHorses = horses.OrderBy(horse => {
+                                                        return horse.transform.localPosition.x;
                                                     }).ToList();
                 // Reversing the ascending x order puts the horse furthest right at place 1.
                 orderedHorses.Reverse();
@@ -150,12 +150,12 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
             {
                 // Returns a shuffle of places 1 to horses.Count, one per horse; anchorPoints needs
                 // at least that many entries.
-                var ranIds = GenerateRandomValues(horses.Count, 1, horses.Count + 1);
+                var randomPlaces = GenerateRandomValues(horses.Count, 1, horses.Count + 1);
 
                 // Only the last event fixes the result, and the earlier events play no part in it.
                 if (curEvent == countEvents - 1)
                 {
-                    var playerHorseTh = 0;
+                    var playerHorseIndex = 0;
                     
                     won = CalculateRaceResult(playerHorse.Model.horse.chanceWin);
 
@@ -164,16 +164,16 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
                     // in four draws.
                     while (true)
                     {
-                        ranIds = GenerateRandomValues(horses.Count, 1, horses.Count + 1);
-                        playerHorseTh = horses.FindIndex(x => x == playerHorse);
+                        randomPlaces = GenerateRandomValues(horses.Count, 1, horses.Count + 1);
+                        playerHorseIndex = horses.FindIndex(x => x == playerHorse);
 
-                        if (won && ranIds[playerHorseTh] == 1)
+                        if (won && randomPlaces[playerHorseIndex] == 1)
                         {
                             SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorFinishWinTxt, playerHorse.Model.horse.name));
                             break;
                         }
                         
-                        if (!won && ranIds[playerHorseTh] != 1)
+                        if (!won && randomPlaces[playerHorseIndex] != 1)
                         {
                             SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorFinishLoseTxt, playerHorse.Model.horse.name));
                             break;
@@ -182,8 +182,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
 
                     for (int i = 0; i < horses.Count; i++)
                     {
-                        horses[i].transform.DOLocalMoveX(anchorPoints[ranIds[i] - 1].localPosition.x, 5.0f, true).Play();
-                        horses[i].Model.targetTh = ranIds[i];
+                        horses[i].transform.DOLocalMoveX(anchorPoints[randomPlaces[i] - 1].localPosition.x, 5.0f, true).Play();
+                        horses[i].Model.targetTh = randomPlaces[i];
                     }
                 } else 
                 {
@@ -191,8 +191,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
 
                     for (int i = 0; i < horses.Count; i++)
                     {
-                        horses[i].transform.DOLocalMoveX(anchorPoints[ranIds[i] - 1].localPosition.x, 5.0f, true).Play();
-                        horses[i].Model.targetTh = ranIds[i];
+                        horses[i].transform.DOLocalMoveX(anchorPoints[randomPlaces[i] - 1].localPosition.x, 5.0f, true).Play();
+                        horses[i].Model.targetTh = randomPlaces[i];
                     }
 
                     SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorTxtArray[randomCommentIndex], GetLeadHorse().Model.horse.name));
@@ -319,12 +319,12 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
             var result = new List<int>();
             for (int i = 0; i < number; i++)
             {
-                var check = UnityEngine.Random.Range(min, max);
-                while (result.Contains(check))
+                var value = UnityEngine.Random.Range(min, max);
+                while (result.Contains(value))
                 {
-                    check = UnityEngine.Random.Range(min, max);
+                    value = UnityEngine.Random.Range(min, max);
                 }
-                result.Add(check);
+                result.Add(value);
             }
 
             return result;
@@ -334,8 +334,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         {
             // Range(0, 100) gives 0 to 99, so a chanceWin of 1 wins one race in a hundred and a
             // chanceWin of 100 always wins.
-            var randomNumerator = UnityEngine.Random.Range(0, 100);
-            var win = randomNumerator < chanceWin ? 1 : 0;
+            var randomNumber = UnityEngine.Random.Range(0, 100);
+            var win = randomNumber < chanceWin ? 1 : 0;
 
             return win == 1;
         }
