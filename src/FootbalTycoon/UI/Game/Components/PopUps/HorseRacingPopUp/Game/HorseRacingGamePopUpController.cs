@@ -55,10 +55,10 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
         private Coroutine _commentCoroutine;
 
         /// <summary>
-        /// targetTh is the place a horse was last sent to, 1 being first, so this returns the horse
+        /// targetPlace is the place a horse was last sent to, 1 being first, so this returns the horse
         /// heading for the front.
         /// </summary>
-        public HorseComponent GetLeadHorse() => horses.Find(x => x.Model.targetTh == 1);
+        public HorseComponent GetLeadHorse() => horses.Find(x => x.Model.targetPlace == 1);
 
         protected override void OnStart()
         {
@@ -115,14 +115,14 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
 
                 for (int i = 0; i < horses.Count; i++)
                 {
-                    horses[i].Model.curTh = (orderedHorses.FindIndex(x => x == horses[i])) + 1;
+                    horses[i].Model.currentPlace = (orderedHorses.FindIndex(x => x == horses[i])) + 1;
                 }
 
                 for (int i = 0; i < horses.Count; i++)
                 {
                     // A new 0.3 second tween is started every frame for each badge, so the badges
                     // follow places that keep changing.
-                    numbers[i].DOLocalMoveX(numbersPoints[horses[i].Model.curTh - 1].localPosition.x, 0.3f, true).Play();
+                    numbers[i].DOLocalMoveX(numbersPoints[horses[i].Model.currentPlace - 1].localPosition.x, 0.3f, true).Play();
                 }
             }
         }
@@ -183,7 +183,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
                     for (int i = 0; i < horses.Count; i++)
                     {
                         horses[i].transform.DOLocalMoveX(anchorPoints[randomPlaces[i] - 1].localPosition.x, 5.0f, true).Play();
-                        horses[i].Model.targetTh = randomPlaces[i];
+                        horses[i].Model.targetPlace = randomPlaces[i];
                     }
                 } else 
                 {
@@ -192,7 +192,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
                     for (int i = 0; i < horses.Count; i++)
                     {
                         horses[i].transform.DOLocalMoveX(anchorPoints[randomPlaces[i] - 1].localPosition.x, 5.0f, true).Play();
-                        horses[i].Model.targetTh = randomPlaces[i];
+                        horses[i].Model.targetPlace = randomPlaces[i];
                     }
 
                     SayComment(string.Format(AppConfig.HorseRacing.HorseRaceGameCommentatorTxtArray[randomCommentIndex], GetLeadHorse().Model.horse.name));
@@ -208,7 +208,7 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
 
             // The list is reordered by final place; the index-to-badge pairing used in Update no
             // longer holds after this.
-            horses = horses.OrderBy(x => x.Model.targetTh).ToList();
+            horses = horses.OrderBy(x => x.Model.targetPlace).ToList();
 
             MoveToFinishPositions();
 
