@@ -94,7 +94,7 @@ namespace FootbalTycoon.UI.Game.Components
 
 
         private UpdatedAppModel _model;
-        private bool _updateModel;
+        private bool _championshipRolledOver;
 
         // Time
 
@@ -410,7 +410,7 @@ namespace FootbalTycoon.UI.Game.Components
             // UpdateChampionships is about to perform.
             if (Model.Championships.Championship.IsFinished)
             {
-                _updateModel = true;
+                _championshipRolledOver = true;
             }
 
             // Random news fires on every RandomNewsMatches-th round, including round 0 if
@@ -519,9 +519,9 @@ namespace FootbalTycoon.UI.Game.Components
         /// </summary>
         public void UpdateCurrentRoundResult()
         {
-            if (_updateModel)
+            if (_championshipRolledOver)
             {
-                _updateModel = false;
+                _championshipRolledOver = false;
                 Model.Trophies.RemoveLastTrophy();
                 Model.Championships.Championship = Model.Championships.OldChampionship;
                 Model.Championships.OldChampionship = null;
@@ -759,7 +759,7 @@ namespace FootbalTycoon.UI.Game.Components
             // Cleared so the end-of-championship pop-ups are not shown again, and so
             // UpdateCurrentRoundResult has nothing to restore afterward.
             Model.Championships.OldChampionship = null;
-            _updateModel = false;
+            _championshipRolledOver = false;
             Model.Championships.Save();
             Model.SetChanged();
         }
