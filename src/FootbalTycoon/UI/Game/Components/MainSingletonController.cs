@@ -384,11 +384,11 @@ namespace FootbalTycoon.UI.Game.Components
                 // round count, minus wages, loan debt plus season interest, and unexpected
                 // expenses. For example, 500k + 20k×30 − 900k − 150k − 100k = −50k, which triggers
                 // the warnings below.
-                var profit = Model.Sponsors.GetIncomePerSeason() + Model.Fans.GetIncomePerGame() * Model.Championships.Championship.Rounds.Count;
+                var income = Model.Sponsors.GetIncomePerSeason() + Model.Fans.GetIncomePerGame() * Model.Championships.Championship.Rounds.Count;
                 var wages = Model.Team.SeasonWages;
                 var loanFee = (Model.Loans.ActiveLoan?.DebtAmount ?? 0) + Model.Loans.InterestSeason;
-                var propertyPurchase = Model.User.UnexpectedExpensesSeason;
-                var difference = profit - wages - loanFee - propertyPurchase;
+                var unexpectedExpenses = Model.User.UnexpectedExpensesSeason;
+                var difference = income - wages - loanFee - unexpectedExpenses;
 
                 if (Model.Championships.Championship.CurrentRound == AppConfig.General.EndSeasonWarning && difference < 0)
                 {
