@@ -717,7 +717,7 @@ namespace FootbalTycoon.UI.Game.Components
                                     LeagueWindowModel.CreateLeagueWindowModel(
                                         Model.Championships.Championship as League,
                                         MonoSingleton<AppController>.Instance.Model.Team,
-                                        MonoSingleton<AppController>.Instance.Model.Trophies, 3));
+                                        MonoSingleton<AppController>.Instance.Model.Trophies, LeagueWindowModel.kTrophiesTabIndex));
                                 MonoSingleton<SoundManager>.Instance.PlayMusic(MusicTheme.Game);
                             };
                         }
@@ -735,7 +735,7 @@ namespace FootbalTycoon.UI.Game.Components
                 else
                 {
                     var cup = (Cup) Model.Championships.OldChampionship;
-                    var model = CupWindowModel.CreateCupWindowModel((Cup) Model.Championships.OldChampionship,
+                    var model = CupWindowModel.CreateCupWindowModel(cup,
                         Model.Team);
 
                     // Place 1 is the cup winner; any other place counts as a loss.
