@@ -66,11 +66,11 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp {
             Close();
         }
 
-        private void OnSelectedHorse(HorseSelectionCellController horse)
+        private void OnSelectedHorse(HorseSelectionCellController cell)
         {
-            UserService.ConsumeMoney(horse.Model.betCost);
+            UserService.ConsumeMoney(cell.Model.betCost);
             // Assigning a model shows the race screen and starts it.
-            _horseRacingGame.Model = new HorseRacingGamePopUpModel(_horses, horse.Model);
+            _horseRacingGame.Model = new HorseRacingGamePopUpModel(_horses, cell.Model);
         }
 
         private void OnHorseRaceFinish(List<Horse> horses, bool win)
