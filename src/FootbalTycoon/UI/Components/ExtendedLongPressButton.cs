@@ -6,7 +6,7 @@ namespace FootbalTycoon.UI.Components {
         private bool _isPointerDown = false;
         private bool _longPressTriggered = false;
         private float _timePressStarted; 
-        private const float _durationThreshold = 0.5f; 
+        private const float kDurationThreshold = 0.5f; 
         
         private PointerEventData _pressEventData;
         
@@ -20,7 +20,7 @@ namespace FootbalTycoon.UI.Components {
         /// interactability here beyond what was tested on press down.
         /// </summary>
         private void Update() {
-            if (!_isPointerDown || _longPressTriggered || PressDuration < _durationThreshold) {
+            if (!_isPointerDown || _longPressTriggered || PressDuration < kDurationThreshold) {
                 return;
             }
             
