@@ -335,9 +335,8 @@ namespace FootbalTycoon.UI.Game.Components.PopUps.HorseRacingPopUp.Game
             // Range(0, 100) gives 0 to 99, so a chanceWin of 1 wins one race in a hundred and a
             // chanceWin of 100 always wins.
             var randomNumber = UnityEngine.Random.Range(0, 100);
-            var win = randomNumber < chanceWin ? 1 : 0;
 
-            return win == 1;
+            return randomNumber < chanceWin;
         }
     }
 }
