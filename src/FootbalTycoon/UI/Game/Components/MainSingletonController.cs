@@ -479,14 +479,14 @@ namespace FootbalTycoon.UI.Game.Components
                         ? (Championship) Cup.CreateCup(Model.User.CurrentGameTime, oldLeague)
                         : league;
 
-                    var newsMessage = league.Division < oldLeague.Division ? NewsEventType.LeagueDemotion
+                    var promotionStatus = league.Division < oldLeague.Division ? NewsEventType.LeagueDemotion
                         : league.Division > oldLeague.Division ? NewsEventType.LeaguePromotion
                         : NewsEventType.LeagueUnchanged;
 
                     Model.User.NewSeasonReset(Model.Championships.Championship);
                     // Season wages are charged at each league rollover but not after a cup.
                     UserService.ConsumeMoney(Model.Team.SeasonWages);
-                    FlurryController.Instance.LogLeagueFinished(newsMessage);
+                    FlurryController.Instance.LogLeagueFinished(promotionStatus);
                 }
                 else
                 {
