@@ -94,7 +94,7 @@ namespace FootbalTycoon.UI.Game.Components
 
 
         private UpdatedAppModel _model;
-        private bool _updateModel;
+        private bool _championshipRolledOver;
 
         // Time
 
@@ -384,11 +384,11 @@ namespace FootbalTycoon.UI.Game.Components
                 // round count, minus wages, loan debt plus season interest, and unexpected
                 // expenses. For example, 500k + 20k×30 − 900k − 150k − 100k = −50k, which triggers
                 // the warnings below.
-                var profit = Model.Sponsors.GetIncomePerSeason() + Model.Fans.GetIncomePerGame() * Model.Championships.Championship.Rounds.Count;
+                var income = Model.Sponsors.GetIncomePerSeason() + Model.Fans.GetIncomePerGame() * Model.Championships.Championship.Rounds.Count;
                 var wages = Model.Team.SeasonWages;
                 var loanFee = (Model.Loans.ActiveLoan?.DebtAmount ?? 0) + Model.Loans.InterestSeason;
-                var propertyPurchase = Model.User.UnexpectedExpensesSeason;
-                var difference = profit - wages - loanFee - propertyPurchase;
+                var unexpectedExpenses = Model.User.UnexpectedExpensesSeason;
+                var difference = income - wages - loanFee - unexpectedExpenses;
 
                 if (Model.Championships.Championship.CurrentRound == AppConfig.General.EndSeasonWarning && difference < 0)
                 {
@@ -410,7 +410,7 @@ namespace FootbalTycoon.UI.Game.Components
             // UpdateChampionships is about to perform.
             if (Model.Championships.Championship.IsFinished)
             {
-                _updateModel = true;
+                _championshipRolledOver = true;
             }
 
             // Random news fires on every RandomNewsMatches-th round, including round 0 if
@@ -479,14 +479,14 @@ namespace FootbalTycoon.UI.Game.Components
                         ? (Championship) Cup.CreateCup(Model.User.CurrentGameTime, oldLeague)
                         : league;
 
-                    var newsMessage = league.Division < oldLeague.Division ? NewsEventType.LeagueDemotion
+                    var promotionStatus = league.Division < oldLeague.Division ? NewsEventType.LeagueDemotion
                         : league.Division > oldLeague.Division ? NewsEventType.LeaguePromotion
                         : NewsEventType.LeagueUnchanged;
 
                     Model.User.NewSeasonReset(Model.Championships.Championship);
                     // Season wages are charged at each league rollover but not after a cup.
                     UserService.ConsumeMoney(Model.Team.SeasonWages);
-                    FlurryController.Instance.LogLeagueFinished(newsMessage);
+                    FlurryController.Instance.LogLeagueFinished(promotionStatus);
                 }
                 else
                 {
@@ -519,9 +519,9 @@ namespace FootbalTycoon.UI.Game.Components
         /// </summary>
         public void UpdateCurrentRoundResult()
         {
-            if (_updateModel)
+            if (_championshipRolledOver)
             {
-                _updateModel = false;
+                _championshipRolledOver = false;
                 Model.Trophies.RemoveLastTrophy();
                 Model.Championships.Championship = Model.Championships.OldChampionship;
                 Model.Championships.OldChampionship = null;
@@ -717,7 +717,7 @@ namespace FootbalTycoon.UI.Game.Components
                                     LeagueWindowModel.CreateLeagueWindowModel(
                                         Model.Championships.Championship as League,
                                         MonoSingleton<AppController>.Instance.Model.Team,
-                                        MonoSingleton<AppController>.Instance.Model.Trophies, 3));
+                                        MonoSingleton<AppController>.Instance.Model.Trophies, LeagueWindowModel.kTrophiesTabIndex));
                                 MonoSingleton<SoundManager>.Instance.PlayMusic(MusicTheme.Game);
                             };
                         }
@@ -735,7 +735,7 @@ namespace FootbalTycoon.UI.Game.Components
                 else
                 {
                     var cup = (Cup) Model.Championships.OldChampionship;
-                    var model = CupWindowModel.CreateCupWindowModel((Cup) Model.Championships.OldChampionship,
+                    var model = CupWindowModel.CreateCupWindowModel(cup,
                         Model.Team);
 
                     // Place 1 is the cup winner; any other place counts as a loss.
@@ -759,7 +759,7 @@ namespace FootbalTycoon.UI.Game.Components
             // Cleared so the end-of-championship pop-ups are not shown again, and so
             // UpdateCurrentRoundResult has nothing to restore afterward.
             Model.Championships.OldChampionship = null;
-            _updateModel = false;
+            _championshipRolledOver = false;
             Model.Championships.Save();
             Model.SetChanged();
         }
