@@ -731,7 +731,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowFeintMiniGamesWindow()
     {
-      FientMiniGameWindowController _window = null;
+      FientMiniGameWindowController window = null;
 
       var windowContainer =
         MonoSingleton<PopUpController>.Instance.CreatePopUp<FientMiniGameWindowController>();
@@ -740,15 +740,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       // it loads, so the handler is never missed either way.
       if (windowContainer.IsLoaded)
       {
-        _window = (FientMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += FientMiniGameWindow_OnFinished_Handler;
+        window = (FientMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += FientMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (FientMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += FientMiniGameWindow_OnFinished_Handler;
+          window = (FientMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += FientMiniGameWindow_OnFinished_Handler;
         };
       }
 
@@ -793,22 +793,22 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowPenaltyMiniGamesWindow()
     {
-      PenaltyMiniGameWindowController _window = null;
+      PenaltyMiniGameWindowController window = null;
 
       var windowContainer =
         MonoSingleton<PopUpController>.Instance.CreatePopUp<PenaltyMiniGameWindowController>();
 
       if (windowContainer.IsLoaded)
       {
-        _window = (PenaltyMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += PenaltyMiniGameWindow_OnFinished_Handler;
+        window = (PenaltyMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += PenaltyMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (PenaltyMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += PenaltyMiniGameWindow_OnFinished_Handler;
+          window = (PenaltyMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += PenaltyMiniGameWindow_OnFinished_Handler;
         };
       }
 
@@ -846,22 +846,22 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowPenaltyForMeMiniGamesWindow()
     {
-      PenaltyForMeMiniGameWindowController _window = null;
+      PenaltyForMeMiniGameWindowController window = null;
 
       var windowContainer =
         MonoSingleton<PopUpController>.Instance.CreatePopUp<PenaltyForMeMiniGameWindowController>();
 
       if (windowContainer.IsLoaded)
       {
-        _window = (PenaltyForMeMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += PenaltyForMeMiniGameWindow_OnFinished_Handler;
+        window = (PenaltyForMeMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += PenaltyForMeMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (PenaltyForMeMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += PenaltyForMeMiniGameWindow_OnFinished_Handler;
+          window = (PenaltyForMeMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += PenaltyForMeMiniGameWindow_OnFinished_Handler;
         };
       }
 
@@ -916,7 +916,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
     private void ShowTwoSlidersMiniGamesWindow(
       TwoSlidersMiniGamesWindowController.EMiniGameType miniGameType)
     {
-      TwoSlidersMiniGamesWindowController _window = null;
+      TwoSlidersMiniGamesWindowController window = null;
 
       var windowContainer =
         MonoSingleton<PopUpController>.Instance.CreatePopUp<TwoSlidersMiniGamesWindowController>(
@@ -925,15 +925,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       if (
         windowContainer.IsLoaded)
       {
-        _window = (TwoSlidersMiniGamesWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += TwoSliderMiniGameWindow_OnFinished_Handler;
+        window = (TwoSlidersMiniGamesWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += TwoSliderMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (TwoSlidersMiniGamesWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += TwoSliderMiniGameWindow_OnFinished_Handler;
+          window = (TwoSlidersMiniGamesWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += TwoSliderMiniGameWindow_OnFinished_Handler;
         };
       }
 
@@ -1004,22 +1004,22 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowBallMiniGamesWindow()
     {
-      BallMiniGameWindowController _window = null;
+      BallMiniGameWindowController window = null;
 
       var windowContainer =
         MonoSingleton<PopUpController>.Instance.CreatePopUp<BallMiniGameWindowController>(PopUpWindowModel.Team);
 
       if (windowContainer.IsLoaded)
       {
-        _window = (BallMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += BallMiniGameWindow_OnFinished_Handler;
+        window = (BallMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += BallMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (BallMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += BallMiniGameWindow_OnFinished_Handler;
+          window = (BallMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += BallMiniGameWindow_OnFinished_Handler;
         };
       }
 
@@ -1056,22 +1056,22 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowMovePlayersMiniGame()
     {
-      MovePlayersMiniGameWindowController _window = null;
+      MovePlayersMiniGameWindowController window = null;
 
       var windowContainer =
         MonoSingleton<PopUpController>.Instance.CreatePopUp<MovePlayersMiniGameWindowController>();
 
       if (windowContainer.IsLoaded)
       {
-        _window = (MovePlayersMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += MovePlayersMiniGameWindow_OnFinished_Handler;
+        window = (MovePlayersMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += MovePlayersMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (MovePlayersMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += MovePlayersMiniGameWindow_OnFinished_Handler;
+          window = (MovePlayersMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += MovePlayersMiniGameWindow_OnFinished_Handler;
         };
       }
 
@@ -1108,22 +1108,22 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowTackleMiniGameWindow()
     {
-      TackleMiniGameWindowController _window = null;
+      TackleMiniGameWindowController window = null;
 
       var windowContainer =
         MonoSingleton<PopUpController>.Instance.CreatePopUp<TackleMiniGameWindowController>();
 
       if (windowContainer.IsLoaded)
       {
-        _window = (TackleMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += TackleMiniGameWindow_OnFinished_Handler;
+        window = (TackleMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += TackleMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (TackleMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += TackleMiniGameWindow_OnFinished_Handler;
+          window = (TackleMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += TackleMiniGameWindow_OnFinished_Handler;
         };
       }
 
@@ -1161,22 +1161,22 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowThrowInMiniGameWindow()
     {
-      ThrowInMiniGameWindowController _window = null;
+      ThrowInMiniGameWindowController window = null;
 
       var windowContainer =
         MonoSingleton<PopUpController>.Instance.CreatePopUp<ThrowInMiniGameWindowController>();
 
       if (windowContainer.IsLoaded)
       {
-        _window = (ThrowInMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += ThrowInMiniGameWindow_OnFinished_Handler;
+        window = (ThrowInMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += ThrowInMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (ThrowInMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += ThrowInMiniGameWindow_OnFinished_Handler;
+          window = (ThrowInMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += ThrowInMiniGameWindow_OnFinished_Handler;
         };
       }
 
@@ -1213,7 +1213,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowDynamicGoalMiniGameWindow()
     {
-      DynamicMiniGameWindowController _window = null;
+      DynamicMiniGameWindowController window = null;
       // The ball colour starts as the opponent's back colour. If that matches our back colour, the
       // opponent's pattern colour is used instead. If that also matches, a random palette colour
       // other than our back and pattern colours is picked.
@@ -1254,15 +1254,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
       if (windowContainer.IsLoaded)
       {
-        _window = (DynamicMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += DynamicMiniGameWindow_OnFinished_Handler;
+        window = (DynamicMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += DynamicMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (DynamicMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += DynamicMiniGameWindow_OnFinished_Handler;
+          window = (DynamicMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += DynamicMiniGameWindow_OnFinished_Handler;
         };
       }
     }
@@ -1290,7 +1290,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowShootToScoreStaticGoalMiniGameWindow()
     {
-      StaticMiniGameWindowController _window = null;
+      StaticMiniGameWindowController window = null;
       Jersey jersey =
         PopUpWindowModel.Team.Id == PopUpWindowModel.Match.HomeTeam.Id
           ? PopUpWindowModel.Match.AwayTeam.Jersey
@@ -1325,15 +1325,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
       if (windowContainer.IsLoaded)
       {
-        _window = (StaticMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += ShootToScoreStaticMiniGameWindow_OnFinished_Handler;
+        window = (StaticMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += ShootToScoreStaticMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (StaticMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += ShootToScoreStaticMiniGameWindow_OnFinished_Handler;
+          window = (StaticMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += ShootToScoreStaticMiniGameWindow_OnFinished_Handler;
         };
       }
     }
@@ -1361,7 +1361,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowPenaltyStaticGoalMiniGameWindow()
     {
-      StaticMiniGameWindowController _window = null;
+      StaticMiniGameWindowController window = null;
       Jersey jersey =
         PopUpWindowModel.Team.Id == PopUpWindowModel.Match.HomeTeam.Id
           ? PopUpWindowModel.Match.AwayTeam.Jersey
@@ -1396,15 +1396,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
       if (windowContainer.IsLoaded)
       {
-        _window = (StaticMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += PenaltyStaticMiniGameWindow_OnFinished_Handler;
+        window = (StaticMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += PenaltyStaticMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (StaticMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += PenaltyStaticMiniGameWindow_OnFinished_Handler;
+          window = (StaticMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += PenaltyStaticMiniGameWindow_OnFinished_Handler;
         };
       }
     }
@@ -1432,7 +1432,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowFreeKickStaticGoalMiniGameWindow()
     {
-      StaticMiniGameWindowController _window = null;
+      StaticMiniGameWindowController window = null;
       Jersey jersey =
         PopUpWindowModel.Team.Id == PopUpWindowModel.Match.HomeTeam.Id
           ? PopUpWindowModel.Match.AwayTeam.Jersey
@@ -1467,15 +1467,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
       if (windowContainer.IsLoaded)
       {
-        _window = (StaticMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += FreeKickStaticMiniGameWindow_OnFinished_Handler;
+        window = (StaticMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += FreeKickStaticMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (StaticMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += FreeKickStaticMiniGameWindow_OnFinished_Handler;
+          window = (StaticMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += FreeKickStaticMiniGameWindow_OnFinished_Handler;
         };
       }
     }
@@ -1503,7 +1503,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowCornerKickStaticGoalMiniGameWindow()
     {
-      StaticMiniGameWindowController _window = null;
+      StaticMiniGameWindowController window = null;
       Jersey jersey =
         PopUpWindowModel.Team.Id == PopUpWindowModel.Match.HomeTeam.Id
           ? PopUpWindowModel.Match.AwayTeam.Jersey
@@ -1538,15 +1538,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
       if (windowContainer.IsLoaded)
       {
-        _window = (StaticMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += CornerKickStaticMiniGameWindow_OnFinished_Handler;
+        window = (StaticMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += CornerKickStaticMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (StaticMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += CornerKickStaticMiniGameWindow_OnFinished_Handler;
+          window = (StaticMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += CornerKickStaticMiniGameWindow_OnFinished_Handler;
         };
       }
     }
@@ -1574,7 +1574,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
     private void ShowOneOnOneMiniGameWindow()
     {
-      OneOnOneMiniGameWindowController _window = null;
+      OneOnOneMiniGameWindowController window = null;
       Jersey jersey =
         PopUpWindowModel.Team.Id == PopUpWindowModel.Match.HomeTeam.Id
           ? PopUpWindowModel.Match.AwayTeam.Jersey
@@ -1608,15 +1608,15 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
       if (windowContainer.IsLoaded)
       {
-        _window = (OneOnOneMiniGameWindowController)windowContainer.PopUp;
-        _window.OnFinished_Event += OneOnOneMiniGameWindow_OnFinished_Handler;
+        window = (OneOnOneMiniGameWindowController)windowContainer.PopUp;
+        window.OnFinished_Event += OneOnOneMiniGameWindow_OnFinished_Handler;
       }
       else
       {
         windowContainer.Loaded += () =>
         {
-          _window = (OneOnOneMiniGameWindowController)windowContainer.PopUp;
-          _window.OnFinished_Event += OneOnOneMiniGameWindow_OnFinished_Handler;
+          window = (OneOnOneMiniGameWindowController)windowContainer.PopUp;
+          window.OnFinished_Event += OneOnOneMiniGameWindow_OnFinished_Handler;
         };
       }
     }
