@@ -263,11 +263,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
       // The float overload of Random.Range includes both ends, so a draw equal to groupSum still
       // falls into the last group.
-      float random = Random.Range(0, groupSum);
+      float groupDraw = Random.Range(0, groupSum);
 
       var miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.TacticMove, isForHomeTeam, randIndex);
 
-      if (random <= AppConfig.Match.MiniGameGroupProbability[0])
+      if (groupDraw <= AppConfig.Match.MiniGameGroupProbability[0])
       {
         switch (Random.Range(0, 4))
         {
@@ -287,7 +287,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
             break;
         }
       }
-      else if (random <= AppConfig.Match.MiniGameGroupProbability[0] +
+      else if (groupDraw <= AppConfig.Match.MiniGameGroupProbability[0] +
                AppConfig.Match.MiniGameGroupProbability[1])
       {
         switch (Random.Range(0, 4))
@@ -306,7 +306,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
             break;
         }
       }
-      else if (random <= groupSum)
+      else if (groupDraw <= groupSum)
       {
         switch (Random.Range(0, 2))
         {
@@ -403,7 +403,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
         // later, and the reveal resumes only from the mini-game's finished handler.
         if (IsMiniGame(matchEvent.Type))
         {
-          StartMiniGame_Delayed(matchEvent.Type);
+          StartMiniGameAfterDelay(matchEvent.Type);
         }
         else
         {
@@ -627,7 +627,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       _awayTeamScore.text = awayTeamScore.ToString();
     }
 
-    private void StartMiniGame_Delayed(MatchEventType matchEventType)
+    private void StartMiniGameAfterDelay(MatchEventType matchEventType)
     {
       DOVirtual.DelayedCall(0.6f, () =>
       {
