@@ -321,7 +321,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
 
       // Draws 6 to 11 keep the group's mini-game, so half the mini-games are one of the goal
       // mini-games below.
-      switch (UnityEngine.Random.Range(0, 12))
+      switch (Random.Range(0, 12))
       {
         case 0:
           miniGameEvent = new MatchEventToIndexInTableAsn(MatchEventType.DynamicGoal, isForHomeTeam, randIndex);
@@ -429,7 +429,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
           UpdatedAppModel model = MonoSingleton<AppController>.Instance.Model;
           // The counter is incremented and saved in the model before the comparison. With a
           // frequency of 3, an ad shows on every third eligible match and the counter resets to 0.
-          if ((model.MatchResultInterstitialCounter = model.MatchResultInterstitialCounter + 1) >= AppConfig.Match.InterstitialFrequency)
+          if (++model.MatchResultInterstitialCounter >= AppConfig.Match.InterstitialFrequency)
           {
             MonoSingleton<AppController>.Instance.Model.MatchResultInterstitialCounter = 0;
             // The counter reset is saved before the ad opens, so the app leaving during the ad
