@@ -22,8 +22,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.LuxuryWindow.LuxuryTable
 		/// </summary>
 		protected override void OnModelDataWasLoaded(params object[] data)
 		{
-			var cell = (LuxuryItemCellModel) data[0];
-			LuxuryItem = cell.LuxuryItem;
+			var cellModel = (LuxuryItemCellModel) data[0];
+			LuxuryItem = cellModel.LuxuryItem;
 		}
 	}
 }

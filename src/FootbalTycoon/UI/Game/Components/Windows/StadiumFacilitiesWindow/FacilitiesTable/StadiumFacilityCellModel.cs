@@ -24,8 +24,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StadiumFacilitiesWindow.Facil
 		/// </summary>
 		protected override void OnModelDataWasLoaded(params object[] data)
         {
-			var cell = (StadiumFacilityCellModel) data[0];
-            Facility = cell.Facility;
+			var cellModel = (StadiumFacilityCellModel) data[0];
+            Facility = cellModel.Facility;
         }
 	}
 }
