@@ -174,8 +174,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.SlidesWindow
 
         private void ShowWindow()
         {
-            Vector2 size = _tempText.rectTransform.sizeDelta;
-            Debug.Log(size.y);
+            Debug.Log(_tempText.rectTransform.sizeDelta.y);
             float textH = _tempText.rectTransform.sizeDelta.y;
             float targetH = textH + _heightDif;
             Sequence sequence = DOTween.Sequence();
