@@ -144,7 +144,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.GameResultWindow
       // revealed.
       SetScore(0, 0);
       _table.Model = new TableModel(model.MatchEventsDataProvider, 1,
-        typeof(MatchEventsTable.MatchEventCompositeCell));
+        typeof(MatchEventCompositeCell));
       // The first reveal runs 0.1 s later. Each call then schedules the next one until every event
       // is visible.
       ExecuteAfterDelay(0.1f, UpdateEvents);
