@@ -159,7 +159,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
         private Dictionary<PlayerMiniGameComponent, Vector2> _movementMap = new Dictionary<PlayerMiniGameComponent, Vector2>()
             ;
 
-        private Tween tween;
+        private Tween stepTween;
         private Tween tapTween;
         private Tween runTween;
         private bool _isPlayerClicked = true;
@@ -494,9 +494,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                 tapTween?.Kill();
             }
             
-            if (tween != null)
+            if (stepTween != null)
             {
-                tween?.Kill();
+                stepTween?.Kill();
             }
 
             if (runTween != null)
@@ -805,7 +805,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.DynamicMiniGameWindow
                     // timer fires at _duration - 0.2 s and, without a valid tap by then,
                     // NextIteration takes the slow-fail path.
                     tapTween = DOVirtual.DelayedCall(_duration - animDelay-MathUtil.random(AppConfig.Match.DynamicGoalPassDuration.Min, AppConfig.Match.DynamicGoalPassDuration.Max), () => { IsTap = true; }).Play();
-                    tween = DOVirtual.DelayedCall(_duration - animDelay, NextIteration).Play();
+                    stepTween = DOVirtual.DelayedCall(_duration - animDelay, NextIteration).Play();
 
                     // Both flags are reset to false so that a timeout with no tap counts as a
                     // miss. A valid tap sets both to true before the next step.

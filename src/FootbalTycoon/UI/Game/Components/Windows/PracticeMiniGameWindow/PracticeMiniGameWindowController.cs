@@ -97,7 +97,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
 
         protected RectTransform CachedRectTransform;
         protected Tween tapTween;
-        protected Tween tween;
+        protected Tween stepTween;
         protected override void OnPopUpStart(object[] args)
         {
             
@@ -213,8 +213,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
             // the timeout would.
             if (tapTween != null)
                 tapTween.Kill(false);
-            if (tween != null)
-                tween.Kill(false);
+            if (stepTween != null)
+                stepTween.Kill(false);
 
             // Not in time with no click means the window ran out (too slow); not in time with a
             // click means an early or repeated tap (too fast).
@@ -279,7 +279,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
             }, false).Play();
             // If no tap comes, this timeout calls NextIteration with _isPlayerInTime still false,
             // which fails the round as too slow.
-            tween = DOVirtual.DelayedCall(_duration, NextIteration, false).Play();
+            stepTween = DOVirtual.DelayedCall(_duration, NextIteration, false).Play();
             _isPlayerClicked = false;
             _isPlayerInTime = false;
 

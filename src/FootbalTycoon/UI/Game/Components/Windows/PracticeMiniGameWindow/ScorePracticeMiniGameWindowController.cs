@@ -217,7 +217,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
                 IsTap = true;
             }, false).Play();
 
-            tween = DOVirtual.DelayedCall(_duration, NextIteration, false).Play();
+            stepTween = DOVirtual.DelayedCall(_duration, NextIteration, false).Play();
             _isPlayerClicked = false;
             _isPlayerInTime = false;
         }
