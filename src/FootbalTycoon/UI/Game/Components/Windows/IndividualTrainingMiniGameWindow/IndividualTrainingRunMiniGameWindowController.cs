@@ -65,7 +65,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
         private bool _isStart;
         private bool _isEnd;
 
-        private Tween tween;
+        private Tween _runEndTween;
 
         private Sequence _highlightSequence;
 
@@ -97,9 +97,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             _ball.StopMovement();
             _ball.StopAnimation();
 
-            if (tween != null)
+            if (_runEndTween != null)
             {
-                tween.Kill(false);
+                _runEndTween.Kill(false);
             }
 
             // Iterates a copy because objects are destroyed while looping; the list is then
@@ -177,7 +177,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             _player.MoveTo(playerPosition, Vector2.Distance(playerPosition, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
             _ball.Move(playerPosition, Vector2.Distance(playerPosition, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
 
-            tween = DOVirtual.DelayedCall(Vector2.Distance(playerPosition, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
+            _runEndTween = DOVirtual.DelayedCall(Vector2.Distance(playerPosition, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
             {
                 _player.StopMovement();
                 _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection);
@@ -248,7 +248,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
 
             // Stops the pending idle callback from the previous run so it cannot halt the new
             // movement early.
-            tween.Kill(false);
+            _runEndTween.Kill(false);
 
             Image target = _targetPool.Count <= 0 ? Instantiate(_targetPrefab).GetComponent<Image>() : _targetPool.Pop();
             target.transform.parent = _holder;
@@ -267,7 +267,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             _ball.RectTransform.anchoredPosition = Vector2.Lerp(_player.RectTransform.anchoredPosition, ballMoveToPosition, _ballDistance / Vector2.Distance(ballMoveToPosition, _player.RectTransform.anchoredPosition));
             _ball.MoveWithRun(ballMoveToPosition, Vector2.Distance(ballMoveToPosition, _ball.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
 
-            tween = DOVirtual.DelayedCall(Vector2.Distance((Vector2)localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
+            _runEndTween = DOVirtual.DelayedCall(Vector2.Distance((Vector2)localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
             {
                 _player.StopMovement();
                 _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection);
@@ -393,7 +393,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
         private void KickBall(Vector2 startPos, Vector2 endPos)
         {
             _isEnd = true;
-            tween.Kill(false);
+            _runEndTween.Kill(false);
             _player.StopMovement();
             _player.PlayAnimation(PlayerAnimations.Kick, endPos);
 

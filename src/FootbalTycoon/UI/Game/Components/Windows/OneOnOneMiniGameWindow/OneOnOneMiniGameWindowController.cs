@@ -110,7 +110,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
         #endregion
 
-        private Tween tween;
+        private Tween _runEndTween;
         private Sequence _highlightSequence;
 
         private float _goalkeeperCurrentDuration;
@@ -456,7 +456,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             
             // Cancels the pending "stop and idle" call from the previous tap, so it cannot halt
             // the striker partway along his new path.
-            tween?.Kill();
+            _runEndTween?.Kill();
             _target = Instantiate(_targetPrefab);
             _target.transform.parent = _holder;
             _target.transform.localScale = Vector2.one;
@@ -476,7 +476,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             _ball.MoveWithRun(ballMoveToPosition,
                 Vector2.Distance(ballMoveToPosition, _ball.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
 
-            tween = DOVirtual.DelayedCall(Vector2.Distance(newLocalPos, _player.RectTransform.anchoredPosition)
+            _runEndTween = DOVirtual.DelayedCall(Vector2.Distance(newLocalPos, _player.RectTransform.anchoredPosition)
                                           / AppConfig.Match.OneOnOnePlayerSpeed, () =>
             {
                 _player.StopMovement();
@@ -504,7 +504,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             // Set before the loop so Update stops its goal, out-of-field and tackle checks while
             // the shot animates. Without it, the same outcome could be triggered a second time.
             _isEnd = true;
-            tween?.Kill();
+            _runEndTween?.Kill();
 
             _player.StopMovement();
             _player.PlayAnimation(PlayerAnimations.Kick, _player.CurrentDirection, isWaitFinish: false);
