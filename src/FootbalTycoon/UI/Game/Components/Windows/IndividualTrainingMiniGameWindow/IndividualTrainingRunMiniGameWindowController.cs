@@ -213,7 +213,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
 
             // A press inside the goal mouth is a shot: the blinking net highlight loops until
             // InitField kills it, and KickBall ends the round.
-            if (CheckGoal((Vector2)localPoint))
+            if (CheckGoal(localPoint))
             {
                 _explosion.GetComponent<RectTransform>().anchoredPosition = localPoint.ToVector2();
                 _explosion.Play("Kick");
@@ -229,7 +229,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
                 }).AppendInterval(blinkTime)
                .SetLoops(-1).Play();
 
-                KickBall(_ball.RectTransform.anchoredPosition, (Vector2)localPoint);
+                KickBall(_ball.RectTransform.anchoredPosition, localPoint);
                 return;
             }
 
@@ -258,16 +258,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             _target = target;
 
             _player.StopMovement();
-            _player.MoveTo((Vector2)localPoint, Vector2.Distance((Vector2)localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
+            _player.MoveTo(localPoint, Vector2.Distance(localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
 
-            var ballMoveToPosition = CalculateBallMoveToPosition(_player.RectTransform.anchoredPosition, (Vector2)localPoint);
+            var ballMoveToPosition = CalculateBallMoveToPosition(_player.RectTransform.anchoredPosition, localPoint);
             // Puts the ball _ballDistance ahead of the player along the run line, then runs it to
             // a point _ballDistance beyond the target, so it stays in front the whole way. If the
             // press is on the player, the ratio divides by about zero.
             _ball.RectTransform.anchoredPosition = Vector2.Lerp(_player.RectTransform.anchoredPosition, ballMoveToPosition, _ballDistance / Vector2.Distance(ballMoveToPosition, _player.RectTransform.anchoredPosition));
             _ball.MoveWithRun(ballMoveToPosition, Vector2.Distance(ballMoveToPosition, _ball.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
 
-            _runEndTween = DOVirtual.DelayedCall(Vector2.Distance((Vector2)localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
+            _runEndTween = DOVirtual.DelayedCall(Vector2.Distance(localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
             {
                 _player.StopMovement();
                 _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection);
@@ -277,7 +277,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             // each change of direction.
             DOVirtual.DelayedCall(0.5f, () =>
             {
-                TargetPosition = (Vector2)localPoint;
+                TargetPosition = localPoint;
             }, true).Play();
         }
 

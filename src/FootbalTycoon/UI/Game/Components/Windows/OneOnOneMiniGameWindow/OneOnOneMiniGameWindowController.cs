@@ -562,7 +562,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             // A dive save is used only when the keeper is inside its square and more than 25 units
             // from where the shot started. Otherwise the keeper blocks close to the striker with a
             // tackle.
-            if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) is true 
+            if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) 
                 && Vector2.Distance(startPosition, _goalkeeper.RectTransform.anchoredPosition) > 25f)
             {
                 _goalkeeper.PlayAnimation(position.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinish: false);
@@ -601,7 +601,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
             var ballPos = _ball.RectTransform.anchoredPosition;
             
-            if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) is true)
+            if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition))
             {
                 _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinish: false); 
             }
