@@ -25,7 +25,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
 
         private Vector2 _netPosition = new Vector2(0, 974);
 
-        private float ballDiffHigh = 30;
+        private float _ballHeightDiff = 30;
 
         private float _playerAnimationDelay = 0.3f;
 
@@ -197,16 +197,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeMiniGameWindow
                 _passPlayer.PlayAnimation(PlayerAnimations.Idle, _passPlayer.CurrentDirection);
             },true).Play();
 
-            // Crosses 0 and 2 reach the scorer raised by ballDiffHigh for a header or bicycle
+            // Crosses 0 and 2 reach the scorer raised by _ballHeightDiff for a header or bicycle
             // kick; cross 1 arrives at foot height for the kick.
-            _ball.Move(new Vector2(_scorePlayer.RectTransform.anchoredPosition.x, _scorePlayer.RectTransform.anchoredPosition.y + (_currentStep != 1? ballDiffHigh : 0)), _duration + _playerAnimationDelay);
+            _ball.Move(new Vector2(_scorePlayer.RectTransform.anchoredPosition.x, _scorePlayer.RectTransform.anchoredPosition.y + (_currentStep != 1? _ballHeightDiff : 0)), _duration + _playerAnimationDelay);
 
             if (_currentStep != 1)
             {
                 // The ball grows and then shrinks over the flight to look lofted; sizes and
                 // heights are paired by index.
                 var sizes = new float[] { 1, 1.7f, 1.2f };
-                var heights = new float[] { 0, ballDiffHigh, 5 };
+                var heights = new float[] { 0, _ballHeightDiff, 5 };
                 _ball.DoScaleSeq(sizes, heights, _duration + _playerAnimationDelay);
             }
 

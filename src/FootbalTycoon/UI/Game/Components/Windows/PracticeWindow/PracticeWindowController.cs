@@ -34,7 +34,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 		private float _fitnessSum;
 		private int _percent;
 
-		private PracticeMiniGameWindowController Window;
+		private PracticeMiniGameWindowController _miniGameWindow;
 		private DateTime TimeOpened;
 		private Tween _startDelay;
 
@@ -199,8 +199,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.PracticeWindow
 
 		private void AttachMiniGameWindow(PopUpWindowContainer windowContainer)
 		{
-			Window = (PracticeMiniGameWindowController)windowContainer.PopUp;
-			Window.OnFinished_Event += OnMiniGameComplete;
+			_miniGameWindow = (PracticeMiniGameWindowController)windowContainer.PopUp;
+			_miniGameWindow.OnFinished_Event += OnMiniGameComplete;
 		}
 
 		private void OnMiniGameComplete(PracticeMiniGameWindowController window)
