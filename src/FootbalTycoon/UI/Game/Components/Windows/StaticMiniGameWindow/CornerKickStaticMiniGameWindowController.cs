@@ -400,12 +400,12 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow
 
                 int dist = 45;
 
-                float top = pos.y - startPos.y;
+                float difY = pos.y - startPos.y;
 
                 // Bounces the ball 45 units back off the boards, along the direction mirrored from
                 // its approach.
                 var dest = VectorUtils.PointByAngleAndDistance(_ball.RectTransform.anchoredPosition ,
-                    VectorUtils.TwoPointsAngle(pos, new Vector2(startPos.x, pos.y + top)), dist);
+                    VectorUtils.TwoPointsAngle(pos, new Vector2(startPos.x, pos.y + difY)), dist);
                 
                 _ball.MoveToCallback(dest, 1, () => _ball.StopAnimation(), Ease.Linear);
                 _ball.DoScaleByHeight(stopHeightIndex,0,.3f);

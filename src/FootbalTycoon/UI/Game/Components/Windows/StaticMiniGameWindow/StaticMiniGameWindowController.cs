@@ -487,8 +487,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                     // Uses an inclusive upper bound, Length - 1, so every net position can be
                     // picked. Indices 0 to 2 have x of 0 or more and lead the goalkeeper to dive
                     // right; 3 and 4 lead him to dive left.
-                    int randomPoint = MathUtil.random(0, _netPositionsX.Length-1);
-                    Vector2 netPosition = new Vector2(_netPositionsX[randomPoint], _netPositionY);
+                    int netIndex = MathUtil.random(0, _netPositionsX.Length-1);
+                    Vector2 netPosition = new Vector2(_netPositionsX[netIndex], _netPositionY);
                     // Flight time keeps a fixed speed of 500 units per second. For example a
                     // 250-unit gap takes 0.5 s.
                     float flightTime = Vector2.Distance(_ball.RectTransform.anchoredPosition, netPosition) / flightBallSpeed;
@@ -496,13 +496,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.StaticMiniGameWindow {
                     Sequence seq = DOTween.Sequence();
                     seq.AppendInterval(flightTime / 2).AppendCallback(() => {
                         player.PlayAnimation(PlayerAnimations.Idle, player.CurrentDirection);
-                        _goalkeeper.PlayAnimation(randomPoint <= 2 ? PlayerAnimations.SaveCenterRight : PlayerAnimations.SaveCenterLeft, _goalkeeper.CurrentDirection);
+                        _goalkeeper.PlayAnimation(netIndex <= 2 ? PlayerAnimations.SaveCenterRight : PlayerAnimations.SaveCenterLeft, _goalkeeper.CurrentDirection);
                     })
                         .AppendInterval(flightTime / 2)
                         .AppendCallback(() => {
-                            PlayGoalkeeperUpset(randomPoint>2, UnityEngine.Random.Range(0, 2));
+                            PlayGoalkeeperUpset(netIndex>2, UnityEngine.Random.Range(0, 2));
                             SoundManager.Instance.PlayEffect(SoundEffect.BallNetHit);
-                            _net.Play(randomPoint.ToString());
+                            _net.Play(netIndex.ToString());
                             _ball.MoveToCallback(new Vector2(netPosition.x, marginMaxY), 3, () => {
                                 _ball.StopAnimation();
                             });
