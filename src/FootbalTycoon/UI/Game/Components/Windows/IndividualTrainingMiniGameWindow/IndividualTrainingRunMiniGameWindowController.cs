@@ -125,13 +125,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
 
             // The player starts in the bottom quarter of the pitch height, and opponents start
             // between half and three quarters, so the player always begins below every defender.
-            var randomVector = new Vector2(MathUtil.random(_leftBorder, _rightBorder), MathUtil.random(_botBorder, (_topBorder - _botBorder) / 4f));
-            _player.transform.localPosition = randomVector;
+            var playerPosition = new Vector2(MathUtil.random(_leftBorder, _rightBorder), MathUtil.random(_botBorder, (_topBorder - _botBorder) / 4f));
+            _player.transform.localPosition = playerPosition;
             _player.Init(Color.white);
             _layerObjects.Add(playerObject.transform);
 
             DefencePosition = new Vector2(0, _netPositionMinY);
-            var ballPosition = new Vector2(randomVector.x, randomVector.y + _ballDistance);
+            var ballPosition = new Vector2(playerPosition.x, playerPosition.y + _ballDistance);
             _ball.RectTransform.anchoredPosition = ballPosition;
             // Centres the view on the ball: the field is shifted by the negated ball x and so the
             // ball y lands at half the window height.
@@ -148,8 +148,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
                 playerOponentObject.transform.parent = _field;
                 playerOponentObject.transform.localScale = Vector2.one;
 
-                var randomVectorOponent = new Vector2(MathUtil.random(_leftBorder, _rightBorder), MathUtil.random((_topBorder - _botBorder) / 2f, (_topBorder - _botBorder) * 3f / 4f));
-                playerOponentObject.transform.localPosition = randomVectorOponent;
+                var oponentPosition = new Vector2(MathUtil.random(_leftBorder, _rightBorder), MathUtil.random((_topBorder - _botBorder) / 2f, (_topBorder - _botBorder) * 3f / 4f));
+                playerOponentObject.transform.localPosition = oponentPosition;
 
                 _oponentPlayers.Add(playerOponent);
                 playerOponent.Init(_playerColor);
