@@ -257,11 +257,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             // are drawn first; anything lower on screen is drawn on top of it. Only transforms
             // added to _layerObjects take part in this sort.
             var order = _layerObjects.OrderByDescending(x => x.localPosition.y);
-            foreach (var transform in order)
+            foreach (var item in order)
             {
                 // IndexOf on the ordered sequence re-evaluates the sort for each element, so one
                 // frame costs roughly quadratic work in the number of layered objects.
-                transform.SetSiblingIndex(order.IndexOf(transform));
+                item.SetSiblingIndex(order.IndexOf(item));
             }
 
             if (_isStart)
