@@ -65,7 +65,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
         private bool _isStart;
         private bool _isEnd;
 
-        private Tween tween;
+        private Tween _runEndTween;
 
         private Sequence _highlightSequence;
 
@@ -97,9 +97,9 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             _ball.StopMovement();
             _ball.StopAnimation();
 
-            if (tween != null)
+            if (_runEndTween != null)
             {
-                tween.Kill(false);
+                _runEndTween.Kill(false);
             }
 
             // Iterates a copy because objects are destroyed while looping; the list is then
@@ -125,13 +125,13 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
 
             // The player starts in the bottom quarter of the pitch height, and opponents start
             // between half and three quarters, so the player always begins below every defender.
-            var randomVector = new Vector2(MathUtil.random(_leftBorder, _rightBorder), MathUtil.random(_botBorder, (_topBorder - _botBorder) / 4f));
-            _player.transform.localPosition = randomVector;
+            var playerPosition = new Vector2(MathUtil.random(_leftBorder, _rightBorder), MathUtil.random(_botBorder, (_topBorder - _botBorder) / 4f));
+            _player.transform.localPosition = playerPosition;
             _player.Init(Color.white);
             _layerObjects.Add(playerObject.transform);
 
             DefencePosition = new Vector2(0, _netPositionMinY);
-            var ballPosition = new Vector2(randomVector.x, randomVector.y + _ballDistance);
+            var ballPosition = new Vector2(playerPosition.x, playerPosition.y + _ballDistance);
             _ball.RectTransform.anchoredPosition = ballPosition;
             // Centres the view on the ball: the field is shifted by the negated ball x and so the
             // ball y lands at half the window height.
@@ -148,8 +148,8 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
                 playerOponentObject.transform.parent = _field;
                 playerOponentObject.transform.localScale = Vector2.one;
 
-                var randomVectorOponent = new Vector2(MathUtil.random(_leftBorder, _rightBorder), MathUtil.random((_topBorder - _botBorder) / 2f, (_topBorder - _botBorder) * 3f / 4f));
-                playerOponentObject.transform.localPosition = randomVectorOponent;
+                var oponentPosition = new Vector2(MathUtil.random(_leftBorder, _rightBorder), MathUtil.random((_topBorder - _botBorder) / 2f, (_topBorder - _botBorder) * 3f / 4f));
+                playerOponentObject.transform.localPosition = oponentPosition;
 
                 _oponentPlayers.Add(playerOponent);
                 playerOponent.Init(_playerColor);
@@ -177,7 +177,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             _player.MoveTo(playerPosition, Vector2.Distance(playerPosition, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
             _ball.Move(playerPosition, Vector2.Distance(playerPosition, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
 
-            tween = DOVirtual.DelayedCall(Vector2.Distance(playerPosition, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
+            _runEndTween = DOVirtual.DelayedCall(Vector2.Distance(playerPosition, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
             {
                 _player.StopMovement();
                 _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection);
@@ -213,7 +213,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
 
             // A press inside the goal mouth is a shot: the blinking net highlight loops until
             // InitField kills it, and KickBall ends the round.
-            if (CheckGoal((Vector2)localPoint))
+            if (CheckGoal(localPoint))
             {
                 _explosion.GetComponent<RectTransform>().anchoredPosition = localPoint.ToVector2();
                 _explosion.Play("Kick");
@@ -229,7 +229,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
                 }).AppendInterval(blinkTime)
                .SetLoops(-1).Play();
 
-                KickBall(_ball.RectTransform.anchoredPosition, (Vector2)localPoint);
+                KickBall(_ball.RectTransform.anchoredPosition, localPoint);
                 return;
             }
 
@@ -248,7 +248,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
 
             // Stops the pending idle callback from the previous run so it cannot halt the new
             // movement early.
-            tween.Kill(false);
+            _runEndTween.Kill(false);
 
             Image target = _targetPool.Count <= 0 ? Instantiate(_targetPrefab).GetComponent<Image>() : _targetPool.Pop();
             target.transform.parent = _holder;
@@ -258,16 +258,16 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             _target = target;
 
             _player.StopMovement();
-            _player.MoveTo((Vector2)localPoint, Vector2.Distance((Vector2)localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
+            _player.MoveTo(localPoint, Vector2.Distance(localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
 
-            var ballMoveToPosition = CalculateBallMoveToPosition(_player.RectTransform.anchoredPosition, (Vector2)localPoint);
+            var ballMoveToPosition = CalculateBallMoveToPosition(_player.RectTransform.anchoredPosition, localPoint);
             // Puts the ball _ballDistance ahead of the player along the run line, then runs it to
             // a point _ballDistance beyond the target, so it stays in front the whole way. If the
             // press is on the player, the ratio divides by about zero.
             _ball.RectTransform.anchoredPosition = Vector2.Lerp(_player.RectTransform.anchoredPosition, ballMoveToPosition, _ballDistance / Vector2.Distance(ballMoveToPosition, _player.RectTransform.anchoredPosition));
             _ball.MoveWithRun(ballMoveToPosition, Vector2.Distance(ballMoveToPosition, _ball.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
 
-            tween = DOVirtual.DelayedCall(Vector2.Distance((Vector2)localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
+            _runEndTween = DOVirtual.DelayedCall(Vector2.Distance(localPoint, _player.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed, () =>
             {
                 _player.StopMovement();
                 _player.PlayAnimation(PlayerAnimations.Idle, _player.CurrentDirection);
@@ -277,7 +277,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
             // each change of direction.
             DOVirtual.DelayedCall(0.5f, () =>
             {
-                TargetPosition = (Vector2)localPoint;
+                TargetPosition = localPoint;
             }, true).Play();
         }
 
@@ -393,7 +393,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.IndividualTrainingMiniGameWin
         private void KickBall(Vector2 startPos, Vector2 endPos)
         {
             _isEnd = true;
-            tween.Kill(false);
+            _runEndTween.Kill(false);
             _player.StopMovement();
             _player.PlayAnimation(PlayerAnimations.Kick, endPos);
 

@@ -110,7 +110,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
         #endregion
 
-        private Tween tween;
+        private Tween _runEndTween;
         private Sequence _highlightSequence;
 
         private float _goalkeeperCurrentDuration;
@@ -257,11 +257,11 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             // are drawn first; anything lower on screen is drawn on top of it. Only transforms
             // added to _layerObjects take part in this sort.
             var order = _layerObjects.OrderByDescending(x => x.localPosition.y);
-            foreach (var transform in order)
+            foreach (var item in order)
             {
                 // IndexOf on the ordered sequence re-evaluates the sort for each element, so one
                 // frame costs roughly quadratic work in the number of layered objects.
-                transform.SetSiblingIndex(order.IndexOf(transform));
+                item.SetSiblingIndex(order.IndexOf(item));
             }
 
             if (_isStart)
@@ -456,7 +456,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             
             // Cancels the pending "stop and idle" call from the previous tap, so it cannot halt
             // the striker partway along his new path.
-            tween?.Kill();
+            _runEndTween?.Kill();
             _target = Instantiate(_targetPrefab);
             _target.transform.parent = _holder;
             _target.transform.localScale = Vector2.one;
@@ -476,7 +476,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             _ball.MoveWithRun(ballMoveToPosition,
                 Vector2.Distance(ballMoveToPosition, _ball.RectTransform.anchoredPosition) / AppConfig.Match.OneOnOnePlayerSpeed);
 
-            tween = DOVirtual.DelayedCall(Vector2.Distance(newLocalPos, _player.RectTransform.anchoredPosition)
+            _runEndTween = DOVirtual.DelayedCall(Vector2.Distance(newLocalPos, _player.RectTransform.anchoredPosition)
                                           / AppConfig.Match.OneOnOnePlayerSpeed, () =>
             {
                 _player.StopMovement();
@@ -504,7 +504,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             // Set before the loop so Update stops its goal, out-of-field and tackle checks while
             // the shot animates. Without it, the same outcome could be triggered a second time.
             _isEnd = true;
-            tween?.Kill();
+            _runEndTween?.Kill();
 
             _player.StopMovement();
             _player.PlayAnimation(PlayerAnimations.Kick, _player.CurrentDirection, isWaitFinish: false);
@@ -562,7 +562,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
             // A dive save is used only when the keeper is inside its square and more than 25 units
             // from where the shot started. Otherwise the keeper blocks close to the striker with a
             // tackle.
-            if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) is true 
+            if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) 
                 && Vector2.Distance(startPosition, _goalkeeper.RectTransform.anchoredPosition) > 25f)
             {
                 _goalkeeper.PlayAnimation(position.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinish: false);
@@ -601,7 +601,7 @@ namespace FootbalTycoon.UI.Game.Components.Windows.OneOnOneMiniGameWindow
 
             var ballPos = _ball.RectTransform.anchoredPosition;
             
-            if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition) is true)
+            if (CheckGoalkeeperSquare(_goalkeeper.RectTransform.anchoredPosition))
             {
                 _goalkeeper.PlayAnimation(ballPos.x < _goalkeeper.RectTransform.anchoredPosition.x ? PlayerAnimations.LeftGoalkeeperSave : PlayerAnimations.RightGoalkeeperSave, _goalkeeper.CurrentDirection, isWaitFinish: false); 
             }
