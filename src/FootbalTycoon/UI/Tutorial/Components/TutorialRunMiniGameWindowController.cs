@@ -484,9 +484,9 @@ namespace FootbalTycoon.UI.Tutorial.Components
                     {
                         _ball.MoveToCallback(new Vector2(position.x, _topBorder), 3,
                             () => { _ball.StopAnimation(); }, Ease.Linear);
-                        float[] scale = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
-                        float[] rotate = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
-                        _ball.DoScaleSeq(scale, rotate, 2f);
+                        float[] scales = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
+                        float[] heights = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
+                        _ball.DoScaleSeq(scales, heights, 2f);
                     })
                 .Play();
         }
@@ -506,9 +506,9 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 _ball.MoveToCallback(
                     new Vector2(pos.x < 0 ? pos.x - 30 : pos.x + 30, pos.y + 15),
                     3, () => { _ball.StopAnimation(); }, Ease.Linear);
-                float[] scale = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
-                float[] rotate = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
-                _ball.DoScaleSeq(scale, rotate, 2f);
+                float[] scales = new[] {1.0f, 1.5f, 1.0f, 1.5f, 1.0f};
+                float[] heights = new[] {0.0f, 5.0f, 0.0f, 5.0f, 0.0f};
+                _ball.DoScaleSeq(scales, heights, 2f);
             }, Ease.Linear);
         }
 

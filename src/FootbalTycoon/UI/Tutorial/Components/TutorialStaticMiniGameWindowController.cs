@@ -587,8 +587,8 @@ namespace FootbalTycoon.UI.Tutorial.Components
                         _ball.StopAnimation();
                     }, Ease.Linear);
                     float[] scales = { 1f, 1.5f, 1f, 1.5f, 1f };
-                    float[] rotations = { 0f, 5, 0, 5f, 0 };
-                    _ball.DoScaleSeq(scales, rotations, 2f);
+                    float[] heights = { 0f, 5, 0, 5f, 0 };
+                    _ball.DoScaleSeq(scales, heights, 2f);
                 }).Play();
                 // Runs at once while the sequence waits dur, so the net reacts as the ball
                 // arrives.
