@@ -191,10 +191,10 @@ namespace FootbalTycoon.UI.Tutorial.Components
             player.PlayAnimation(PlayerAnimations.Kick, player.CurrentDirection);
             // Direction is taken as a multiple of 45 degrees. For example, a value of 2 gives 90
             // degrees, a kick straight up of 500 units.
-            float delta_x = kickDistance * Mathf.Cos((int)player.CurrentDirection * 45 * Mathf.Deg2Rad);
-            float delta_y = kickDistance * Mathf.Sin((int)player.CurrentDirection * 45 * Mathf.Deg2Rad);
-            var newPos = new Vector2(_ball.RectTransform.anchoredPosition.x + delta_x,
-                 _ball.RectTransform.anchoredPosition.y + delta_y);
+            float deltaX = kickDistance * Mathf.Cos((int)player.CurrentDirection * 45 * Mathf.Deg2Rad);
+            float deltaY = kickDistance * Mathf.Sin((int)player.CurrentDirection * 45 * Mathf.Deg2Rad);
+            var newPos = new Vector2(_ball.RectTransform.anchoredPosition.x + deltaX,
+                 _ball.RectTransform.anchoredPosition.y + deltaY);
             {
                 var seq = DOTween.Sequence();
                 seq.AppendInterval(0.2f).AppendCallback(() =>
@@ -407,12 +407,12 @@ namespace FootbalTycoon.UI.Tutorial.Components
             // Roll after landing extends the second leg's direction by its length times _rollCoef.
             // Only defenders and the goal are checked, not field edges.
             var dist = Vector2.Distance(secondPoint, endPoint) * _rollCoef;
-            var rollpos = VectorUtils.PointByAngleAndDistance(endPoint,
+            var rollEndPoint = VectorUtils.PointByAngleAndDistance(endPoint,
               VectorUtils.TwoPointsAngle(secondPoint, endPoint), dist);
 
             for (int i = 0; i <= count; i++)
             {
-                var pos = Vector2.Lerp(endPoint, rollpos, (1f / count) * i);
+                var pos = Vector2.Lerp(endPoint, rollEndPoint, (1f / count) * i);
                 var nearPlayer = CheckNearPlayers(pos);
                 if (nearPlayer != null)
                 {
@@ -447,11 +447,11 @@ namespace FootbalTycoon.UI.Tutorial.Components
                     // Starts the two-second round-end timer at landing, in parallel with the roll
                     // animation.
                     DelayedFinish();
-                    var k = 0.7f;
+                    var heightFactor = 0.7f;
                     // Bounce power and scale grow with launch height. For example, heightIndex 5
                     // gives power 17.5 and scale 1.7.
-                    var power = 5f*startHeightIndex*k;
-                    var scale = 1 + 0.2f * startHeightIndex * k;
+                    var power = 5f*startHeightIndex*heightFactor;
+                    var scale = 1 + 0.2f * startHeightIndex * heightFactor;
 
                     _ball.MoveToBounce(playerPoint, 2f, power, scale, Ease.OutQuad, () =>
                     {
@@ -471,18 +471,18 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 {
                     DelayedFinish();
                     var dist = Vector2.Distance(startPoint, endPoint) * _rollCoef;
-                    var k = 0.7f;
-                    var power = 5f * startHeightIndex * k;
-                    var scale = 1 + 0.2f * startHeightIndex*k;
-                    var p = VectorUtils.PointByAngleAndDistance(endPoint,
+                    var heightFactor = 0.7f;
+                    var power = 5f * startHeightIndex * heightFactor;
+                    var scale = 1 + 0.2f * startHeightIndex*heightFactor;
+                    var rollPoint = VectorUtils.PointByAngleAndDistance(endPoint,
                         VectorUtils.TwoPointsAngle(startPoint, endPoint), dist);
-                    var newpos = new Vector2(p.x, p.y);
+                    var stopPoint = rollPoint;
                     if (IsGoal)
                     {
                         // Keeps a scoring roll from running past the net's y.
-                        newpos = new Vector2(p.x,p.y < _netPositionRollY ? p.y : _netPositionRollY);
+                        stopPoint = new Vector2(rollPoint.x,rollPoint.y < _netPositionRollY ? rollPoint.y : _netPositionRollY);
                     }
-                    _ball.MoveToBounce(newpos,2f, power, scale, Ease.OutQuad, () =>
+                    _ball.MoveToBounce(stopPoint,2f, power, scale, Ease.OutQuad, () =>
                     {
                         _ball.StopAnimation();
                     });
@@ -494,10 +494,10 @@ namespace FootbalTycoon.UI.Tutorial.Components
             int startHeightIndex, int endHeightIndex, float duration)
         {
             var startPos = new Vector2(_ball.RectTransform.anchoredPosition.x, _ball.RectTransform.anchoredPosition.y);
-            Vector2 pos = new Vector3();
-            // yIndex is the larger of the two heights, and it caps the height at the exit point to
-            // half of it.
-            var yIndex = startHeightIndex <= endHeightIndex ? endHeightIndex : startHeightIndex;
+            Vector2 pos;
+            // maxHeightIndex is the larger of the two heights, and it caps the height at the exit
+            // point to half of it.
+            var maxHeightIndex = startHeightIndex <= endHeightIndex ? endHeightIndex : startHeightIndex;
             Debug.Log(fieldOutPos);
             bool isPost = false;
             // An exit within 5 units of a post's x counts as a post hit. Otherwise the path is
@@ -522,7 +522,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
             // Time is scaled by the fraction of the leg actually flown before the exit point.
             var newDur = duration * Vector2.Distance(startPos, pos) / Vector2.Distance(startPos, endPoint);
             var exitHeight = (int)Mathf.Lerp(startHeightIndex, endHeightIndex, newDur / duration);
-            _ball.DoKickWithHeight(pos, startHeightIndex, Mathf.Clamp(exitHeight, 0, yIndex / 2), newDur);
+            _ball.DoKickWithHeight(pos, startHeightIndex, Mathf.Clamp(exitHeight, 0, maxHeightIndex / 2), newDur);
             DOVirtual.DelayedCall(newDur, () =>
             {
                 if (isPost)
@@ -535,13 +535,13 @@ namespace FootbalTycoon.UI.Tutorial.Components
                     MonoSingleton<SoundManager>.Instance.PlayEffect(SoundEffect.BallPanelHit);
                 }
                 DelayedFinish();
-                int k = 30;
-                var x1 = pos.x - startPos.x;
+                int bounceDistance = 30;
+                var difX = pos.x - startPos.x;
                 // Rebound: moves 30 units away along the angle of pos to a point mirrored in x
                 // toward the start's y.
-                var newPos = VectorUtils.PointByAngleAndDistance(
-                     _ball.RectTransform.anchoredPosition, VectorUtils.TwoPointsAngle(pos, new Vector2(pos.x + x1, startPos.y)), k);
-                _ball.MoveToCallback(newPos, 1f, () => {
+                var bouncePos = VectorUtils.PointByAngleAndDistance(
+                     _ball.RectTransform.anchoredPosition, VectorUtils.TwoPointsAngle(pos, new Vector2(pos.x + difX, startPos.y)), bounceDistance);
+                _ball.MoveToCallback(bouncePos, 1f, () => {
                     _ball.StopAnimation();
                 }, Ease.Linear);
                 _ball.DoScaleByHeight(exitHeight, 0, 0.3f);
