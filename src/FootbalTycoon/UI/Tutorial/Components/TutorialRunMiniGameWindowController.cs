@@ -266,8 +266,8 @@ namespace FootbalTycoon.UI.Tutorial.Components
             if (!_isStart || _isEnd)
                 return;
 
-            Vector3 pos = Camera.main.ScreenToWorldPoint(eventData.position);
-            var localPoint = _field.InverseTransformPoint(pos);
+            Vector3 worldPoint = Camera.main.ScreenToWorldPoint(eventData.position);
+            var localPoint = _field.InverseTransformPoint(worldPoint);
 
             // In this step, a tap inside the goal does nothing. Any other tap moves the player
             // there, and the first one counts as a scored step.
@@ -493,13 +493,12 @@ namespace FootbalTycoon.UI.Tutorial.Components
 
         private void OutField(Vector2 fieldOutPos, float duration)
         {
-            Vector2 ballActPos = new Vector2(_ball.RectTransform.anchoredPosition.x,
-                _ball.RectTransform.anchoredPosition.y);
+            Vector2 ballPosition = _ball.RectTransform.anchoredPosition;
             Vector2 pos = new Vector2();
             Debug.Log(fieldOutPos);
             // A missed shot is steered toward the post on the ball's side, at y = 933. It then
             // drifts 30 further outward and 15 up over 3 s.
-            pos = new Vector2(ballActPos.x < 0 ? _goalkeeperLeft : _goalkeeperRight, _netPositionMinY + 10);
+            pos = new Vector2(ballPosition.x < 0 ? _goalkeeperLeft : _goalkeeperRight, _netPositionMinY + 10);
             DelayedFinish();
             _ball.MoveToCallback(pos, duration, () =>
             {
