@@ -57,7 +57,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
         private Image _target;
         private float _oponentCurrentDuration;
         private bool _isStart, _isEnd;
-        private Tween tween;
+        private Tween _runEndTween;
         private Sequence _highlightSequence;
 
         private Vector2 DefencePosition;
@@ -192,7 +192,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
 
                     // The delay equals the run's travel time, so the stop and the round end happen
                     // as the player arrives. The handle is stored so a later kill can cancel it.
-                    tween = DOVirtual.DelayedCall(
+                    _runEndTween = DOVirtual.DelayedCall(
                             Vector2.Distance(runEndPosition, _player.RectTransform.anchoredPosition) /
                             AppConfig.Match.OneOnOnePlayerSpeed, () =>
                             {
@@ -350,7 +350,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
 
             // The previous stop callback is killed so it cannot halt the player and ball partway
             // through this new run.
-            tween.Kill();
+            _runEndTween.Kill();
             var newTarget = _targetPool.Count > 0
                 ? _targetPool.Pop()
                 : Instantiate(_targetPrefab).GetComponent<Image>();
@@ -375,7 +375,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
                 Vector2.Distance(ballMoveToPos, _ball.RectTransform.anchoredPosition) /
                 AppConfig.Match.OneOnOnePlayerSpeed);
 
-            tween = DOVirtual.DelayedCall(
+            _runEndTween = DOVirtual.DelayedCall(
                     Vector2.Distance(localPoint, _player.RectTransform.anchoredPosition) /
                     AppConfig.Match.OneOnOnePlayerSpeed, () =>
                     {
@@ -429,7 +429,7 @@ namespace FootbalTycoon.UI.Tutorial.Components
         {
             // Setting _isEnd blocks any further taps until the next InitField.
             _isEnd = true;
-            tween.Kill();
+            _runEndTween.Kill();
             _player.StopMovement();
             _player.PlayAnimation(Enums.PlayerAnimations.Kick, endPos, isWaitFinish: false);
             SoundManager.Instance.PlayEffect(SoundEffect.BallKick, false);
